@@ -1,0 +1,154 @@
+using System;
+using System.ComponentModel;
+using System.Threading;
+using Soldetia.Shared.Common;
+
+namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
+{
+    /// <summary>
+    /// The enum values are in the order of the program phases, from the pre-cut through the item
+    /// cuts to the end or cancel of the program.
+    /// </summary>
+    public enum CutMode
+    {
+        [Description("None")]
+        None = 0,
+
+        [Description("PreCut")]
+        PreCut,
+
+        [Description("PreCutEnd")]
+        PreCutEnd,
+
+        [Description("ItemCut")]
+        ItemCut,
+
+        [Description("PostCut")]
+        PostCut,
+
+        [Description("FinishedCut")]
+        FinishedCut,
+
+        [Description("ProgramEnd")]
+        ProgramEnd,
+
+        [Description("ProgramCancel")]
+        ProgramCancel,
+    }
+    public enum CutType
+    {
+        [Description("Normal")]
+        Normal = 0,
+        [Description("Chipping")]
+        Chipping = 1,
+        [Description("Rest")]
+        Rest = 2,
+        [Description("LastCutWithRest")]
+        LastCutWithRest = 3,
+        [Description("LastCut")]
+        LastCut = 4,
+        [Description("PreLastCut")]
+        PreLastCut = 5,
+        [Description("LastCutWithScratch")]
+        LastCutWithScratch = 6,
+    }
+    /// <summary>
+    /// Marks whether an item sits at the start of the plate, at its end, or in between;
+    /// Items.AddValues sets this from the insert position.
+    /// </summary>
+    public enum CutoutMode
+    {
+        [Description("None")]
+        None = 0,
+        [Description("BeginOfPlate")]
+        BeginOfPlate = 1,
+        [Description("EndOfPlate")]
+        EndOfPlate = 2
+    }
+
+    public enum EndType
+    {
+        Sequence = 0,
+        TensionFree=1,
+        Program=2,
+        ScratchEndProgram=3,
+        ScratchEndSequence=4
+    }
+
+    /// <summary>
+    /// One position in a cut list; Length is the position value, and Tag carries caller data that
+    /// is not interpreted here.
+    /// </summary>
+    [Serializable]
+    public class BaseItem
+    {
+        #region Constructor
+
+        /// <summary>
+        ///     Constructor
+        /// </summary>
+        public BaseItem(double length, object tag)
+        {
+            // New items start uncut with the waste flap closed; CutType and CutoutMode keep their
+            // zero defaults, Normal and None.
+            CutMode = CutMode.None;
+            WasteflipOpen = false;
+            Length = length;
+            Tag = tag;
+        }
+
+        #endregion //Constructor
+
+        #region Properties 
+
+        #region Sync
+
+        /// <summary>
+        /// An optional wait handle for syncing with the cut of this item; it is not serialized
+        /// safely as data, so it must be set again after a copy.
+        /// </summary>
+        public EventWaitHandle Sync { get; set; }
+
+        #endregion //Sync
+
+        #region Tag
+
+        public object Tag { get; set; }
+
+        #endregion //Tag
+
+        #region Length
+
+        public double Length { get; set; }
+
+        #endregion //Length
+
+        #region CutMode
+
+        public CutMode CutMode { get; set; }
+
+        #endregion //CutMode
+
+        #region CutoutMode
+
+        public CutoutMode CutoutMode { get; set; }
+
+        #endregion //CutoutMode
+
+        #region CutType
+
+        public CutType CutType { get; set; }
+
+        #endregion //CutType
+
+        #region ContainsGoodPart
+
+        public bool ContainsGoodPart { get; set; }
+
+        #endregion //ContainsGoodPart
+
+        public bool WasteflipOpen { get; set; }
+
+        #endregion //Properties
+    }
+}

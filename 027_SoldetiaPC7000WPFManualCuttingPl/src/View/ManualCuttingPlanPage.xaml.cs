@@ -1,0 +1,40 @@
+using System.ComponentModel.Composition;
+
+using Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel;
+using Soldetia.Shared.Interfaces.Page;
+
+namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.View
+{
+    /// <summary>
+    /// Interaktionslogik für ManualCuttingPlanPage.xaml
+    /// </summary>
+    [Export(typeof(IPage)), ExportMetadata("Name", "ManualCuttingPlanPage")]
+    public partial class ManualCuttingPlanPage : IPage
+    {
+        public ManualCuttingPlanPage()
+        {
+            InitializeComponent();
+            // The view model takes the drawing canvas directly, so it must be built after
+            // InitializeComponent, which creates CanvasOverview; before that call the field is
+            // null.
+            var pageVm = new ManualCuttingPlanPageViewModel(CanvasOverview);
+            AttachModel(pageVm);
+        }
+
+        public void AttachModel(object model)
+        {
+            DataContext = model;
+        }
+
+        public bool CanChange()
+        {
+            // A DataContext that is no PageViewModel, or null, never blocks leaving the page.
+            if (!(DataContext is Shared.WPF.Lib.ViewModel.PageViewModel pageBase))
+            {
+                return true;
+            }
+
+            return pageBase.CanChange();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.ComponentModel;
+
+namespace Soldetia.Shared.Drawings.DrawItems;
+
+/// <summary>
+/// Each Description repeats the member name, so renaming a member must keep its Description in
+/// step.
+/// </summary>
+public enum ItemType
+{
+	[Description("MeasureDistance")]
+	MeasureDistance,
+	[Description("MeasureArea")]
+	MeasureArea,
+	[Description("MeasureEllipse")]
+	MeasureEllipse,
+	[Description("Text")]
+	Text,
+	[Description("Arrow")]
+	Arrow,
+	[Description("Rect")]
+	Rect,
+	[Description("Ellipse")]
+	Ellipse,
+	[Description("Polygon")]
+	Polygon,
+	[Description("Pointer")]
+	Pointer
+}

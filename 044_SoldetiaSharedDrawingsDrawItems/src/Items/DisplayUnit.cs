@@ -1,0 +1,28 @@
+using System.ComponentModel;
+
+namespace Soldetia.Shared.Drawings.DrawItems.Items;
+
+/// <summary>
+/// The Description holds the suffix shown after a value; None shows no suffix.
+/// </summary>
+public enum DisplayUnit
+{
+	[Description( "" )]
+	None,
+	[Description( "nm" )]
+	Nm,
+	[Description( "μm" )]
+	Um,
+	[Description( "mm" )]
+	Mm,
+	[Description( "cm" )]
+	Cm,
+	[Description( "m" )]
+	M,
+	[Description( "μinch" )]
+	UInch,
+	[Description( "minch" )]
+	MInch,
+	[Description( "inch" )]
+	Inch
+}

@@ -1,0 +1,11 @@
+namespace Soldetia.Shared.Drawings.DrawItems.Items;
+
+/// <summary>
+/// Scaled stands beside the fixed Cm and Inch units.
+/// </summary>
+public enum Unit
+{
+	Cm,
+	Inch,
+	Scaled
+}

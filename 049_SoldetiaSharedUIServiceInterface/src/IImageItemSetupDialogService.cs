@@ -1,0 +1,15 @@
+using Soldetia.Shared.Interfaces.Composition;
+using System.Windows;
+
+namespace Soldetia.Shared.UIService.Interface
+{
+    public interface IImageItemSetupDialogService : IService
+    {
+        #region Methods
+        /// <summary>
+        /// Returns whether the dialog was confirmed; owner may be omitted.
+        /// </summary>
+        bool OpenDialog(ImageItemSetupParam setupParam, Window owner = null);
+        #endregion
+    }
+}
