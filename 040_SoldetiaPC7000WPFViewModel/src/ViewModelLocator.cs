@@ -1,7 +1,7 @@
 using Soldetia.Shared.WPF.Lib;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Soldetia.PC7000.WPF.ViewModel
 {

@@ -26,7 +26,7 @@ using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.ComponentModel;
 
 namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel

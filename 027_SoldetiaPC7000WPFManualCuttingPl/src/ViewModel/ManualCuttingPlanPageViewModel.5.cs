@@ -42,7 +42,7 @@ using Soldetia.Shared.WPF.ViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,7 @@ using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {

@@ -45,7 +45,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using Soldetia.Shared.WPF.Lib.UserControls.WidthSelector.Interface;
     using Soldetia.Shared.WPF.Lib.ViewModel;
     using GalaSoft.MvvmLight.Threading;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Action = System.Action;
     using SingleControl = Soldetia.PC7000.WPF.Controls.SingleControl;
 

@@ -25,7 +25,7 @@ using Soldetia.Shared.WPF.Lib.Diagnostics;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.PC7000.Model.PlanProcessModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Threading;
 using Neodynamic.SDK.ThermalLabel;
 using Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;

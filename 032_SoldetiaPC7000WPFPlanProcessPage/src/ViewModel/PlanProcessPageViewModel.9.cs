@@ -6,7 +6,7 @@ using System.Windows.Threading;
 using System.Xml.Serialization;
 using System.Linq;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.CommandWpf;
 using Stateless;

@@ -32,7 +32,7 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.ViewModel;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 {

@@ -41,7 +41,7 @@ using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
 {
