@@ -42,7 +42,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
 {
     public class NutProgViewModel : ProgViewModel
     {
-        private static readonly ColorsViewModel Clr = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ColorsViewModel>();
+        private static readonly ColorsViewModel Clr = CommonServiceLocator.ServiceLocator.Current.GetInstance<ColorsViewModel>();
         private readonly DrawingPropertiesViewModel _elementItem = new DrawingPropertiesViewModel(ItemType.Rectangle.GetDescription());
         private readonly DrawingPropertiesViewModel _elementSaw = new DrawingPropertiesViewModel(ItemType.Rectangle.GetDescription());
         private readonly DrawingPropertiesViewModel _elementLock = new DrawingPropertiesViewModel(ItemType.Rectangle.GetDescription());
