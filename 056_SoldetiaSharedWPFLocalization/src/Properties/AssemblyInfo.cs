@@ -1,0 +1,3 @@
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("urn:sharedwpflib", "Soldetia.Shared.WPF.Localization.Misc")]
