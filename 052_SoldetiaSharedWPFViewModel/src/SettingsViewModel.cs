@@ -141,7 +141,7 @@ namespace Soldetia.Shared.WPF.ViewModel
         {
             base.InitializeProperties();
 
-            _ = Localization.Instance.CultureNames;
+            _ = Soldetia.Shared.WPF.Localization.Localization.Instance.CultureNames;
         }
 
         #region NotifyMessage

@@ -243,7 +243,7 @@ namespace Soldetia.PC7000.WPF.ParamPage.ViewModel
             var saw = (SawBladeType)SendNotificationMessageAction<int>("GetSawBladeType");
             // The label changes with the blade type: V-notch blades show the bevel depth text, and
             // all others show the scoring depth text.
-            _scoringDepthText = Localization.Instance.GetLocalizedString(saw == SawBladeType.VNotch ? "BevelDepth" : "ScoringDepth");
+            _scoringDepthText = Soldetia.Shared.WPF.Localization.Localization.Instance.GetLocalizedString(saw == SawBladeType.VNotch ? "BevelDepth" : "ScoringDepth");
             SendNotificationMessage("SetPageHeaderDetail",string.Empty);
 
             // Values are loaded into the backing fields directly, so no setter runs, no change
