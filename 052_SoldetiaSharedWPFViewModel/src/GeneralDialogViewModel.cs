@@ -1,4 +1,5 @@
 using System;
+using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.ViewModel.Interface;
 

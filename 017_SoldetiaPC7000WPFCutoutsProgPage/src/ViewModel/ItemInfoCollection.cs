@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Serialization;
 using System.ComponentModel;
+using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.WPF.Localization;
