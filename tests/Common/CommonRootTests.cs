@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Soldetia.Shared.Common;
+using Soldetia.Shared.Common.Extensions;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace Soldetia.Tests.Common
+{
+    public class CommonRootTests
+    {
+        private enum StoredText
+        {
+            [Description("Zebra ZT200")]
+            WithDescription,
+            WithoutDescription
+        }
+
+        [Fact]
+        public void EnumTextsReadBackToTheSameMember()
+        {
+            Assert.Equal("Zebra ZT200", EnumUtil.GetDescription(StoredText.WithDescription));
+            Assert.Equal(StoredText.WithDescription, EnumUtil.GetEnumValue<StoredText>("Zebra ZT200"));
+            Assert.Equal(StoredText.WithoutDescription, "WithoutDescription".GetEnumValue<StoredText>());
+            foreach (var branding in EnumUtil.GetValues<BrandingType>())
+            {
+                Assert.Equal(branding, EnumUtil.GetEnumValue<BrandingType>(EnumUtil.GetDescription(branding)));
+            }
+        }
+
+        [Fact]
+        public void UnknownEnumTextThrowsInvalidOperation()
+        {
+            // The callers catch InvalidOperationException and log the unknown name.
+            Assert.Throws<InvalidOperationException>(() => EnumUtil.GetEnumValue<BrandingType>("WithDescription"));
+        }
+
+        [Fact]
+        public void RangeClampsToItsLimits()
+        {
+            var range = Ranges.Create(1000, 20000);
+            Assert.Equal(1000, range.Bound(5));
+            Assert.Equal(20000, range.Bound(30000));
+            Assert.Equal(1500, range.Bound(1500));
+            Assert.True(range.Contains(20000));
+        }
+
+        [Fact]
+        public void UnitConversionsGoThroughMillimetersAndMilliseconds()
+        {
+            var measureUnits = new MeasureUnits();
+            Assert.Equal(2.5, measureUnits.ConvertFromMillimeter(2500, MeasureUnitType.Meter), 9);
+            Assert.Equal(1.0, measureUnits.Convert(25.4, MeasureUnitType.Millimeter, MeasureUnitType.Imperial), 9);
+            Assert.Equal(1.5, new TimeUnits().ConvertFromMilliseonds(5400000, TimeUnitType.Hour), 9);
+        }
+
+        private class Item : ObservableObjectEx
+        {
+            private double _xPos;
+
+            public double XPos
+            {
+                get { return _xPos; }
+                set { SetExtended(() => XPos, ref _xPos, value); }
+            }
+        }
+
+        [Fact]
+        public void ChangingHandlerCanRefuseTheNewValue()
+        {
+            var item = new Item { XPos = 10 };
+            item.PropertyChanging += (s, e) => ((PropertyChangingExtendedEventArgs<double>)e).Cancel = ((PropertyChangingExtendedEventArgs<double>)e).NewValue > 100;
+            item.XPos = 200;
+            Assert.Equal(10, item.XPos);
+            item.XPos = 50;
+            Assert.Equal(50, item.XPos);
+        }
+
+        private class Watcher : ISupportDoNotification
+        {
+            public readonly List<ChangeSection> Changes = new List<ChangeSection>();
+
+            public void DoNotification(ChangeSection changeSection)
+            {
+                Changes.Add(changeSection);
+            }
+        }
+
+        [Fact]
+        public void BitVectorNotifiesOnlyTheSectionsWhoseBitsChanged()
+        {
+            var bits = new BitVectorExt(0);
+            var watcher = new Watcher();
+            bits.AddSection(watcher, null, 1, 2);
+            bits.AddSection(watcher, null, 7, 20);
+            bits.SetValue(1 << 2);
+            bits.SetValue((1 << 2) | 1);
+            bits.SetValue((1 << 2) | (5 << 20));
+            Assert.Equal(new[] { 2, 20 }, watcher.Changes.Select(c => (int)c.Section.Offset).ToArray());
+            Assert.Equal(5, bits.Data[watcher.Changes[1].Section]);
+        }
+    }
+}
