@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.Ude;
-using Soldetia.Shared.Common.Types;
 using Soldetia.Shared.UIService.Interface;
 using FileHelpers;
 using FileHelpers.Events;

@@ -7,7 +7,6 @@ namespace Soldetia.PC7000.WPF.ViewModel {
     using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
     using Soldetia.Shared.Common.Composition;
     using Soldetia.Shared.Common.DynamicProperties;
-    using Soldetia.Shared.Common.Extension;
     using Soldetia.Shared.WPF.Lib.ViewModel;
 
     /// <summary>

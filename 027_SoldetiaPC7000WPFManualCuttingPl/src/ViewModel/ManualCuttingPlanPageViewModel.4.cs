@@ -20,8 +20,6 @@ using Soldetia.PC7000.WPF.ViewModel;
 using Soldetia.PC7000.WPF.ViewModel.Command;
 using Soldetia.PC7000.WPF.ViewModel.Message;
 using Soldetia.Shared.Common;
-using Soldetia.Shared.Common.Helper;
-using Soldetia.Shared.Common.Messages;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;

@@ -13,7 +13,6 @@ using Soldetia.PC7000.WPF.PlanProcessPage.View;
 using Soldetia.PC7000.WPF.Workflow.Lib.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
-using Soldetia.Shared.Common.Properties;
 using Soldetia.Shared.HashAlgorithm;
 using Soldetia.Shared.Interfaces;
 using Soldetia.Shared.UIService.Interface;

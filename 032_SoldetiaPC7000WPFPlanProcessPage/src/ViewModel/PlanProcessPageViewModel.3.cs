@@ -17,12 +17,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using Soldetia.PC7000.WPF.Controls;
     using Soldetia.PC7000.WPF.PlanProcessPage.Views;
     using Soldetia.Shared.Common;
-    using Soldetia.Shared.Common.Asserts;
-    using Soldetia.Shared.Common.DependencyInjection;
     using Soldetia.Shared.Common.DynamicProperties;
-    using Soldetia.Shared.Common.Enumerable;
     using Soldetia.Shared.Common.Extensions;
-    using Soldetia.Shared.Common.Interface;
     using Soldetia.Shared.Common.IO;
     using Soldetia.Shared.Drawings.DrawItems.Model.Interface;
     using Soldetia.Shared.Drawings.DrawItems.View;

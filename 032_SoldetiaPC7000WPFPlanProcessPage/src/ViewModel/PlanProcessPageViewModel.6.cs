@@ -33,7 +33,6 @@ using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Controls.SettingsTabPageElements;
 using Soldetia.Shared.WPF.Lib.Localization.Commands;
 using Soldetia.Shared.WPF.Lib.Diagnostics.Security;
-using Soldetia.Shared.Common.Log;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.WPF.Lib.Diagnostics.Localization;
 using Soldetia.Shared.WPF.Lib.Extensions;

@@ -31,7 +31,6 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using System.Collections;
     using System.Linq;
     using Soldetia.Shared.Common;
-    using Soldetia.Shared.Common.Logging;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Helpers;
     using GalaSoft.MvvmLight.Messaging;

@@ -1,5 +1,4 @@
 using System;
-using Soldetia.Shared.Common.Serialization;
 
 namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
 {

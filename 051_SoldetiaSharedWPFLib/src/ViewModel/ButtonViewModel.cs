@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Soldetia.Shared.Common.Attributes;
 using Soldetia.Shared.WPF.Localization;
 
 namespace Soldetia.Shared.WPF.Lib.ViewModel
