@@ -6,6 +6,7 @@ using System.Linq;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.IO;
+using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using GalaSoft.MvvmLight.Messaging;
