@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
+using Soldetia.Shared.Common.Composition;
 
 namespace PC7000
 {
@@ -14,6 +15,7 @@ namespace PC7000
         protected override void OnStartup(StartupEventArgs e)
         {
             Container = new CompositionContainer(new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory, "Soldetia.*.dll"));
+            ApplicationServices.Initialize(Container);
             base.OnStartup(e);
         }
     }

@@ -5,6 +5,7 @@ using System.IO;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.IO;
+using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
 using Soldetia.Shared.Common.Registry;
 using Soldetia.Shared.Interfaces.Composition;
 using Xunit;
