@@ -5,28 +5,12 @@ using System.Collections.Specialized;
 namespace Soldetia.Shared.Common
 {
     /// <summary>
-    /// Receives the section changes of a <see cref="BitVectorExt"/>.
-    /// </summary>
-    public interface ISupportDoNotification
-    {
-        void DoNotification(ChangeSection changeSection);
-    }
-
-    /// <summary>
-    /// Names the section of a <see cref="BitVectorExt"/> whose bits changed.
-    /// </summary>
-    public class ChangeSection
-    {
-        public BitVector32.Section Section { get; set; }
-    }
-
-    /// <summary>
     /// A 32-bit word with watched sections: when <see cref="SetValue"/> changes the bits of a
-    /// section, the section's callback runs and its owner gets a <see cref="ChangeSection"/>.
+    /// section, its callback runs and its owner gets <see cref="ISupportDoNotification.DoNotification"/>.
     /// </summary>
     public class BitVectorExt
     {
-        private readonly List<Watch> _watches = new List<Watch>();
+        private readonly List<WatchedSection> _sections = new List<WatchedSection>();
         private BitVector32 _data;
 
         public BitVectorExt(int data)
@@ -40,57 +24,54 @@ namespace Soldetia.Shared.Common
         }
 
         /// <summary>
-        /// Replaces the whole word and notifies every section whose bits differ from before.
+        /// Replaces the word and reports each watched section whose bits differ.
         /// </summary>
         public void SetValue(int value)
         {
             var old = _data;
             _data = new BitVector32(value);
-            foreach (var watch in _watches.ToArray())
+
+            foreach (var watched in _sections.ToArray())
             {
-                if (old[watch.Section] != _data[watch.Section])
-                {
-                    watch.Callback?.Invoke();
-                    watch.Owner?.DoNotification(new ChangeSection { Section = watch.Section });
-                }
+                if (old[watched.Section] == _data[watched.Section])
+                    continue;
+
+                if (watched.Callback != null)
+                    watched.Callback();
+                if (watched.Owner != null)
+                    watched.Owner.DoNotification(new ChangeSection(watched.Section));
             }
         }
 
         /// <summary>
-        /// Watches the bits <paramref name="mask"/> shifted left by <paramref name="offset"/>.
+        /// Watches the bits <paramref name="mask"/> (a value like 1, 3 or 7) starting at bit
+        /// <paramref name="offset"/>.
         /// </summary>
         public void AddSection(ISupportDoNotification owner, Action callback, short mask, short offset)
         {
-            _watches.Add(new Watch
-            {
-                Owner = owner,
-                Callback = callback,
-                Section = CreateSection(mask, offset)
-            });
+            // BitVector32 places a new section right after a previous one, so one-bit sections
+            // fill the bits below the offset.
+            var section = BitVector32.CreateSection(offset == 0 ? mask : (short)1);
+            for (int bit = 1; bit <= offset; bit++)
+                section = BitVector32.CreateSection(bit == offset ? mask : (short)1, section);
+
+            _sections.Add(new WatchedSection(owner, callback, section));
         }
 
-        /// <summary>
-        /// BitVector32 only builds a section right after a previous one, so the bits below the
-        /// offset are filled with sections of at most 15 bits first.
-        /// </summary>
-        private static BitVector32.Section CreateSection(short mask, short offset)
+        private sealed class WatchedSection
         {
-            BitVector32.Section? previous = null;
-            for (var remaining = (int)offset; remaining > 0;)
+            public WatchedSection(ISupportDoNotification owner, Action callback, BitVector32.Section section)
             {
-                var bits = Math.Min(remaining, 15);
-                var filler = (short)((1 << bits) - 1);
-                previous = previous.HasValue ? BitVector32.CreateSection(filler, previous.Value) : BitVector32.CreateSection(filler);
-                remaining -= bits;
+                Owner = owner;
+                Callback = callback;
+                Section = section;
             }
-            return previous.HasValue ? BitVector32.CreateSection(mask, previous.Value) : BitVector32.CreateSection(mask);
-        }
 
-        private class Watch
-        {
-            public ISupportDoNotification Owner;
-            public Action Callback;
-            public BitVector32.Section Section;
+            public ISupportDoNotification Owner { get; private set; }
+
+            public Action Callback { get; private set; }
+
+            public BitVector32.Section Section { get; private set; }
         }
     }
 }

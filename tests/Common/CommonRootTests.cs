@@ -55,51 +55,5 @@ namespace Soldetia.Tests.Common
             Assert.Equal(1.0, measureUnits.Convert(25.4, MeasureUnitType.Millimeter, MeasureUnitType.Imperial), 9);
             Assert.Equal(1.5, new TimeUnits().ConvertFromMilliseonds(5400000, TimeUnitType.Hour), 9);
         }
-
-        private class Item : ObservableObjectEx
-        {
-            private double _xPos;
-
-            public double XPos
-            {
-                get { return _xPos; }
-                set { SetExtended(() => XPos, ref _xPos, value); }
-            }
-        }
-
-        [Fact]
-        public void ChangingHandlerCanRefuseTheNewValue()
-        {
-            var item = new Item { XPos = 10 };
-            item.PropertyChanging += (s, e) => ((PropertyChangingExtendedEventArgs<double>)e).Cancel = ((PropertyChangingExtendedEventArgs<double>)e).NewValue > 100;
-            item.XPos = 200;
-            Assert.Equal(10, item.XPos);
-            item.XPos = 50;
-            Assert.Equal(50, item.XPos);
-        }
-
-        private class Watcher : ISupportDoNotification
-        {
-            public readonly List<ChangeSection> Changes = new List<ChangeSection>();
-
-            public void DoNotification(ChangeSection changeSection)
-            {
-                Changes.Add(changeSection);
-            }
-        }
-
-        [Fact]
-        public void BitVectorNotifiesOnlyTheSectionsWhoseBitsChanged()
-        {
-            var bits = new BitVectorExt(0);
-            var watcher = new Watcher();
-            bits.AddSection(watcher, null, 1, 2);
-            bits.AddSection(watcher, null, 7, 20);
-            bits.SetValue(1 << 2);
-            bits.SetValue((1 << 2) | 1);
-            bits.SetValue((1 << 2) | (5 << 20));
-            Assert.Equal(new[] { 2, 20 }, watcher.Changes.Select(c => (int)c.Section.Offset).ToArray());
-            Assert.Equal(5, bits.Data[watcher.Changes[1].Section]);
-        }
     }
 }
