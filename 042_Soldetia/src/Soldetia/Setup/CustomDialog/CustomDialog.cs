@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Soldetia.Setup.CustomDialog.Properties;
+using Soldetia.Shared.Common.Registry;
 
 namespace Soldetia.Setup.CustomDialog
 {
