@@ -169,7 +169,14 @@ namespace Soldetia.Shared.WPF.Lib.IPC
 
 		private static void Reading(object obj)
 		{
-			((TcpClient2Cowin)obj).Read();
+			try
+			{
+				((TcpClient2Cowin)obj).Read();
+			}
+			catch (System.IO.IOException)
+			{
+				// Close, or the end of the process, aborted a read still waiting for a reply.
+			}
 		}
 
 		private void StartReading(NetworkStream stream)
@@ -180,7 +187,8 @@ namespace Soldetia.Shared.WPF.Lib.IPC
 			{
 				return;
 			}
-			_readthread = new Thread(Reading);
+			// A background thread, so a read still waiting for a reply does not keep the process alive.
+			_readthread = new Thread(Reading) { IsBackground = true };
 			_readthread.Start(this);
 		}
 		#endregion
