@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Soldetia.Setup.LanguageChooser
@@ -140,7 +141,9 @@ namespace Soldetia.Setup.LanguageChooser
                 // dotted files before the base file. For example, fr-FR.Diagnose.xml,
                 // fr-FR.Messages.xml and fr-FR.Softkeys.xml raise i to 3, so fr-FR.xml is then
                 // added and i reaches 4.
-                foreach (System.IO.FileInfo fi in tempData.GetFiles())
+                // The count needs the files in name order, as Windows lists them; Mono lists them in
+                // directory order.
+                foreach (System.IO.FileInfo fi in tempData.GetFiles().OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase))
                 {
                     /*get infos frme fi ( FileInfo) and get only .xml file languages*/
                     string[] strColl = Path.GetFileNameWithoutExtension(fi.Name).Split('.');
