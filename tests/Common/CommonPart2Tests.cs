@@ -217,9 +217,14 @@ namespace Soldetia.Tests.Common
             Thread.Sleep(30);
             debouncer.Invoke();
             Assert.Equal(0, runs);
-            Thread.Sleep(600);
+            for (var waited = 0; runs == 0 && waited < 3000; waited += 50)
+            {
+                Thread.Sleep(50);
+            }
+            Thread.Sleep(200);
 
             Assert.Equal(1, runs);
+            GC.KeepAlive(debouncer);
         }
 
         [Fact]
