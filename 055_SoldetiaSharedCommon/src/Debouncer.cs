@@ -4,8 +4,8 @@ using System.Threading;
 namespace Soldetia.Shared.Common
 {
     /// <summary>
-    /// Runs an action once, after the delay has passed without another <see cref="Invoke"/>. The
-    /// action runs on a thread-pool thread.
+    /// Runs an action once, on a pool thread, after <see cref="Invoke"/> has not been called
+    /// again for the delay.
     /// </summary>
     public class Debouncer
     {
@@ -14,16 +14,12 @@ namespace Soldetia.Shared.Common
 
         public Debouncer(TimeSpan delay, Action action)
         {
-            if (action == null)
-            {
-                throw new ArgumentNullException("action");
-            }
             _delay = delay;
-            _timer = new Timer(_ => action(), null, Timeout.Infinite, Timeout.Infinite);
+            _timer = new Timer(state => action(), null, Timeout.Infinite, Timeout.Infinite);
         }
 
         /// <summary>
-        /// (Re)starts the delay.
+        /// Starts the delay anew.
         /// </summary>
         public void Invoke()
         {
