@@ -14,7 +14,13 @@ namespace Soldetia.Shared.UIConfiguration.Interface
         SelectToolscreenView,       // signals user want to exit to given tool screen-view
         ToggleToolscreenView,       // signals tho toggle to given tool screen-view
         ViewHomeScreen,             // signals host session to show the application's home screen
-        Unknown
+        Unknown,
+        // the fixed machine keys
+        Spannpressure, PreScratch, Hovercraft, CuttingLength, Sawengine, Pressure, TrimmMeasure, Labelprint, Feed, Lasercut,
+        // the user keys
+        Select1, Chose1, Select2, Chose2, Select3, Chose3, Select4, Chose4, Select5, Chose5,
+        Select6, Chose6, Select7, Chose7, Select8, Chose8, Select9, Chose9, Select10, Chose10,
+        Select11, Chose11, Select12, Chose12, Select13, Chose13, Select14, Chose14, Select15, Chose15
     }
 
     /// <summary>
@@ -28,7 +34,15 @@ namespace Soldetia.Shared.UIConfiguration.Interface
         /// </summary>
         Disabled = 0,       // State of a softkey : Disabled = No action will be taken if softkey is pressed
         Toggle = 3,         // State of a softkey : Toggle = Softkey is selectable
-        Selected = 2        // State of a softkey : Selected = Softkey is selected
+        Selected = 2,       // State of a softkey : Selected = Softkey is selected
+        // Number of states a key cycles through; the number is the state count.
+        One = 1,
+        Two = 2,
+        Three = 3,
+        OnOff = One,        // one state bit: the key switches on and off
+        TwoStates = Two,
+        ThreeStates = Three,
+        Push = 4            // a key that is only pressed and holds no state
     }
 
     /// <summary>
