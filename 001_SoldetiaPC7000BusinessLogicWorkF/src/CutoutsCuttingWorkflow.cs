@@ -113,7 +113,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             end = this.WaitForCuttingFinished(this.CurrentPage, (uint)PLCCommandsCutout.IncrementCutCounterEndIgnoreMeasuringJaw, (double)PLCCommandsIncrementCutCounterEndIgnoreMeasuringJaw.Cutout);
             if (!end)
             {
-                element.CutMode = CutMode.Cut;
+                element.CutMode = CutMode.ItemCut;
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow");
             }
         }

@@ -112,7 +112,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             end = this.WaitForCuttingFinished(5, 201, -1);
             if (!end)
             {
-                element.CutMode = CutMode.Cut;
+                element.CutMode = CutMode.ItemCut;
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow");
             }
             // Returns the absolute length as the new position for following cut items.
@@ -135,7 +135,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 end = this.WaitForCuttingFinished(5, 201, -1);
                 if (!end)
                 {
-                    element.CutMode = CutMode.Cut;
+                    element.CutMode = CutMode.ItemCut;
                     NotifyUiFromWorkflow(element, "NotifyUiWorkflow");
                 }
             }

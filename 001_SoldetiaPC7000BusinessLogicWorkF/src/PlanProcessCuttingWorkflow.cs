@@ -151,7 +151,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     WriteValues(16, 124, 0, 1);
                 }
 
-                if (element.CutType == CutType.Remainder) //Restschnitt i.O.
+                if (element.CutType == CutType.Rest) //Restschnitt i.O.
                 {
                     this.SendOutputMessage("Jetzt Letzter Schnitt im Plan mit Restbauteil = TRUE", true);
                     WriteValues(16, 124, 1, 1);

@@ -155,7 +155,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // did not run.
             if (!(cItem is null))
             {
-                cItem.CutMode = CutMode.CuttingFinished;
+                cItem.CutMode = CutMode.FinishedCut;
                 NotifyUiFromWorkflow(cItem, "NotifyUiWorkflow", true);
             }
 

@@ -1309,7 +1309,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 						if (param[0].PassThrough)
 						{
 							// Gleichlauf
-							this.SetScoreAndPlateParams(ParamSelection.ScoringOnCutHeightWithMaxSpeed, false, CutterTyp.Standard, param[0].PassThrough, FeedTyp.FrontLoading);
+							this.SetScoreAndPlateParams(ParamSelection.AP, false, CutterTyp.Standard, param[0].PassThrough, FeedTyp.FrontLoading);
 						}
 
 						if (param[0].PlaceNr == (int)FeedTyp.Warehouse)
@@ -1541,19 +1541,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		{
 			switch (selection)
 			{
-				case Warehouse.Backward:
+				case Warehouse.StopData:
 					this.WriteValues(this.CurrentPage, 145, value ? 1 : 0);
 					break;
-				case Warehouse.Forward:
+				case Warehouse.RemainderBackAfterCut:
 					this.WriteValues(this.CurrentPage, 150, value ? 1 : 0);
 					break;
-				case Warehouse.UnloadToMain:
+				case Warehouse.Active:
 					this.WriteValues(this.CurrentPage, 153, value ? 1 : 0);
 					break;
-				case Warehouse.UnloadToCross:
+				case Warehouse.PlanWithRemainderBack:
 					this.WriteValues(this.CurrentPage, 155, value ? 1 : 0);
 					break;
-				case Warehouse.Unstack:
+				case Warehouse.StateWaitForData:
 					this.WriteValues(this.CurrentPage, 218, value ? 1 : 0);
 					break;
 				default:

@@ -10,7 +10,14 @@ namespace Soldetia.PC7000.Model.Interface.PlanProcessModel
         [System.ComponentModel.Description("Horizontal")]
         Horizontal,
         [System.ComponentModel.Description("Vertical")]
-        Vertical
+        Vertical,
+        // Other spellings of the same three values, used by the plan readers and pages; plan files
+        // store the number, so each stands for None (0), Horizontal (1) or Vertical (2).
+        Keine = None, NoTexture = None, Notexture = None, no = None, ohneMaserung = None, unbekannt = None,
+        Laengs = Horizontal, Laengsmaserung = Horizontal, HorizontalGrain = Horizontal, horizontaleMaserung = Horizontal,
+        oben = Horizontal, Texture = Horizontal, Gerade = Horizontal, Holz = Horizontal, Normal = Horizontal,
+        Quer = Vertical, Querlaengsmaserung = Vertical, VerticalGrain = Vertical, Vertikal = Vertical,
+        unten = Vertical, grainvertical = Vertical
     }
     //Also im Prinzip ein Teil. Allerdings ist in einem Rechteck die
     //Koordinate sowie berechnete Daten enthalten.

@@ -15,6 +15,7 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.UIConfiguration.Interface;
+using SoftkeyState = Soldetia.Shared.UIConfiguration.Interface.SoftkeyState;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Controls;
 using Soldetia.Shared.WPF.Lib.Helpers;
@@ -1387,15 +1388,15 @@ namespace Soldetia.PC7000.WPF.ViewModel
         // A push key is sent as true, followed by a second call that leaves the value to the
         // service default.
         case SoftkeyState.Push:
-          WorkFlowService.SetSoftkeyValues(item.SoftkeyState, item.MarkerNr, true);
-          WorkFlowService.SetSoftkeyValues(item.SoftkeyState, item.MarkerNr);
+          WorkFlowService.SetSoftkeyValues((BusinessLogic.Interface.WorkFlow.SoftkeyState)item.SoftkeyState, item.MarkerNr, true);
+          WorkFlowService.SetSoftkeyValues((BusinessLogic.Interface.WorkFlow.SoftkeyState)item.SoftkeyState, item.MarkerNr);
           break;
         case SoftkeyState.OnOff:
           {
             // The new value is the opposite of the shown state, so a key shown in the first image
             // is switched on.
             var newValue = item.CurrentState == (int)StateImageButton.ImageState.First;
-            WorkFlowService.SetSoftkeyValues(item.SoftkeyState, item.MarkerNr, newValue);
+            WorkFlowService.SetSoftkeyValues((BusinessLogic.Interface.WorkFlow.SoftkeyState)item.SoftkeyState, item.MarkerNr, newValue);
             // While connected, the image changes only when the machine echoes the marker through
             // DoNotification. Offline the image is flipped here, because no echo arrives.
             if (!Connected)
@@ -1425,7 +1426,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
               values[i] = false;
               values[newState] = true;
 
-              WorkFlowService.SetSoftkeyValues(item.SoftkeyState, item.MarkerNr, values[0], values[1], values[2]);
+              WorkFlowService.SetSoftkeyValues((BusinessLogic.Interface.WorkFlow.SoftkeyState)item.SoftkeyState, item.MarkerNr, values[0], values[1], values[2]);
               // Offline, the image advances locally for the same reason as with on/off keys.
               if (!Connected)
               {

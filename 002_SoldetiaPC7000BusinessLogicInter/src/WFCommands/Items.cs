@@ -34,6 +34,72 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
 
         [Description("ProgramCancel")]
         ProgramCancel,
+
+        [Description("Started")]
+        Started,
+
+        [Description("Ready")]
+        Ready,
+
+        [Description("Pending")]
+        Pending,
+
+        [Description("Cutting")]
+        Cutting,
+
+        [Description("Done")]
+        Done,
+
+        [Description("DoneAndNext")]
+        DoneAndNext,
+
+        [Description("LastCut")]
+        LastCut,
+
+        [Description("Aborted")]
+        Aborted,
+
+        [Description("IdleWaiting")]
+        IdleWaiting,
+
+        [Description("RabbetCutting")]
+        RabbetCutting,
+
+        [Description("AutoRemainder")]
+        AutoRemainder,
+
+        [Description("RemainderCut")]
+        RemainderCut,
+
+        [Description("RemainderMeasureCut")]
+        RemainderMeasureCut,
+
+        [Description("LengthAxis")]
+        LengthAxis,
+
+        [Description("CutoutsNumberCountChange")]
+        CutoutsNumberCountChange,
+
+        [Description("SelectItem")]
+        SelectItem,
+
+        [Description("JigSaw")]
+        JigSaw,
+
+        [Description("LabelToSydevan")]
+        LabelToSydevan,
+
+        [Description("PckLayerCutStarted")]
+        PckLayerCutStarted,
+
+        [Description("PckLayerCutfinsihed")]
+        PckLayerCutfinsihed,
+
+        [Description("PckSideCutStarted")]
+        PckSideCutStarted,
+
+        [Description("PckSideCutFinished")]
+        PckSideCutFinished,
     }
     public enum CutType
     {
@@ -51,6 +117,22 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         PreLastCut = 5,
         [Description("LastCutWithScratch")]
         LastCutWithScratch = 6,
+        [Description("Phantom")]
+        Phantom,
+        [Description("RemainderExclusive")]
+        RemainderExclusive,
+        [Description("RemainderNoGoodPart")]
+        RemainderNoGoodPart,
+        [Description("WasteLastItem")]
+        WasteLastItem,
+        [Description("WasteTwoToPlate")]
+        WasteTwoToPlate,
+        [Description("LastFinished")]
+        LastFinished,
+        [Description("LastCutToScoring")]
+        LastCutToScoring,
+        [Description("FinishedAfterCutByLength")]
+        FinishedAfterCutByLength,
     }
     /// <summary>
     /// Marks whether an item sits at the start of the plate, at its end, or in between;
@@ -72,7 +154,17 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         TensionFree=1,
         Program=2,
         ScratchEndProgram=3,
-        ScratchEndSequence=4
+        ScratchEndSequence=4,
+        Activate,
+        ActivateTensionFree,
+        TensionFreeNew,
+        Atmo,
+        NotFinished,
+        FinishedAfterCutByLength,
+        Last,
+        LastFinished,
+        ToScorer,
+        Warehouse
     }
 
     /// <summary>

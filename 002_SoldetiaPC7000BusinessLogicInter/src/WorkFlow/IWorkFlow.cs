@@ -6,7 +6,7 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WorkFlow
     /// Lifecycle of one workflow: Start, then repeated Do calls, then End; Stop ends the run at
     /// once.
     /// </summary>
-    public interface IWorkflow
+    public interface IWorkflow : System.IDisposable
     {
         /// <summary>
         /// Starts the current workflow. Used to initialize the workflow, to maintain a readable structure in this class.

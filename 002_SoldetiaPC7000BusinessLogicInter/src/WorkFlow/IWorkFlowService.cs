@@ -3,6 +3,7 @@ using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
+using TechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 
 namespace Soldetia.PC7000.BusinessLogic.Interface.WorkFlow
 {
@@ -47,7 +48,7 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WorkFlow
         ///                     if more than one button is Checked the groupstate will be undefined/invalid.</param>
         /// <param name="softkeyNr">Unique Name of a bottom Button in a cutting page</param>
         /// <param name="value">IsChecked state for button1 </param>
-        void SetSoftkeyValues(SoftkeyState state, int softkeyNr, bool value, bool value2 = false, bool value3 = false);
+        void SetSoftkeyValues(SoftkeyState state, int softkeyNr, bool value = false, bool value2 = false, bool value3 = false);
 
         void SetTrimMeasure();
         void TrimMeasureValueUpdate();

@@ -248,16 +248,16 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
                     }
                     // Corner cutouts cut in a fixed direction along this axis. The left and right
                     // corners are mirrored again on the X pass below.
-                    CutoutMode cutoutMode = CutoutMode.Origion;
+                    CutoutMode cutoutMode = CutoutMode.None;
                     switch (itemInfo.ItemInfoType)
                     {
                         case ItemInfoType.TopRight:
                         case ItemInfoType.BottomRight:
-                            cutoutMode = rightToLeft ? CutoutMode.RightToLeft : CutoutMode.LeftToRight;
+                            cutoutMode = rightToLeft ? CutoutMode.BeginOfPlate : CutoutMode.EndOfPlate;
                             break;
                         case ItemInfoType.TopLeft:
                         case ItemInfoType.BottomLeft:
-                            cutoutMode = rightToLeft ? CutoutMode.LeftToRight : CutoutMode.RightToLeft;
+                            cutoutMode = rightToLeft ? CutoutMode.EndOfPlate : CutoutMode.BeginOfPlate;
                             break;
                     }
                     double shorter = sawbladeWidth;
@@ -281,16 +281,16 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
                         fromX = toX;
                         toX = tmp;
                     }
-                    cutoutMode = CutoutMode.Origion;
+                    cutoutMode = CutoutMode.None;
                     switch (itemInfo.ItemInfoType)
                     {
                         case ItemInfoType.TopLeft:
                         case ItemInfoType.BottomLeft:
-                            cutoutMode = rightToLeft ? CutoutMode.RightToLeft : CutoutMode.LeftToRight;
+                            cutoutMode = rightToLeft ? CutoutMode.BeginOfPlate : CutoutMode.EndOfPlate;
                             break;
                         case ItemInfoType.TopRight:
                         case ItemInfoType.BottomRight:
-                            cutoutMode = rightToLeft ? CutoutMode.LeftToRight : CutoutMode.RightToLeft;
+                            cutoutMode = rightToLeft ? CutoutMode.EndOfPlate : CutoutMode.BeginOfPlate;
                             break;
                     }
                     shorter = sawbladeWidth;

@@ -1364,7 +1364,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
             if (msg.Notification == "NotifyUiWorkflow")
             {
                 // Markiere aktuellen Schnitt
-                if (msg.Content.CutMode == CutMode.Rabbet)
+                if (msg.Content.CutMode == CutMode.RabbetCutting)
                 {
                     var info = msg.Content.Tag as NutInfo;
                     // The NutInfo travels in Tag. If it is not in the collection, IndexOf gives
@@ -1378,7 +1378,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
                         SelectedItem.Background = ColorsDef.Instance.PomegranateBrush;
                     }
                 }
-                else if (msg.Content.CutMode == CutMode.EndOfCut)
+                else if (msg.Content.CutMode == CutMode.FinishedCut)
                 {
                     if (SelectedItem != null)
                     {

@@ -478,8 +478,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         // warehouse feed available to be enabled later.
                         StackEnabled = false;
                         UseWarehouse = true;
-                        WorkFlowService.SetWarehouseCommand(Warehouse.Request, true);
-                        WorkFlowService.SetWarehouseCommand(Warehouse.WarehouseReady, true);
+                        WorkFlowService.SetWarehouseCommand(Warehouse.Active, true);
+                        WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, true);
                     }
                     else
                     {
@@ -631,7 +631,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var fileName = e.FullPath;
 
             // Any deleted *.ok file in the warehouse folder marks the warehouse as ready again.
-            WorkFlowService.SetWarehouseCommand(Warehouse.WarehouseReady, true);
+            WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, true);
 
             SendOutputMessage("Delete warehouse file: [{0}] to indicate that new plan can be send".FormatWith(fileName),true);
             Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write("Delete warehouse file: [{0}] to indicate that new plan can be send".FormatWith(fileName));

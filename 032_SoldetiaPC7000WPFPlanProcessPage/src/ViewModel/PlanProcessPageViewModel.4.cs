@@ -211,7 +211,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _warehouseRestBack = warehouseData.Count > 2 && warehouseData.ElementAt(2).Content == "rest=rear";
                 if (_warehouseRestBack)
                 {
-                    WorkFlowService.SetWarehouseCommand(Warehouse.RestBack, true);
+                    WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                 }
                  // gehe zur angegeben Plannummer
 
@@ -233,7 +233,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 	       warehouseFile2 = Path.Combine(Path.GetDirectoryName(filename), warehouseFile2);
            FileAccess.RenameFile(filename, warehouseFile2);
 
-           WorkFlowService.SetWarehouseCommand(Warehouse.ResumeRobot, false);
+           WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, false);
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _warehouseRestBack = warehouseData.Count > 2 && warehouseData.ElementAt(2).Content == "rest=rear";
                 if (_warehouseRestBack)
                 {
-                    WorkFlowService.SetWarehouseCommand(Warehouse.RestBack, true);
+                    WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                 }
                 // gehe zur angegeben Plannummer
 
@@ -350,7 +350,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
 
-                WorkFlowService.SetWarehouseCommand(Warehouse.ResumeRobot, false);
+                WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, false);
                 WriteWarehouseOKFile(filename);
             }
             else

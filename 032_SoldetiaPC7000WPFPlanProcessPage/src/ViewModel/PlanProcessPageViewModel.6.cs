@@ -196,13 +196,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // and defaults to true when disabled.
                 if (plan != null && plan.Phasenparameter != null && plan.Phasenparameter.ParamsValid)
                 {
-                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.StripeScoring, 
+                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.AP, 
                                         plan.Phasenparameter.Vorritzer.Enable ? plan.Phasenparameter.Vorritzer.Value : false, 
                                         plan.Phasenparameter.Fraeseart.Value == 1 ? CutterTyp.Facer : CutterTyp.Saw, 
                                         plan.Phasenparameter.Bearbeitung.Enable ? !plan.Phasenparameter.Bearbeitung.Value : true, 
                                         plan.Phasenparameter.Beschickungstyp.Value == 1 ? FeedTyp.AngleFeed : FeedTyp.NormalFeed);
                     
-                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.PlateScoring, 
+                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.AP, 
                                         plan.Phasenparameter.Vorritzer.Enable ? plan.Phasenparameter.Vorritzer.Value : false, 
                                         plan.Phasenparameter.Fraeseart.Value == 1 ? CutterTyp.Facer : CutterTyp.Saw, 
                                         plan.Phasenparameter.Bearbeitung.Enable ? !plan.Phasenparameter.Bearbeitung.Value : true, 
@@ -317,12 +317,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     // The first item is always absolute and placed as the first part. Later items
                     // are relative cuts.
-                    item.CutoutMode = CutoutMode.AlwaysFirstPart;
+                    item.CutoutMode = CutoutMode.BeginOfPlate;
                 }
                 else if (i == p.SchnittList.Count - 1)
                 {
                     item = new CutItem(cut.Mass, null);
-                    item.CutoutMode = CutoutMode.AlwaysLastPart;
+                    item.CutoutMode = CutoutMode.EndOfPlate;
                     
                     // The end-of-plan cut types apply only on the last plan of the workflow. The
                     // finished check overrides the rest check.
@@ -348,7 +348,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 else
                 {
                     item = new CutItem(cut.Mass, null);
-                    item.CutoutMode = CutoutMode.Unknown;
+                    item.CutoutMode = CutoutMode.None;
                     if (cut.ContainsRest)
                     {
                         item.CutType = CutType.Rest;
@@ -361,7 +361,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     if (i == p.SchnittList.Count - 2)
                     {
-                        item.CutType = CutType.Last;
+                        item.CutType = CutType.LastCut;
                     }
                 }
 

@@ -312,9 +312,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     {
                         // The three cross saw axes map in order to FrontPos, LappingPos and T4,
                         // each with its own enabled flag.
-                        WorkFlowService.SetSawAxisData(SawAxisData.FrontPos, Plaene.CrossSawAxisValues.CrossSawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis1Enabled);
-                        WorkFlowService.SetSawAxisData(SawAxisData.LappingPos, Plaene.CrossSawAxisValues.CrossSawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis2Enabled);
-                        WorkFlowService.SetSawAxisData(SawAxisData.T4, Plaene.CrossSawAxisValues.CrossSawAxis3, Plaene.CrossSawAxisValues.CrossSawAxis3Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxisLineal, Plaene.CrossSawAxisValues.CrossSawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis1Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis2Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis3, Plaene.CrossSawAxisValues.CrossSawAxis3Enabled);
                     }
 
                     if(SendNotificationMessageAction<bool>("GetManuelFeedStatus"))

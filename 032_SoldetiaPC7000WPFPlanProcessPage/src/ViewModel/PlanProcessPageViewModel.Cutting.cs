@@ -423,7 +423,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     if (rechteck is MA319 || rechteck is MA419 || rechteck is MA619 || rechteck is MA419Q)
                     {
                         WriteRestRearFile(Plaene.PlanList[_aktplnr].Plattendaten.Materialart, rechteck.Laenge, rechteck.Breite, Stack);
-                        WorkFlowService.SetWarehouseCommand(Warehouse.RestBack, true);
+                        WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                     }
                 }
             }
@@ -577,7 +577,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // A warehouse plan-finished command takes precedence over the finished dialog.
                 if (_warehouseStatusEnable)
                 {
-                    WorkFlowService?.SetWarehouseCommand(Warehouse.PlanFinished, true);
+                    WorkFlowService?.SetWarehouseCommand(Warehouse.StopData, true);
                 }
                 else if (allPlansFinished && !MultiFeedStatusEnable)
                 {

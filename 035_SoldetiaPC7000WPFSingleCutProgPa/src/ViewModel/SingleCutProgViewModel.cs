@@ -1554,7 +1554,7 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 			// sent.
 			if (AxisControlBarViewModel.SawAxisConfigs.IsOneEnabled)
 			{
-				WorkFlowService.SetSawAxisStart(SawAxisData.IsLineal | SawAxisData.IsOne | SawAxisData.IsTwo);
+				WorkFlowService.SetSawAxisStart(SawAxisData.SawAxisLineal | SawAxisData.SawAxis1 | SawAxisData.SawAxis2);
 			}
 
 			string materialName = _techDataEnable ? _currentMaterial : null;
@@ -1993,7 +1993,7 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 		{
 			if (WorkFlowService != null)
 			{
-				WorkFlowService.SetSawAxisData(SawAxisData.IsLineal, value, enable);
+				WorkFlowService.SetSawAxisData(SawAxisData.SawAxisLineal, value, enable);
 			}
 		}
 				
@@ -2001,7 +2001,7 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 		{
 			if (WorkFlowService != null)
 			{
-				WorkFlowService.SetSawAxisData(SawAxisData.IsOne, value, enable);
+				WorkFlowService.SetSawAxisData(SawAxisData.SawAxis1, value, enable);
 			}
 		}
 
@@ -2009,7 +2009,7 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 		{
 			if (WorkFlowService != null)
 			{
-				WorkFlowService.SetSawAxisData(SawAxisData.IsTwo, value, enable);
+				WorkFlowService.SetSawAxisData(SawAxisData.SawAxis2, value, enable);
 			}
 		}
 

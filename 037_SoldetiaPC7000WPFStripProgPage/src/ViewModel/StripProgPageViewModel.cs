@@ -2000,7 +2000,7 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
                 // Only the cut being started is highlighted. A Cutting step clears the highlight,
                 // counts the cut and turns the strip green. The first real cut also ends the
                 // remainder-cut display state.
-                drawingItem.IsSelected = item.CutMode == CutMode.StartCutting;
+                drawingItem.IsSelected = item.CutMode == CutMode.Started;
                 if (item.CutMode == CutMode.Cutting)
                 {
                     NumberOfCuts++;
@@ -2983,7 +2983,7 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
         {
             if (WorkFlowService != null)
             {
-                WorkFlowService.SetSawAxisData(SawAxisData.Lineal, value, enable);
+                WorkFlowService.SetSawAxisData(SawAxisData.SawAxisLineal, value, enable);
             }
         }
 
@@ -2991,7 +2991,7 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
         {
             if (WorkFlowService != null)
             {
-                WorkFlowService.SetSawAxisData(SawAxisData.LinealAxis1, value, enable);
+                WorkFlowService.SetSawAxisData(SawAxisData.SawAxis1, value, enable);
             }
         }
 
@@ -2999,7 +2999,7 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
         {
             if (WorkFlowService != null)
             {
-                WorkFlowService.SetSawAxisData(SawAxisData.PopupAxis2, value, enable);
+                WorkFlowService.SetSawAxisData(SawAxisData.SawAxis2, value, enable);
             }
         }
         #endregion
