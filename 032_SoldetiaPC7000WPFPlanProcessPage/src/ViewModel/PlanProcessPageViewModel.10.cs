@@ -49,8 +49,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             //Compose all Services
             ApplicationServices.ComposeParts(this);
 
-            OptimizationEnable = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetOptimizeStatus.ToString());
-            _postProcessConfigs = SendNotificationMessageAction<PostProcessConfigs>(InformationType.GetPostProcess.ToString());
+            OptimizationEnable = SendNotificationMessageAction<bool>(Notifications.GetOptimizeStatus);
+            _postProcessConfigs = SendNotificationMessageAction<PostProcessConfigs>(Notifications.GetPostProcess);
 
             // This is true only when the post-process settings were returned and at least one
             // discharge option is on. If the settings come back null, no add-on is ever chosen in
@@ -106,14 +106,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 }
             }
 
-            TechDataEnable = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetTechDatabaseStatus.ToString());
+            TechDataEnable = SendNotificationMessageAction<bool>(Notifications.GetTechDatabaseStatus);
             // When tech data is disabled, _techDataConfigs is not assigned here and keeps whatever
             // value it already held.
             if (TechDataEnable)
             {
-                _useTechDataActive = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetTechDataSelection.ToString());
-                _currentMaterial = SendNotificationMessageAction<string>(PcGlobalFunctionType.GetCurrentMaterial.ToString());
-                _techDataConfigs = SendNotificationMessageAction<TechDataConfigs>(InformationType.GetTechData.ToString());
+                _useTechDataActive = SendNotificationMessageAction<bool>(Notifications.GetTechDataSelection);
+                _currentMaterial = SendNotificationMessageAction<string>(Notifications.GetCurrentMaterial);
+                _techDataConfigs = SendNotificationMessageAction<TechDataConfigs>(Notifications.GetTechData);
             }
             else
             {
@@ -123,11 +123,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _currentMaterial = null;
             }
 
-            PostformingEnable = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetPostformingStatus.ToString());
+            PostformingEnable = SendNotificationMessageAction<bool>(Notifications.GetPostformingStatus);
             if (PostformingEnable)
             {
-                _usePostformingDataActive = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetPostformingDataSelection.ToString());
-                _currentPostforming = SendNotificationMessageAction<string>(PcGlobalFunctionType.GetCurrentPostforming.ToString());
+                _usePostformingDataActive = SendNotificationMessageAction<bool>(Notifications.GetPostformingDataSelection);
+                _currentPostforming = SendNotificationMessageAction<string>(Notifications.GetCurrentPostforming);
             }
             else
             {
@@ -137,14 +137,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             _chippingActivated = SendNotificationMessageAction<bool>(InputType.GetChippingEnabled.ToString());
 
-            _planProcessOverviewLayout = SendNotificationMessageAction<LayoutSettings>(InformationType.GetPlanProcessOverviewLayout.ToString());
-            _planProcessDetailLayout = SendNotificationMessageAction<LayoutSettings>(InformationType.GetPlanProcessDetailLayout.ToString());
-            _planProcessVacuumLayout = SendNotificationMessageAction<LayoutSettings>(InformationType.GetPlanProcessVacuumLayout.ToString());
+            _planProcessOverviewLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessOverviewLayout);
+            _planProcessDetailLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessDetailLayout);
+            _planProcessVacuumLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessVacuumLayout);
 
             // The zero-point setting maps to a mirror factor, 1 when set and -1 otherwise. X
             // coordinates are multiplied by it, so the sign decides which side the plan is drawn
             // from.
-            ScaleX = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetCutPlansSetZeroPoint.ToString()) ? 1 : -1;
+            ScaleX = SendNotificationMessageAction<bool>(Notifications.GetCutPlansSetZeroPoint) ? 1 : -1;
 
             _cuttingLengthMax = SendNotificationMessageAction<int>(InputType.GetCuttingLengthMax.ToString());
 
@@ -169,27 +169,27 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             _clamp[13] = SendNotificationMessageAction<int>(InputType.GetKlemmer14.ToString());
             _clamp[14] = SendNotificationMessageAction<int>(InputType.GetKlemmer15.ToString());
             
-            CuttingHeightEnable = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetCuttingHeightController.ToString());
+            CuttingHeightEnable = SendNotificationMessageAction<bool>(Notifications.GetCuttingHeightController);
             ScoringDepth = SendNotificationMessageAction<double>(InputType.GetScoringDepth.ToString());
             SawbladeOverhang = SendNotificationMessageAction<double>(InputType.GetSawbladeOverhang.ToString());
-            SawbladeDiameter = SendNotificationMessageAction<double>(InformationType.GetSawbladeDiameter.ToString());
+            SawbladeDiameter = SendNotificationMessageAction<double>(Notifications.GetSawbladeDiameter);
 
-            TensionFreeImersion = SendNotificationMessageAction<bool>(InformationType.GetTensionfreeType.ToString());
+            TensionFreeImersion = SendNotificationMessageAction<bool>(Notifications.GetTensionfreeType);
 
-            _aktplnr = SendNotificationMessageAction<int>(InformationType.GetPlanIndex.ToString());
-            _planjumping = SendNotificationMessageAction<bool>(InformationType.GetAutomaticJumpToNextPlan.ToString());
+            _aktplnr = SendNotificationMessageAction<int>(Notifications.GetPlanIndex);
+            _planjumping = SendNotificationMessageAction<bool>(Notifications.GetAutomaticJumpToNextPlan);
 
-            _scannerEnable = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetBarcodeScannerAvailable.ToString()); 
+            _scannerEnable = SendNotificationMessageAction<bool>(Notifications.GetBarcodeScannerAvailable); 
             // The integer is cast straight to the enum with no range check. An unknown value
             // passes through as an undefined enum member.
-            _printCountType = (PrintCount)SendNotificationMessageAction<int>(InformationType.GetLabelPrintCount.ToString());
+            _printCountType = (PrintCount)SendNotificationMessageAction<int>(Notifications.GetLabelPrintCount);
 
-            _automaticTurnTableStatus = SendNotificationMessageAction<bool>(PcGlobalFunctionType.GetAutomaticTurnTableStatus.ToString());
+            _automaticTurnTableStatus = SendNotificationMessageAction<bool>(Notifications.GetAutomaticTurnTableStatus);
 
             _vacuumFeedPlaceCount = SendNotificationMessageAction<int>(InputType.GetVacuumFeedPlaceCount.ToString());
 
             // This is also an unchecked cast from int to enum.
-            _printTimeType = (PrintTime)SendNotificationMessageAction<int>(InformationType.GetLablePrintTime.ToString());
+            _printTimeType = (PrintTime)SendNotificationMessageAction<int>(Notifications.GetLabelPrintTime);
 
             // This is also an unchecked cast from int to enum.
             _showErrorType = (ShowErrorType)SendNotificationMessageAction<int>(InputType.GetShowErrorMsgType.ToString());

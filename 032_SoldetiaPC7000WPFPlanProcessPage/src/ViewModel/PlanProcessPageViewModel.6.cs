@@ -799,7 +799,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             // A feed already waiting to check its position is released. Further
                             // vacuum feed commands are then disabled until CanVacuumFeedProcessed
                             // is set again.
-                            if (_feedController.CurrentState(0) == PackStationState.CheckingFeedPosition)
+                            if (_feedController.CurrentState(0) == BaseWorkItem.State.WaitForFeed)
                             {
                                 _feedController.WaitForFeed(0);
                                 CanVacuumFeedProcessed = false;
