@@ -1,6 +1,5 @@
 using System;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
-using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Driver.Interface;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow

@@ -1,4 +1,3 @@
-using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Properties;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
-using Soldetia.PC7000.Service.Interface.OptimizationComponents;
 using Rect = Soldetia.PC7000.Service.Interface.OptimizationComponents.Rect;
 
 namespace Soldetia.PC7000.Service

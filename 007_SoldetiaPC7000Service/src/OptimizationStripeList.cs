@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Soldetia.PC7000.Service.Interface.OptimizationComponents;
 
 namespace Soldetia.PC7000.Service
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
-using Soldetia.PC7000.Service.NestingService;
 
 namespace Soldetia.PC7000.Service
 {

@@ -9,7 +9,6 @@ namespace Soldetia.PC7000.Service
     using System.Text;
     using System.Windows;
 
-    using Soldetia.PC7000.Model;
     using Soldetia.PC7000.Model.Interface.PlanProcessModel;
     using Soldetia.PC7000.Model.PlanProcessModel;
     using Soldetia.PC7000.Model.PlanProcessModel.Allgemein;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
-using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.WPF.Dialogs.Dialogs;
 using Soldetia.PC7000.WPF.Dialogs.ViewModel;

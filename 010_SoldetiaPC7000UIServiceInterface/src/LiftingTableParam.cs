@@ -1,6 +1,5 @@
 namespace Soldetia.PC7000.UIService.Interface
 {
-    using Soldetia.PC7000.Service.Interface;
 
     /// <summary>
     /// Contains the metadata required to set up a feeder dialog.

@@ -4,8 +4,6 @@ using System.ComponentModel.Composition;
 
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 
-using Soldetia.PC7000.UIService.Interface;
-using Soldetia.PC7000.WPF.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.DynamicProperties;

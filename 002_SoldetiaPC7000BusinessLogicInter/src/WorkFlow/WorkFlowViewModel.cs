@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Dynamic;
-using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Common.Extensions;

@@ -1,4 +1,3 @@
-using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common.Factory;
 using Soldetia.Shared.Common.Extensions;
 using FileHelpers;

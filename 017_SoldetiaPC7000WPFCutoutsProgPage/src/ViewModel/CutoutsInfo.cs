@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Soldetia.PC7000.BusinessLogic.Interface;
 
 namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
 {

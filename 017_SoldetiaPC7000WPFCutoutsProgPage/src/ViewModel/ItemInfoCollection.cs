@@ -9,9 +9,7 @@ using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.WPF.Localization;
-using Soldetia.PC7000.BusinessLogic.Interface;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
-using Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel;
 
 namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
 {

@@ -13,14 +13,9 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 	using System.Windows;
 	using System.Windows.Input;
     using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-    using Soldetia.PC7000.Model;
-	using Soldetia.PC7000.Model.Interface.PlanProcessModel;
-	using Soldetia.PC7000.Model.PlanProcessModel;
 	using Soldetia.PC7000.Model.PlanProcessModel.Allgemein;
 	using Soldetia.PC7000.Service;
-	using Soldetia.PC7000.Service.Interface;
 	using Soldetia.PC7000.Service.Interface.OptimizationComponents;
-	using Soldetia.PC7000.UIService.Interface;
 	using Soldetia.PC7000.WPF.ViewModel;
 	using Soldetia.Shared.Common;
 	using Soldetia.Shared.Common.Composition;

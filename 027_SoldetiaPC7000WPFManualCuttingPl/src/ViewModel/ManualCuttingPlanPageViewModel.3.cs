@@ -13,9 +13,7 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.Interfaces.IO;
-using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.WPF.Lib.Event;
-using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.WPF.ViewModel;
 
 namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-using Soldetia.PC7000.Model;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel.Allgemein;
 using Soldetia.PC7000.Service;

@@ -11,10 +11,6 @@ using Soldetia.PC7000.AddOn.Interface;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Service.Interface;
-using Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
-using Soldetia.PC7000.Service.Interface.TrimmingService;
-using Soldetia.PC7000.UIService.Interface.Services;
-using Soldetia.PC7000.WPF.Controls.Messaging;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.DynamicProperties;
@@ -32,7 +28,6 @@ using Soldetia.Shared.WPF.Lib.Logging;
 using Soldetia.Shared.WPF.Lib.Messaging;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using Soldetia.PC7000.AddOn.Interface.Messaging;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {

@@ -1,16 +1,6 @@
-using Soldetia.PC7000.AddOn.Interface;
-using Soldetia.PC7000.BusinessLogic.Interface;
-using Soldetia.PC7000.EventArgs.Interface;
-using Soldetia.PC7000.Model.Interface;
 using Soldetia.PC7000.Service;
 using Soldetia.PC7000.Service.Interface;
-using Soldetia.PC7000.Service.Interface.Enums;
 using Soldetia.PC7000.UIService.Interface;
-using Soldetia.PC7000.WPF.Controls.DynamicControls.Diagram;
-using Soldetia.PC7000.WPF.Controls.Lib;
-using Soldetia.PC7000.WPF.Controls.Lib.ViewModels;
-using Soldetia.PC7000.WPF.PlanProcessPage.View;
-using Soldetia.PC7000.WPF.Workflow.Lib.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.HashAlgorithm;

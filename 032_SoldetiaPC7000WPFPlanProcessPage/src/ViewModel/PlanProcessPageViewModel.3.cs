@@ -6,16 +6,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using System.IO;
     using System.Linq;
     using System.Windows;
-    using Soldetia.PC7000.AddOn.Interface;
-    using Soldetia.PC7000.BusinessLogic.Interface;
     using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-    using Soldetia.PC7000.Model.Interface.MachineModel;
     using Soldetia.PC7000.Model.Interface.PlanProcessModel;
-    using Soldetia.PC7000.Service;
     using Soldetia.PC7000.Service.Interface;
-    using Soldetia.PC7000.UIService.Interface;
-    using Soldetia.PC7000.WPF.Controls;
-    using Soldetia.PC7000.WPF.PlanProcessPage.Views;
     using Soldetia.Shared.Common;
     using Soldetia.Shared.Common.DynamicProperties;
     using Soldetia.Shared.Common.Extensions;

@@ -1,8 +1,6 @@
 #region usings
 
-using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
-using Soldetia.PC7000.WPF.PlanProcessPage.Model.ExternalSystem;
 using Soldetia.Shared.Drawings.DrawItems;
 using GalaSoft.MvvmLight.Messaging;
 using Soldetia.Shared.WPF.Lib.Command;
@@ -10,12 +8,10 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using System;
 using System.Linq;
 using System.Text;
-using Soldetia.PC7000.Model.Interface;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.UIService.Interface;
 using System.Windows.Controls;
 using System.Windows;
-using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Controls.Notifications;

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Threading;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-using Soldetia.PC7000.BusinessLogic.Interface.TCPPhaseControl;
-using Soldetia.PC7000.BusinessLogic.Interface.OuterPhaseControl;
 using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Service.Interface;
@@ -28,7 +26,6 @@ using Soldetia.PC7000.Model.PlanProcessModel;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Threading;
 using Neodynamic.SDK.ThermalLabel;
-using Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Controls.SettingsTabPageElements;
 using Soldetia.Shared.WPF.Lib.Localization.Commands;
@@ -38,8 +35,6 @@ using Soldetia.Shared.WPF.Lib.Diagnostics.Localization;
 using Soldetia.Shared.WPF.Lib.Extensions;
 using Soldetia.Shared.WPF.Lib.Messages.MessageBoxes;
 using Soldetia.Shared.WPF.ViewModel;
-using Soldetia.PC7000.Service.Interface.PostformingDataBaseModel;
-using Soldetia.PC7000.WPF.Controls;
 using Soldetia.PC7000.AddOn.Interface;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel

@@ -19,14 +19,9 @@ using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 
-using Soldetia.PC7000.Model;
-using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Service.Interface;
-using Soldetia.PC7000.UIService.Interface;
-using Soldetia.PC7000.AddOn.Interface;
-using Soldetia.PC7000.Service;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Localization;
 

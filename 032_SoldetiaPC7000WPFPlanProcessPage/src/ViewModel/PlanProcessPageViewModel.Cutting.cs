@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common;

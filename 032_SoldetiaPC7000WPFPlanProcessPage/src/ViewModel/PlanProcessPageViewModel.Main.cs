@@ -1,6 +1,4 @@
-using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
-using Soldetia.PC7000.Service;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;

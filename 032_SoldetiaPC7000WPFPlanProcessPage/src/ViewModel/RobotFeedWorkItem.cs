@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using Soldetia.Shared.WPF.ViewModel;
 using Soldetia.Shared.Common.Extensions;
-using Soldetia.PC7000.Model.Interface;
-using Soldetia.PC7000.BusinessLogic.Interface;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.Shared.Common;

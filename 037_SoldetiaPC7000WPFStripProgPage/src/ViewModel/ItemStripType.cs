@@ -1,4 +1,3 @@
-using Soldetia.PC7000.WPF.StripProgPage.Resources;
 using System.ComponentModel;
 
 namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel

@@ -16,7 +16,6 @@ using Neodynamic.SDK.Printing;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Soldetia.PC7000.BusinessLogic.Interface;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Service.Interface;
