@@ -1,6 +1,5 @@
 using System;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
-using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Driver.Interface;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
@@ -155,7 +154,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // did not run.
             if (!(cItem is null))
             {
-                cItem.CutMode = CutMode.CuttingFinished;
+                cItem.CutMode = CutMode.FinishedCut;
                 NotifyUiFromWorkflow(cItem, "NotifyUiWorkflow", true);
             }
 

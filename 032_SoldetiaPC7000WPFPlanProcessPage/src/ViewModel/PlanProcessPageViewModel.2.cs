@@ -11,10 +11,8 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-using Soldetia.PC7000.Model;
 using Soldetia.PC7000.Service;
 using Soldetia.PC7000.Service.Interface;
-using Soldetia.PC7000.UIService.Interface;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.IO;
@@ -478,8 +476,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         // warehouse feed available to be enabled later.
                         StackEnabled = false;
                         UseWarehouse = true;
-                        WorkFlowService.SetWarehouseCommand(Warehouse.Request, true);
-                        WorkFlowService.SetWarehouseCommand(Warehouse.WarehouseReady, true);
+                        WorkFlowService.SetWarehouseCommand(Warehouse.Active, true);
+                        WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, true);
                     }
                     else
                     {
@@ -631,7 +629,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var fileName = e.FullPath;
 
             // Any deleted *.ok file in the warehouse folder marks the warehouse as ready again.
-            WorkFlowService.SetWarehouseCommand(Warehouse.WarehouseReady, true);
+            WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, true);
 
             SendOutputMessage("Delete warehouse file: [{0}] to indicate that new plan can be send".FormatWith(fileName),true);
             Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write("Delete warehouse file: [{0}] to indicate that new plan can be send".FormatWith(fileName));

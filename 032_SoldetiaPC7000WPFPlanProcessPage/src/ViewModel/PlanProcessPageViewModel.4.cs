@@ -11,15 +11,12 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Soldetia.PC7000.BusinessLogic.Interface;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
-using Soldetia.PC7000.Service;
 using Soldetia.PC7000.Service.Components;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.UIService.Interface;
-using Soldetia.PC7000.WPF.Controls;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Common.Extensions;
@@ -211,7 +208,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _warehouseRestBack = warehouseData.Count > 2 && warehouseData.ElementAt(2).Content == "rest=rear";
                 if (_warehouseRestBack)
                 {
-                    WorkFlowService.SetWarehouseCommand(Warehouse.RestBack, true);
+                    WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                 }
                  // gehe zur angegeben Plannummer
 
@@ -233,7 +230,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 	       warehouseFile2 = Path.Combine(Path.GetDirectoryName(filename), warehouseFile2);
            FileAccess.RenameFile(filename, warehouseFile2);
 
-           WorkFlowService.SetWarehouseCommand(Warehouse.ResumeRobot, false);
+           WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, false);
         }
 
         /// <summary>
@@ -337,7 +334,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _warehouseRestBack = warehouseData.Count > 2 && warehouseData.ElementAt(2).Content == "rest=rear";
                 if (_warehouseRestBack)
                 {
-                    WorkFlowService.SetWarehouseCommand(Warehouse.RestBack, true);
+                    WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                 }
                 // gehe zur angegeben Plannummer
 
@@ -350,7 +347,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
 
-                WorkFlowService.SetWarehouseCommand(Warehouse.ResumeRobot, false);
+                WorkFlowService.SetWarehouseCommand(Warehouse.StateWaitForData, false);
                 WriteWarehouseOKFile(filename);
             }
             else

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Threading;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
-using Soldetia.PC7000.BusinessLogic.Interface.TCPPhaseControl;
-using Soldetia.PC7000.BusinessLogic.Interface.OuterPhaseControl;
 using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Service.Interface;
@@ -28,7 +26,6 @@ using Soldetia.PC7000.Model.PlanProcessModel;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Threading;
 using Neodynamic.SDK.ThermalLabel;
-using Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Controls.SettingsTabPageElements;
 using Soldetia.Shared.WPF.Lib.Localization.Commands;
@@ -38,8 +35,6 @@ using Soldetia.Shared.WPF.Lib.Diagnostics.Localization;
 using Soldetia.Shared.WPF.Lib.Extensions;
 using Soldetia.Shared.WPF.Lib.Messages.MessageBoxes;
 using Soldetia.Shared.WPF.ViewModel;
-using Soldetia.PC7000.Service.Interface.PostformingDataBaseModel;
-using Soldetia.PC7000.WPF.Controls;
 using Soldetia.PC7000.AddOn.Interface;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
@@ -196,13 +191,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // and defaults to true when disabled.
                 if (plan != null && plan.Phasenparameter != null && plan.Phasenparameter.ParamsValid)
                 {
-                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.StripeScoring, 
+                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.AP, 
                                         plan.Phasenparameter.Vorritzer.Enable ? plan.Phasenparameter.Vorritzer.Value : false, 
                                         plan.Phasenparameter.Fraeseart.Value == 1 ? CutterTyp.Facer : CutterTyp.Saw, 
                                         plan.Phasenparameter.Bearbeitung.Enable ? !plan.Phasenparameter.Bearbeitung.Value : true, 
                                         plan.Phasenparameter.Beschickungstyp.Value == 1 ? FeedTyp.AngleFeed : FeedTyp.NormalFeed);
                     
-                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.PlateScoring, 
+                    WorkFlowService.SetScoreAndPlateParams(ParamSelection.AP, 
                                         plan.Phasenparameter.Vorritzer.Enable ? plan.Phasenparameter.Vorritzer.Value : false, 
                                         plan.Phasenparameter.Fraeseart.Value == 1 ? CutterTyp.Facer : CutterTyp.Saw, 
                                         plan.Phasenparameter.Bearbeitung.Enable ? !plan.Phasenparameter.Bearbeitung.Value : true, 
@@ -317,12 +312,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     // The first item is always absolute and placed as the first part. Later items
                     // are relative cuts.
-                    item.CutoutMode = CutoutMode.AlwaysFirstPart;
+                    item.CutoutMode = CutoutMode.BeginOfPlate;
                 }
                 else if (i == p.SchnittList.Count - 1)
                 {
                     item = new CutItem(cut.Mass, null);
-                    item.CutoutMode = CutoutMode.AlwaysLastPart;
+                    item.CutoutMode = CutoutMode.EndOfPlate;
                     
                     // The end-of-plan cut types apply only on the last plan of the workflow. The
                     // finished check overrides the rest check.
@@ -348,7 +343,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 else
                 {
                     item = new CutItem(cut.Mass, null);
-                    item.CutoutMode = CutoutMode.Unknown;
+                    item.CutoutMode = CutoutMode.None;
                     if (cut.ContainsRest)
                     {
                         item.CutType = CutType.Rest;
@@ -361,7 +356,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     if (i == p.SchnittList.Count - 2)
                     {
-                        item.CutType = CutType.Last;
+                        item.CutType = CutType.LastCut;
                     }
                 }
 
@@ -799,7 +794,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             // A feed already waiting to check its position is released. Further
                             // vacuum feed commands are then disabled until CanVacuumFeedProcessed
                             // is set again.
-                            if (_feedController.CurrentState(0) == PackStationState.CheckingFeedPosition)
+                            if (_feedController.CurrentState(0) == BaseWorkItem.State.WaitForFeed)
                             {
                                 _feedController.WaitForFeed(0);
                                 CanVacuumFeedProcessed = false;

@@ -19,14 +19,9 @@ using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 
-using Soldetia.PC7000.Model;
-using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Service.Interface;
-using Soldetia.PC7000.UIService.Interface;
-using Soldetia.PC7000.AddOn.Interface;
-using Soldetia.PC7000.Service;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Localization;
 
@@ -312,9 +307,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     {
                         // The three cross saw axes map in order to FrontPos, LappingPos and T4,
                         // each with its own enabled flag.
-                        WorkFlowService.SetSawAxisData(SawAxisData.FrontPos, Plaene.CrossSawAxisValues.CrossSawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis1Enabled);
-                        WorkFlowService.SetSawAxisData(SawAxisData.LappingPos, Plaene.CrossSawAxisValues.CrossSawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis2Enabled);
-                        WorkFlowService.SetSawAxisData(SawAxisData.T4, Plaene.CrossSawAxisValues.CrossSawAxis3, Plaene.CrossSawAxisValues.CrossSawAxis3Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxisLineal, Plaene.CrossSawAxisValues.CrossSawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis1Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxis1, Plaene.CrossSawAxisValues.CrossSawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis2Enabled);
+                        WorkFlowService.SetSawAxisData(SawAxisData.SawAxis2, Plaene.CrossSawAxisValues.CrossSawAxis3, Plaene.CrossSawAxisValues.CrossSawAxis3Enabled);
                     }
 
                     if(SendNotificationMessageAction<bool>("GetManuelFeedStatus"))
