@@ -18,12 +18,32 @@ public enum ItemType
 	Text,
 	[Description("Arrow")]
 	Arrow,
-	[Description("Rect")]
-	Rect,
+	[Description("Rectangle")]
+	Rectangle,
 	[Description("Ellipse")]
 	Ellipse,
 	[Description("Polygon")]
 	Polygon,
 	[Description("Pointer")]
-	Pointer
+	Pointer,
+	[Description("Line")]
+	Line,
+	[Description("LineElement")]
+	LineElement,
+	[Description("SquareRuler")]
+	SquareRuler,
+	[Description("CutoutSaw")]
+	CutoutSaw,
+	[Description("CutoutInfo")]
+	CutoutInfo,
+	[Description("ProductionArea")]
+	ProductionArea,
+	[Description("ProductionPlate")]
+	ProductionPlate,
+	[Description("Saw")]
+	Saw,
+	[Description("RemainingPiece")]
+	RemainingPiece,
+	[Description("CuttingPiece")]
+	CuttingPiece
 }

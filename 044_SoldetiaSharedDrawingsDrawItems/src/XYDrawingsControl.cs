@@ -45,9 +45,9 @@ namespace Soldetia.Shared.Drawings.DrawItems
         public static readonly DependencyProperty BorderVisibilityProperty =
             DependencyProperty.Register("BorderVisibility", typeof(Visibility), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(Visibility.Hidden, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty MeasureInfoXProperty =
-            DependencyProperty.Register("MeasureInfoX", typeof(Items.MeasureInfo), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(new Items.MeasureInfo(Items.DisplayUnit.Mm, 7000, 1000, Items.Division.Cm, FlowDirection.LeftToRight, 0), FrameworkPropertyMetadataOptions.AffectsRender));
+            DependencyProperty.Register("MeasureInfoX", typeof(Items.MeasureInfo), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(new Items.MeasureInfo(Items.DisplayUnit.Millimeter, 7000, 1000, Items.Division.Metric, FlowDirection.LeftToRight, 0), FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty MeasureInfoYProperty =
-            DependencyProperty.Register("MeasureInfoY", typeof(Items.MeasureInfo), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(new Items.MeasureInfo(Items.DisplayUnit.Mm, 40, 10, Items.Division.Cm, FlowDirection.LeftToRight, 0), FrameworkPropertyMetadataOptions.AffectsRender));
+            DependencyProperty.Register("MeasureInfoY", typeof(Items.MeasureInfo), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(new Items.MeasureInfo(Items.DisplayUnit.Millimeter, 40, 10, Items.Division.Metric, FlowDirection.LeftToRight, 0), FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty ChipPointProperty =
             DependencyProperty.Register("ChipPoint", typeof(Point), typeof(XYDrawingsControl), new FrameworkPropertyMetadata(new Point(0,0), FrameworkPropertyMetadataOptions.AffectsRender));
         /// <summary>

@@ -440,7 +440,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
             {
                 _selectImageIndex = value;
                 ScaleX = value == 0 ? 1 : -1;
-                Marks = value == 0 ? MarksLocation.Top : MarksLocation.Bottom;
+                Marks = value == 0 ? MarksLocation.Up : MarksLocation.Down;
                 _elementCuttingLine.ArrowheadEnd = SawBladeScaleX.Equals(-1) && value == 0 ? "Start" : "End";
                 _elementCuttingLine.TextScaleX = value == 0 ? 1 : -1;
                 _elementArea.SizerTextScaleX = value == 0 ? 1 : -1;
@@ -706,7 +706,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
             var mm = MeasureUnit.Type == MeasureUnitType.Metric;
             PhysicalLength = SendNotificationMessageAction<double>("GetTableWidth");
 
-            MeasureInfoY = new MeasureInfo(mm ? DisplayUnit.Milimeter : DisplayUnit.Inch, PhysicalLength > 0 ? PhysicalLength : 5000, 1000, mm ? Division.Metric : Division.Imperial);
+            MeasureInfoY = new MeasureInfo(mm ? DisplayUnit.Millimeter : DisplayUnit.Inch, PhysicalLength > 0 ? PhysicalLength : 5000, 1000, mm ? Division.Metric : Division.Imperial);
             _currentMaterial = SendNotificationMessageAction<string>("GetCurrentMaterial");
 
             TechDataEnable = SendNotificationMessageAction<bool>("GetTechDatabaseStatus");
@@ -794,7 +794,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
             var area = Math.Max(AreaSize.Width, AreaSize.Height);
 
             var mm = MeasureUnit.Type == MeasureUnitType.Metric;
-            MeasureInfoY = new MeasureInfo(mm ? DisplayUnit.Milimeter : DisplayUnit.Inch, area, 100, mm ? Division.Metric : Division.Imperial);
+            MeasureInfoY = new MeasureInfo(mm ? DisplayUnit.Millimeter : DisplayUnit.Inch, area, 100, mm ? Division.Metric : Division.Imperial);
 
             if (_drawingsViewModel.PhysicalPosition.Height > 0)
             {

@@ -1150,10 +1150,10 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
 
             // With no table width configured, the X range defaults to 5000.
             MeasureInfoX = new MeasureInfo(whUnit ? DisplayUnit.Millimeter : DisplayUnit.ThousandthInch, tableWidth > 0 ? tableWidth : 5000.0, 1000.0,
-                    whUnit ? Division.Decimal : Division.Fractions, FlowDirection.RightToLeft);
+                    whUnit ? Division.Metric : Division.Imperial, FlowDirection.RightToLeft);
 
             MeasureInfoY = new MeasureInfo(whUnit ? DisplayUnit.Millimeter : DisplayUnit.ThousandthInch, 80.0, 10.0,
-                    whUnit ? Division.Decimal : Division.Fractions);
+                    whUnit ? Division.Metric : Division.Imperial);
             PhysicalLength = tableWidth;
             PhysicalWidth = 80;
             ChipPoint = new Point(0, 0);

@@ -575,7 +575,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         private DrawingPropertiesViewModel dpm(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
         {
-            var newelement = new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rect), new Rect(
+            var newelement = new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rectangle), new Rect(
                 x,
                 y,
                 width,

@@ -1276,7 +1276,7 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 				PhysicalLength = (PhysicalLength > 0) ? PhysicalLength : 5000,
 				Dimension = DisplayUnit.M,
 				Divisor = 1000,
-				Divides = isMetric ? Division.normal : Division.Imperial,
+				Divides = isMetric ? Division.Metric : Division.Imperial,
 				InchNumerator = Shared.Drawings.DrawItems.Items.InchNumerator.One,
 				FlowDirection = FlowDirection.LeftToRight
 			};

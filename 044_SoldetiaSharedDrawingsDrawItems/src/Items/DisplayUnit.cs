@@ -14,7 +14,7 @@ public enum DisplayUnit
 	[Description( "μm" )]
 	Um,
 	[Description( "mm" )]
-	Mm,
+	Millimeter,
 	[Description( "cm" )]
 	Cm,
 	[Description( "m" )]
@@ -22,7 +22,7 @@ public enum DisplayUnit
 	[Description( "μinch" )]
 	UInch,
 	[Description( "minch" )]
-	MInch,
+	ThousandthInch,
 	[Description( "inch" )]
 	Inch
 }

@@ -5,6 +5,6 @@ namespace Soldetia.Shared.Drawings.DrawItems.Items;
 /// </summary>
 public enum Division
 {
-	Cm,
-	Inch
+	Metric,
+	Imperial
 } ;

@@ -37,11 +37,21 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
             {ItemType.MeasureArea, 1},
             {ItemType.MeasureEllipse, 1},
             {ItemType.MeasureDistance, 1},
-            {ItemType.Rect, 1},
+            {ItemType.Rectangle, 1},
             {ItemType.Ellipse, 1},
             {ItemType.Text, 1},
             {ItemType.Arrow, 1},
-            {ItemType.Polygon, 1}
+            {ItemType.Polygon, 1},
+            {ItemType.Line, 1},
+            {ItemType.LineElement, 1},
+            {ItemType.SquareRuler, 1},
+            {ItemType.CutoutSaw, 1},
+            {ItemType.CutoutInfo, 1},
+            {ItemType.ProductionArea, 1},
+            {ItemType.ProductionPlate, 1},
+            {ItemType.Saw, 1},
+            {ItemType.RemainingPiece, 1},
+            {ItemType.CuttingPiece, 1}
         };
 
         /// <summary>
@@ -53,7 +63,7 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
             {ItemType.MeasureArea, new Size(65.0, 65.0)},
             {ItemType.MeasureEllipse, new Size(65.0, 65.0)},
             {ItemType.MeasureDistance, new Size(65.0, 40.0)},
-            {ItemType.Rect, new Size(65.0, 65.0)},
+            {ItemType.Rectangle, new Size(65.0, 65.0)},
             {ItemType.Ellipse, new Size(65.0, 65.0)},
             {ItemType.Text, new Size(130.0, 35.0)},
             {ItemType.Arrow, new Size(65.0, 15.0)},
@@ -182,14 +192,8 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
         /// </summary>
         public void ResetNumberForDrawingType()
         {
-            DrawingTypeCounters[ItemType.MeasureArea] = 1;
-            DrawingTypeCounters[ItemType.MeasureEllipse] = 1;
-            DrawingTypeCounters[ItemType.MeasureDistance] = 1;
-            DrawingTypeCounters[ItemType.Rect] = 1;
-            DrawingTypeCounters[ItemType.Ellipse] = 1;
-            DrawingTypeCounters[ItemType.Text] = 1;
-            DrawingTypeCounters[ItemType.Arrow] = 1;
-            DrawingTypeCounters[ItemType.Polygon] = 1;
+            foreach (var type in DrawingTypeCounters.Keys.ToList())
+                DrawingTypeCounters[type] = 1;
         }
 
         private static int GetNumberForDrawingType(string drawingType)

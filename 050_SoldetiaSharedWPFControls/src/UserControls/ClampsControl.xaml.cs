@@ -159,7 +159,7 @@ namespace Soldetia.Shared.WPF.Controls.UserControls
             var clamps = new Collection<double> {100, 260, 420, 580, 740, 900};
 
             DrawingPropertiesViewModel objectToDraw =
-                new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rect),
+                new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rectangle),
                     new Rect(0, 0, 1000, _lockedVal / 4.0))
                 {
                     Background = new SolidColorBrush(SliderColor),
@@ -178,7 +178,7 @@ namespace Soldetia.Shared.WPF.Controls.UserControls
             foreach (var clamp in clamps)
             {
                 objectToDraw =
-                    new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rect),
+                    new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rectangle),
                         new Rect(clamp, 10, 25, Locked ? _lockedVal : _unlockedVal))
                     {
                         Background = new SolidColorBrush(
