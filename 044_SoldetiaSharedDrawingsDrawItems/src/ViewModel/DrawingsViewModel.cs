@@ -284,6 +284,7 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
                 di.SetBinding(dpvm);
 
                 _drawingElements.Add(di);
+                _canvas?.Children.Add(di);
             }
 
             return di;
@@ -299,6 +300,7 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
                 if (di != null && Equals(di.Tag, dpvm))
                 {
                     _drawingElements.Remove(di);
+                    _canvas?.Children.Remove(di);
                 }
             }
         }
@@ -406,6 +408,8 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
 
             if (NotifyCollectionChangedAction.Reset == args.Action)
             {
+                foreach (var element in _drawingElements)
+                    _canvas?.Children.Remove(element);
                 _drawingElements.Clear();
             }
         }

@@ -1,0 +1,9 @@
+namespace Soldetia.Shared.Drawings.DrawItems.Items;
+
+/// <summary>
+/// Numerator of the inch fractions a ruler labels.
+/// </summary>
+public enum InchNumerator
+{
+	One
+}
