@@ -6,9 +6,9 @@ namespace Soldetia.Shared.Drawings.DrawItems
 {
     /// <summary>
     /// A rectangle filled with Background and outlined with Stroke. Without child content it shows
-    /// its Description in the middle while ShowText is set; while ShowSizer is set it marks its
-    /// width along the top (if SizerXVisible) and its height along the left side, in the shape's
-    /// measure unit.
+    /// its Description in the middle while ShowText is set; while ShowSizer is set (and
+    /// ShowSizeAdorner is not) it marks its width along the top (if SizerXVisible) and its height
+    /// along the left side, in the shape's measure unit.
     /// </summary>
     public class DrawingRectContent : DrawingBaseContent
     {
@@ -17,7 +17,8 @@ namespace Soldetia.Shared.Drawings.DrawItems
                 new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
 
         /// <summary>
-        /// Shows the size labels even while ShowSizer is off (measure contents set it).
+        /// Set when the measure decorator shows the sizes beside the item (measure contents), so
+        /// the content leaves them out.
         /// </summary>
         public bool ShowSizeAdorner
         {
@@ -42,7 +43,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
                 DrawText(dc, CreateText(Properties.Description), new Point(bounds.Width / 2, bounds.Height / 2), Properties.TextScaleX);
             }
 
-            if (Properties.ShowSizer || ShowSizeAdorner)
+            if (Properties.ShowSizer && !ShowSizeAdorner)
             {
                 RenderSizes(dc, bounds);
             }

@@ -29,7 +29,6 @@ using Soldetia.PC7000.WPF.ViewModel.MvvmManualModelView;
 using Soldetia.PC7000.WPF.ViewModel.Visability;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Drawings.DrawItems;
-using Soldetia.Shared.Drawings.DrawItems.Controller;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.Interfaces.StateManagement;
 using Soldetia.Shared.Localization;

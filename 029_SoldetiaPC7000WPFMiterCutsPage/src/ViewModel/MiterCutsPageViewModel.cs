@@ -441,7 +441,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
                 _selectImageIndex = value;
                 ScaleX = value == 0 ? 1 : -1;
                 Marks = value == 0 ? MarksLocation.Up : MarksLocation.Down;
-                _elementCuttingLine.ArrowheadEnd = SawBladeScaleX.Equals(-1) && value == 0 ? "Start" : "End";
+                _elementCuttingLine.ArrowheadEnd = SawBladeScaleX.Equals(-1) && value == 0 ? ArrowheadEndEnum.Start : ArrowheadEndEnum.End;
                 _elementCuttingLine.TextScaleX = value == 0 ? 1 : -1;
                 _elementArea.SizerTextScaleX = value == 0 ? 1 : -1;
                 OnPropertyChanged();

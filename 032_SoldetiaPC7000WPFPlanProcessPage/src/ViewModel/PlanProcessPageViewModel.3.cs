@@ -20,8 +20,6 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using Soldetia.Shared.Common.DynamicProperties;
     using Soldetia.Shared.Common.Extensions;
     using Soldetia.Shared.Common.IO;
-    using Soldetia.Shared.Drawings.DrawItems.Model.Interface;
-    using Soldetia.Shared.Drawings.DrawItems.View;
     using Soldetia.Shared.Drawings.DrawItems.ViewModel;
     using Soldetia.Shared.Linq;
     using Soldetia.Shared.Mvvm;
