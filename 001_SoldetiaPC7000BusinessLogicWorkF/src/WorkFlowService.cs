@@ -717,15 +717,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			else if (propertyDefinition.Equals(PviBaseVars.ScoreDepthPosition))
 				this.ScoreDepthValue = (double)prop.Val;
 			else if (propertyDefinition.Equals(PviBaseVars.MaterialSliderRunningYards))
-				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.MaterialStackingBackstopRunningYards, (double)prop.Val);
+				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.MaterialSliderRunningYards, (double)prop.Val);
 			else if (propertyDefinition.Equals(PviBaseVars.SawCarriageRunningYards))
 				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.SawCarriageRunningYards, (double)prop.Val);
 			else if (propertyDefinition.Equals(PviBaseVars.SawCarriageCuttingYards))
 				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.SawCarriageCuttingYards, (double)prop.Val);
 			else if (propertyDefinition.Equals(PviBaseVars.SawBladeRunningTime))
-				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.SawbladeRunningTime, (uint)prop.Val);
+				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.SawBladeRunningTime, (uint)prop.Val);
 			else if (propertyDefinition.Equals(PviBaseVars.PressureBarNumberOfStrokes))
-				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.NumberOfStrokes, (uint)prop.Val);
+				this.StatisticData.UpdateActualMeasure(StatisticPropertyName.PressureBarNumberOfStrokes, (uint)prop.Val);
 			else if (propertyDefinition.Equals(PviBaseVars.LiftingTableAvailable))
 				this.LiftingTableAvailable = (bool)prop.Val;
 			else if (propertyDefinition.Equals(PviBaseVars.CutHeightEnable))
@@ -1126,7 +1126,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			int time = (int)this._trackTime.Elapsed.TotalSeconds;
 
 			this.MaintenanceData.UpdateTime(time);
-			this.StatisticData.UpdateActualMeasure(StatisticPropertyName.CuttingToolMillisecondsOnTime, time*1000);
+			this.StatisticData.UpdateActualMeasure(StatisticPropertyName.WorkingHours, time*1000);
 		}
 
 		private void OnMaintenanceDataErrorsChanged(object sender, DataErrorsChangedEventArgs e)
@@ -1440,7 +1440,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			var value = (StatisticPropertyName) name;
 			switch (value)
 			{
-				case StatisticPropertyName.MaterialStackingBackstopRunningYards:
+				case StatisticPropertyName.MaterialSliderRunningYards:
 					WriteValues(2, 10, 1);
 					break;
 				case StatisticPropertyName.SawCarriageRunningYards:
@@ -1449,10 +1449,10 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				case StatisticPropertyName.SawCarriageCuttingYards:
 					WriteValues(2, 9, 1);
 					break;
-				case StatisticPropertyName.SawbladeRunningTime:
+				case StatisticPropertyName.SawBladeRunningTime:
 					WriteValues(2, 11, 1);
 					break;
-				case StatisticPropertyName.NumberOfStrokes:
+				case StatisticPropertyName.PressureBarNumberOfStrokes:
 					WriteValues(2, 12, 1);
 					break;
 			}
