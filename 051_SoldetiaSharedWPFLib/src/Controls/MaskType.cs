@@ -1,13 +1,14 @@
 namespace Soldetia.Shared.WPF.Lib.Controls
 {
     /// <summary>
-    /// The input a <see cref="TextBoxMaskable"/> accepts. Any leaves the text unfiltered.
+    /// Input accepted by <see cref="TextBoxMaskable"/>. Any is first, so it is the default of the
+    /// Mask property and a new box filters nothing.
     /// </summary>
     public enum MaskType
     {
         Any,
-        Integer,
         Decimal,
+        Integer,
         Format
     }
 }
