@@ -41,13 +41,13 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
         public static readonly DependencyProperty AdornerTypeProperty = Register("AdornerType", "SelectAnimate");
         public static readonly DependencyProperty BackgroundProperty = Register<Brush>("Background", Brushes.Transparent);
         public static readonly DependencyProperty BackgroundOpacityProperty = Register("BackgroundOpacity", 1d);
-        public static readonly DependencyProperty StrokeProperty = Register("Stroke", Brushes.Black);
-        public static readonly DependencyProperty StrokeSelectionProperty = Register("StrokeSelection", Brushes.DodgerBlue);
+        public static readonly DependencyProperty StrokeProperty = Register<Brush>("Stroke", Brushes.Black);
+        public static readonly DependencyProperty StrokeSelectionProperty = Register<Brush>("StrokeSelection", Brushes.DodgerBlue);
         public static readonly DependencyProperty StrokeThicknessProperty = Register("StrokeThickness", 1d);
         public static readonly DependencyProperty StrokeThicknessMeasureProperty = Register("StrokeThicknessMeasure", 1d);
         public static readonly DependencyProperty MarginSizerOffsetProperty = Register("MarginSizerOffset", 0);
         public static readonly DependencyProperty TextBrushProperty = Register<Brush>("TextBrush", Brushes.Black);
-        public static readonly DependencyProperty TextBackgroundProperty = Register("TextBackground", Brushes.Transparent);
+        public static readonly DependencyProperty TextBackgroundProperty = Register<Brush>("TextBackground", Brushes.Transparent);
         public static readonly DependencyProperty TextBackgroundOpacityProperty = Register("TextBackgroundOpacity", 1d);
         public static readonly DependencyProperty TextFontFamilyProperty = Register("TextFontFamily", new FontFamily("Segoe UI"));
         public static readonly DependencyProperty TextFontSizeProperty = Register("TextFontSize", 12d);
@@ -227,13 +227,13 @@ namespace Soldetia.Shared.Drawings.DrawItems.ViewModel
         public string AdornerType { get => (string)GetValue(AdornerTypeProperty); set => SetValue(AdornerTypeProperty, value); }
         public Brush Background { get => (Brush)GetValue(BackgroundProperty); set => SetValue(BackgroundProperty, value); }
         public double BackgroundOpacity { get => (double)GetValue(BackgroundOpacityProperty); set => SetValue(BackgroundOpacityProperty, value); }
-        public SolidColorBrush Stroke { get => (SolidColorBrush)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
-        public SolidColorBrush StrokeSelection { get => (SolidColorBrush)GetValue(StrokeSelectionProperty); set => SetValue(StrokeSelectionProperty, value); }
+        public Brush Stroke { get => (Brush)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
+        public Brush StrokeSelection { get => (Brush)GetValue(StrokeSelectionProperty); set => SetValue(StrokeSelectionProperty, value); }
         public double StrokeThickness { get => (double)GetValue(StrokeThicknessProperty); set => SetValue(StrokeThicknessProperty, value); }
         public double StrokeThicknessMeasure { get => (double)GetValue(StrokeThicknessMeasureProperty); set => SetValue(StrokeThicknessMeasureProperty, value); }
         public int MarginSizerOffset { get => (int)GetValue(MarginSizerOffsetProperty); set => SetValue(MarginSizerOffsetProperty, value); }
         public Brush TextBrush { get => (Brush)GetValue(TextBrushProperty); set => SetValue(TextBrushProperty, value); }
-        public SolidColorBrush TextBackground { get => (SolidColorBrush)GetValue(TextBackgroundProperty); set => SetValue(TextBackgroundProperty, value); }
+        public Brush TextBackground { get => (Brush)GetValue(TextBackgroundProperty); set => SetValue(TextBackgroundProperty, value); }
         public double TextBackgroundOpacity { get => (double)GetValue(TextBackgroundOpacityProperty); set => SetValue(TextBackgroundOpacityProperty, value); }
         public FontFamily TextFontFamily { get => (FontFamily)GetValue(TextFontFamilyProperty); set => SetValue(TextFontFamilyProperty, value); }
         public double TextFontSize { get => (double)GetValue(TextFontSizeProperty); set => SetValue(TextFontSizeProperty, value); }
