@@ -25,7 +25,7 @@ namespace Soldetia.Shared.WPF.Lib.FileHandler
         private ICryptoService CryptoService { get; set; }
 
 
-        private const string _subKey = @"Software\Contoso\PC7000";
+        private const string _subKey = @"Software\Mellavio\PC7000";
         private const string _subKeyProxy = @"Software\{141F0557-F406-41B7-8057-E137D9131DC8}";
 
         private FileInfo _numFile;
