@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.DynProperty;
 using Soldetia.Shared.Common.Extensions;
