@@ -40,7 +40,7 @@ namespace Soldetia.PC7000.Service
                         Laenge = contourheight,
                         X = 0,
                         Y = 0,
-                        IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                        IdList = dict.Any() ? new Dict(dict) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
                     _streifenOut.AddBauteil(smallrect);
@@ -61,7 +61,7 @@ namespace Soldetia.PC7000.Service
                         Laenge = Parsedouble(column[3]),
                         X = 0,
                         Y = 0,
-                        IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                        IdList = dict.Any() ? new Dict(dict) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
                     _streifenOut.AddBauteil(smallrect);
@@ -93,7 +93,7 @@ namespace Soldetia.PC7000.Service
                         Texture = TextureType.grainvertical,
                         X = 0,
                         Y = 0,
-                        IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                        IdList = dict.Any() ? new Dict(dict) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
                     _streifenOut.AddBauteil(smallrect);
@@ -113,7 +113,7 @@ namespace Soldetia.PC7000.Service
                         Texture = TextureType.grainvertical,
                         X = 0,
                         Y = 0,
-                        IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                        IdList = dict.Any() ? new Dict(dict) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
                     _streifenOut.AddBauteil(smallrect);
@@ -148,7 +148,7 @@ namespace Soldetia.PC7000.Service
                     Texture = TextureType.grainvertical,
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
@@ -174,7 +174,7 @@ namespace Soldetia.PC7000.Service
                     Texture = TextureType.grainvertical,
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
@@ -210,7 +210,7 @@ namespace Soldetia.PC7000.Service
                     Texture = (TextureType) Parseint(column[4]),
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
@@ -235,7 +235,7 @@ namespace Soldetia.PC7000.Service
                     Texture = (TextureType)Parseint(column[4]),
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
@@ -269,7 +269,7 @@ namespace Soldetia.PC7000.Service
                     Texture = (TextureType)Parseint(column[4]),
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
@@ -294,7 +294,7 @@ namespace Soldetia.PC7000.Service
                     Texture = (TextureType)Parseint(column[4]),
                     X = 0,
                     Y = 0,
-                    IdList = dict.Any() ? new Interface.PlanProcessModel.Dict(dict) : new Interface.PlanProcessModel.Dict(),
+                    IdList = dict.Any() ? new Dict(dict) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
                 _streifenOut.AddBauteil(smallrect);
