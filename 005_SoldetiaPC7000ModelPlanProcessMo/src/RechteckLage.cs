@@ -11,14 +11,17 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
     /// and 2 are pieces cut off along the strip (x11 fills the strip width, x21 opens a group of
     /// pieces of the same length), 3 are the further pieces of such a group, stacked across the
     /// strip, 4 lies beside a level-3 piece, 5 across again, 6 beside again. The unit digit 9
-    /// (x19) and 6 (x26) marks a remnant.
+    /// (x19) and 6 (x26, which lies in a group) marks a remnant.
     /// </summary>
     internal static class RechteckLage
     {
         internal static int Ebene(IRechteck r)
         {
             string name = r?.GetType().Name;
-            return name != null && name.Length > 4 && name.StartsWith("MA") && char.IsDigit(name[3]) ? name[3] - '0' + 1 : 2;
+            if (name == null || name.Length < 5 || !name.StartsWith("MA") || !char.IsDigit(name[3]))
+                return 2;
+            int tens = name[3] - '0';
+            return tens > 2 ? tens : IsRest(r) && tens == 2 ? 3 : 2;
         }
 
         internal static bool IsRest(IRechteck r)
