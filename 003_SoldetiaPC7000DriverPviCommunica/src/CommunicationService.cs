@@ -13,6 +13,7 @@ using Soldetia.Shared.UIConfiguration.Interface;
 using Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration;
 using Soldetia.Shared.UIService.Interface;
 using Ping = System.Net.NetworkInformation.Ping;
+using Service = BR.AN.PviServices.Service;
 using Task = BR.AN.PviServices.Task;
 using Thread = System.Threading.Thread;
 

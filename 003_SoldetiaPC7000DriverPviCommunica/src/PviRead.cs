@@ -50,9 +50,9 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 {
                     if (_objectTask != null)
                     {
-                        // With event notification off, the variables run as event-only. Property
-                        // checking is always enabled.
-                        PviReadVars = new PviReadVars(_objectTask, _refreshTime, Access.Cyclic, checkProperty: true, eventOnly: !_eventNotification);
+                        // With event notification off, the variables are polled. The variable is
+                        // always active.
+                        PviReadVars = new PviReadVars(_objectTask, _refreshTime, Access.Cyclic, isActive: true, polling: !_eventNotification);
                         PviReadVars.ConnectionEvent += Connected;
                         break;
                     }

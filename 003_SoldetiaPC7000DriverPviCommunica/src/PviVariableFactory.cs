@@ -27,19 +27,19 @@ namespace Soldetia.PC7000.Driver.PviCommunication
 
         private PviVariableFactory()
         {
-            Register<PviProperty<bool>>(PviPropertyType.BOOL);
-            Register<PviProperty<short>>(PviPropertyType.INT);
-            Register<PviProperty<ushort>>(PviPropertyType.UINT);
-            Register<PviProperty<int>>(PviPropertyType.DINT);
-            Register<PviProperty<uint>>(PviPropertyType.UDINT);
-            Register<PviProperty<double>>(PviPropertyType.LREAL);
+            Register<PviProperty<bool>>(PviPropertyType.Bool);
+            Register<PviProperty<short>>(PviPropertyType.Short);
+            Register<PviProperty<ushort>>(PviPropertyType.UShort);
+            Register<PviProperty<int>>(PviPropertyType.Int);
+            Register<PviProperty<uint>>(PviPropertyType.UInt);
+            Register<PviProperty<double>>(PviPropertyType.Double);
             // The combined "AxB" types are read as PviPropertyEx with two value types.
-            Register<PviPropertyEx<uint, uint>>(PviPropertyType.UDINTxUDINT);
-            Register<PviPropertyEx<int, double>>(PviPropertyType.DINTxLREAL);
-            Register<PviPropertyEx<uint, double>>(PviPropertyType.UDINTxLREAL);
-            Register<PviPropertyEx<double, double>>(PviPropertyType.LREALxLREAL);
-            Register<PviArrayProperty>(PviPropertyType.ARRAY);
-            Register<PviByteArrayProperty>(PviPropertyType.UINTARRAY);
+            Register<PviPropertyEx<uint, uint>>(PviPropertyType.UIntUInt);
+            Register<PviPropertyEx<int, double>>(PviPropertyType.IntDouble);
+            Register<PviPropertyEx<uint, double>>(PviPropertyType.UIntDouble);
+            Register<PviPropertyEx<double, double>>(PviPropertyType.DoubleDouble);
+            Register<PviArrayProperty>(PviPropertyType.Array);
+            Register<PviByteArrayProperty>(PviPropertyType.ByteArray);
         }
 
         #endregion

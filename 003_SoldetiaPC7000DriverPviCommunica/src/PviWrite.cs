@@ -96,15 +96,15 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                     {
                         continue;
                     }
-                    // Block mode opens read-write without the number-difference check; the other
-                    // mode is read-only and has the check enabled.
+                    // Block mode opens read-write and sends each slot with one WriteValue; the
+                    // other mode is read-only and writes every value as it is set.
                     if (_writeCommandBlock)
                     {
-                        _pviWriteVars = new PviWriteVarsBlock(_objectTask, Access.ReadWrite, enableWriteData: true, cycletime: _refreshTime, checkNumberDiff: false, maxNumberDiff: 300, checkValueWritten: _checkValueWritten);
+                        _pviWriteVars = new PviWriteVarsBlock(_objectTask, Access.ReadWrite, isActive: true, refreshTime: _refreshTime, writeValueAuto: false, timeout: 300, checkValueWritten: _checkValueWritten);
                     }
                     else
                     {
-                        _pviWriteVars = new PviWriteVars(_objectTask, Access.ReadOnly, enableWriteData: true, cycletime: _refreshTime, checkNumberDiff: true, maxNumberDiff: 300, checkValueWritten: _checkValueWritten);
+                        _pviWriteVars = new PviWriteVars(_objectTask, Access.ReadOnly, isActive: true, refreshTime: _refreshTime, writeValueAuto: true, timeout: 300, checkValueWritten: _checkValueWritten);
                     }
 
                     // Subscribed after construction, so any connection event raised during the

@@ -4,10 +4,11 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
     using System.Globalization;
     using System.Threading;
     using BR.AN.PviServices;
+    using Soldetia.PC7000.Driver.Interface;
     using Soldetia.PC7000.Driver.Interface.Definitions;
     using Soldetia.Shared.Common;
     using Soldetia.Shared.Common.Extensions;
-    using static System.EventExtensionMethods;
+    using static Soldetia.Shared.Common.EventHandlerExtensions;
 
     /// <summary>
     /// PviVariablen zum Schreiben von Komandozeilen
@@ -140,6 +141,20 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
                     _pviCommand[index].Cmd.Error += Error;
                 }
 
+                if (_pviCommand[index].Text == null) {
+                    string nameText = string.Format(EnumUtil.GetDescription(Commands.Text), index);
+                    _pviCommand[index].Text = new Variable(task, nameText) {
+                        Address = nameText,
+                        Access = access,
+                        Active = isActive,
+                        RefreshTime = refreshTime,
+                        WriteValueAutomatic = writeValueAuto
+                    };
+                    _pviCommand[index].Text.Connected += Connected;
+                    _pviCommand[index].Text.Disconnected += Disconnected;
+                    _pviCommand[index].Text.Error += Error;
+                }
+
                 for (int index1 = 0; index1 < _pviCommand[index].Values.Length; index1++) {
                     // For setpoints, {0} is the slot and {1} the setpoint index, for example slot
                     // 2, setpoint 5.
@@ -172,6 +187,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
                 item.Readed.Connect();
                 item.Cmd.Connect();
                 item.Page.Connect();
+                item.Text.Connect();
                 foreach (Variable item1 in item.Values) {
                     item1.Connect();
                 }
@@ -217,6 +233,13 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
                     item.Page.Error -= Error;
                     item.Page.Disconnect();
                     item.Page = null;
+                }
+
+                if (item.Text != null) {
+                    item.Text.Connected -= Connected;
+                    item.Text.Error -= Error;
+                    item.Text.Disconnect();
+                    item.Text = null;
                 }
 
                 for (int index = 0; index < item.Values.Length; index++) {
@@ -384,8 +407,8 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
                 // A null text leaves the text value on the controller unchanged instead of
                 // overwriting it.
                 if (value6 != null) {
-                    if (_pviCommand[index].Values[6].IsConnected) {
-                        _pviCommand[index].Values[6].Value = value6;
+                    if (_pviCommand[index].Text.IsConnected) {
+                        _pviCommand[index].Text.Value = value6;
                     }
                 }
             } catch (NullReferenceException e) {
@@ -500,6 +523,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
             public Variable Readed;
             public Variable Page;
             public Variable Cmd;
+            public Variable Text;
             public readonly Variable[] Values;
 
             public Command() {
@@ -507,6 +531,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
                 Readed = null;
                 Page = null;
                 Cmd = null;
+                Text = null;
                 // Six setpoint variables per slot, created by Create from the setpoint address
                 // pattern.
                 Values = new Variable[6];
@@ -524,6 +549,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
             [Description("PCzurSPS.Befehl[{0}].gelesen")] Readed,
             [Description("PCzurSPS.Befehl[{0}].SeiteNr")] Page,
             [Description("PCzurSPS.Befehl[{0}].was")] Cmd,
+            [Description("PCzurSPS.Befehl[{0}].Stringwert")] Text,
             [Description("PCzurSPS.Befehl[{0}].Sollwert[{1}]")] Values
         }
     }

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using BR.AN.PviServices;
+using Soldetia.PC7000.Driver.Interface;
 using Soldetia.PC7000.Driver.Interface.Definitions;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
