@@ -1,5 +1,4 @@
 using Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration;
-using Soldetia.Shared.UIConfiguration.Interface.PotMachineConfiguration;
 
 using System;
 
