@@ -83,6 +83,7 @@ namespace Soldetia.Tests.Common
         public ITestService Service { get; set; }
     }
 
+    [Collection("ApplicationServices")]
     public class CommonIoTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "CommonIoTests" + Guid.NewGuid().ToString("N"));

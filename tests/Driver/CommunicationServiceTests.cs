@@ -18,6 +18,7 @@ namespace Soldetia.Tests.Driver
     /// The driver as the program composes it (MEF, with the hardware configuration service), talking
     /// to the PVI stand-in's in-memory PLC.
     /// </summary>
+    [Collection("ApplicationServices")]
     public class CommunicationServiceTests : IDisposable
     {
         // Connection settings of this machine's PLC: the stand-in, reached on the loopback address.
@@ -30,6 +31,9 @@ namespace Soldetia.Tests.Driver
         public CommunicationServiceTests()
         {
             PlcImage.Reset();
+            // The driver subscribes to its variables' connect events only after it has built them
+            // (as a real PLC, the stand-in must answer later than that, even on a busy machine).
+            PlcImage.EventDelay = TimeSpan.FromMilliseconds(500);
             var container = new CompositionContainer(new AggregateCatalog(
                 new AssemblyCatalog(typeof(CommunicationService).Assembly),
                 new AssemblyCatalog(typeof(HWConfigurationService).Assembly)));
