@@ -515,7 +515,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication {
         #endregion
         
         /// <summary>
-        /// Holds the variables of one command slot: flags, page, command number and setpoints. Each
+        /// Holds the variables of one command slot: flags, page, command number, text and setpoints. Each
         /// field stays null until Create fills it and is cleared again by Disconnect.
         /// </summary>
         private class Command {
