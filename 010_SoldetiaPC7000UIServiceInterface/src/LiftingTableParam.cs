@@ -1,3 +1,5 @@
+using Soldetia.PC7000.Service.Interface;
+
 namespace Soldetia.PC7000.UIService.Interface
 {
 
