@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Soldetia.PC7000.Service.Interface;
+using Soldetia.PC7000.WPF.Dialogs.Component;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Controls;

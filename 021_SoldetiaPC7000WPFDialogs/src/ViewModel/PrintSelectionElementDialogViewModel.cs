@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Soldetia.PC7000.Service.Interface;
+using Soldetia.PC7000.WPF.Dialogs.Component;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
