@@ -106,6 +106,8 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             this.ButtonOkCommand = new RelayCommand(OnButtonOkCommand, () => SelectedItem != null);
 
             this.ButtonDeleteCommand = new RelayCommand(OnButtonDeleteCommand, () => Elements.IsOnSelected());
+
+            this.MouseDoubleClickCommand = new RelayCommand<SelectionInfo>(OnMouseDoubleClickCommand);
         }
 
         private void OnMouseDoubleClickCommand(SelectionInfo item)
