@@ -4,7 +4,6 @@ using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.FileHandler;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Localization;
-using Soldetia.Shared.WPF.Resources;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using Soldetia.Shared.WPF.ViewModel.Interface;
@@ -12,7 +11,6 @@ using Soldetia.Shared.Common;
 using Soldetia.Shared.Interfaces;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib;
-using Soldetia.Shared.WPF.Lib.Helper;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using System.Windows.Threading;
 using System;
@@ -116,6 +114,7 @@ namespace Soldetia.Shared.WPF.ViewModel
       string _labelPrinterRemainderFilePathName;
       string _optimizeFilePathName;
       string _sydevanFilePathName;
+      string _transferFilePathName;
       string _formatProgSettingsLabelFilePathName;
       string _planProcessProgSettingsLabelFilePathName;
       string _scoringUnitInfoFilePathName;
@@ -1622,6 +1621,25 @@ namespace Soldetia.Shared.WPF.ViewModel
                return;
             }
             Messenger.Default.Send(new NotificationMessage(this, SydevanFilePathName, "SetSydevanFilePathName"));
+         }
+      }
+
+      public string TransferFilePathName
+      {
+         get { return _transferFilePathName; }
+         set
+         {
+            if (_transferFilePathName == value)
+            {
+               return;
+            }
+            _transferFilePathName = value;
+            OnPropertyChanged("TransferFilePathName");
+            if (_isLoading)
+            {
+               return;
+            }
+            Messenger.Default.Send(new NotificationMessage(this, TransferFilePathName, "SetTransferFilePathName"));
          }
       }
 

@@ -257,6 +257,11 @@ namespace Soldetia.Shared.WPF.ViewModel
                 msg.Execute(SydevanFilePathName);
                 return;
             }
+            if (msg.Notification == "GetTransferFilePathName")
+            {
+                msg.Execute(TransferFilePathName);
+                return;
+            }
             if (msg.Notification == "GetPrinterFilePathName")
             {
                 msg.Execute(PrinterFilePathName);
@@ -1009,6 +1014,11 @@ namespace Soldetia.Shared.WPF.ViewModel
             if (msg.Notification == "SetSydevanFilePathName")
             {
                 SydevanFilePathName = msg.Content;
+                return;
+            }
+            if (msg.Notification == "SetTransferFilePathName")
+            {
+                TransferFilePathName = msg.Content;
                 return;
             }
             if (msg.Notification == "SetScoringUnitInfoFilePathName")

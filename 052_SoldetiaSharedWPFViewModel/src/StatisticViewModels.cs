@@ -1,3 +1,4 @@
+using System;
 using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.WPF.Lib.FileHandler;
 using Soldetia.Shared.WPF.Lib.ViewModel;
@@ -162,6 +163,7 @@ namespace Soldetia.Shared.WPF.ViewModel
             MessengerInstance.Register<NotificationMessage>(this, OnMessageCommand);
             MessengerInstance.Register<NotificationMessage<StatisticDataCollection>>(this, OnMessageData);
             MessengerInstance.Register<NotificationMessageAction<StatisticDataCollection>>(this, OnMessageActionData);
+            MessengerInstance.Register<NotificationMessage<StatisticPropertyName>>(this, OnMessageReset);
         }
 
         public override void Cleanup()
@@ -169,6 +171,7 @@ namespace Soldetia.Shared.WPF.ViewModel
             MessengerInstance.Unregister<NotificationMessage>(this, OnMessageCommand);
             MessengerInstance.Unregister<NotificationMessage<StatisticDataCollection>>(this, OnMessageData);
             MessengerInstance.Unregister<NotificationMessageAction<StatisticDataCollection>>(this, OnMessageActionData);
+            MessengerInstance.Unregister<NotificationMessage<StatisticPropertyName>>(this, OnMessageReset);
             base.Cleanup();
         }
 
@@ -196,6 +199,25 @@ namespace Soldetia.Shared.WPF.ViewModel
                 // Replies through the message callback with the current collection reference, not
                 // a copy.
                 msg.Execute(this.Data);
+            }
+        }
+
+        /// <summary>
+        /// Starts the named counter again from zero as of now; the next save stores it.
+        /// </summary>
+        private void OnMessageReset(NotificationMessage<StatisticPropertyName> msg)
+        {
+            if (msg.Notification == "ResetStatisticData")
+            {
+                var data = this.Data.GetData(msg.Content);
+                if (data == null)
+                {
+                    return;
+                }
+
+                data.LastReset = DateTime.Now;
+                data.ActualMeasure = 0;
+                this.Modified = true;
             }
         }
 
