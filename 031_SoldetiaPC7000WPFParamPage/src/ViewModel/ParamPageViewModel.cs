@@ -253,8 +253,8 @@ namespace Soldetia.PC7000.WPF.ParamPage.ViewModel
             // UnregisterMessages removes the same two handlers.
             if (WorkFlowService != null)
             {
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.Connected, OnConnectionChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.Connected, OnConnectionChanged);
             }
             // Derives the display units from the loaded flag. This must come after
             // GetSettingsValue, because _unitIsMillimeter is only known from that point.
@@ -272,8 +272,8 @@ namespace Soldetia.PC7000.WPF.ParamPage.ViewModel
         {
             // Removes the handlers registered in InitializeProperties, using the same variables
             // and delegates.
-            WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
-            WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.Connected, OnConnectionChanged);
+            WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
+            WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.Connected, OnConnectionChanged);
 
             base.UnregisterMessages();
         }
