@@ -1,7 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
-using Soldetia.Shared.Interfaces.Authorization;
-using Soldetia.Shared.Interfaces.Configuration;
 using Soldetia.Shared.Interfaces.Page;
 using Soldetia.Shared.WPF.Lib.Controls;
 using Soldetia.Shared.WPF.Lib.ViewModel;
@@ -10,7 +8,6 @@ using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.UIService.Interface;
-using UserLevel = Soldetia.Shared.Interfaces.Authorization.UserLevel;
 
 namespace Soldetia.PC7000.WPF.PostformingDatabasePage.View
 {

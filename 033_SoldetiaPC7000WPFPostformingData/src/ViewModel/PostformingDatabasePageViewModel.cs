@@ -1,10 +1,8 @@
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.Service.Interface.PostformingDataBaseModel;
-using Soldetia.Shared.Interfaces.Authorization;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
-using Soldetia.Shared.Interfaces.Configuration;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.Lib.Controls;
@@ -22,7 +20,6 @@ using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.Interfaces.IO;
 
 using DataEventArgs = Soldetia.Shared.Common.DataEventArgs<Soldetia.PC7000.Service.Interface.PostformingDataBaseModel.Postforming>;
-using UserLevel = Soldetia.Shared.Interfaces.Authorization.UserLevel;
 
 
 namespace Soldetia.PC7000.WPF.PostformingDatabasePage.ViewModel
