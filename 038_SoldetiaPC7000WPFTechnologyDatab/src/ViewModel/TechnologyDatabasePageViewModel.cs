@@ -16,15 +16,15 @@ using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Controls;
-using Soldetia.Shared.WPF.Lib.Utils;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 
-using Service = Soldetia.PC7000.Service.Interface;
 
 
 namespace Soldetia.PC7000.WPF.TechnologyDatabasePage.ViewModel
 {
+    using Service = Soldetia.PC7000.Service.Interface;
+
     public class TechnologyDatabasePageViewModel : PageViewModel
     {
         #region Fields
