@@ -1,6 +1,7 @@
 namespace Soldetia.PC7000.Service.Interface
 {
     using System;
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
     using System.ComponentModel;
@@ -28,7 +29,7 @@ namespace Soldetia.PC7000.Service.Interface
         /// <summary>
         /// Replaces the contents by copies of the source's components, with their selection.
         /// </summary>
-        public void CopyFrom(ElementCollection source)
+        public void CopyFrom(IEnumerable<ComponentInfo> source)
         {
             Clear();
             if (source == null)
