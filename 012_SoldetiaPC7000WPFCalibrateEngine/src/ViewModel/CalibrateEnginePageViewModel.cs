@@ -4,8 +4,6 @@ namespace Soldetia.PC7000.WPF.CalibrateEnginePage.ViewModel
     using Soldetia.Shared.Common;
     using Soldetia.Shared.Common.DynamicProperties;
     using Soldetia.Shared.WPF.Lib.Configs;
-    using Soldetia.Shared.WPF.Lib.DataEntryViewModel.Generic;
-    using Soldetia.Shared.WPF.Lib.DataEntryViewModel.MetricType;
     using GalaSoft.MvvmLight.Command;
     using System.ComponentModel;
     using System.ComponentModel.Composition;
