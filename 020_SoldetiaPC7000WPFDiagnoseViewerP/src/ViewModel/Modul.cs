@@ -82,7 +82,7 @@ namespace Soldetia.PC7000.WPF.DiagnoseViewerPage.ViewModel
             var rect = new XRect(0, 0, 250, 140);
             var fontSize = 10;
 
-            var font = new XFont("Verdana", fontSize, XFontStyle.Regular, xPdfFontOptions);
+            var font = new XFont("Verdana", fontSize, XFontStyleEx.Regular, xPdfFontOptions);
             var textBrush = XBrushes.Purple;
             var stringFormat = new XStringFormat();
             // Twelve rows fit the box: 140 / 12 ≈ 11.67 points per row. A module with more than 12
