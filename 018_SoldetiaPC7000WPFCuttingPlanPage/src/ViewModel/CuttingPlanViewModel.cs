@@ -174,6 +174,14 @@ namespace Soldetia.PC7000.WPF.CuttingPlanPage.ViewModel
 
         private void OnPlanProcessCommand()
         {
+            // With multi-feed the operator chooses the feed mode first; plan processing reads it
+            // from the feed settings.
+            if (_feedMultiEnable && _feedDataSettings != null && MultiFeedSelectionModeDialogService != null
+                && MultiFeedSelectionModeDialogService.OpenDialog(_multiFeedParam))
+            {
+                _feedDataSettings.FeedWorkflowType.Value = _multiFeedParam.SelectionType;
+            }
+
             // All three plan source flags are reset before switching pages, so the plan processing
             // page opens without a source selected.
             SendNotificationMessage("SetFromSydevanPlansBool", false);

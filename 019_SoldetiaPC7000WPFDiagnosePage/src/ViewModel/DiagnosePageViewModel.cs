@@ -122,7 +122,7 @@ public class DiagnosePageViewModel : PageViewModel
     /// Each Description must equal the name the host uses for that page; renaming a member alone
     /// changes nothing sent, but editing a Description does.
     /// </summary>
-    private enum PageEnum
+    public enum PageEnum
     {
         [Description("SwitchCabinetPage")]
         SwitchCabinetPage,

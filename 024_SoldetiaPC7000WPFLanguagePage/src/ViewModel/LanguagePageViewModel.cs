@@ -19,6 +19,25 @@ namespace Soldetia.PC7000.WPF.LanguagePage.ViewModel
             }
         }
 
+        private string _selectedCultureName;
+
+        /// <summary>
+        /// The chosen language, one of CultureNames. The settings keep it and switch the culture
+        /// ("SetCurrentCultureName").
+        /// </summary>
+        public string SelectedCultureName
+        {
+            get => _selectedCultureName;
+            set
+            {
+                if (_selectedCultureName == value)
+                    return;
+                _selectedCultureName = value;
+                OnPropertyChanged(nameof(SelectedCultureName));
+                SendNotificationMessage("SetCurrentCultureName", value);
+            }
+        }
+
         protected override void InitializePropertiesForDesigner()
         {
             // Sample entries, so the designer shows a filled list.
@@ -29,6 +48,7 @@ namespace Soldetia.PC7000.WPF.LanguagePage.ViewModel
         {
             // Binds the list to the cultures the localization singleton provides.
             CultureNames = Localization.Instance.CultureNames;
+            _selectedCultureName = SendNotificationMessageAction<string>("GetCurrentCultureName");
             // The empty string clears the header detail that the previous page may have set in the
             // shell.
             Messenger.Default.Send(new NotificationMessage<string>("", "SetPageHeaderDetail"));
