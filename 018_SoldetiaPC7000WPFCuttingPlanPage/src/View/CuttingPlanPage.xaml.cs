@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using Soldetia.PC7000.WPF.CuttingPlanPage.ViewModel;
-using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Interfaces.Page;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 

@@ -1,13 +1,8 @@
-using System;
 using System.Windows.Controls;
-using Soldetia.Shared.Interfaces;
 using Soldetia.PC7000.WPF.StatisticPage.ViewModel;
 using System.ComponentModel.Composition;
 using Soldetia.Shared.Interfaces.Page;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using Soldetia.Shared.Common.Extensions;
-using Soldetia.Shared.Common;
-using Soldetia.Shared.WPF.Lib;
 
 namespace Soldetia.PC7000.WPF.StatisticPage.View
 {
