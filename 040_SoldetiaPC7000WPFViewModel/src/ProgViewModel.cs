@@ -207,13 +207,13 @@ namespace Soldetia.PC7000.WPF.ViewModel {
             // first. If the import was not satisfied, nothing is registered and every property
             // keeps its default.
             if (WorkFlowService != null) {
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawBladeRunning, OnSawBladeRunningChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LockMaterial, OnLockMaterialChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.RemainderCutValue, OnRemainderCutValueChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.SawBladeRunning, OnSawBladeRunningChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LockMaterial, OnLockMaterialChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.RemainderCutValue, OnRemainderCutValueChanged);
             }
         }
 
@@ -225,13 +225,13 @@ namespace Soldetia.PC7000.WPF.ViewModel {
             // This list must name the same keys and handler methods as the registration, or the
             // workflow keeps references to this view model after cleanup.
             if (WorkFlowService != null) {
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawBladeRunning, OnSawBladeRunningChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LockMaterial, OnLockMaterialChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.RemainderCutValue, OnRemainderCutValueChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.SawBladeRunning, OnSawBladeRunningChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LockMaterial, OnLockMaterialChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.RemainderCutValue, OnRemainderCutValueChanged);
             }
         }
 

@@ -522,7 +522,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
             // makes the same check so the two stay paired.
             if (WorkFlowService != null) 
             {
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.Connected, OnConnectedChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.Connected, OnConnectedChanged);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
             // passed so the service can remove it.
             if (WorkFlowService != null) 
             {
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.Connected, OnConnectedChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.Connected, OnConnectedChanged);
             }
             
             Messenger.Default.Unregister<NotificationMessage<IEnumerable<ComponentInfo>>>(this, OnMessageComponentInfos);

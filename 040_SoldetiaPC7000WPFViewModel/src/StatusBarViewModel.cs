@@ -471,35 +471,35 @@ namespace Soldetia.PC7000.WPF.ViewModel
             ApplicationServices.ComposeParts(this);
             if (WorkFlowService != null)
             {
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CutHeightEnable, OnCutHeightEnableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawCarriageAxis, OnSawCarriageAxisChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawCarriageAxisEnable, OnSawCarriageAxisEnableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.ForwardSpeed, OnForwardSpeedChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.DeviceMessage, OnDeviceMessageChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.PressureBarHeight, OnPressureBarHeightChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LiftingTableAvailable, OnLiftingTableAvailableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LiftingTableLight,
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.CutHeightEnable, OnCutHeightEnableChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawCarriageAxis, OnSawCarriageAxisChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.SawCarriageAxisEnable, OnSawCarriageAxisEnableChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.ForwardSpeed, OnForwardSpeedChanged);
+                WorkFlowService.RegisterOnChanged<byte[]>(WorkflowBaseVars.DeviceMessage, OnDeviceMessageChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.PressureBarHeight, OnPressureBarHeightChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LiftingTableAvailable, OnLiftingTableAvailableChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LiftingTableLight,
                     OnLiftingTableLightValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LiftingTableValue, OnLiftingTableValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.PostformingAvailable,
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.LiftingTableValue, OnLiftingTableValueChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.PostformingAvailable,
                     OnPostformingAvailableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.PostformingValue, OnPostformingValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxisLinealAvailable,
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.PostformingValue, OnPostformingValueChanged);
+                WorkFlowService.RegisterOnChanged<Boolean>(WorkflowBaseVars.SawAxisLinealAvailable,
                     OnSawAxisLinealAvailableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxisLinealValue, OnSawAxisLinealValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis1Available, OnSawAxis1AvailableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis1Value, OnSawAxis1ValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis2Available, OnSawAxis2AvailableChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis2Value, OnSawAxis2ValueChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.Emergency, OnEmergencyChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.TrimMeasure, OnTrimMeasureChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.RemainderCut, OnRemainderCutActiveChanged);
-                WorkFlowService.RegisterOnChanged(
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxisLinealValue, OnSawAxisLinealValueChanged);
+                WorkFlowService.RegisterOnChanged<Boolean>(WorkflowBaseVars.SawAxis1Available, OnSawAxis1AvailableChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxis1Value, OnSawAxis1ValueChanged);
+                WorkFlowService.RegisterOnChanged<Boolean>(WorkflowBaseVars.SawAxis2Available, OnSawAxis2AvailableChanged);
+                WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxis2Value, OnSawAxis2ValueChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.Emergency, OnEmergencyChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.TrimMeasure, OnTrimMeasureChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.RemainderCut, OnRemainderCutActiveChanged);
+                WorkFlowService.RegisterOnChanged<double>(
                     WorkflowBaseVars.DigitsPerResolution,
                     OnDigitsPerResolutionChanged);
 
@@ -543,36 +543,36 @@ namespace Soldetia.PC7000.WPF.ViewModel
         {
             if (WorkFlowService != null)
             {
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CutHeightEnable, OnCutHeightEnableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawCarriageAxis, OnSawCarriageAxisChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawCarriageAxisEnable, OnSawCarriageAxisEnableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.ForwardSpeed, OnForwardSpeedChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.DeviceMessage, OnDeviceMessageChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.PressureBarHeight, OnPressureBarHeightChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LiftingTableAvailable,
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.CurrentValue, OnCurrentValueChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.CutHeight, OnCutHeightChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.CutHeightEnable, OnCutHeightEnableChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.SawCarriageAxis, OnSawCarriageAxisChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.SawCarriageAxisEnable, OnSawCarriageAxisEnableChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.ForwardSpeed, OnForwardSpeedChanged);
+                WorkFlowService.UnregisterOnChanged<byte[]>(WorkflowBaseVars.DeviceMessage, OnDeviceMessageChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.PressureBarHeight, OnPressureBarHeightChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LiftingTableAvailable,
                     OnLiftingTableAvailableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LiftingTableValue, OnLiftingTableValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LiftingTableLight,
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.LiftingTableValue, OnLiftingTableValueChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LiftingTableLight,
                     OnLiftingTableLightValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.PostformingAvailable,
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.PostformingAvailable,
                     OnPostformingAvailableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.PostformingValue, OnPostformingValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxisLinealAvailable,
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.PostformingValue, OnPostformingValueChanged);
+                WorkFlowService.UnregisterOnChanged<Boolean>(WorkflowBaseVars.SawAxisLinealAvailable,
                     OnSawAxisLinealAvailableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxisLinealValue, OnSawAxisLinealValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxis1Available, OnSawAxis1AvailableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxis1Value, OnSawAxis1ValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxis2Available, OnSawAxis2AvailableChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.SawAxis2Value, OnSawAxis2ValueChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.Emergency, OnEmergencyChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.TrimMeasure, OnTrimMeasureChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.RemainderCut, OnRemainderCutActiveChanged);
-                WorkFlowService.UnregisterOnChanged(
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.SawAxisLinealValue, OnSawAxisLinealValueChanged);
+                WorkFlowService.UnregisterOnChanged<Boolean>(WorkflowBaseVars.SawAxis1Available, OnSawAxis1AvailableChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.SawAxis1Value, OnSawAxis1ValueChanged);
+                WorkFlowService.UnregisterOnChanged<Boolean>(WorkflowBaseVars.SawAxis2Available, OnSawAxis2AvailableChanged);
+                WorkFlowService.UnregisterOnChanged<double>(WorkflowBaseVars.SawAxis2Value, OnSawAxis2ValueChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.StartCutting, OnStartCuttingChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.CuttingActive, OnCuttingActiveChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.CuttingFinished, OnCuttingFinishedChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.Emergency, OnEmergencyChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.TrimMeasure, OnTrimMeasureChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.RemainderCut, OnRemainderCutActiveChanged);
+                WorkFlowService.UnregisterOnChanged<double>(
                     WorkflowBaseVars.DigitsPerResolution,
                     OnDigitsPerResolutionChanged);
 
