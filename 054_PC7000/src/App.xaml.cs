@@ -1,12 +1,18 @@
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
+using GalaSoft.MvvmLight.Threading;
+using Soldetia.PC7000.WPF.ViewModel;
 using Soldetia.Shared.Common.Composition;
+using Soldetia.Shared.Interfaces.Composition;
+using Soldetia.Shared.Interfaces.Navigation;
 
 namespace PC7000
 {
     /// <summary>
-    /// The program's start: composes the Soldetia assemblies beside the executable, then shows the main window.
+    /// The program's start: composes the Soldetia assemblies beside the executable and the shell's
+    /// own services, creates the settings view models that answer the pages' questions, then shows
+    /// the main window.
     /// </summary>
     public partial class App : Application
     {
@@ -14,9 +20,30 @@ namespace PC7000
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            Container = new CompositionContainer(new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory, "Soldetia.*.dll"));
-            ApplicationServices.Initialize(Container);
             base.OnStartup(e);
+            DispatcherHelper.Initialize();
+
+            // Every view model subscribes to the language on construction.
+            var localization = Soldetia.Shared.WPF.Localization.Localization.Instance;
+
+            var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Container = new CompositionContainer(new AggregateCatalog(
+                new DirectoryCatalog(baseDirectory, "Soldetia.*.dll"),
+                new AssemblyCatalog(typeof(App).Assembly)));
+            ApplicationServices.Initialize(Container);
+            ApplicationServices.GetService<INavigationService>().Initialize(Container,
+                new[] { new DirectorySearchCondition(baseDirectory, "Soldetia.PC7000.WPF.*.dll") });
+
+            // These answer the Get… messages; a page built before them gets only defaults.
+            var locator = (ViewModelLocator)Resources["Locator"];
+            var settings = new object[]
+            {
+                locator.SettingsViewModel, locator.ColorsViewModel, locator.MachineConfigViewModel,
+                locator.MaintenanceViewModel, locator.StatisticViewModel
+            };
+
+            MainWindow = new MainWindow();
+            MainWindow.Show();
         }
     }
 }

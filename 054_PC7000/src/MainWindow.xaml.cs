@@ -1,37 +1,26 @@
-using System;
-using System.ComponentModel.Composition;
-using System.ComponentModel.Composition.Primitives;
-using System.Linq;
 using System.Windows;
-using Soldetia.Shared.Interfaces.Page;
+using System.Windows.Input;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace PC7000
 {
     /// <summary>
-    /// Shows the current page, an <see cref="IPage"/> export found by its name; starts on "MainPage".
+    /// Navigation bar, page header, current page, quick-launch, quick-view and status bar, each
+    /// bound to its view model on the locator.
     /// </summary>
     public partial class MainWindow : Window
     {
         public MainWindow()
         {
             InitializeComponent();
-            ShowPage("MainPage");
         }
 
-        public void ShowPage(string name)
+        /// <summary>
+        /// The pages' hot keys arrive over the messenger.
+        /// </summary>
+        private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // A left page is dead (its view model unregisters on CanChange), so each visit creates a new one.
-            if (PageHost.Content is IPage current && !current.CanChange())
-            {
-                return;
-            }
-
-            var contract = AttributedModelServices.GetContractName(typeof(IPage));
-            var import = new ContractBasedImportDefinition(contract, AttributedModelServices.GetTypeIdentity(typeof(IPage)),
-                null, ImportCardinality.ZeroOrMore, false, false, CreationPolicy.NonShared);
-            PageHost.Content = App.Container.GetExports(import)
-                .FirstOrDefault(export => Equals(export.Metadata.TryGetValue("Name", out var pageName) ? pageName : null, name))
-                ?.Value;
+            Messenger.Default.Send(e);
         }
     }
 }

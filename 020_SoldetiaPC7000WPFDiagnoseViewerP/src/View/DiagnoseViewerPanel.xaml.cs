@@ -1,4 +1,3 @@
-using System.ComponentModel.Composition;
 using System.Windows.Controls;
 
 using Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration;
@@ -11,7 +10,6 @@ namespace Soldetia.PC7000.WPF.DiagnoseViewerPage.View
     /// <summary>
     /// Interaktionslogik für DiagnoseViewerPanel.xaml
     /// </summary>
-    [Export(typeof(IPage)), ExportMetadata("Name", "DiagnoseViewerPanel")]
     public partial class DiagnoseViewerPanel : UserControl, IPage
     {
         #region Constructors
