@@ -5,8 +5,8 @@ namespace PC7000.Navigation
 {
     /// <summary>
     /// The names of the pages visited, for moving back and forward. A visit clears the pages ahead;
-    /// visits while tracking is prevented are not recorded, and the visits of one batch form one
-    /// step back.
+    /// a page visited while tracking is prevented is not recorded, and the visits of one batch form
+    /// one step back.
     /// </summary>
     public class NavigationHistory
     {
@@ -15,6 +15,7 @@ namespace PC7000.Navigation
         private int _untracked;
         private int _batches;
         private bool _batchRecorded;
+        private bool _currentUntracked;
 
         public string Current { get; private set; }
 
@@ -32,7 +33,7 @@ namespace PC7000.Navigation
                 return;
             }
 
-            if (Current != null && _untracked == 0 && !(_batches > 0 && _batchRecorded))
+            if (Current != null && !_currentUntracked && !(_batches > 0 && _batchRecorded))
             {
                 _back.Push(Current);
                 _forward.Clear();
@@ -40,14 +41,19 @@ namespace PC7000.Navigation
             }
 
             Current = name;
+            _currentUntracked = _untracked > 0;
         }
 
         public void Back()
         {
             if (CanGoBack)
             {
-                _forward.Push(Current);
+                if (!_currentUntracked)
+                {
+                    _forward.Push(Current);
+                }
                 Current = _back.Pop();
+                _currentUntracked = false;
             }
         }
 
@@ -55,8 +61,12 @@ namespace PC7000.Navigation
         {
             if (CanGoForward)
             {
-                _back.Push(Current);
+                if (!_currentUntracked)
+                {
+                    _back.Push(Current);
+                }
                 Current = _forward.Pop();
+                _currentUntracked = false;
             }
         }
 
@@ -65,6 +75,7 @@ namespace PC7000.Navigation
             _back.Clear();
             _forward.Clear();
             Current = null;
+            _currentUntracked = false;
         }
 
         /// <summary>

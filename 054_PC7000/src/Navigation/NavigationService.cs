@@ -44,7 +44,7 @@ namespace PC7000.Navigation
                     catalog.Catalogs.Add(new DirectoryCatalog(folder, condition.SearchPattern));
                 }
             }
-            _pages = new CompositionContainer(catalog, context as ExportProvider);
+            _pages = context is ExportProvider provider ? new CompositionContainer(catalog, provider) : new CompositionContainer(catalog);
         }
 
         public void Reset()
