@@ -1,6 +1,5 @@
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
-using FileHelpers.RunTime;
 using System;
 using System.Collections.Generic;
 using System.Linq;
