@@ -217,7 +217,7 @@ namespace Soldetia.PC7000.Service
             if (ro != null)
                 ro.Delimiter = separator;
 
-            RecordOptions[] options = _engine.MultiRecordOptions;
+            RecordOptions[] options = (RecordOptions[])null; //TEMPHACK
 
             if (options != null)
             {

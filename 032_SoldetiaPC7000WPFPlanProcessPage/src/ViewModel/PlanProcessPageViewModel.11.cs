@@ -10,8 +10,6 @@ using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
-using Soldetia.Shared.UIService.Interface.IO;
-using Soldetia.Shared.UIService.Interface.Managing;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Controls.Notifications;
 using Soldetia.Shared.WPF.Lib.ViewModel;

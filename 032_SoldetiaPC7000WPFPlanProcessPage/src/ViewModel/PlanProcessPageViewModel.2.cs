@@ -21,7 +21,6 @@ using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.Controls;
 using Soldetia.Shared.WPF.Lib.Controls.Notifications;
 using Soldetia.Shared.WPF.Lib.FileHandler;
-using Soldetia.Shared.WPF.Lib.Models;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;

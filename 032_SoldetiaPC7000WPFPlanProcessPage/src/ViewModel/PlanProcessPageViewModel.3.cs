@@ -14,27 +14,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     using Soldetia.Shared.Common.Extensions;
     using Soldetia.Shared.Common.IO;
     using Soldetia.Shared.Drawings.DrawItems.ViewModel;
-    using Soldetia.Shared.Linq;
-    using Soldetia.Shared.Mvvm;
     using Soldetia.Shared.UIService.Interface;
     using Soldetia.Shared.WPF.Lib;
-    using Soldetia.Shared.WPF.Lib.UserControls.Common;
-    using Soldetia.Shared.WPF.Lib.UserControls.Common.Interfaces;
     using Soldetia.Shared.WPF.Lib.FileHandler;
-    using Soldetia.Shared.WPF.Lib.UserControls.CutWindow;
-    using Soldetia.Shared.WPF.Lib.UserControls.DataDisplay;
-    using Soldetia.Shared.WPF.Lib.UserControls.DataDisplay.Interface;
-    using Soldetia.Shared.WPF.Lib.UserControls.PlanInfo.ViewModels;
-    using Soldetia.Shared.WPF.Lib.UserControls.PlanProcess;
-    using Soldetia.Shared.WPF.Lib.UserControls.PlanProcess.ViewModels;
-    using Soldetia.Shared.WPF.Lib.UserControls.WidthSelector;
-    using Soldetia.Shared.WPF.Lib.UserControls.WidthSelector.Dialog;
-    using Soldetia.Shared.WPF.Lib.UserControls.WidthSelector.Interface;
     using Soldetia.Shared.WPF.Lib.ViewModel;
     using GalaSoft.MvvmLight.Threading;
     using CommonServiceLocator;
     using Action = System.Action;
-    using SingleControl = Soldetia.PC7000.WPF.Controls.SingleControl;
 
     public partial class PlanProcessPageViewModel : PageViewModel
     {

@@ -24,7 +24,6 @@ using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using Soldetia.Shared.WPF.Lib.Message;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;

@@ -3,7 +3,6 @@
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.Shared.Drawings.DrawItems;
 using GalaSoft.MvvmLight.Messaging;
-using Soldetia.Shared.WPF.Lib.Command;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using System;
 using System.Linq;

@@ -16,10 +16,7 @@ using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Drawings.DrawItems.Converter;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Lib;
-using Soldetia.Shared.WPF.Lib.Interface;
 using Soldetia.Shared.WPF.Lib.Settings;
-using Soldetia.Shared.WPF.Lib.Settings.PC7000;
-using Soldetia.Shared.WPF.Lib.UIMessage;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 

@@ -10,7 +10,6 @@ using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.CommandWpf;
 using Stateless;
-using Neodynamic.SDK.ThermalLabel;
 
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Interfaces;
