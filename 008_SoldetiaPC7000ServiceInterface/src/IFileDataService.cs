@@ -8,6 +8,7 @@ namespace Soldetia.PC7000.Service.Interface
     /// </summary>
     public interface IFileDataService
     {
+        object[] ReadData(string fileName, bool showErrorDialog = true);
         IEnumerable<ComponentInfo> ReadComponentData(string fileName);
         void WriteComponentData(string fileName, IEnumerable<ComponentInfo> data);
         StringBuilder GetErrors();

@@ -19,6 +19,8 @@ using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Messaging;
+using InputType = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
+using StringExtensions = Soldetia.Shared.Common.Extensions.CommonExtensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 

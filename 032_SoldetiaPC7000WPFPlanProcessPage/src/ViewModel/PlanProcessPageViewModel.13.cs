@@ -23,6 +23,8 @@ using Soldetia.Shared.WPF.Lib.DragDrop;
 using System.Windows.Controls.Primitives;
 using System.Windows;
 using Point = System.Windows.Point;
+using TechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
+using PostformingDataBaseModel = Soldetia.PC7000.Service.Interface.PostformingDataBaseModel;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {

@@ -28,6 +28,7 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
+using PlanProcessPageProperties = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {

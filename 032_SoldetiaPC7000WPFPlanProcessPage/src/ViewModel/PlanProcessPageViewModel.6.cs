@@ -780,10 +780,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         });
                         if (_feedController.WorkflowRunning.Value)
                         {
-                            // A feed already waiting to check its position is released. Further
-                            // vacuum feed commands are then disabled until CanVacuumFeedProcessed
-                            // is set again.
-                            if (_feedController.CurrentState(0) == BaseWorkItem.State.WaitForFeed)
+                            // A feed queued behind the running one waits for the UI and is released
+                            // here. Further vacuum feed commands are then disabled until
+                            // CanVacuumFeedProcessed is set again.
+                            if (_feedController.CurrentState(0) == LiftingTableObserver.StateWaitForUIParam)
                             {
                                 _feedController.WaitForFeed(0);
                                 CanVacuumFeedProcessed = false;

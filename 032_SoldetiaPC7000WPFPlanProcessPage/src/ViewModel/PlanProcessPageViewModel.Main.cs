@@ -14,6 +14,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
+using TechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {
@@ -844,7 +845,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // then 1, then -2, so three cuts are inserted.
                     while (diff > 0)
                     {
-                        plan.SchnittList.Insert(1, new Model.PlanProcessModel.Schnitt(-cuttingOverlap, null, isChipping: true, isRuecksprunghoehe: false));
+                        plan.SchnittList.Insert(1, new Model.PlanProcessModel.Schnitt(-cuttingOverlap, null, chipping: true));
 
                         diff -= (_sawBladeWidth - cuttingOverlap);
                     }

@@ -111,7 +111,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             // from Bezeichnung1.
                             if ((plan.Phasenparameter != null) && plan.Phasenparameter.ParamsValid)
                             {
-                                if (plan.Phasenparameter.Beschickungstyp.Value == Soldetia.PC7000.Model.Interface.PlanProcessModel.LoadingType.BackLoad) //BackLoading
+                                if ((Soldetia.PC7000.Service.Interface.FeedTyp)plan.Phasenparameter.Beschickungstyp.Value == Soldetia.PC7000.Service.Interface.FeedTyp.Sauger) //BackLoading
                                 {
                                     nr = plan.Phasenparameter.Stapelplatz.Value;
                                     // Place numbers outside 1..placeCount are clamped into that
@@ -128,7 +128,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                     // false) is pushed through without being processed.
                                     passThrough = !plan.Phasenparameter.Bearbeitung.Value;
                                 }
-                                else if (plan.Phasenparameter.Beschickungstyp.Value == Soldetia.PC7000.Model.Interface.PlanProcessModel.LoadingType.FrontLoad) //FrontLoading
+                                else if ((Soldetia.PC7000.Service.Interface.FeedTyp)plan.Phasenparameter.Beschickungstyp.Value == Soldetia.PC7000.Service.Interface.FeedTyp.FrontLoading) //FrontLoading
                                 {
                                     Loggers.GetLoggerFor(typeof(PlanWorkItem)).Info.Write("MA205 front loading in plan: [{0}] indicate with place number of 0".FormatWith(nr));
                                     // Front loading is marked by place number 0 and is never
