@@ -68,6 +68,31 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
         }
 
+        /// <summary>
+        /// Moves queued feed idx (an index into Params) by offset within its work item and returns
+        /// its new index; a move past either end of that item's queue leaves it where it is.
+        /// </summary>
+        public int MoveParam(int idx, int offset)
+        {
+            lock (_sync)
+            {
+                var start = 0;
+                foreach (var item in WorkItems)
+                {
+                    var count = item.Params.Count;
+                    if (idx >= start && idx < start + count)
+                    {
+                        var target = idx - start + offset;
+                        if (target < 0 || target >= count) return idx;
+                        item.Params.Move(idx - start, target);
+                        return idx + offset;
+                    }
+                    start += count;
+                }
+                return idx;
+            }
+        }
+
         public abstract int AddWorkItem(IPlaene plans, int currentPlan, bool automaticPlanCount, int vacuumStack);
 
         /// <summary>

@@ -42,6 +42,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             CommandSimulateCut = new RelayCommand(SimulateSawBlade, OnCanExecuteCommandCut);
             CommandSimulateAllCuts = new RelayCommand(OnSimulateAllCutsCommand, OnCanExecuteCommandSimulateAllCuts);
+            CommandUpItem = new RelayCommand(OnCommandUpItem, OnCanExecuteCommandUpItem);
             CommandDownItem = new RelayCommand(OnCommandDownItem, OnCanExecuteCommandDownItem);
 
             CommandPreviousPlan = new RelayCommand(OnCommandPreviousPlan, OnCanExecuteCommandPreviousPlan);

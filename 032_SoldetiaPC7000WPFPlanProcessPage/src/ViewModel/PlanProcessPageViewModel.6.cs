@@ -438,14 +438,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             return FileOk;
         }
 
-        private void OnCommandUpItem() { }
+        private void OnCommandUpItem()
+        {
+            MoveSelectedParam(-1);
+        }
 
         private bool OnCanExecuteCommandUpItem()
         {
             return true;
         }
 
-        private void OnCommandDownItem() { }
+        private void OnCommandDownItem()
+        {
+            MoveSelectedParam(1);
+        }
+
+        /// <summary>
+        /// Moves the selected queued feed one place; the selection follows it.
+        /// </summary>
+        private void MoveSelectedParam(int offset)
+        {
+            if (_feedController == null) return;
+            ParamsSelectedIndex = _feedController.MoveParam(ParamsSelectedIndex, offset);
+            OnPropertyChanged(nameof(Params));
+        }
 
         private bool OnCanExecuteCommandDownItem()
         {

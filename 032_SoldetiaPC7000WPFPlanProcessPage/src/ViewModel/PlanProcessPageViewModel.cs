@@ -628,6 +628,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     public ICommand CommandSimulateAllCuts { get; set; }
 
+    public ICommand CommandUpItem { get; set; }
     public ICommand CommandDownItem { get; set; }
 
 
