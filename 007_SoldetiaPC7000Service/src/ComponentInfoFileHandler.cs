@@ -38,7 +38,7 @@ namespace Soldetia.PC7000.Service
         protected override ComponentInfoFile LoadInner()
         {
             var file = new ComponentInfoFile();
-//TEMPHACK             file.FileContent.CopyFrom(FileDataService.ReadComponentData(FileInfo.FullName));
+            file.FileContent.CopyFrom(FileDataService.ReadComponentData(FileInfo.FullName));
             return file;
         }
 

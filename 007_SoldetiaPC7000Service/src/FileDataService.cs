@@ -292,7 +292,7 @@ namespace Soldetia.PC7000.Service
             _delimiter = separator;
             var dro = _engine.Options as DelimitedRecordOptions;
             if (dro != null) dro.Delimiter = separator;
-            var recordOptions = (RecordOptions[])null; //TEMPHACK
+            var recordOptions = _engine.MultiRecordOptions();
             if (recordOptions != null)
                 foreach (RecordOptions option in recordOptions)
                 {

@@ -217,7 +217,7 @@ namespace Soldetia.PC7000.Service
             if (ro != null)
                 ro.Delimiter = separator;
 
-            RecordOptions[] options = (RecordOptions[])null; //TEMPHACK
+            RecordOptions[] options = _engine.MultiRecordOptions();
 
             if (options != null)
             {
