@@ -16,16 +16,11 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Drawings.DrawItems;
-using Soldetia.Shared.UIService.Interface.Message;
-using Soldetia.Shared.UIService.Interface.Messaging.Input;
-using Soldetia.Shared.UIService.Interface.Messaging.Popup;
-using Soldetia.Shared.UIService.Interface.Messaging.Updater;
-using Soldetia.Shared.UIService.Interface.Services;
-using Soldetia.Shared.UIService.Interface.Value;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Configs;
-using Soldetia.Shared.WPF.Lib.Logging;
 using Soldetia.Shared.WPF.Lib.Messaging;
+using InputType = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
+using StringExtensions = Soldetia.Shared.Common.Extensions.CommonExtensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 

@@ -10,8 +10,6 @@ using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
-using Soldetia.Shared.UIService.Interface.IO;
-using Soldetia.Shared.UIService.Interface.Managing;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Controls.Notifications;
 using Soldetia.Shared.WPF.Lib.ViewModel;
@@ -44,6 +42,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             CommandSimulateCut = new RelayCommand(SimulateSawBlade, OnCanExecuteCommandCut);
             CommandSimulateAllCuts = new RelayCommand(OnSimulateAllCutsCommand, OnCanExecuteCommandSimulateAllCuts);
+            CommandUpItem = new RelayCommand(OnCommandUpItem, OnCanExecuteCommandUpItem);
             CommandDownItem = new RelayCommand(OnCommandDownItem, OnCanExecuteCommandDownItem);
 
             CommandPreviousPlan = new RelayCommand(OnCommandPreviousPlan, OnCanExecuteCommandPreviousPlan);

@@ -24,11 +24,11 @@ using Soldetia.Shared.Common.IO;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using Soldetia.Shared.WPF.Lib.Message;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
+using PlanProcessPageProperties = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {

@@ -13,27 +13,16 @@ using Soldetia.PC7000.WPF.Controls.Controls;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
-using Soldetia.Shared.WPF.Lib.Implementation;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Lib.Configs;
-using Soldetia.Shared.Interfaces.ApplicationState;
 using Soldetia.Shared.WPF.Lib.Controls;
-using Soldetia.Shared.WPF.Lib.Controls.Diagnostics;
-using Soldetia.Shared.WPF.Lib.Diagnostics;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.PC7000.Model.PlanProcessModel;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Threading;
-using Neodynamic.SDK.ThermalLabel;
 using Soldetia.Shared.Common.Extensions;
-using Soldetia.Shared.WPF.Lib.Controls.SettingsTabPageElements;
-using Soldetia.Shared.WPF.Lib.Localization.Commands;
-using Soldetia.Shared.WPF.Lib.Diagnostics.Security;
 using Soldetia.Shared.Drawings.DrawItems;
-using Soldetia.Shared.WPF.Lib.Diagnostics.Localization;
-using Soldetia.Shared.WPF.Lib.Extensions;
-using Soldetia.Shared.WPF.Lib.Messages.MessageBoxes;
 using Soldetia.Shared.WPF.ViewModel;
 using Soldetia.PC7000.AddOn.Interface;
 
@@ -449,14 +438,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             return FileOk;
         }
 
-        private void OnCommandUpItem() { }
+        private void OnCommandUpItem()
+        {
+            MoveSelectedParam(-1);
+        }
 
         private bool OnCanExecuteCommandUpItem()
         {
             return true;
         }
 
-        private void OnCommandDownItem() { }
+        private void OnCommandDownItem()
+        {
+            MoveSelectedParam(1);
+        }
+
+        /// <summary>
+        /// Moves the selected queued feed one place; the selection follows it.
+        /// </summary>
+        private void MoveSelectedParam(int offset)
+        {
+            if (_feedController == null) return;
+            ParamsSelectedIndex = _feedController.MoveParam(ParamsSelectedIndex, offset);
+            OnPropertyChanged(nameof(Params));
+        }
 
         private bool OnCanExecuteCommandDownItem()
         {
@@ -791,10 +796,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         });
                         if (_feedController.WorkflowRunning.Value)
                         {
-                            // A feed already waiting to check its position is released. Further
-                            // vacuum feed commands are then disabled until CanVacuumFeedProcessed
-                            // is set again.
-                            if (_feedController.CurrentState(0) == BaseWorkItem.State.WaitForFeed)
+                            // A feed queued behind the running one waits for the UI and is released
+                            // here. Further vacuum feed commands are then disabled until
+                            // CanVacuumFeedProcessed is set again.
+                            if (_feedController.CurrentState(0) == LiftingTableObserver.StateWaitForUIParam)
                             {
                                 _feedController.WaitForFeed(0);
                                 CanVacuumFeedProcessed = false;

@@ -15,10 +15,7 @@ using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.UIService.Interface;
-using Soldetia.Shared.WPF.Lib.Command;
 using Soldetia.Shared.WPF.Lib.Configs;
-using Soldetia.Shared.WPF.Lib.Localization;
-using Soldetia.Shared.WPF.Lib.PropertyEditor;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.PC7000.AddOn.Interface;
@@ -631,6 +628,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     public ICommand CommandSimulateAllCuts { get; set; }
 
+    public ICommand CommandUpItem { get; set; }
     public ICommand CommandDownItem { get; set; }
 
 
