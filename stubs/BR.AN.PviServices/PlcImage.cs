@@ -3,8 +3,9 @@
 // "PCzurSPS.Befehl[3].was") to values; a path declared by PlcProgram keeps its type, any other takes
 // the type of the first value stored. Events (connect, disconnect, error, value changed) are queued
 // and raised in order on one background thread, each EventDelay after it was caused.
-// A test or a simulation plays the PLC through the public members: Read what the driver wrote, Write
-// what the PLC reports (connected variables get ValueChanged), Reachable and RaiseError for failures.
+// A test or a simulation plays the PLC through the public members: Read what the driver wrote (Written
+// reports each write), Write what the PLC reports (connected variables get ValueChanged), Reachable
+// and RaiseError for failures.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -37,6 +38,12 @@ namespace BR.AN.PviServices
         /// How long after its cause an event is raised; 100 ms unless set.
         /// </summary>
         public static TimeSpan EventDelay { get; set; }
+
+        /// <summary>
+        /// Raised on the writing thread after each write to the PLC memory, with the paths written:
+        /// lets a test see every command the driver sends, not only the last one in each slot.
+        /// </summary>
+        public static event Action<IList<string>> Written;
 
         /// <summary>
         /// While false, a CPU (and so everything under it) fails to connect with NoConnectionError.
@@ -156,6 +163,7 @@ namespace BR.AN.PviServices
         internal static void Store(IEnumerable<KeyValuePair<string, Value>> values)
         {
             var changed = new List<string>();
+            var written = new List<string>();
             lock (Sync)
             {
                 foreach (var value in values)
@@ -171,12 +179,14 @@ namespace BR.AN.PviServices
                     {
                         Cells[value.Key] = Copy(value.Value);
                     }
+                    written.Add(value.Key);
                     if (!StructuralComparisons.StructuralEqualityComparer.Equals(before, value.Value.Data))
                     {
                         changed.Add(value.Key);
                     }
                 }
             }
+            Written?.Invoke(written);
             if (changed.Count == 0)
             {
                 return;
