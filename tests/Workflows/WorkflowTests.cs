@@ -45,6 +45,7 @@ namespace Soldetia.Tests.Workflows
         public WorkflowTests()
         {
             PlcImage.Reset();
+            // As in the driver tests: the PLC answers the connect later than the driver subscribes.
             PlcImage.EventDelay = TimeSpan.FromMilliseconds(500);
             var container = new CompositionContainer(new AggregateCatalog(
                 new AssemblyCatalog(typeof(CommunicationService).Assembly),
@@ -89,6 +90,7 @@ namespace Soldetia.Tests.Workflows
         /// </summary>
         private string[] Run(Func<ICommunicationService, BaseWorkflow> create, BaseWorkflowCommand command, params uint[] cutStarts)
         {
+            // Lets the PLC's current value reach the driver first.
             Thread.Sleep(100);
             lock (_commands)
             {
