@@ -17,11 +17,11 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.Converter
                 case "Pointer":
                     return toolValue == EditorTool.Pointer;
                 case "Rectangle":
-                    return toolValue == EditorTool.Rectangle;
+                    return toolValue == EditorTool.Rectangle || toolValue == EditorTool.RectangleShape;
                 case "Ellipse":
-                    return toolValue == EditorTool.Ellipse;
+                    return toolValue == EditorTool.Ellipse || toolValue == EditorTool.EllipseShape;
                 case "Line":
-                    return toolValue == EditorTool.Line;
+                    return toolValue == EditorTool.Line || toolValue == EditorTool.LineShape;
                 case "Image":
                     return toolValue == EditorTool.Image;
                 case "Text":

@@ -36,6 +36,7 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.View
             // The page listens to these two view-model events so the view model can reach the
             // editor without holding a reference to it.
             vm.GetLabelDocumentEvent += this.OnGetLabelDocumentEvent;
+            vm.SetOrderEvent += this.OnSetOrderEvent;
 
             // Bindings are made after the DataContext is set and the events are wired, so the
             // first value pushed from the view model already reaches the editor.
@@ -218,6 +219,11 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.View
         {
             ThermalLabel label = LabelEditor.CreateThermalLabel();
             e.ThermalLabel = label;
+        }
+
+        private void OnSetOrderEvent(object sender, ItemOrderEventArgs e)
+        {
+            LabelEditor.SetSelectionOrder(e.Order);
         }
 
         private void LabelEditorSelectionChanged(object sender, EventArgs e)

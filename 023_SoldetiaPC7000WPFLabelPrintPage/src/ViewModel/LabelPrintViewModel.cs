@@ -94,6 +94,7 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
 
         public event EventHandler UpdateSelectionItemsPropertiesEvent;
         public event EventHandler<LabelDocumentEventArgs> GetLabelDocumentEvent;
+        public event EventHandler<ItemOrderEventArgs> SetOrderEvent;
 
         #endregion
 
@@ -413,7 +414,7 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
             CommandZoomIn = new RelayCommand(OnCommandZoomIn, OnCanExecuteCommandZoomIn);
             CommandZoomOut = new RelayCommand(OnCommandZoomOut, OnCanExecuteCommandZoomOut);
             CommandSetFont = new RelayCommand(OnCommandSetFont, CanExecuteCommandSetFont);
-            CommandSetOrder = new RelayCommand(OnCommandSetOrder, CanExecuteCommandSetOrder);
+            CommandSetOrder = new RelayCommand<ItemOrder>(OnCommandSetOrder, order => CanExecuteCommandSetOrder());
 
             OpenToCommand = new RelayCommand<RoutedEventArgs>(OnContextMenuOpen);
         }
@@ -991,9 +992,14 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
             return SelectedItem != null && (SelectedItem is TextItem || SelectedItem is BarcodeItem);
         }
 
-        private void OnCommandSetOrder()
+        /// <summary>
+        /// Moves the selected items in the drawing order; the editor holds the items, so the view
+        /// applies the order there.
+        /// </summary>
+        private void OnCommandSetOrder(ItemOrder order)
         {
-
+            SetOrderEvent.RaiseWith(this, new ItemOrderEventArgs { Order = order });
+            Modified = true;
         }
 
         private bool CanExecuteCommandSetOrder()

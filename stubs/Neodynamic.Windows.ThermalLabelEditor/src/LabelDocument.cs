@@ -1,5 +1,6 @@
 // Stand-in for the Neodynamic ThermalLabel editor (no registry serves it): the page settings of
-// the label being edited, handed to ThermalLabelEditor.UpdateLabelDocument; and the editor tools.
+// the label being edited, handed to ThermalLabelEditor.UpdateLabelDocument; the editor tools; and
+// the moves of the selected items in the drawing order.
 using Neodynamic.SDK.Printing;
 
 namespace Neodynamic.Windows.ThermalLabelEditor
@@ -35,5 +36,14 @@ namespace Neodynamic.Windows.ThermalLabelEditor
         RectangleShape,
         EllipseShape,
         LineShape
+    }
+
+    /// <summary>Where ThermalLabelEditor.SetSelectionOrder moves the selected items; items drawn later lie on top.</summary>
+    public enum ItemOrder
+    {
+        BringToFront,
+        SendToBack,
+        BringForward,
+        SendBackward
     }
 }

@@ -89,6 +89,40 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             SelectionAreaChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Moves the selected items in the drawing order: to the top or bottom of all items, or one
+        /// place up or down past an item that is not selected. The selected items keep their order.
+        /// </summary>
+        public void SetSelectionOrder(Neodynamic.Windows.ThermalLabelEditor.ItemOrder order)
+        {
+            if (_label == null || _selection.Count == 0)
+                return;
+
+            var items = _label.Items;
+            var selected = items.Where(_selection.Contains).ToList();
+            bool up = order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.BringToFront || order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.BringForward;
+            if (up)
+                selected.Reverse();
+            foreach (var item in selected)
+            {
+                int index = items.IndexOf(item);
+                int target;
+                if (order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.BringToFront)
+                    target = items.Count - 1 - selected.IndexOf(item);
+                else if (order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.SendToBack)
+                    target = selected.IndexOf(item);
+                else
+                {
+                    target = up ? index + 1 : index - 1;
+                    if (target < 0 || target >= items.Count || _selection.Contains(items[target]))
+                        continue;
+                }
+                items.RemoveAt(index);
+                items.Insert(target, item);
+            }
+            InvalidateVisual();
+        }
+
         protected override void OnRender(DrawingContext dc)
         {
             // Transparent background so the whole control takes mouse clicks.
