@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using Soldetia.Shared.Common;
 
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib;

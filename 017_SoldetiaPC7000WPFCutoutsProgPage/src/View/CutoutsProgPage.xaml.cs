@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel;
 using Soldetia.Shared.Interfaces.Page;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using Soldetia.Shared.WPF.Lib.EXCStates;
 
 // ReSharper disable once CheckNamespace
 namespace Soldetia.PC7000.WPF.CutoutsProgPage.View

@@ -40,6 +40,7 @@ using Soldetia.Shared.Drawings.DrawItems.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 using Neodynamic.SDK.Printing;
 using System.Windows.Controls.Primitives;
+using Colors = System.Windows.Media.Colors;
 
 namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
 {
