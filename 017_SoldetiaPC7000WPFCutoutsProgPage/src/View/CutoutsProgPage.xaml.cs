@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Controls;
 using System.ComponentModel.Composition;
 using Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel;
@@ -23,6 +24,21 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.View
             // The view model is built here, after InitializeComponent, because it needs the
             // DrawingCanvas element that InitializeComponent creates.
             AttachModel(new CutoutsProgViewModel(DrawingCanvas));
+        }
+
+        /// <summary>
+        /// The grid's selection is read-only for bindings, so the rows selected and deselected are
+        /// carried into the view model's SelectedItems here.
+        /// </summary>
+        private void DataGridSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var viewModel = DataContext as CutoutsProgViewModel;
+            if (viewModel == null)
+                return;
+            foreach (ItemInfo item in e.RemovedItems.OfType<ItemInfo>())
+                viewModel.SelectedItems.Remove(item);
+            foreach (ItemInfo item in e.AddedItems.OfType<ItemInfo>())
+                viewModel.SelectedItems.Add(item);
         }
 
         /// <summary>
