@@ -87,23 +87,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 			ShowExtendedParamsDialog = sawBladeType == SawBladeType.DoubleSpindle || multiFeed ||
 									   liftingTable || vacuum;
 
-		    WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxisLinealDiff,
-		        (WorkFlowViewModel workFlow, double oldValue, double newValue) =>
-		        {
-		            OnSawAxisLinealDiffChanged(workFlow, oldValue, newValue);
-		        });
+		    WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxisLinealDiff, OnSawAxisLinealDiffChanged);
 
-		    WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis1Diff,
-		        (WorkFlowViewModel workFlow, double oldValue, double newValue) =>
-		        {
-		            OnSawAxis1DiffChanged(workFlow, oldValue, newValue);
-		        });
+		    WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxis1Diff, OnSawAxis1DiffChanged);
 
-		    WorkFlowService.RegisterOnChanged(WorkflowBaseVars.SawAxis2Diff,
-		        (WorkFlowViewModel workFlow, double oldValue, double newValue) =>
-		        {
-		            OnSawAxis2DiffChanged(workFlow, oldValue, newValue);
-		        });
+		    WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.SawAxis2Diff, OnSawAxis2DiffChanged);
 
 			_isLoading = false;
 		}
@@ -606,9 +594,9 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 		{
 			var dataGrid = (DataGrid)e.Source;
 			var tmp = (OptimizeInfo) dataGrid.CurrentCell.Item;
-			// The cast assumes every grid item is an OptimizeInfo; only board rows recompute the
+			// The cast assumes every grid item is an OptimizeInfo; only stripe rows recompute the
 			// height limit.
-			if (tmp.Type == WorkpieceTypes.Board)
+			if (tmp.Type == OptimizeItemType.Stripe)
 			{
 				MaxHeight = GetActualMaxHeight(SelectedIndex);
 			}

@@ -7,13 +7,10 @@ using System.Linq;
 using Soldetia.Shared.UIService.Interface;
 using System.Windows.Input;
 using System.ComponentModel.Composition;
-using Soldetia.Shared.WPF.Contract;
-using Soldetia.Shared.WPF.Contract.Attributes;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.Interfaces.IO;
-using Soldetia.Shared.WPF.Lib.Event;
 using Soldetia.PC7000.WPF.ViewModel;
 
 namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
@@ -421,8 +418,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     rectInfoCollection0,
                     rectInfoCollection2,
                     rectInfoCollection1,
-                    size: new Size(boardLength, boardWidth),
-                    path: _filePathName,
+                    b: new Size(boardLength, boardWidth),
+                    fn: _filePathName,
                     trimAlongLeft,
                     trimAlongRight,
                     trimCrosswiseUp,
@@ -432,14 +429,14 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     remainingQuantity,
                     stack,
                     _sawBladeWidth,
-                    material: material,
+                    materialCode: material,
                     fasenparameter: fasenparameter,
                     0,
                     0,
                     0,
-                    sideCounterBearingRightFlag: false,
-                    sideCounterBearingLeftFlag: false,
-                    upSideCounterBearing: false,
+                    csAE1: false,
+                    csAE2: false,
+                    csAE3: false,
                     materialGroup: materialGroup);
 
                 // Add separating cut info
@@ -522,18 +519,18 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                 ric0,
                 ric1,
                 ric2,
-                size: new Size(Boardlength[Plannumber], Boardwidth[Plannumber]),
-                path: _filePathName,
-                trimAlongLeft: this.TrimAlongLeft[Plannumber],
-                trimAlongRight: this.TrimAlongRight[Plannumber],
-                trimCrosswiseUp: this.TrimCrosswiseUp[Plannumber],
-                trimCrosswiseDown: this.TrimCrosswiseDown[Plannumber],
+                b: new Size(Boardlength[Plannumber], Boardwidth[Plannumber]),
+                fn: _filePathName,
+                trimalongLeft: this.TrimAlongLeft[Plannumber],
+                trimalongRight: this.TrimAlongRight[Plannumber],
+                trimcrosswiseUp: this.TrimCrosswiseUp[Plannumber],
+                trimcrosswiseDown: this.TrimCrosswiseDown[Plannumber],
                 this.BoardThickness[Plannumber],
                 this.TargetQuantity[Plannumber],
                 this.RemainingQuantity[Plannumber],
                 this.Stack[Plannumber],
                 0,
-                material: "",
+                materialCode: "",
                 fasenparameter: null,
                 0,
                 0,

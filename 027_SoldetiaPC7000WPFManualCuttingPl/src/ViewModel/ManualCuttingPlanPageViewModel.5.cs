@@ -6,8 +6,6 @@ using Soldetia.PC7000.WPF.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.Drawings.DrawItems.ViewModel;
-using Soldetia.Shared.Interfaces.StateManagement;
-using Soldetia.Shared.Localization;
 using Soldetia.Shared.UIService;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib;

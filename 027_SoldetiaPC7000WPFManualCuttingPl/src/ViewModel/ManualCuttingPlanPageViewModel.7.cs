@@ -10,7 +10,6 @@ using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using Soldetia.Shared.Interfaces.Application;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.UIService.Interface;
 using PlanModelPlanProcess = Soldetia.PC7000.Model.PlanProcessModel;
