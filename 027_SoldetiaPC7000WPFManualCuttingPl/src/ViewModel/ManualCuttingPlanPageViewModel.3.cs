@@ -206,11 +206,23 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         /// </summary>
         public void OnNewPlanCommand()
         {
-            // In extended mode plans are created through the context menu instead, where a plan
-            // type is picked.
+            // In extended mode the plan type is picked in the new-plan dialog (or the context
+            // menu); the dialog also names the file the new plan is saved to.
             if (!this.ExtendedMode)
             {
                 this.OnCommandSelectNew(PlanType.Main);
+            }
+            else if (this.NewCuttingPlanDialogService != null)
+            {
+                // A cancelled dialog answers with no entry.
+                IDictionary<int, string> choice = this.NewCuttingPlanDialogService.OpenDialog();
+                if (choice != null && choice.Any())
+                {
+                    this.OnCommandSelectNew((PlanType)choice.First().Key);
+                    SendNotificationMessage("SetOptimizeFilePathName", choice.First().Value);
+                    FileInfoProvider.Init(choice.First().Value);
+                    this.SetPageHeader();
+                }
             }
         }
 
