@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Windows.Controls;
 
 using Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel;
 using Soldetia.Shared.Interfaces.Page;
@@ -19,6 +20,23 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.View
             // null.
             var pageVm = new ManualCuttingPlanPageViewModel(CanvasOverview);
             AttachModel(pageVm);
+        }
+
+        /// <summary>
+        /// DataGrid.SelectedItems cannot be bound, so the selection is handed to the view model here.
+        /// </summary>
+        private void OnGridItemsSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (DataContext is ManualCuttingPlanPageViewModel pageVm)
+            {
+                var selectedItems = new OptimizeInfoCollection();
+                foreach (OptimizeInfo item in ((DataGrid)sender).SelectedItems)
+                {
+                    selectedItems.Add(item);
+                }
+
+                pageVm.SelectedItems = selectedItems;
+            }
         }
 
         public void AttachModel(object model)
