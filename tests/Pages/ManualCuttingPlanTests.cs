@@ -71,10 +71,12 @@ namespace Soldetia.Tests.Pages
 
             rows[1].Height = 300;
             rows.EnableNotification = true;
-            rows[1].Height = 400;
+            rows.Down(rows[1]);
+            rows[2].Height = 400;
             rows.AutoLengthSelected = true;
 
             Assert.Equal(3, modified);
+            Assert.Equal("Door", rows[2].Description);
             Assert.False(rows[0].IsAutoWidth);
         }
     }

@@ -183,6 +183,9 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnCollectionChanged(e);
+            // A moved row stays in the collection and keeps its handler.
+            if (e.Action == NotifyCollectionChangedAction.Move)
+                return;
             if (e.NewItems != null)
             {
                 foreach (OptimizeInfo item in e.NewItems)
