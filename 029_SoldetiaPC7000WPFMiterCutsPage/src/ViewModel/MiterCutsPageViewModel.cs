@@ -595,7 +595,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
 
             _elementSaw.Name = "Saw";
             _elementSaw.StrokeThickness = 0;
-            _elementSaw.StrokeSelection = new SolidColorBrush(Colors.Blue);
+            _elementSaw.StrokeSelection = new SolidColorBrush(System.Windows.Media.Colors.Blue);
             _elementSaw.Background = ColorsDefinition.Instance.PomegranateBrush;
             _elementSaw.Guid = Guid.NewGuid();
             _elementSaw.ShowAnimateAdorner = true;
@@ -765,11 +765,11 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
 
             if (WorkFlowService != null)
             {
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.WorkflowStarted, OnWorkflowStartedChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LoadingUnloadedIsEmpty, OnLoadingUnloadedIsEmptyChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LoadingIsLoaded, OnLoadingIsLoadedChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LoadingPlatePutDown, OnLoadingPlatePutDownChanged);
-                WorkFlowService.RegisterOnChanged(WorkflowBaseVars.LoadingPreventDataTransmission, OnLoadingPreventDataTransmission);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.WorkflowStarted, OnWorkflowStartedChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LoadingUnloadedIsEmpty, OnLoadingUnloadedIsEmptyChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LoadingIsLoaded, OnLoadingIsLoadedChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LoadingPlatePutDown, OnLoadingPlatePutDownChanged);
+                WorkFlowService.RegisterOnChanged<bool>(WorkflowBaseVars.LoadingPreventDataTransmission, OnLoadingPreventDataTransmission);
             }
         }
 
@@ -779,11 +779,11 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
 
             if (WorkFlowService != null)
             {
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.WorkflowStarted, OnWorkflowStartedChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LoadingUnloadedIsEmpty, OnLoadingUnloadedIsEmptyChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LoadingIsLoaded, OnLoadingIsLoadedChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LoadingPlatePutDown, OnLoadingPlatePutDownChanged);
-                WorkFlowService.UnregisterOnChanged(WorkflowBaseVars.LoadingPreventDataTransmission, OnLoadingPreventDataTransmission);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.WorkflowStarted, OnWorkflowStartedChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LoadingUnloadedIsEmpty, OnLoadingUnloadedIsEmptyChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LoadingIsLoaded, OnLoadingIsLoadedChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LoadingPlatePutDown, OnLoadingPlatePutDownChanged);
+                WorkFlowService.UnregisterOnChanged<bool>(WorkflowBaseVars.LoadingPreventDataTransmission, OnLoadingPreventDataTransmission);
             }
         }
 

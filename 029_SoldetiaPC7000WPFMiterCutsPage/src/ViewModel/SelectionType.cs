@@ -17,6 +17,9 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
         BValue,
 
         [Description("BetaValue")]
-        BetaValue
+        BetaValue,
+
+        [Description("BetaValueLocked")]
+        BetaValueLocked
     }
 }
