@@ -22,6 +22,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using Colors = System.Windows.Media.Colors;
 using Soldetia.Shared.WPF.Lib.Controls;
 using Soldetia.Shared.WPF.Lib.FileHandler;
 using Soldetia.Shared.WPF.Lib.ViewModel;
