@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
+using Colors = System.Windows.Media.Colors;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 using System.Collections.Generic;
