@@ -26,6 +26,22 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.View
 
         #endregion Constructor
 
+        /// <summary>
+        /// The view model scales the drawing to the canvas grid; a grid's actual size cannot be
+        /// bound to a source, so it is handed on here. The width goes first because the height
+        /// setter builds the view rectangle from both.
+        /// </summary>
+        private void CanvasGridSizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
+        {
+            if (!(DataContext is FormatProgViewModel viewModel))
+            {
+                return;
+            }
+
+            viewModel.CanvasGridWidth = e.NewSize.Width;
+            viewModel.CanvasGridHeight = e.NewSize.Height;
+        }
+
         #region Implementation of IPage
 
         public void AttachModel(object model)

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight;
 
 
 using Soldetia.Shared.WPF.Lib.Configs;
-using Soldetia.Shared.WPF.Lib.Format;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.IO;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Shapes;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.DynamicProperties;
@@ -29,11 +28,11 @@ using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.WPF.Controls.Controls;
 using Soldetia.PC7000.WPF.ViewModel;
 using System.ComponentModel.Composition;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Neodynamic.SDK.Printing;
 using Soldetia.Shared.WPF.Localization;
+using Colors = System.Windows.Media.Colors;
 
 namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
 {
