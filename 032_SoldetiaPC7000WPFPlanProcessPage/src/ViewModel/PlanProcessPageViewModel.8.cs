@@ -731,7 +731,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (this._feedDataSettings != null)
             {
-                this._feedDataSettings.SelectedFeedType.PropertyChanged -= this.OnFeedWorkflowTypeChanged;
+                this._feedDataSettings.FeedWorkflowType.PropertyChanged -= this.OnFeedWorkflowTypeChanged;
             }
 
             if (this._fileSystemWatcher != null)
