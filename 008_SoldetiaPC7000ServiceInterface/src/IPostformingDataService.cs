@@ -12,6 +12,7 @@ namespace Soldetia.PC7000.Service.Interface
         Postformings GetEnabledPostformings();
         Postforming GetPostforming(string description, int stack = 0);
         void SetCurrentPostforming(string description);
+        Postformings LoadConfiguration(string filename = null);
         void SaveConfiguration(string filename = null, Postformings postformings = null);
     }
 }

@@ -14,6 +14,7 @@ namespace Soldetia.PC7000.Service.Interface
         Material GetMaterial(string materialCode);
         MaterialData GetMaterialData(string materialCode, double materialHeight);
         void SetCurrentMaterial(string materialCode);
+        Materials LoadConfiguration(string filename = null);
         void SaveConfiguration(string filename = null, Materials materials = null);
     }
 }

@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Windows.Input;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
+using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.UIService.Interface;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Interfaces.Navigation;
@@ -55,6 +56,9 @@ namespace Soldetia.PC7000.WPF.ViewModel
             base.InitializeProperties();
             NavigationService = ApplicationServices.GetService<INavigationService>();
             WorkFlowService = ApplicationServices.GetService<IWorkFlowService>();
+            // The material and postforming databases are read once; every page shares them.
+            ApplicationServices.GetService<ITechDataService>()?.LoadConfiguration();
+            ApplicationServices.GetService<IPostformingDataService>()?.LoadConfiguration();
             Connect();
             ShowPage(StartPage);
         }
