@@ -1149,7 +1149,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
     private void OnSawCarriageFeedSawbladeAvaiableChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, bool> args)
     {
-      
+      SawCarriageFeedSawbladeAvaiable = args.NewValue;
     }
 
     private void OnSawCarriageFeedSawbladeOverloadedChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, bool> args)
@@ -1270,7 +1270,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
     private void OnScoreWithSpeedControlChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, bool> args)
     {
-      
+      ScoreWithSpeedControl = args.NewValue;
     }
 
     private void OnScoreAvailableChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, bool> args)
@@ -1295,6 +1295,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
     private void OnDesktopPanelChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, bool> args)
     {
+      DesktopPanel = args.NewValue;
     }
 
     private void OnCutHeightStepsChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, short> args)

@@ -795,7 +795,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
         private void OnSawAxisLinealAvailableChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, Boolean> args)
         {
-
+            IsSawAxisLinealVisible = args.NewValue && SawAxisConfigs.Items[0].Enable;
         }
 
         
@@ -807,7 +807,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
         private void OnSawAxis1AvailableChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, Boolean> args)
         {
-
+            IsSawAxis1Visible = args.NewValue && SawAxisConfigs.Items[1].Enable;
         }
 
         
@@ -819,7 +819,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 
         private void OnSawAxis2AvailableChanged(WorkFlowViewModel target, DynamicPropertyChangedParams<WorkFlowViewModel, Boolean> args)
         {
-
+            IsSawAxis2Visible = args.NewValue && SawAxisConfigs.Items[2].Enable;
         }
 
        

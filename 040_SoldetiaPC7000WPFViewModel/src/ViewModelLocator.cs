@@ -109,6 +109,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
             SimpleIoc.Default.Unregister<MainViewModel>();
             SimpleIoc.Default.Unregister<NavigationBarViewModel>();
             SimpleIoc.Default.Unregister<QuickLaunchBarViewModel>();
+            SimpleIoc.Default.Unregister<QuickViewBarViewModel>();
             SimpleIoc.Default.Unregister<StatusBarViewModel>();
             SimpleIoc.Default.Unregister<Shared.WPF.ViewModel.SettingsViewModel>();
             SimpleIoc.Default.Unregister<Shared.WPF.ViewModel.ColorsViewModel>();
