@@ -11,7 +11,6 @@ namespace Soldetia.Shared.Common
     internal static class MailSlotNativeMethods
     {
         public const int MailslotNoMessage = -1;
-        public const uint MailslotWaitForever = 0xFFFFFFFF;
         private const uint GenericWrite = 0x40000000;
         private const uint FileShareRead = 0x00000001;
         private const uint OpenExisting = 3;
