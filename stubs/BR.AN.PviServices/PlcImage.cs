@@ -5,7 +5,7 @@
 // and raised in order on one background thread, each EventDelay after it was caused.
 // A test or a simulation plays the PLC through the public members: Read what the driver wrote (Written
 // reports each write), Write what the PLC reports (connected variables get ValueChanged), Reachable
-// and RaiseError for failures.
+// for failures.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -86,17 +86,6 @@ namespace BR.AN.PviServices
                 stored = Coerce(path, FromObject(value));
             }
             Store(new[] { new KeyValuePair<string, Value>(path, stored) });
-        }
-
-        /// <summary>
-        /// Raises Error on every object of that name, as the PVI does when something fails there.
-        /// </summary>
-        public static void RaiseError(string objectName, int errorCode, string errorText)
-        {
-            foreach (var pviObject in LiveObjects().Where(o => o.Name == objectName))
-            {
-                pviObject.RaiseError(errorCode, errorText);
-            }
         }
 
         internal static string Combine(string address, string member)

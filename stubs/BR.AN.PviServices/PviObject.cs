@@ -102,17 +102,6 @@ namespace BR.AN.PviServices
             return Parent.IsConnected ? Parent.ConnectErrorCode() : NoConnectionError;
         }
 
-        internal void RaiseError(int errorCode, string errorText)
-        {
-            PlcImage.Post(() =>
-            {
-                if (!_removed)
-                {
-                    Error?.Invoke(this, new PviEventArgs(Name, "Error", errorCode, errorText));
-                }
-            });
-        }
-
         internal void Post(Action action)
         {
             PlcImage.Post(() =>

@@ -19,7 +19,7 @@ namespace InstallerHost
     {
         public static int Main(string[] args)
         {
-            var assemblyPath = args.LastOrDefault(a => !a.StartsWith("/"));
+            var assemblyPath = args.LastOrDefault(a => !IsSwitch(a));
             if (assemblyPath == null)
             {
                 Console.WriteLine("Usage: InstallerHost [/name=value ...] <assembly>");
@@ -27,7 +27,7 @@ namespace InstallerHost
             }
 
             var context = new InstallContext();
-            foreach (var arg in args.Where(a => a.StartsWith("/") && a.Contains("=")))
+            foreach (var arg in args.Where(IsSwitch))
             {
                 var split = arg.IndexOf('=');
                 context.Parameters[arg.Substring(1, split - 1).ToLowerInvariant()] = arg.Substring(split + 1);
@@ -57,5 +57,7 @@ namespace InstallerHost
             }
             return 0;
         }
+
+        private static bool IsSwitch(string arg) => arg.StartsWith("/") && arg.Contains("=");
     }
 }
