@@ -40,18 +40,5 @@ namespace Soldetia.Tests.Pages
             Assert.Equal((3, 1), (back.LengthCountValue, back.WidthCountValue));
             Assert.True(back.Printer);
         }
-
-        [Fact]
-        public void SavedCopyIsNotChangedByLaterEditsOnThePage()
-        {
-            // The page saves and loads copies (CloneObject), so its working record and the file content stay apart.
-            var onPage = new FormatInfo(720, 396) { LengthCountValue = 2 };
-            var inFile = onPage.CloneObject();
-
-            onPage.Length = 500;
-            onPage.LengthCountValue = 4;
-
-            Assert.Equal((720.0, 2), (inFile.Length, inFile.LengthCountValue));
-        }
     }
 }

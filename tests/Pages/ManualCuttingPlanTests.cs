@@ -31,6 +31,7 @@ namespace Soldetia.Tests.Pages
 
             Assert.Equal(600, Assert.Single(plan.StreifenList).Streifendaten.Streifenbreite);
             Assert.Equal(new[] { "Door", "Lid" }, plan.Bauteilliste.Select(b => b.Bezeichnung));
+            Assert.Equal(new[] { 1, 2 }, plan.Bauteilliste.Select(b => b.Id));
         }
 
         [Fact]

@@ -220,25 +220,5 @@ namespace Soldetia.Tests.Services
                 Environment.SetEnvironmentVariable(WindowsPrintJob.OutputFolderVariable, null);
             }
         }
-
-        [Fact]
-        public void OptimisationEntriesBecomeMainPlansWithPartsNumberedFromOne()
-        {
-            var rects = new RectInfoCollection
-            {
-                new RectInfo(600, 0, 0, 0, 1),
-                new RectInfo(600, 1000, 0, 0, 2, "Door", ""),
-                new RectInfo(600, 500, 0, 0, 1, "Lid", ""),
-            };
-            var entry = new OptimizationInfoData(rects, new RectInfoCollection(), new RectInfoCollection(), new Size(2800, 2070), "order.txt", 10, 10, 10, 10, 19);
-
-            var plaene = new PlanProcessOptimization().Refresh(new[] { entry }.ToList());
-
-            var plan = Assert.IsType<HauptPlan>(Assert.Single(plaene.PlanList));
-            var strip = Assert.Single(plan.StreifenList);
-            Assert.Equal(600, strip.Streifendaten.Streifenbreite);
-            Assert.Equal(new[] { 1, 2 }, plan.Bauteilliste.Select(b => b.Id));
-            Assert.Equal(3, strip.BauteilList.Count);
-        }
     }
 }

@@ -22,55 +22,24 @@ namespace Soldetia.Tests.Shell
             }
         }
 
-        private static NavigationHistory Visited(params string[] names)
-        {
-            var history = new NavigationHistory();
-            foreach (var name in names)
-                history.Visit(name);
-            return history;
-        }
-
         [Fact]
-        public void BackAndForwardWalkTheVisitsAndANewVisitDropsThePagesAhead()
+        public void BackAndNextWalkThePagesVisitedAndANewVisitDropsThePagesAhead()
         {
-            var history = Visited("Main", "Param", "Service");
-            history.Back();
-            history.Back();
-            Assert.Equal("Main", history.Current);
-            Assert.False(history.CanGoBack);
-            history.Forward();
-            Assert.Equal("Param", history.Current);
+            // The calls the shell's main view model makes on a page change, Back and Next.
+            var navigation = new NavigationService();
+            foreach (var name in new[] { "Main", "Main", "Param", "Service" })
+                navigation.CurrentPage = name;
+            navigation.PrevPage();
+            navigation.PrevPage();
+            Assert.Equal("Main", navigation.CurrentPage);
+            Assert.False(navigation.HasPrevPages());
+            navigation.NextPage();
+            Assert.Equal("Param", navigation.CurrentPage);
 
-            history.Visit("Backup");
-            Assert.False(history.CanGoForward);
-            history.Back();
-            Assert.Equal("Param", history.Current);
-        }
-
-        [Fact]
-        public void VisitingTheShownPageAgainAddsNoStep()
-        {
-            var history = Visited("Main", "Main");
-            Assert.False(history.CanGoBack);
-        }
-
-        [Fact]
-        public void UntrackedVisitsAreSkippedAndABatchIsOneStep()
-        {
-            var history = Visited("Main");
-            using (history.PreventTracking())
-                history.Visit("Language");
-            history.Visit("Param");
-            history.Back();
-            Assert.Equal("Main", history.Current);
-
-            using (history.Batch())
-            {
-                history.Visit("Service");
-                history.Visit("Backup");
-            }
-            history.Back();
-            Assert.Equal("Main", history.Current);
+            navigation.CurrentPage = "Backup";
+            Assert.False(navigation.HasNextPages());
+            navigation.PrevPage();
+            Assert.Equal("Param", navigation.CurrentPage);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Xml;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Registry;
@@ -70,6 +71,16 @@ namespace Soldetia.Tests.WpfLib
                 var loaded = handler.Load().FileContent;
                 Assert.Equal("4711-00-0001", loaded.MachineNr);
                 Assert.True(loaded.CommunicationConfigs.MailslotEnable);
+            }
+
+            // Another key file does not open it.
+            using (var otherKey = new RSACryptoServiceProvider(2048))
+            {
+                File.WriteAllText(Path.Combine(_folder, "Num.xml"), otherKey.ToXmlString(true));
+            }
+            using (var handler = MachineConfigHandler())
+            {
+                Assert.DoesNotContain("4711-00-0001", handler.Load().FileContent.MachineNr ?? "");
             }
         }
 
