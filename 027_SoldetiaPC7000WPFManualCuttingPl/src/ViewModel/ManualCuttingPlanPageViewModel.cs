@@ -294,9 +294,10 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                 {
                     _isLoading = true;
 
-                    LoadOptimizeFile(fileName);
+                    var loaded = LoadOptimizeFile(fileName);
 
                     _isLoading = false;
+                    if (loaded) RefreshRects();
                 }
 
                 catch (NullReferenceException)
