@@ -24,10 +24,11 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
         public ICommand CommandBothPlans { get; set; }
 
         /// <summary>
-        /// The title and info arguments are accepted but not stored.
+        /// The title is shown as the window title; the info argument is accepted but not stored.
         /// </summary>
         public DoublePlansDialogViewModel(Plaene pInfoOld, Plaene pInfoNew, string title, string info)
         {
+            Title = title;
             PlanInfoOld = pInfoOld;
             PlanInfoNew = pInfoNew;
         }
