@@ -93,7 +93,7 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
-        public void TransferPlanFileGoesToWorkingWhenCuttingStartsAndToFinishedWhenItEnds()
+        public void TransferPlanFileGoesToWorkingWhenCuttingStartsAndToFinishedAfterItsLastPlan()
         {
             var transfer = Directory.CreateDirectory(Path.Combine(_dir, "transfer")).FullName;
             var working = Directory.CreateDirectory(Path.Combine(_dir, "working")).FullName;
@@ -101,7 +101,8 @@ namespace Soldetia.Tests.Pages
             var file = Path.Combine(transfer, "job.may");
             File.WriteAllText(file, "plan");
             var machine = new Machine();
-            var rows = new object[] { new FileBoard { RemainingQuantity = 10, Stack = 4, Length = 2800, Width = 2070 }, "MA300" };
+            var rows = new object[] { new FileBoard { RemainingQuantity = 10, Stack = 4, Length = 2800, Width = 2070 }, "MA300",
+                new FileBoard { RemainingQuantity = 5, Stack = 5, Length = 2800, Width = 2070 } };
             var item = new FileWorkItem(file, rows, 2, false, machine.Service, null, working, finished);
 
             item.CallWaitForFeed();
@@ -111,8 +112,14 @@ namespace Soldetia.Tests.Pages
             item.CallProcessCutting();
             Assert.True(File.Exists(Path.Combine(working, "job.may")));
             item.CallDoneCutting();
+            Assert.True(File.Exists(Path.Combine(working, "job.may")));
+            item.CallWaitForFeed();
+            item.CallProcessFeed();
+            item.CallWaitForCutting();
+            item.CallProcessCutting();
+            item.CallDoneCutting();
 
-            Assert.Equal((4, 6, 2), machine.Fed.Select(p => (p.StackCount, p.LeftOver, p.PlaceNr)).Single());
+            Assert.Equal(new[] { (4, 6, 2), (5, 0, 2) }, machine.Fed.Select(p => (p.StackCount, p.LeftOver, p.PlaceNr)));
             Assert.Equal(0, item.CountOfParams);
             Assert.False(File.Exists(file) || File.Exists(Path.Combine(working, "job.may")));
             Assert.Equal("plan", File.ReadAllText(Path.Combine(finished, "job.may")));

@@ -239,7 +239,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel {
                 m_vacuumFeedController.EnableReadDeletionTransferPlanProcessItem = false;
             }
             // Den Plan in den working-Folder verschieben.
-            FileAccess.MoveFile(this.TransferPlanProcessFileName, this.PlanProcessFileWorkingPath);
+            if(FileAccess.FileExists(this.TransferPlanProcessFileName))
+                FileAccess.MoveFile(this.TransferPlanProcessFileName, this.PlanProcessFileWorkingPath);
 
             Loggers.
                 GetLoggerFor(typeof(FileWorkItem))
@@ -274,10 +275,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel {
                 .GetLoggerFor(typeof(FileWorkItem))
                 .Info.Write("OnEntryDoneCutting: [{0}]"
                     .FormatWith(this.TransferPlanProcessFileName));
-            // The source is rebuilt from the working folder and the bare file name. This relies on
-            // OnExitWaitForCutting having moved the file there earlier, which it does not do for
-            // ManualCuttingPlans.
-            FileAccess.MoveFile(System.IO.Path.Combine(this.PlanProcessFileWorkingPath, this.FileName), this.PlanProcessFileFinishPath);
+            // The source is rebuilt from the working folder and the bare file name. The file moves
+            // after its last plan, and only when OnExitWaitForCutting moved it there (it does not
+            // for ManualCuttingPlans).
+            var workFile = System.IO.Path.Combine(this.PlanProcessFileWorkingPath, this.FileName);
+            if(this.CountOfParams == 0 && FileAccess.FileExists(workFile))
+                FileAccess.MoveFile(workFile, this.PlanProcessFileFinishPath);
         }
 
         private void OnExitDoneCutting() {

@@ -11,7 +11,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// <summary>
     /// Vacuum feed in automatic plan processing: each plan file sent to the transfer folder becomes
     /// one FileWorkItem. Its stacks are fed one at a time, each followed by the cutting; the file
-    /// goes to the working folder when cutting starts and to the finished folder when it ends.
+    /// goes to the working folder when its first cutting starts and to the finished folder when
+    /// its last one ends.
     /// </summary>
     public class VacuumFeedTransferFileController : VacuumFeedPlanController
     {
