@@ -126,6 +126,20 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
+        public void AFeedQueuedBehindTheRunningOneStartsWhenThatEnds()
+        {
+            var controller = new VacuumFeedPlanController(null, null, false, false, 1) { WorkflowRunning = { Value = true } };
+            controller.AddWorkItem(Plans((4, 4, "")), 0, false, 0);
+            controller.AddWorkItem(Plans((5, 5, "")), 0, false, 0);
+            controller.WaitForFeed(0);
+            Assert.Equal(BaseWorkItem.State.Idle, controller.CurrentState(1));
+
+            controller.RemoveWorkItem(0);
+
+            Assert.Equal(BaseWorkItem.State.WaitForFeed, controller.CurrentState(0));
+        }
+
+        [Fact]
         public void UpAndDownMoveAQueuedFeedWithinItsPlanOnly()
         {
             var controller = new VacuumFeedPlanController(null, null, false, false, 1);

@@ -9,8 +9,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// <summary>
     /// Base of the feed controllers: holds the queue of feed work items and, while it is not empty,
     /// runs DoWorkflow in a loop on a background thread. The first item added to an idle controller
-    /// is sent to WaitForFeed; items added while the loop runs wait in Idle until the UI releases
-    /// them with WaitForFeed(0).
+    /// is sent to WaitForFeed; items added while the loop runs wait in Idle until the one before
+    /// them ends (or the UI releases them with WaitForFeed(0)).
     /// </summary>
     public abstract class FeedBaseController
     {
@@ -212,6 +212,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             lock (_sync)
             {
                 if (IsValid(idx)) WorkItems.RemoveAt(idx);
+                // The next queued item starts when the running one ends.
+                if (idx == 0 && CurrentState(0) == BaseWorkItem.State.Idle) WaitForFeed(0);
             }
         }
 
