@@ -263,8 +263,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         public void OnRemovePlanCommand()
         {
             // Each per-plan list is indexed by plan number, so all of them must lose the same
-            // index. Fasenparameter, RemainingQuantity and SeparatingCut are not trimmed here, so
-            // their later entries move out of step with the others.
+            // index.
             this.Boardwidth.RemoveAt(Plannumber);
             this.Boardlength.RemoveAt(Plannumber);
             this.BoardThickness.RemoveAt(Plannumber);
@@ -277,6 +276,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
             this.TrimCrosswiseUp.RemoveAt(Plannumber);
             this.TrimAlongLeft.RemoveAt(Plannumber);
             this.TrimAlongRight.RemoveAt(Plannumber);
+            this.Fasenparameter.RemoveAt(Plannumber);
+            this.SeparatingCut.RemoveAt(Plannumber);
+            this.SeparatingCutEnabled.RemoveAt(Plannumber);
+            this.IsHeadPlanMode.RemoveAt(Plannumber);
+            this.RemainingQuantity.RemoveAt(Plannumber);
             this.OptimizeInfoCollectionHauptplanList.RemoveAt(Plannumber);
             this.OptimizeInfoCollectionLaengskopfList.RemoveAt(Plannumber);
             this.OptimizeInfoCollectionQuerkopfList.RemoveAt(Plannumber);
