@@ -317,15 +317,15 @@ namespace Soldetia.PC7000.Service
         }
 
         /// <summary>
-        /// Lists the field names a label can bind to; the Stack entry expands to eleven names,
-        /// suffixed 0 to 10.
+        /// Lists the field names a label can bind to; the Text entry expands to eleven names,
+        /// suffixed 0 to 10 (ComponentInfo's Text0 to Text10).
         /// </summary>
         public Collection<string> GetDataBindingInfo()
         {
             var names = new Collection<string>();
             foreach (var element in EnumUtil.GetAllDescriptions<Element>())
             {
-                if (element.Key != Element.Stack)
+                if (element.Key != Element.Text)
                     names.Add(element.Value);
                 else
                 {

@@ -38,6 +38,5 @@ namespace Soldetia.PC7000.Service.Interface
         [Description(nameof(Date))] Date,
         [Description(nameof(PlanId))] PlanId,
         [Description(nameof(OpenSydevanFile))] OpenSydevanFile,
-        [Description(nameof(Stack))] Stack,
     }
 }

@@ -197,10 +197,13 @@ namespace Soldetia.Tests.Services
                 label.Items.Add(new BarcodeItem(1, 20, 80, 20, BarcodeSymbology.Code128, "") { DataField = "MaterialCode" });
                 label.DataSource = new[]
                 {
-                    new ComponentInfo(500, 400) { Description = "Door", MaterialCode = "Größe" },
+                    new ComponentInfo(500, 400) { Description = "Door", MaterialCode = "Größe", Text2 = "Edge note" },
                     new ComponentInfo(300, 200) { Description = "Lid", MaterialCode = "Span" },
                 };
                 var service = new PrintDataService { ThreadFactory = new ThreadFactory() };
+                // Every field the service offers is one the part fills, so no item keeps its design text.
+                foreach (var field in service.GetDataBindingInfo())
+                    label.Items.Add(new TextItem(1, 45, 80, 5, "design") { DataField = field });
 
                 service.PrintLabel(label, new PrinterSettings { PrinterName = "Zebra" }, 2, PrintOrientation.Portrait);
 
@@ -213,6 +216,9 @@ namespace Soldetia.Tests.Services
                 Assert.Contains("\"Door\"", text);
                 Assert.Contains("\"Groesse\"", text);
                 Assert.Contains("\"Lid\"", text);
+                Assert.Contains("\"Edge note\"", text);
+                Assert.DoesNotContain("\"design\"", text);
+                Assert.DoesNotContain("System.String[]", text);
                 Assert.Null(label.DataSource);
             }
             finally
