@@ -1,6 +1,8 @@
 // Stand-in for the Neodynamic ThermalLabel editor (no registry serves it): a WPF control that
-// draws the label being edited (its own copy), lets the user select items with the mouse (Ctrl
-// adds to the selection) and drag them, and reports the selection and its area in label units.
+// draws the label being edited (its own copy) at Zoom percent of its size, with an optional grid,
+// lets the user select items with the mouse (Ctrl adds to the selection) and drag them, adds a
+// copy of the active tool's item where a tool other than the pointer clicks, snaps new and
+// dragged items to the grid when asked, and reports the selection and its area in label units.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Neodynamic.SDK.Printing;
+using Neodynamic.Windows.ThermalLabelEditor;
 
 namespace Neodynamic.Windows.WPF.ThermalLabelEditor
 {
@@ -21,6 +24,25 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
         private static readonly Pen LabelPen = new Pen(Brushes.Gray, 1);
         private static readonly Pen ItemPen = new Pen(Brushes.Black, 1);
         private static readonly Pen SelectionPen = new Pen(Brushes.DodgerBlue, 1.5) { DashStyle = DashStyles.Dash };
+        private static readonly Pen GridPen = new Pen(Brushes.LightGray, 0.5);
+
+        public static readonly DependencyProperty ActiveToolProperty =
+            DependencyProperty.Register(nameof(ActiveTool), typeof(EditorTool), typeof(ThermalLabelEditor));
+
+        public static readonly DependencyProperty ActiveToolItemProperty =
+            DependencyProperty.Register(nameof(ActiveToolItem), typeof(Item), typeof(ThermalLabelEditor));
+
+        public static readonly DependencyProperty ZoomProperty =
+            DependencyProperty.Register(nameof(Zoom), typeof(double), typeof(ThermalLabelEditor), new FrameworkPropertyMetadata(100.0, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public static readonly DependencyProperty ShowGridProperty =
+            DependencyProperty.Register(nameof(ShowGrid), typeof(bool), typeof(ThermalLabelEditor), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public static readonly DependencyProperty SnapToGridProperty =
+            DependencyProperty.Register(nameof(SnapToGrid), typeof(bool), typeof(ThermalLabelEditor));
+
+        public static readonly DependencyProperty GridSizeProperty =
+            DependencyProperty.Register(nameof(GridSize), typeof(double), typeof(ThermalLabelEditor), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
 
         private readonly List<Item> _selection = new List<Item>();
         private ThermalLabel _label;
@@ -30,6 +52,47 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
         public event EventHandler SelectionChanged;
 
         public event EventHandler SelectionAreaChanged;
+
+        /// <summary>Pointer selects and drags; any other tool adds a copy of ActiveToolItem where the label is clicked.</summary>
+        public EditorTool ActiveTool
+        {
+            get { return (EditorTool)GetValue(ActiveToolProperty); }
+            set { SetValue(ActiveToolProperty, value); }
+        }
+
+        /// <summary>The item the active tool adds a copy of.</summary>
+        public Item ActiveToolItem
+        {
+            get { return (Item)GetValue(ActiveToolItemProperty); }
+            set { SetValue(ActiveToolItemProperty, value); }
+        }
+
+        /// <summary>Size of the drawn label in percent; 100 is actual size (96 pixels an inch).</summary>
+        public double Zoom
+        {
+            get { return (double)GetValue(ZoomProperty); }
+            set { SetValue(ZoomProperty, value); }
+        }
+
+        public bool ShowGrid
+        {
+            get { return (bool)GetValue(ShowGridProperty); }
+            set { SetValue(ShowGridProperty, value); }
+        }
+
+        /// <summary>New items and drags go to the nearest grid point.</summary>
+        public bool SnapToGrid
+        {
+            get { return (bool)GetValue(SnapToGridProperty); }
+            set { SetValue(SnapToGridProperty, value); }
+        }
+
+        /// <summary>Spacing of the grid in label units.</summary>
+        public double GridSize
+        {
+            get { return (double)GetValue(GridSizeProperty); }
+            set { SetValue(GridSizeProperty, value); }
+        }
 
         /// <summary>The selected item, a MultipleSelectionItem for several, or null.</summary>
         public Item CurrentSelection => _currentSelection;
@@ -130,7 +193,16 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             if (!TryGetScale(out double scale))
                 return;
 
-            dc.DrawRectangle(Brushes.White, LabelPen, new Rect(LabelOffset, LabelOffset, _label.Width * scale, _label.Height * scale));
+            double width = _label.Width * scale, height = _label.Height * scale, step = GridSize * scale;
+            dc.DrawRectangle(Brushes.White, LabelPen, new Rect(LabelOffset, LabelOffset, width, height));
+            // Grid lines closer than 4 pixels are left out.
+            if (ShowGrid && step >= 4)
+            {
+                for (double x = step; x < width; x += step)
+                    dc.DrawLine(GridPen, new Point(LabelOffset + x, LabelOffset), new Point(LabelOffset + x, LabelOffset + height));
+                for (double y = step; y < height; y += step)
+                    dc.DrawLine(GridPen, new Point(LabelOffset, LabelOffset + y), new Point(LabelOffset + width, LabelOffset + y));
+            }
             double pixelsPerDip = VisualTreeHelper.GetDpi(this).PixelsPerDip;
             foreach (var item in _label.Items)
             {
@@ -167,6 +239,21 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
                 return;
 
             var point = ToLabel(e.GetPosition(this), scale);
+            if (ActiveTool != EditorTool.Pointer && ActiveToolItem != null)
+            {
+                // A copy of the tool's item, in the label's unit, goes to the click point and is selected.
+                var item = (Item)Activator.CreateInstance(ActiveToolItem.GetType());
+                item.UpdateFrom(ActiveToolItem);
+                item.ConvertToUnit(_label.UnitType);
+                var at = Snap(point);
+                item.X = at.X;
+                item.Y = at.Y;
+                _label.Items.Add(item);
+                SetSelection(new[] { item });
+                e.Handled = true;
+                return;
+            }
+
             var hit = _label.Items.Reverse().FirstOrDefault(i => Rect.Inflate(Bounds(i), 2 / scale, 2 / scale).Contains(point));
             bool addToSelection = (Keyboard.Modifiers & ModifierKeys.Control) != 0;
             if (addToSelection && hit != null)
@@ -176,7 +263,7 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
 
             if (hit != null && _selection.Contains(hit))
             {
-                _dragPoint = point;
+                _dragPoint = Snap(point);
                 CaptureMouse();
             }
             e.Handled = true;
@@ -188,7 +275,7 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             if (_dragPoint == null || !TryGetScale(out double scale))
                 return;
 
-            var point = ToLabel(e.GetPosition(this), scale);
+            var point = Snap(ToLabel(e.GetPosition(this), scale));
             var delta = point - _dragPoint.Value;
             foreach (var item in _selection)
             {
@@ -226,14 +313,25 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             SelectionAreaChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>Screen pixels per label unit, fitting the label into the control.</summary>
+        /// <summary>Screen pixels per label unit: 96 an inch at Zoom 100.</summary>
         private bool TryGetScale(out double scale)
         {
             scale = 0;
             if (_label == null || _label.Width <= 0 || _label.Height <= 0)
                 return false;
-            scale = Math.Min((ActualWidth - 2 * LabelOffset) / _label.Width, (ActualHeight - 2 * LabelOffset) / _label.Height);
+            // A new item is sized in inches: converted, its width is one inch in the label's unit.
+            var inch = new RectangleShapeItem(0, 0, 1, 1);
+            inch.ConvertToUnit(_label.UnitType);
+            scale = 96 / inch.Width * Zoom / 100;
             return scale > 0;
+        }
+
+        /// <summary>The point, moved to the nearest grid point when SnapToGrid is on.</summary>
+        private Point Snap(Point point)
+        {
+            if (!SnapToGrid || GridSize <= 0)
+                return point;
+            return new Point(Math.Round(point.X / GridSize) * GridSize, Math.Round(point.Y / GridSize) * GridSize);
         }
 
         private static Rect Bounds(Item item)
