@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BR.AN.PviServices;
+using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
@@ -30,7 +31,8 @@ namespace Soldetia.Tests.Workflows
     /// after each command that starts one.
     /// WorkFlowService itself cannot run here: it posts every view model update from its workflow
     /// thread and the PVI events through the UI dispatcher (Dispatcher.BeginInvoke), which Mono's
-    /// WindowsBase does not implement. The workflows run on the thread that owns the dispatcher.
+    /// WindowsBase does not implement. The workflows run on the thread that owns the dispatcher, and
+    /// the test takes each item they show on the page ("NotifyUiWorkflow") the way a page does.
     /// </summary>
     [Collection("ApplicationServices")]
     public class WorkflowTests : IDisposable
@@ -40,6 +42,7 @@ namespace Soldetia.Tests.Workflows
 
         private readonly ICommunicationService _driver;
         private readonly List<string> _commands = new List<string>();
+        private readonly List<CutMode> _shown = new List<CutMode>();
         private uint[] _cutStarts = new uint[0];
 
         public WorkflowTests()
@@ -70,10 +73,12 @@ namespace Soldetia.Tests.Workflows
             PlcImage.EventDelay = TimeSpan.FromMilliseconds(20);
             PlcImage.Write(Plc(PviBaseVars.CurrentValue), 2000.0);
             PlcImage.Written += OnPlcWritten;
+            Messenger.Default.Register<NotificationMessage<BaseItem>>(this, OnShown);
         }
 
         public void Dispose()
         {
+            Messenger.Default.Unregister(this);
             PlcImage.Written -= OnPlcWritten;
             _driver.DisconnectService();
             PlcImage.Reset();
@@ -97,6 +102,7 @@ namespace Soldetia.Tests.Workflows
                 _commands.Clear();
                 _cutStarts = cutStarts;
             }
+            _shown.Clear();
             Exception failure = null;
             var ui = new Thread(() =>
             {
@@ -125,6 +131,15 @@ namespace Soldetia.Tests.Workflows
             {
                 return _commands.ToArray();
             }
+        }
+
+        /// <summary>
+        /// What the page sees of an item, then the signal that lets the workflow go on.
+        /// </summary>
+        private void OnShown(NotificationMessage<BaseItem> msg)
+        {
+            _shown.Add(msg.Content.CutMode);
+            msg.Content.Sync?.Set();
         }
 
         private static void ReportCut(bool finished)
@@ -183,6 +198,8 @@ namespace Soldetia.Tests.Workflows
                 "5:50 4", "5:103 1192", "5:201 -1", "5:17 -1",
                 "5:3 -1"
             }, commands);
+            // The format page counts each cut that it is told of under these names.
+            Assert.Equal(2, _shown.Count(m => m == CutMode.RemainderMeasureCut || m == CutMode.RemainderCut));
         }
 
         [Fact]
@@ -199,6 +216,8 @@ namespace Soldetia.Tests.Workflows
                 "4:102 1196", "4:201 -1", "4:17 -1",
                 "4:103 -1"
             }, commands);
+            // The strip page counts a strip cut and turns it green on Cutting.
+            Assert.Equal(2, _shown.Count(m => m == CutMode.Cutting));
         }
 
         [Fact]
@@ -232,6 +251,8 @@ namespace Soldetia.Tests.Workflows
                 "9:101 0 1 800 100 300", "9:104 300", "9:201 -1", "9:17 -1",
                 "9:101 1 2 800 500 700"
             }, commands);
+            // The cut-outs page shows the cut-out being cut (LengthAxis), then counts it.
+            Assert.Equal(new[] { CutMode.LengthAxis, CutMode.CutoutsNumberCountChange, CutMode.LastCut }, _shown.ToArray());
         }
 
         [Fact]

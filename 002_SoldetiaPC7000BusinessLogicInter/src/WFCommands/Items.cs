@@ -47,9 +47,6 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         [Description("Cutting")]
         Cutting,
 
-        [Description("Done")]
-        Done,
-
         [Description("DoneAndNext")]
         DoneAndNext,
 
@@ -71,15 +68,6 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         [Description("RemainderCut")]
         RemainderCut,
 
-        [Description("RemainderMeasureCut")]
-        RemainderMeasureCut,
-
-        [Description("LengthAxis")]
-        LengthAxis,
-
-        [Description("CutoutsNumberCountChange")]
-        CutoutsNumberCountChange,
-
         [Description("SelectItem")]
         SelectItem,
 
@@ -100,6 +88,20 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
 
         [Description("PckSideCutFinished")]
         PckSideCutFinished,
+
+        // The pages' names for what the workflows send: a strip cut done (037), a cut counted
+        // (022, 017) and a cut-out started (017).
+        [Description("Done")]
+        Done = Cutting,
+
+        [Description("RemainderMeasureCut")]
+        RemainderMeasureCut = ItemCut,
+
+        [Description("LengthAxis")]
+        LengthAxis = Cutting,
+
+        [Description("CutoutsNumberCountChange")]
+        CutoutsNumberCountChange = ItemCut,
     }
     public enum CutType
     {

@@ -1620,8 +1620,8 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
 
             if (msg.Notification.Equals("NotifyUiWorkflow"))
             {
-                // Remainder cuts advance the counter; the remainder flag is cleared after the
-                // first one so the saw drawing moves again.
+                // Each finished cut (the workflow's ItemCut) advances the counter; the remainder
+                // flag is cleared after the first one so the saw drawing moves again.
                 if (msg.Content.CutMode == CutMode.RemainderMeasureCut || msg.Content.CutMode == CutMode.RemainderCut)
                 {
                     UpdateNumberOfCuts();
