@@ -1120,10 +1120,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void Update()
 		{
-			// The stopwatch is never reset here, so each call reports the total elapsed seconds
-			// since the first start, not only the last interval. The statistic takes milliseconds,
-			// so the whole seconds are multiplied by 1000 (e.g. 125 s becomes 125000).
+			// Reports the whole seconds run since the last report: the stopwatch starts again from
+			// zero. The statistic takes milliseconds, so the whole seconds are multiplied by 1000
+			// (e.g. 125 s becomes 125000).
 			int time = (int)this._trackTime.Elapsed.TotalSeconds;
+			this._trackTime.Reset();
 
 			this.MaintenanceData.UpdateTime(time);
 			this.StatisticData.UpdateActualMeasure(StatisticPropertyName.WorkingHours, time*1000);

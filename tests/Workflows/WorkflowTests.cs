@@ -18,6 +18,7 @@ using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.UIConfiguration;
 using Soldetia.Shared.WPF.Lib.Settings;
+using Soldetia.Shared.WPF.Lib.ViewModel;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -218,6 +219,29 @@ namespace Soldetia.Tests.Workflows
             }, commands);
             // The strip page counts a strip cut and turns it green on Cutting.
             Assert.Equal(2, _shown.Count(m => m == CutMode.Cutting));
+        }
+
+        [Fact]
+        public void EachEngineRunAddsOnlyItsOwnTimeToMaintenanceAndWorkingHours()
+        {
+            var maintenance = new MaintenanceDataCollection();
+            maintenance.Init();
+            var statistics = new StatisticDataCollection();
+            statistics.Init();
+            // The maintenance and statistic view models answer the service with the stored collections.
+            Messenger.Default.Register<NotificationMessageAction<MaintenanceDataCollection>>(this, m => m.Execute(maintenance));
+            Messenger.Default.Register<NotificationMessageAction<StatisticDataCollection>>(this, m => m.Execute(statistics));
+            var service = new WorkFlowService(null, null);
+
+            for (var run = 0; run < 2; run++)
+            {
+                service.EngineHour = true;
+                Thread.Sleep(1200);
+                service.EngineHour = false;
+            }
+
+            Assert.Equal(2, maintenance.GetData(MaintenancePropertyName.CleanMachineBody).NextMaintenance);
+            Assert.Equal(2000, statistics.GetData(StatisticPropertyName.WorkingHours).ActualMeasure);
         }
 
         [Fact]
