@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
+using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
@@ -22,6 +23,9 @@ namespace Soldetia.PC7000.WPF.StatisticPage.ViewModel
 		private StatisticDataCollection _data = new StatisticDataCollection();
 		private readonly MeasureUnits _measureUnits = new MeasureUnits();
 		private readonly TimeUnits _timeUnits = new TimeUnits();
+
+		[Import]
+		private IWorkFlowService WorkFlowService { get; set; }
 
 		#endregion Attribute
 
@@ -129,14 +133,15 @@ namespace Soldetia.PC7000.WPF.StatisticPage.ViewModel
 
 		private void OnStatisticCommand(StatisticData data)
 		{
-			// The local row is reset at once; the stored value is reset only if Description parses
-			// as a StatisticPropertyName.
+			// The local row is reset at once; the stored value and the machine's counter are reset
+			// only if Description parses as a StatisticPropertyName.
 			data.LastReset = DateTime.Now;
 			data.ActualMeasure = 0;
 			try
 			{
 				var prop = EnumUtil.GetEnumValue<StatisticPropertyName>(data.Description);
 				SendNotificationMessage("ResetStatisticData", prop);
+				WorkFlowService.ResetStatistics((int)prop);
 			}
 			catch (InvalidOperationException)
 			{
