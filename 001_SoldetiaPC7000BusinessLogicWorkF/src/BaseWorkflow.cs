@@ -259,7 +259,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (key == PviBaseVars.DigitsPerResolution)
 			{
-				DigitsPerResolution = (int)(value.Val);
+				DigitsPerResolution = (int)(double)(value.Val);
 			}
 			else if (key == PviBaseVars.WithoutBeth)
 			{

@@ -222,6 +222,18 @@ namespace Soldetia.Tests.Workflows
         }
 
         [Fact]
+        public void AWorkflowTakesTheCutHeightResolutionTheMachineReports()
+        {
+            // The machine holds the resolution as a Double; each change reaches the running workflow.
+            PlcImage.Write(Plc(PviBaseVars.DigitsPerResolution), 12.5);
+
+            using (new RabbetCuttingWorkflow(_driver))
+            {
+                Assert.Null(Record.Exception(() => _driver.ReadAndUpdateObservers(new[] { PviBaseVars.DigitsPerResolution }, true)));
+            }
+        }
+
+        [Fact]
         public void EachEngineRunAddsOnlyItsOwnTimeToMaintenanceAndWorkingHours()
         {
             var maintenance = new MaintenanceDataCollection();
