@@ -14,9 +14,11 @@ namespace Soldetia.PC7000.Service.Interface
         [Description(nameof(Externer))] Externer,
         [Description(nameof(Vakuumabhebevorrichtung))] Vakuumabhebevorrichtung,
         [Description(nameof(AngleFeed))] AngleFeed,
-        [Description(nameof(FrontLoading))] FrontLoading,
-        [Description(nameof(NormalFeed))] NormalFeed,
-        [Description(nameof(Warehouse))] Warehouse
+        // FrontLoading and Warehouse are the names the code also uses for Einzug (the front feed the
+        // phase dialog writes) and for the vacuum lifting place.
+        [Description(nameof(FrontLoading))] FrontLoading = Einzug,
+        [Description(nameof(NormalFeed))] NormalFeed = 8,
+        [Description(nameof(Warehouse))] Warehouse = Vakuumabhebevorrichtung
     }
 
     /// <summary>

@@ -7,8 +7,11 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Model.PlanProcessModel;
+using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.WPF.PlanProcessPage.ViewModel;
+using Soldetia.Shared.Common;
 using Xunit;
+using Assert = Xunit.Assert;
 using PlanBoard = Soldetia.PC7000.Model.PlanProcessModel.MA200;
 using FileBoard = Soldetia.PC7000.Service.Components.MA200;
 
@@ -71,6 +74,22 @@ namespace Soldetia.Tests.Pages
 
             Assert.Equal(new[] { (3, 7, 2), (4, 2, 2), (2, 0, 2), (3, 0, 1) }, all.Params.Select(p => (p.StackCount, p.LeftOver, p.PlaceNr)));
             Assert.Equal(new[] { 4, 4, 2 }, current.Params.Select(p => p.StackCount));
+        }
+
+        [Fact]
+        public void FrontFeedIsFedAtPlaceZeroAndTheVacuumPlaceMeetsTheManualLoadingToast()
+        {
+            var plans = Plans((10, 4, "2"));
+            // The phase dialog writes the front feed as Einzug.
+            var phase = plans.PlanList[0].Phasenparameter;
+            phase.Beschickungstyp.Value = (int)FeedTyp.Einzug;
+            phase.Beschickungstyp.Enable = true;
+
+            var item = new PlanWorkItem(plans, 0, false, 0, 2, false, null);
+
+            Assert.All(item.Params, p => Assert.Equal(0, p.PlaceNr));
+            // The service announces manual loading with the place's text that the plan page waits for.
+            Assert.Equal(EnumUtil.GetDescription(FeedTyp.Vakuumabhebevorrichtung), FeedTyp.Warehouse.GetDescription());
         }
 
         [Fact]
