@@ -165,7 +165,7 @@ namespace Soldetia.Shared.WPF.Lib.Properties {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die C:\$(SiteCode)PlanFiles\Printer ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die $(SiteCode)PlanFiles\Printer ähnelt.
         /// </summary>
         public static string PrinterPath {
             get {
@@ -192,7 +192,7 @@ namespace Soldetia.Shared.WPF.Lib.Properties {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die C:\$(SiteCode)PlanFiles\Setting ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die $(SiteCode)PlanFiles\Setting ähnelt.
         /// </summary>
         public static string SettingsPath {
             get {
