@@ -16,6 +16,7 @@ namespace Soldetia.Tests.Common
     {
         public string Language { get; set; } = "de";
         public double Width { get; set; } = 3000;
+        public void SetDefault() { }
     }
 
     public class TestSettingsFile : FileBase<TestSettings>

@@ -145,7 +145,8 @@ namespace Soldetia.Tests.Services
         {
             var file = Path.Combine(_folder, "TechnologyDatabase.tdb");
             var service = new TechDataService();
-            service.LoadConfiguration(file);
+            // A missing file starts with the default material.
+            Assert.Equal("Default", Assert.Single(service.LoadConfiguration(file)).MaterialGroup);
             var material = new Material { MaterialGroup = "Span" };
             material.AddValues(20, 30, 2000, 4000, 3000);
             material.AddValues(10, 20, 1000, 3000, 2000);

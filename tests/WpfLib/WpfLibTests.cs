@@ -7,6 +7,7 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Registry;
 using Soldetia.Shared.Crypto;
 using Soldetia.Shared.WPF.Lib.FileHandler;
+using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Xunit;
 
@@ -52,6 +53,18 @@ namespace Soldetia.Tests.WpfLib
             Assert.False(loaded.IsDefault);
             Assert.Equal(10, loaded.FileContent.Data.Count);
             Assert.Equal(3600, loaded.FileContent.Data.GetData(MaintenancePropertyName.LubricateRollers).NextMaintenance);
+        }
+
+        [Fact]
+        public void SettingsFilesLieInTheFolderTheBackupCollects()
+        {
+            var param = new ParamSettings();
+            param.SetDefault();
+            var backupFolder = param.BackupPath.Replace('\\', '/') + "/";
+
+            Assert.StartsWith(backupFolder, new SettingsFileHandler().FileInfo.FullName.Replace('\\', '/'));
+            Assert.StartsWith(backupFolder, new MaintenanceFileHandler().FileInfo.FullName.Replace('\\', '/'));
+            Assert.StartsWith(backupFolder, new StatisticFileHandler().FileInfo.FullName.Replace('\\', '/'));
         }
 
         [Fact]

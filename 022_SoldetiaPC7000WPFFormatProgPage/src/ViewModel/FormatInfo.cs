@@ -363,27 +363,11 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
         }
 
         /// <summary>
-        /// Resets the record to the values of a new one: zero size, one piece in each direction,
-        /// every other value 0, no description and no printer.
+        /// There is nothing to reset here. The defaults come from the field initializers and the
+        /// constructors.
         /// </summary>
         public void SetDefault()
         {
-            Description = null;
-            Length = 0;
-            Width = 0;
-            CutLength = 0;
-            CutWidth = 0;
-            LengthCountValue = 1;
-            WidthCountValue = 1;
-            LengthCorrectValue = 0;
-            WidthCorrectValue = 0;
-            LengthCorrectCountValue = 0;
-            WidthCorrectCountValue = 0;
-            FormatLengthCorrectValue = 0;
-            FormatWidthCorrectValue = 0;
-            Count = 0;
-            LeftOver = 0;
-            Printer = false;
         }
     }
 }

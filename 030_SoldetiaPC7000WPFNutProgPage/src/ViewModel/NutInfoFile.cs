@@ -15,6 +15,13 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
         public double ElementLength { get; set; }
 
         public double ElementDepth { get; set; }
+
+        /// <summary>
+        /// There is nothing to reset: a new list is empty.
+        /// </summary>
+        public void SetDefault()
+        {
+        }
     }
 
     public class NutInfoFile : FileBase<NutProgInfo>

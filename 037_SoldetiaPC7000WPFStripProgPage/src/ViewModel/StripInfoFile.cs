@@ -21,6 +21,13 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
         /// The saw kerf.
         /// </summary>
         public double Distance { get; set; }
+
+        /// <summary>
+        /// There is nothing to reset: a new list is empty.
+        /// </summary>
+        public void SetDefault()
+        {
+        }
     }
 
     public class StripInfoFile : FileBase<StripProgInfo>

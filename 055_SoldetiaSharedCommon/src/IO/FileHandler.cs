@@ -6,13 +6,14 @@ namespace Soldetia.Shared.Common.IO
 {
     /// <summary>
     /// Loads and saves one file. Unless a caller sets <see cref="FileInfo"/>, the file is
-    /// ApplicationDataPath\ApplicationFolderName\FileName, where FileName is the one a new
-    /// <typeparamref name="TFile"/> carries. By default the file is the XML form of
-    /// <typeparamref name="TFile"/>; handlers with another format override LoadInner and SaveInner.
+    /// ApplicationDataPath\ApplicationFolderName\FileName, where ApplicationDataPath is the user's
+    /// Documents folder unless set and FileName is the one a new <typeparamref name="TFile"/>
+    /// carries. By default the file is the XML form of <typeparamref name="TFile"/>; handlers with
+    /// another format override LoadInner and SaveInner.
     /// </summary>
     public class FileHandler<TFile, TContent>
         where TFile : FileBase<TContent>, new()
-        where TContent : new()
+        where TContent : IFileBase, new()
     {
         private string _applicationDataPath;
         private string _applicationFolderName;
@@ -21,7 +22,7 @@ namespace Soldetia.Shared.Common.IO
 
         public FileHandler()
         {
-            _applicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            _applicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             _applicationFolderName = string.Empty;
         }
 
@@ -80,12 +81,18 @@ namespace Soldetia.Shared.Common.IO
         }
 
         /// <summary>
-        /// The file's content; when the file does not exist, a new file with default values,
-        /// marked <see cref="FileBase{T}.IsDefault"/>.
+        /// The file's content; when the file does not exist, a new file set to its defaults by
+        /// <see cref="IFileBase.SetDefault"/>, marked <see cref="FileBase{T}.IsDefault"/>.
         /// </summary>
         public TFile Load()
         {
-            return FileExists() ? LoadInner() : new TFile { IsDefault = true };
+            if (FileExists())
+            {
+                return LoadInner();
+            }
+            var file = new TFile { IsDefault = true };
+            file.FileContent.SetDefault();
+            return file;
         }
 
         /// <summary>
