@@ -161,6 +161,20 @@ namespace Soldetia.Tests.Common
             Assert.Throws<InvalidOperationException>(() => target.FromXml("no xml"));
         }
 
+        [Fact]
+        public void ObservableDictionaryEntriesCanBeRemovedWhileItsKeysAreWalked()
+        {
+            // As the diagnose viewer does when it is left: it removes each panel that lets it go.
+            var panels = new ObservableDictionary<Shape, string> { { Shape.Square, "a" }, { Shape.Circle, "b" } };
+
+            foreach (var key in panels.Keys)
+            {
+                panels.Remove(key);
+            }
+
+            Assert.Equal(0, panels.Count);
+        }
+
         private class Owner : ISupportDoNotification
         {
             public readonly List<int> Offsets = new List<int>();

@@ -32,9 +32,12 @@ namespace Soldetia.Shared.Common.Collections
             }
         }
 
+        /// <summary>
+        /// A copy of the keys, so callers may remove entries while they walk it.
+        /// </summary>
         public ICollection<TKey> Keys
         {
-            get { return _items.Keys; }
+            get { return _items.Keys.ToList(); }
         }
 
         public ICollection<TValue> Values
