@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows;
 using System.Collections.Generic;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
 using GalaSoft.MvvmLight.Messaging;
@@ -308,6 +309,8 @@ namespace Soldetia.PC7000.WPF.DiagnoseViewerPage.ViewModel
 
         private void SaveToPDF(string filename)
         {
+            // PDFsharp 6 finds the Windows fonts the report draws with (Verdana) only when told to.
+            GlobalFontSettings.UseWindowsFontsUnderWindows = true;
             PdfDocument pdfDocument = new PdfDocument();
 
             // Document info
