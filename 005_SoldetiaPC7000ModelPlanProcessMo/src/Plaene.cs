@@ -420,7 +420,7 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
             try
             {
                 SawAxisConfigs sawAxisData = new SawAxisConfigs();
-                Messenger.Default.Send<GalaSoft.MvvmLight.Messaging.NotificationMessageAction<SawAxisConfigs>>(new GalaSoft.MvvmLight.Messaging.NotificationMessageAction<SawAxisConfigs>("GetSawAxisDataSettings", (value) => (sawAxisData) = value));
+                Messenger.Default.Send<GalaSoft.MvvmLight.Messaging.NotificationMessageAction<SawAxisConfigs>>(new GalaSoft.MvvmLight.Messaging.NotificationMessageAction<SawAxisConfigs>("GetSawAxisData", (value) => (sawAxisData) = value));
                 // StreamWriter overwrites any existing file. The order is Info line, components,
                 // cross saw values, then each plan's lines.
                 using (StreamWriter writer = new StreamWriter(filename))

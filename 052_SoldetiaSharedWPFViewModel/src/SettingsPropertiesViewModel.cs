@@ -1620,7 +1620,7 @@ namespace Soldetia.Shared.WPF.ViewModel
             {
                return;
             }
-            Messenger.Default.Send(new NotificationMessage(this, SydevanFilePathName, "SetSydevanFilePathName"));
+            Messenger.Default.Send(new NotificationMessage<string>(this, SydevanFilePathName, "SetSydevanFilePathName"));
          }
       }
 
@@ -1639,7 +1639,7 @@ namespace Soldetia.Shared.WPF.ViewModel
             {
                return;
             }
-            Messenger.Default.Send(new NotificationMessage(this, TransferFilePathName, "SetTransferFilePathName"));
+            Messenger.Default.Send(new NotificationMessage<string>(this, TransferFilePathName, "SetTransferFilePathName"));
          }
       }
 

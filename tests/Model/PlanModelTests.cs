@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Soldetia.PC7000.Model.Interface.PlanProcessModel;
 using Soldetia.PC7000.Model.PlanProcessModel;
+using Soldetia.Shared.WPF.Lib.Configs;
 using Xunit;
 
 namespace Soldetia.Tests.Model
@@ -46,6 +48,31 @@ namespace Soldetia.Tests.Model
             Assert.Equal(new[] { "MA700;1200.5", "MA400;600;0", "MA411;Q;600;500;0;7;2", "MA300;800;0", "MA311;A;1000;800;1;3;1", "MA319;Rest;200;800" }, lines);
             Assert.StartsWith("MA200;Span;0;;;2800;2070;", plan.Save(";")[0]);
             Assert.Equal(3, plan.BauteilAnzahl);
+        }
+
+        [Fact]
+        public void SavedPlanFileKeepsTheCrossSawValuesWhenTheMachineHasASawAxis()
+        {
+            // Answered as the machine configuration's view model answers it.
+            var axes = new SawAxisConfigs();
+            axes.Items[1].Enable = true;
+            object token = new object();
+            Messenger.Default.Register<NotificationMessageAction<SawAxisConfigs>>(token, m => { if (m.Notification == "GetSawAxisData") m.Execute(axes); });
+            var file = Path.Combine(Path.GetTempPath(), "plan-" + Guid.NewGuid().ToString("N") + ".txt");
+            try
+            {
+                var plaene = new Plaene { Info = new MA000 { FilePath = file }, CrossSawAxisValues = new MA100(500, 0, 0, true, false, false) };
+                plaene.AddPlan(new HauptPlan { Plattendaten = new MA200 { Reststueck = 1 } });
+
+                plaene.Save(";", file);
+
+                Assert.Contains("MA100;500;True;0;False;0;False", File.ReadAllLines(file));
+            }
+            finally
+            {
+                Messenger.Default.Unregister(token);
+                File.Delete(file);
+            }
         }
 
         [Fact]
