@@ -7,8 +7,11 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Model.PlanProcessModel;
+using Soldetia.PC7000.Service.Interface;
 using Soldetia.PC7000.WPF.PlanProcessPage.ViewModel;
+using Soldetia.Shared.Common;
 using Xunit;
+using Assert = Xunit.Assert;
 using PlanBoard = Soldetia.PC7000.Model.PlanProcessModel.MA200;
 using FileBoard = Soldetia.PC7000.Service.Components.MA200;
 
@@ -74,6 +77,22 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
+        public void FrontFeedIsFedAtPlaceZeroAndTheVacuumPlaceMeetsTheManualLoadingToast()
+        {
+            var plans = Plans((10, 4, "2"));
+            // The phase dialog writes the front feed as Einzug.
+            var phase = plans.PlanList[0].Phasenparameter;
+            phase.Beschickungstyp.Value = (int)FeedTyp.Einzug;
+            phase.Beschickungstyp.Enable = true;
+
+            var item = new PlanWorkItem(plans, 0, false, 0, 2, false, null);
+
+            Assert.All(item.Params, p => Assert.Equal(0, p.PlaceNr));
+            // The service announces manual loading with the place's text that the plan page waits for.
+            Assert.Equal(EnumUtil.GetDescription(FeedTyp.Vakuumabhebevorrichtung), FeedTyp.Warehouse.GetDescription());
+        }
+
+        [Fact]
         public void EachFeedSendsTheNextStackAndACancelAbortsTheFeedButKeepsTheRest()
         {
             var machine = new Machine();
@@ -93,7 +112,7 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
-        public void TransferPlanFileGoesToWorkingWhenCuttingStartsAndToFinishedWhenItEnds()
+        public void TransferPlanFileGoesToWorkingWhenCuttingStartsAndToFinishedAfterItsLastPlan()
         {
             var transfer = Directory.CreateDirectory(Path.Combine(_dir, "transfer")).FullName;
             var working = Directory.CreateDirectory(Path.Combine(_dir, "working")).FullName;
@@ -101,7 +120,8 @@ namespace Soldetia.Tests.Pages
             var file = Path.Combine(transfer, "job.may");
             File.WriteAllText(file, "plan");
             var machine = new Machine();
-            var rows = new object[] { new FileBoard { RemainingQuantity = 10, Stack = 4, Length = 2800, Width = 2070 }, "MA300" };
+            var rows = new object[] { new FileBoard { RemainingQuantity = 10, Stack = 4, Length = 2800, Width = 2070 }, "MA300",
+                new FileBoard { RemainingQuantity = 5, Stack = 5, Length = 2800, Width = 2070 } };
             var item = new FileWorkItem(file, rows, 2, false, machine.Service, null, working, finished);
 
             item.CallWaitForFeed();
@@ -111,11 +131,31 @@ namespace Soldetia.Tests.Pages
             item.CallProcessCutting();
             Assert.True(File.Exists(Path.Combine(working, "job.may")));
             item.CallDoneCutting();
+            Assert.True(File.Exists(Path.Combine(working, "job.may")));
+            item.CallWaitForFeed();
+            item.CallProcessFeed();
+            item.CallWaitForCutting();
+            item.CallProcessCutting();
+            item.CallDoneCutting();
 
-            Assert.Equal((4, 6, 2), machine.Fed.Select(p => (p.StackCount, p.LeftOver, p.PlaceNr)).Single());
+            Assert.Equal(new[] { (4, 6, 2), (5, 0, 2) }, machine.Fed.Select(p => (p.StackCount, p.LeftOver, p.PlaceNr)));
             Assert.Equal(0, item.CountOfParams);
             Assert.False(File.Exists(file) || File.Exists(Path.Combine(working, "job.may")));
             Assert.Equal("plan", File.ReadAllText(Path.Combine(finished, "job.may")));
+        }
+
+        [Fact]
+        public void AFeedQueuedBehindTheRunningOneStartsWhenThatEnds()
+        {
+            var controller = new VacuumFeedPlanController(null, null, false, false, 1) { WorkflowRunning = { Value = true } };
+            controller.AddWorkItem(Plans((4, 4, "")), 0, false, 0);
+            controller.AddWorkItem(Plans((5, 5, "")), 0, false, 0);
+            controller.WaitForFeed(0);
+            Assert.Equal(BaseWorkItem.State.Idle, controller.CurrentState(1));
+
+            controller.RemoveWorkItem(0);
+
+            Assert.Equal(BaseWorkItem.State.WaitForFeed, controller.CurrentState(0));
         }
 
         [Fact]

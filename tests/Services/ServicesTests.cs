@@ -145,7 +145,8 @@ namespace Soldetia.Tests.Services
         {
             var file = Path.Combine(_folder, "TechnologyDatabase.tdb");
             var service = new TechDataService();
-            service.LoadConfiguration(file);
+            // A missing file starts with the default material.
+            Assert.Equal("Default", Assert.Single(service.LoadConfiguration(file)).MaterialGroup);
             var material = new Material { MaterialGroup = "Span" };
             material.AddValues(20, 30, 2000, 4000, 3000);
             material.AddValues(10, 20, 1000, 3000, 2000);
@@ -197,10 +198,13 @@ namespace Soldetia.Tests.Services
                 label.Items.Add(new BarcodeItem(1, 20, 80, 20, BarcodeSymbology.Code128, "") { DataField = "MaterialCode" });
                 label.DataSource = new[]
                 {
-                    new ComponentInfo(500, 400) { Description = "Door", MaterialCode = "Größe" },
+                    new ComponentInfo(500, 400) { Description = "Door", MaterialCode = "Größe", Text2 = "Edge note" },
                     new ComponentInfo(300, 200) { Description = "Lid", MaterialCode = "Span" },
                 };
                 var service = new PrintDataService { ThreadFactory = new ThreadFactory() };
+                // Every field the service offers is one the part fills, so no item keeps its design text.
+                foreach (var field in service.GetDataBindingInfo())
+                    label.Items.Add(new TextItem(1, 45, 80, 5, "design") { DataField = field });
 
                 service.PrintLabel(label, new PrinterSettings { PrinterName = "Zebra" }, 2, PrintOrientation.Portrait);
 
@@ -213,6 +217,9 @@ namespace Soldetia.Tests.Services
                 Assert.Contains("\"Door\"", text);
                 Assert.Contains("\"Groesse\"", text);
                 Assert.Contains("\"Lid\"", text);
+                Assert.Contains("\"Edge note\"", text);
+                Assert.DoesNotContain("\"design\"", text);
+                Assert.DoesNotContain("System.String[]", text);
                 Assert.Null(label.DataSource);
             }
             finally
