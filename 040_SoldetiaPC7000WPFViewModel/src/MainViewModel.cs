@@ -9,7 +9,7 @@ using Soldetia.Shared.Interfaces.Page;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Soldetia.PC7000.WPF.ViewModel

@@ -4,7 +4,7 @@ namespace Soldetia.PC7000.WPF.CalibrateEnginePage.ViewModel
     using Soldetia.Shared.Common;
     using Soldetia.Shared.Common.DynamicProperties;
     using Soldetia.Shared.WPF.Lib.Configs;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using System.ComponentModel;
     using System.ComponentModel.Composition;
     using System.Windows.Input;

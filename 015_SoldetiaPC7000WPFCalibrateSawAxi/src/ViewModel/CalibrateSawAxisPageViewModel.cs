@@ -5,7 +5,7 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using SawAxis = Soldetia.PC7000.BusinessLogic.Interface.WorkFlow.SawAxisData;
 

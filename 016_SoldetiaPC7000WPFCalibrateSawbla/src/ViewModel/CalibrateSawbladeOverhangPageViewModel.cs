@@ -1,7 +1,7 @@
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.ComponentModel.Composition;

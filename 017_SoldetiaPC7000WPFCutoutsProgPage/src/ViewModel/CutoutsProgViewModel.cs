@@ -12,7 +12,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;

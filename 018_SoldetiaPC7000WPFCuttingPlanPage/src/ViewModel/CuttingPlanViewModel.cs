@@ -12,7 +12,7 @@ using Soldetia.Shared.WPF.Lib.IPC;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.CuttingPlanPage.ViewModel
 {

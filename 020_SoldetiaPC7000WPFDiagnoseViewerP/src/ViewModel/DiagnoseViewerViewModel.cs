@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using PdfSharp.Pdf;
 
 using GalaSoft.MvvmLight.Messaging;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Collections;

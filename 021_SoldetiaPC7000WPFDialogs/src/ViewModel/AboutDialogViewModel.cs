@@ -22,7 +22,7 @@ using Soldetia.Shared.Interfaces.Clipboards;
 using Soldetia.Shared.WPF.Lib.Helpers;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
 {

@@ -8,7 +8,7 @@ using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
 {

@@ -6,7 +6,7 @@ using Soldetia.PC7000.Model.PlanProcessModel.Allgemein;
 using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
 {

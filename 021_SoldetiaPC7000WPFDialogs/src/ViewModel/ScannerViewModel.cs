@@ -3,7 +3,7 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Windows.Input;

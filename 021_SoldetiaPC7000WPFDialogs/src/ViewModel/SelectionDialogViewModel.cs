@@ -2,7 +2,7 @@ using Soldetia.PC7000.Service.Interface;
 using Soldetia.Shared.Interfaces.IO;
 using Soldetia.Shared.WPF.Lib.Helpers;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;

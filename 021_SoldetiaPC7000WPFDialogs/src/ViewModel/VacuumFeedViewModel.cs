@@ -1,6 +1,6 @@
 using Soldetia.PC7000.UIService.Interface;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows.Input;
 
 namespace Soldetia.PC7000.WPF.Dialogs.ViewModel

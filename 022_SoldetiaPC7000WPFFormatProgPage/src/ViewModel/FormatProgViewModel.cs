@@ -28,7 +28,7 @@ using Soldetia.PC7000.UIService.Interface;
 using Soldetia.PC7000.WPF.Controls.Controls;
 using Soldetia.PC7000.WPF.ViewModel;
 using System.ComponentModel.Composition;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Neodynamic.SDK.Printing;
 using Soldetia.Shared.WPF.Localization;

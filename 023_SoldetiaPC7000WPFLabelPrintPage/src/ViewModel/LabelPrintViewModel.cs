@@ -15,7 +15,7 @@ using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Neodynamic.SDK.Printing;
 using Neodynamic.Windows.ThermalLabelEditor;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Soldetia.Shared.WPF.Localization;
 
 namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel

@@ -1,7 +1,7 @@
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Lib.Helpers;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows.Input;
 
 namespace Soldetia.PC7000.WPF.MainPage.ViewModel

@@ -24,7 +24,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 	using Soldetia.Shared.UIService.Interface;
 	using Soldetia.Shared.WPF.Lib.ViewModel;
 	using Soldetia.Shared.WPF.Localization;
-	using GalaSoft.MvvmLight.Command;
+	using GalaSoft.MvvmLight.CommandWpf;
 
 	/// <summary>
 	/// ViewModel for Manuell Zuschnittplanung konfigurieren page

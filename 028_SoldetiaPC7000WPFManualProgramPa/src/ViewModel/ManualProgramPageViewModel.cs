@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows.Input;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.ManualProgramPage.ViewModel
 {

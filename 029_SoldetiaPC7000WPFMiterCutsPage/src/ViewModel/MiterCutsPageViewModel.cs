@@ -28,7 +28,7 @@ using Soldetia.Shared.WPF.Lib.FileHandler;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Neodynamic.SDK.Printing;
 
 namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel

@@ -3,7 +3,7 @@ using Soldetia.Shared.Common.DynamicProperties;
 using Soldetia.Shared.Common;
 using System;
 using Soldetia.Shared.Common.Extensions;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.IO;
 using ColorsDef = Soldetia.Shared.WPF.Lib.ColorsDefinition;
 using Soldetia.Shared.WPF.ViewModel;

@@ -14,7 +14,7 @@ using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Controls.Notifications;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Neodynamic.SDK.Printing;
 

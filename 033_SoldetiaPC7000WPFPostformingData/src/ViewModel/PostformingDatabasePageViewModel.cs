@@ -8,7 +8,7 @@ using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.Lib.Controls;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;

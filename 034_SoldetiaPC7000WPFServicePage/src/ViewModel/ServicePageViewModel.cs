@@ -5,7 +5,7 @@ using Soldetia.Shared.WPF.Lib.Helpers;
 using System.Windows.Controls;
 using System.Linq.Expressions;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.PC7000.WPF.ServicePage.ViewModel
 {

@@ -31,7 +31,7 @@ using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
 using Soldetia.Shared.WPF.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using CommonServiceLocator;
 
 namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel

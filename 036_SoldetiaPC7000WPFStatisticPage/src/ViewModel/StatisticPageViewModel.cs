@@ -7,7 +7,7 @@ using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Soldetia.PC7000.WPF.StatisticPage.ViewModel

@@ -15,7 +15,7 @@ using System.Text;
 using System.Globalization;
 using Neodynamic.SDK.Printing;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;

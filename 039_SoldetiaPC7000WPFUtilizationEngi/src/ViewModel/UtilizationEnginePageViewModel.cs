@@ -3,7 +3,7 @@ namespace Soldetia.PC7000.WPF.UtilizationEnginePage.ViewModel;
 using System.ComponentModel;
 using System.Windows.Input;
 
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 /// <summary>

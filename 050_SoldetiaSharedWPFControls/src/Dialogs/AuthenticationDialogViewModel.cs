@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using Soldetia.Shared.WPF.Localization;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.Shared.WPF.Controls.Dialogs
 {

@@ -1,7 +1,7 @@
 using System.Windows.Input;
 using Soldetia.Shared.WPF.Controls.UserControls;
 using Soldetia.Shared.WPF.Lib.ViewModel;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Soldetia.Shared.WPF.Controls.Dialogs
 {

@@ -12,7 +12,7 @@ namespace Soldetia.Shared.WPF.Controls.Dialogs
     using System.Windows.Input;
     using Soldetia.Shared.UIService.Interface;
     using Soldetia.Shared.WPF.Lib.ViewModel;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using Neodynamic.SDK.Printing;
     using WinApi = Soldetia.Shared.Common.WinApi;
     #endregion
