@@ -16,7 +16,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
 {
     /// <summary>
     /// The main window's model: shows the current page, answers the pages' SetPage, BackPage,
-    /// SetPageHeaderDetail and Shutdown messages and holds the commands of the navigation bar.
+    /// SetPageHeaderDetail, Shutdown and ConfirmShutdown messages and holds the commands of the navigation bar.
     /// </summary>
     public class MainViewModel : BaseViewModel
     {
@@ -80,12 +80,14 @@ namespace Soldetia.PC7000.WPF.ViewModel
             base.RegisterMessages();
             Messenger.Default.Register<NotificationMessage<string>>(this, OnMessage);
             Messenger.Default.Register<NotificationMessage>(this, OnMessage);
+            Messenger.Default.Register<NotificationMessageAction<bool>>(this, OnMessage);
         }
 
         protected override void UnregisterMessages()
         {
             Messenger.Default.Unregister<NotificationMessage<string>>(this, OnMessage);
             Messenger.Default.Unregister<NotificationMessage>(this, OnMessage);
+            Messenger.Default.Unregister<NotificationMessageAction<bool>>(this, OnMessage);
             base.UnregisterMessages();
         }
 
@@ -112,6 +114,17 @@ namespace Soldetia.PC7000.WPF.ViewModel
                 case "Shutdown":
                     ShutdownService.RequestShutdown(msg.Sender);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Shutdown asks the shown page, which refuses (true aborts) while it holds unsaved work.
+        /// </summary>
+        private void OnMessage(NotificationMessageAction<bool> msg)
+        {
+            if (msg.Notification == "ConfirmShutdown")
+            {
+                msg.Execute(CurrentPage is IPage page && !page.CanChange());
             }
         }
 
