@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using GalaSoft.MvvmLight.Threading;
+using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.WPF.ViewModel;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Interfaces.Composition;
@@ -44,6 +45,15 @@ namespace PC7000
 
             MainWindow = new MainWindow();
             MainWindow.Show();
+        }
+
+        /// <summary>
+        /// The workflow's worker thread and the machine link live until they are disconnected.
+        /// </summary>
+        protected override void OnExit(ExitEventArgs e)
+        {
+            ApplicationServices.GetService<IWorkFlowService>()?.Disconnect();
+            base.OnExit(e);
         }
     }
 }
