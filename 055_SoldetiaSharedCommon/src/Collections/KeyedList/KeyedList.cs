@@ -1,15 +1,19 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 
 namespace Soldetia.Shared.Common.Collections.KeyedList
 {
     /// <summary>
-    /// A list holding at most one item per key, in the order the keys were first added.
+    /// A list holding at most one item per key, in the order the keys were first added; each
+    /// change is reported as a reset.
     /// </summary>
-    public class KeyedList<TKey, TValue> : IEnumerable<TValue> where TValue : IKeyedItem<TKey>
+    public class KeyedList<TKey, TValue> : IEnumerable<TValue>, INotifyCollectionChanged where TValue : IKeyedItem<TKey>
     {
         private readonly List<TValue> _items = new List<TValue>();
         private readonly Dictionary<TKey, TValue> _index = new Dictionary<TKey, TValue>();
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
 
         public int Count
         {
@@ -28,6 +32,7 @@ namespace Soldetia.Shared.Common.Collections.KeyedList
             else
                 _items.Add(item);
             _index[key] = item;
+            OnChanged();
         }
 
         public bool Remove(TKey key)
@@ -35,6 +40,7 @@ namespace Soldetia.Shared.Common.Collections.KeyedList
             if (!_index.Remove(key))
                 return false;
             _items.RemoveAll(i => EqualityComparer<TKey>.Default.Equals(i.Key, key));
+            OnChanged();
             return true;
         }
 
@@ -52,6 +58,12 @@ namespace Soldetia.Shared.Common.Collections.KeyedList
         {
             _items.Clear();
             _index.Clear();
+            OnChanged();
+        }
+
+        private void OnChanged()
+        {
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         public IEnumerator<TValue> GetEnumerator()
