@@ -93,17 +93,19 @@ namespace Soldetia.Tests.Common
             var property = new DynamicProperty<object, short>("Steps", 1);
             var calls = new List<string>();
             DynamicPropertyChangedCallback<object, short> callback = (o, a) => calls.Add(a.OldValue + ">" + a.NewValue);
-            Extender.Global.RegisterOnChanged(owner, property, callback, false);
 
             Assert.Equal(1, property.Get(owner));
+            property.Set(owner, 3);
+            // A late registration gets the current value at once.
+            Extender.Global.RegisterOnChanged(owner, property, callback, false);
             property.Set(owner, 5);
             property.Set(owner, 5);
             Assert.Equal(5, (short)Extender.Global.GetProperty(owner, property));
-            Assert.Equal(new[] { "1>5" }, calls);
+            Assert.Equal(new[] { "3>3", "3>5" }, calls);
 
             Extender.Global.UnregisterOnChanged(owner, property, callback);
             property.Set(owner, 6);
-            Assert.Single(calls);
+            Assert.Equal(2, calls.Count);
         }
 
         [Fact]
@@ -118,7 +120,8 @@ namespace Soldetia.Tests.Common
 
             property.Set(owner, 2);
             property.Set(owner, 2);
-            Assert.Equal(2, calls);
+            // One call on registration, one per write.
+            Assert.Equal(3, calls);
 
             // A boxed int is not a short.
             Assert.Throws<InvalidCastException>(() => Extender.Global.SetProperty<object, object>(owner, property, 3));
@@ -129,6 +132,8 @@ namespace Soldetia.Tests.Common
         public void KeyedListLooksUpAndReplacesByKey()
         {
             var list = new KeyedList<int, Keyed>();
+            var changes = 0;
+            list.CollectionChanged += (s, e) => changes++;
             list.Add(new Keyed(4, "a"));
             list.Add(new Keyed(9, "b"));
             list.Add(new Keyed(4, "c"));
@@ -141,6 +146,8 @@ namespace Soldetia.Tests.Common
             Assert.True(list.Remove(4));
             Assert.False(list.Contains(4));
             Assert.False(list.Remove(4));
+            // A bound list hears of every add, replace and remove, not of a key that was absent.
+            Assert.Equal(4, changes);
         }
 
         [Fact]

@@ -68,8 +68,8 @@ namespace Soldetia.Shared.Common.DynamicProperties
 
         /// <summary>
         /// Registers <paramref name="callback"/> for writes of <paramref name="property"/> on
-        /// <paramref name="owner"/>. A property of another value type takes no such callback, so
-        /// the registration is dropped.
+        /// <paramref name="owner"/> and calls it at once with the current value (old and new alike).
+        /// A property of another value type takes no such callback, so the registration is dropped.
         /// </summary>
         public void RegisterOnChanged<TOwner, TValue>(TOwner owner, DynamicProperty property,
             DynamicPropertyChangedCallback<TOwner, TValue> callback, bool notifyAlways)
@@ -81,6 +81,9 @@ namespace Soldetia.Shared.Common.DynamicProperties
             {
                 Find(owner, property, true).Callbacks.Add(new Registration(callback, notifyAlways));
             }
+
+            var value = GetProperty(owner, property);
+            property.RaiseChanged(callback, owner, value, value);
         }
 
         public void UnregisterOnChanged<TOwner, TValue>(TOwner owner, DynamicProperty property,
