@@ -6,7 +6,7 @@ using Soldetia.Shared.Interfaces.IO;
 namespace PC7000.Services
 {
     /// <summary>
-    /// One folder, set by <see cref="Init"/>; each import gets its own instance.
+    /// One folder, set by <see cref="Init"/> (the name is null until then); each import gets its own instance.
     /// </summary>
     [Export(typeof(IDirectoryInfoProvider))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
@@ -28,7 +28,7 @@ namespace PC7000.Services
             _directoryInfo = new DirectoryInfo(directoryName);
         }
 
-        public string FullName => _directoryInfo.FullName;
+        public string FullName => _directoryInfo?.FullName;
 
         public IDirectoryInfoProvider Parent
         {

@@ -5,7 +5,7 @@ using Soldetia.Shared.Interfaces.IO;
 namespace PC7000.Services
 {
     /// <summary>
-    /// One file, set by <see cref="Init"/>; each import gets its own instance.
+    /// One file, set by <see cref="Init"/> (its folder is null until then); each import gets its own instance.
     /// </summary>
     [Export(typeof(IFileInfoProvider))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
@@ -48,6 +48,10 @@ namespace PC7000.Services
         {
             get
             {
+                if (_fileInfo == null)
+                {
+                    return null;
+                }
                 var directory = new DirectoryInfoProvider();
                 directory.Init(_fileInfo.DirectoryName);
                 return directory;
