@@ -11,7 +11,7 @@ using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
 using GalaSoft.MvvmLight.Messaging;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Collections;
