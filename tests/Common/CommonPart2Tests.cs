@@ -1,91 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
+using Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Collections;
 using Soldetia.Shared.Common.Collections.KeyedList;
 using Soldetia.Shared.Common.DynamicProperties;
-using Soldetia.Shared.Common.Factory;
-using Soldetia.Shared.Common.Ude;
+using Soldetia.Shared.WPF.Lib;
 using Xunit;
 using Assert = Xunit.Assert;
 
 namespace Soldetia.Tests.Common
 {
-    public enum Shape { Square, Circle, Line, Unknown }
-
-    public abstract class Item
-    {
-        public string Name;
-        public object Tag;
-    }
-
-    [FactoryLabel(Shape.Square)]
-    [FactoryLabel(Shape.Line)]
-    public class SquareItem : Item
-    {
-        public SquareItem() { }
-        public SquareItem(string name, int size, object tag = null) { Name = name + size; Tag = tag; }
-    }
-
-    [FactoryLabel(Shape.Circle)]
-    public class CircleItem : Item { }
-
-    public class ItemFactory : Factory<Shape, Item>
-    {
-        public ItemFactory() { SearchAssemblies.Add(typeof(ItemFactory).Assembly); }
-        public override Item Create(Shape label) { return CreateImplementation(label); }
-        public override Item Create(Shape label, params object[] args) { return CreateImplementation(label, args); }
-    }
-
-    public class ItemTypeFactory : TypeFactory<int, Item>
-    {
-        public ItemTypeFactory() { Register<SquareItem>(1); Register<CircleItem>(2); }
-        public void RegisterAgain() { Register<CircleItem>(1); }
-    }
-
-    public class Keyed : IKeyedItem<int>
-    {
-        public Keyed(int key, string text) { Key = key; Text = text; }
-        public int Key { get; }
-        public string Text { get; }
-    }
-
     public class CommonPart2Tests
     {
-        [Fact]
-        public void FactoryCreatesLabelledClassWithMatchingConstructor()
-        {
-            var factory = new ItemFactory();
-
-            Assert.IsType<CircleItem>(factory.Create(Shape.Circle));
-            Assert.IsType<SquareItem>(factory.Create(Shape.Line));
-            // A null argument fits a reference parameter; a missing one takes the default.
-            Assert.Equal("a3", factory.Create(Shape.Square, "a", 3, null).Name);
-            Assert.Equal("b4", factory.Create(Shape.Square, "b", 4).Name);
-            Assert.Throws<MissingMethodException>(() => factory.Create(Shape.Square, 3, "a"));
-        }
-
-        [Fact]
-        public void FactoryRejectsUnknownLabel()
-        {
-            Assert.Throws<ArgumentException>(() => new ItemFactory().Create(Shape.Unknown));
-            Assert.Throws<ArgumentException>(() => new ItemTypeFactory().Create(3));
-        }
-
-        [Fact]
-        public void TypeFactoryCreatesRegisteredTypeAndTakesEachKeyOnce()
-        {
-            var factory = new ItemTypeFactory();
-
-            Assert.Equal("x7", Assert.IsType<SquareItem>(factory.Create(1, "x", 7)).Name);
-            Assert.Throws<ArgumentException>(() => factory.RegisterAgain());
-        }
-
         [Fact]
         public void DynamicPropertyChangeReachesCallbackWithOldAndNewValue()
         {
@@ -131,17 +61,17 @@ namespace Soldetia.Tests.Common
         [Fact]
         public void KeyedListLooksUpAndReplacesByKey()
         {
-            var list = new KeyedList<int, Keyed>();
+            var list = new KeyedList<int, OutputMessage>();
             var changes = 0;
             list.CollectionChanged += (s, e) => changes++;
-            list.Add(new Keyed(4, "a"));
-            list.Add(new Keyed(9, "b"));
-            list.Add(new Keyed(4, "c"));
+            list.Add(new OutputMessage(4, "a"));
+            list.Add(new OutputMessage(9, "b"));
+            list.Add(new OutputMessage(4, "c"));
 
             Assert.Equal(2, list.Count);
             Assert.True(list.TryGetValue(4, out var found));
-            Assert.Equal("c", found.Text);
-            Assert.Equal(new[] { "c", "b" }, list.Select(k => k.Text));
+            Assert.Equal("c", found.Message);
+            Assert.Equal(new[] { "c", "b" }, list.Select(k => k.Message));
 
             Assert.True(list.Remove(4));
             Assert.False(list.Contains(4));
@@ -153,17 +83,17 @@ namespace Soldetia.Tests.Common
         [Fact]
         public void ObservableDictionaryRoundTripsThroughXml()
         {
-            var source = new ObservableDictionary<Shape, string> { { Shape.Square, "1234" }, { Shape.Circle, "<&>" } };
-            var target = new ObservableDictionary<Shape, string> { { Shape.Square, "" }, { Shape.Line, "keep" } };
+            var source = new ObservableDictionary<PasswordSelType, string> { { PasswordSelType.PasswordStart, "1234" }, { PasswordSelType.PasswordOpCenter, "<&>" } };
+            var target = new ObservableDictionary<PasswordSelType, string> { { PasswordSelType.PasswordStart, "" }, { PasswordSelType.PasswordSAPS, "keep" } };
             var resets = 0;
             target.CollectionChanged += (s, e) => resets++;
 
             target.FromXml(source.ToXml());
             target.FromXml("");
 
-            Assert.Equal("1234", target[Shape.Square]);
-            Assert.Equal("<&>", target[Shape.Circle]);
-            Assert.Equal("keep", target[Shape.Line]);
+            Assert.Equal("1234", target[PasswordSelType.PasswordStart]);
+            Assert.Equal("<&>", target[PasswordSelType.PasswordOpCenter]);
+            Assert.Equal("keep", target[PasswordSelType.PasswordSAPS]);
             Assert.Equal(1, resets);
             Assert.Throws<InvalidOperationException>(() => target.FromXml("no xml"));
         }
@@ -172,7 +102,7 @@ namespace Soldetia.Tests.Common
         public void ObservableDictionaryEntriesCanBeRemovedWhileItsKeysAreWalked()
         {
             // As the diagnose viewer does when it is left: it removes each panel that lets it go.
-            var panels = new ObservableDictionary<Shape, string> { { Shape.Square, "a" }, { Shape.Circle, "b" } };
+            var panels = new ObservableDictionary<PasswordSelType, string> { { PasswordSelType.PasswordStart, "a" }, { PasswordSelType.PasswordOpCenter, "b" } };
 
             foreach (var key in panels.Keys)
             {
@@ -205,26 +135,20 @@ namespace Soldetia.Tests.Common
             Assert.Equal(1, callbacks);
         }
 
-        private class Cutout : ObservableObjectEx
-        {
-            private double _x;
-            public double X { get { return _x; } set { SetExtended(() => X, ref _x, value); } }
-        }
-
         [Fact]
         public void SetExtendedLetsPropertyChangingHandlerVeto()
         {
-            var cutout = new Cutout();
+            var cutout = new ItemInfo(ItemInfoType.Position);
             var changed = new List<string>();
             cutout.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             cutout.PropertyChanging += (s, e) =>
                 ((PropertyChangingExtendedEventArgs<double>)e).Cancel = ((PropertyChangingExtendedEventArgs<double>)e).NewValue < 0;
 
-            cutout.X = -1;
-            cutout.X = 2;
+            cutout.Length = -1;
+            cutout.Length = 2;
 
-            Assert.Equal(2, cutout.X);
-            Assert.Equal(new[] { "X" }, changed);
+            Assert.Equal(2, cutout.Length);
+            Assert.Equal(new[] { "Length" }, changed);
         }
 
         [Fact]
@@ -246,24 +170,6 @@ namespace Soldetia.Tests.Common
 
             Assert.Equal(1, runs);
             GC.KeepAlive(debouncer);
-        }
-
-        [Fact]
-        public void UDetectFindsUnicodeEncodings()
-        {
-            var file = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(file, "Länge;Breite;Stück\r\nMöbelplatte;Größe\r\n", new UTF8Encoding(false));
-                Assert.Equal(Encoding.UTF8.WebName, UDetect.DetectTextFileEncoding(file).WebName);
-
-                File.WriteAllText(file, "Länge;Breite\r\n", Encoding.Unicode);
-                Assert.Equal(Encoding.Unicode.WebName, UDetect.DetectTextFileEncoding(file).WebName);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
         }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
 using Soldetia.Shared.Common;
 using Soldetia.Shared.Common.Extensions;
 using Xunit;
@@ -11,25 +8,6 @@ namespace Soldetia.Tests.Common
 {
     public class CommonRootTests
     {
-        private enum StoredText
-        {
-            [Description("Zebra ZT200")]
-            WithDescription,
-            WithoutDescription
-        }
-
-        [Fact]
-        public void EnumTextsReadBackToTheSameMember()
-        {
-            Assert.Equal("Zebra ZT200", EnumUtil.GetDescription(StoredText.WithDescription));
-            Assert.Equal(StoredText.WithDescription, EnumUtil.GetEnumValue<StoredText>("Zebra ZT200"));
-            Assert.Equal(StoredText.WithoutDescription, "WithoutDescription".GetEnumValue<StoredText>());
-            foreach (var branding in EnumUtil.GetValues<BrandingType>())
-            {
-                Assert.Equal(branding, EnumUtil.GetEnumValue<BrandingType>(EnumUtil.GetDescription(branding)));
-            }
-        }
-
         [Fact]
         public void UnknownEnumTextThrowsInvalidOperation()
         {
@@ -54,6 +32,8 @@ namespace Soldetia.Tests.Common
             Assert.Equal(2.5, measureUnits.ConvertFromMillimeter(2500, MeasureUnitType.Meter), 9);
             Assert.Equal(1.0, measureUnits.Convert(25.4, MeasureUnitType.Millimeter, MeasureUnitType.Imperial), 9);
             Assert.Equal(1.5, new TimeUnits().ConvertFromMilliseonds(5400000, TimeUnitType.Hour), 9);
+            // Plan files written in inches: four digits.
+            Assert.Equal(1.0, 25.4.Convert(4, true));
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Soldetia.Tests.Model
             var axes = new SawAxisConfigs();
             axes.Items[1].Enable = true;
             object token = new object();
-            Messenger.Default.Register<NotificationMessageAction<SawAxisConfigs>>(token, m => { if (m.Notification == "GetSawAxisData") m.Execute(axes); });
+            Messenger.Default.Register<NotificationMessageAction<SawAxisConfigs>>(token, m => { if (m.Notification == "GetSawAxisData") m.Execute(axes); }, true);
             var file = Path.Combine(Path.GetTempPath(), "plan-" + Guid.NewGuid().ToString("N") + ".txt");
             try
             {
@@ -79,7 +79,7 @@ namespace Soldetia.Tests.Model
         public void OptimizerRectsFillTheStripAsFullPiecesGroupsAndRemnants()
         {
             object token = new object();
-            Messenger.Default.Register<NotificationMessageAction<double>>(token, m => { if (m.Notification == "GetSawbladeWidth") m.Execute(4); });
+            Messenger.Default.Register<NotificationMessageAction<double>>(token, m => { if (m.Notification == "GetSawbladeWidth") m.Execute(4); }, true);
             try
             {
                 var strip = new HauptplanStreifen(new MA300(1000, 0));

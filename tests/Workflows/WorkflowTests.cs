@@ -241,8 +241,8 @@ namespace Soldetia.Tests.Workflows
             var statistics = new StatisticDataCollection();
             statistics.Init();
             // The maintenance and statistic view models answer the service with the stored collections.
-            Messenger.Default.Register<NotificationMessageAction<MaintenanceDataCollection>>(this, m => m.Execute(maintenance));
-            Messenger.Default.Register<NotificationMessageAction<StatisticDataCollection>>(this, m => m.Execute(statistics));
+            Messenger.Default.Register<NotificationMessageAction<MaintenanceDataCollection>>(this, m => m.Execute(maintenance), true);
+            Messenger.Default.Register<NotificationMessageAction<StatisticDataCollection>>(this, m => m.Execute(statistics), true);
             var service = new WorkFlowService(null, null);
 
             for (var run = 0; run < 2; run++)

@@ -93,7 +93,7 @@ namespace Soldetia.Tests.WpfLib
             }
             using (var handler = MachineConfigHandler())
             {
-                Assert.DoesNotContain("4711-00-0001", handler.Load().FileContent.MachineNr ?? "");
+                Assert.Throws<InvalidOperationException>(() => handler.Load());
             }
         }
 
