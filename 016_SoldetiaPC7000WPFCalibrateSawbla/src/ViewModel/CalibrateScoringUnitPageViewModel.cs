@@ -119,13 +119,14 @@ namespace Soldetia.PC7000.WPF.CalibrateSawbladeOverhangPage.ViewModel
 
             if (WorkFlowService != null)
             {
-                // The inputs start at the positions the machine reports, so setting them unchanged
-                // keeps the scoring unit where it is.
-                ScoringUnitAxis = ScoreAxisPosition = (double)WorkFlowService.GetPropertyValue(WorkflowBaseVars.ScoreAxisPosition);
-                ScoringUnitDepth = ScoreDepthPosition = (double)WorkFlowService.GetPropertyValue(WorkflowBaseVars.ScoreDepthPosition);
-
+                // Registering hands over the current positions at once.
                 WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.ScoreAxisPosition, OnScoreAxisPositionChanged);
                 WorkFlowService.RegisterOnChanged<double>(WorkflowBaseVars.ScoreDepthPosition, OnScoreDepthPositionChanged);
+
+                // The inputs start at the positions the machine reports, so setting them unchanged
+                // keeps the scoring unit where it is.
+                ScoringUnitAxis = ScoreAxisPosition;
+                ScoringUnitDepth = ScoreDepthPosition;
             }
 
             SendNotificationMessage("SetPageHeaderDetail", string.Empty);
