@@ -42,17 +42,22 @@ namespace PC7000
                 locator.SettingsViewModel, locator.ColorsViewModel, locator.MachineConfigViewModel,
                 locator.MaintenanceViewModel, locator.StatisticViewModel
             };
+            // As the setup writes it; with none there, a default configuration.
+            locator.MachineConfigViewModel.OnLoadFromRegistryCommand();
 
             MainWindow = new MainWindow();
             MainWindow.Show();
         }
 
         /// <summary>
-        /// The workflow's worker thread and the machine link live until they are disconnected.
+        /// The workflow's worker thread and the machine link live until they are disconnected; a
+        /// running workflow holds the thread until it is stopped.
         /// </summary>
         protected override void OnExit(ExitEventArgs e)
         {
-            ApplicationServices.GetService<IWorkFlowService>()?.Disconnect();
+            var workFlowService = ApplicationServices.GetService<IWorkFlowService>();
+            workFlowService?.StopCurrentWorkflow();
+            workFlowService?.Disconnect();
             base.OnExit(e);
         }
     }
