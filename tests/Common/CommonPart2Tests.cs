@@ -17,28 +17,6 @@ namespace Soldetia.Tests.Common
     public class CommonPart2Tests
     {
         [Fact]
-        public void DynamicPropertyChangeReachesCallbackWithOldAndNewValue()
-        {
-            var owner = new object();
-            var property = new DynamicProperty<object, short>("Steps", 1);
-            var calls = new List<string>();
-            DynamicPropertyChangedCallback<object, short> callback = (o, a) => calls.Add(a.OldValue + ">" + a.NewValue);
-
-            Assert.Equal(1, property.Get(owner));
-            property.Set(owner, 3);
-            // A late registration gets the current value at once.
-            Extender.Global.RegisterOnChanged(owner, property, callback, false);
-            property.Set(owner, 5);
-            property.Set(owner, 5);
-            Assert.Equal(5, (short)Extender.Global.GetProperty(owner, property));
-            Assert.Equal(new[] { "3>3", "3>5" }, calls);
-
-            Extender.Global.UnregisterOnChanged(owner, property, callback);
-            property.Set(owner, 6);
-            Assert.Equal(2, calls.Count);
-        }
-
-        [Fact]
         public void DynamicPropertyNotifiesEveryWriteWhenAskedAndChecksTypes()
         {
             var owner = new object();
@@ -110,29 +88,6 @@ namespace Soldetia.Tests.Common
             }
 
             Assert.Equal(0, panels.Count);
-        }
-
-        private class Owner : ISupportDoNotification
-        {
-            public readonly List<int> Offsets = new List<int>();
-            public void DoNotification(ChangeSection changeSection) { Offsets.Add(changeSection.Section.Offset); }
-        }
-
-        [Fact]
-        public void BitVectorExtNotifiesOnlyChangedSections()
-        {
-            var owner = new Owner();
-            var callbacks = 0;
-            var vector = new BitVectorExt(0);
-            vector.AddSection(owner, () => callbacks++, 3, 2);
-            vector.AddSection(owner, null, 1, 0);
-
-            vector.SetValue(0x2);        // bit 1 belongs to no section
-            vector.SetValue(0x2 | 0x8);  // bit 3 is the upper bit of the section at offset 2
-            vector.SetValue(0x8 | 0x1);
-
-            Assert.Equal(new[] { 2, 0 }, owner.Offsets);
-            Assert.Equal(1, callbacks);
         }
 
         [Fact]

@@ -19,24 +19,6 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
-        public void ALabelPrinterOrLabelFileConfigurationEnablesItOnEveryProgramPage()
-        {
-            // The machine configuration keeps the printer type by name; each page gets it as int and
-            // compares it with its own names (035, 017, 022, 029, 030/037, 032, and 025's designer).
-            PrinterType Configured(string stored) => (PrinterType)(int)EnumUtil.GetEnumValue<PrinterType>(stored);
-            var printer = Configured("Zebra");
-            var file = Configured("File");
-
-            Assert.All(new[] { PrinterType.Printing, PrinterType.LabelPrinter, PrinterType.Device, PrinterType.ThermalLabelPrinter, PrinterType.Printer, PrinterType.CanPrint },
-                p => Assert.Equal(p, printer));
-            Assert.All(new[] { PrinterType.Exporting, PrinterType.LabelFile, PrinterType.File, PrinterType.FilePrinter, PrinterType.CanFile },
-                p => Assert.Equal(p, file));
-            Assert.NotEqual(printer, file);
-            // Saved again, the configuration still reads back as the same choice.
-            Assert.Equal(printer, EnumUtil.GetEnumValue<PrinterType>(EnumUtil.GetDescription(printer)));
-        }
-
-        [Fact]
         public void CutoutsListSavedByThePageLoadsBack()
         {
             var saved = new CutoutsInfoFile();

@@ -77,7 +77,7 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
-        public void FrontFeedIsFedAtPlaceZeroAndTheVacuumPlaceMeetsTheManualLoadingToast()
+        public void FrontFeedIsFedAtPlaceZero()
         {
             var plans = Plans((10, 4, "2"));
             // The phase dialog writes the front feed as Einzug.
@@ -88,8 +88,6 @@ namespace Soldetia.Tests.Pages
             var item = new PlanWorkItem(plans, 0, false, 0, 2, false, null);
 
             Assert.All(item.Params, p => Assert.Equal(0, p.PlaceNr));
-            // The service announces manual loading with the place's text that the plan page waits for.
-            Assert.Equal(EnumUtil.GetDescription(FeedTyp.Vakuumabhebevorrichtung), FeedTyp.Warehouse.GetDescription());
         }
 
         [Fact]

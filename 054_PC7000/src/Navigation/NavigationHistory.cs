@@ -1,21 +1,14 @@
-using System;
 using System.Collections.Generic;
 
 namespace PC7000.Navigation
 {
     /// <summary>
-    /// The names of the pages visited, for moving back and forward. A visit clears the pages ahead;
-    /// a page visited while tracking is prevented is not recorded, and the visits of one batch form
-    /// one step back.
+    /// The names of the pages visited, for moving back and forward. A visit clears the pages ahead.
     /// </summary>
     public class NavigationHistory
     {
         private readonly Stack<string> _back = new Stack<string>();
         private readonly Stack<string> _forward = new Stack<string>();
-        private int _untracked;
-        private int _batches;
-        private bool _batchRecorded;
-        private bool _currentUntracked;
 
         public string Current { get; private set; }
 
@@ -33,27 +26,21 @@ namespace PC7000.Navigation
                 return;
             }
 
-            if (Current != null && !_currentUntracked && !(_batches > 0 && _batchRecorded))
+            if (Current != null)
             {
                 _back.Push(Current);
                 _forward.Clear();
-                _batchRecorded = _batches > 0;
             }
 
             Current = name;
-            _currentUntracked = _untracked > 0;
         }
 
         public void Back()
         {
             if (CanGoBack)
             {
-                if (!_currentUntracked)
-                {
-                    _forward.Push(Current);
-                }
+                _forward.Push(Current);
                 Current = _back.Pop();
-                _currentUntracked = false;
             }
         }
 
@@ -61,12 +48,8 @@ namespace PC7000.Navigation
         {
             if (CanGoForward)
             {
-                if (!_currentUntracked)
-                {
-                    _back.Push(Current);
-                }
+                _back.Push(Current);
                 Current = _forward.Pop();
-                _currentUntracked = false;
             }
         }
 
@@ -75,44 +58,6 @@ namespace PC7000.Navigation
             _back.Clear();
             _forward.Clear();
             Current = null;
-            _currentUntracked = false;
-        }
-
-        /// <summary>
-        /// Visits until the result is disposed are not recorded.
-        /// </summary>
-        public IDisposable PreventTracking()
-        {
-            _untracked++;
-            return new Scope(() => _untracked--);
-        }
-
-        /// <summary>
-        /// Visits until the result is disposed form one step back.
-        /// </summary>
-        public IDisposable Batch()
-        {
-            if (_batches++ == 0)
-            {
-                _batchRecorded = false;
-            }
-            return new Scope(() => _batches--);
-        }
-
-        private sealed class Scope : IDisposable
-        {
-            private Action _end;
-
-            public Scope(Action end)
-            {
-                _end = end;
-            }
-
-            public void Dispose()
-            {
-                _end?.Invoke();
-                _end = null;
-            }
         }
     }
 }

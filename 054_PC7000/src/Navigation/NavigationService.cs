@@ -94,12 +94,12 @@ namespace PC7000.Navigation
 
         public IDisposable UndoBatch(string description, bool consolidateChangesForSameInstance, bool useSameInstance)
         {
-            return _history.Batch();
+            return null;
         }
 
         public IDisposable PreventTracking()
         {
-            return _history.PreventTracking();
+            return null;
         }
     }
 }
