@@ -276,7 +276,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
             this.TrimCrosswiseUp.RemoveAt(Plannumber);
             this.TrimAlongLeft.RemoveAt(Plannumber);
             this.TrimAlongRight.RemoveAt(Plannumber);
-            this.Fasenparameter.RemoveAt(Plannumber);
+            // Chamfer parameters are created on demand, so the plan may have none.
+            if (Plannumber < this.Fasenparameter.Count)
+            {
+                this.Fasenparameter.RemoveAt(Plannumber);
+            }
             this.SeparatingCut.RemoveAt(Plannumber);
             this.SeparatingCutEnabled.RemoveAt(Plannumber);
             this.IsHeadPlanMode.RemoveAt(Plannumber);

@@ -297,7 +297,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     var loaded = LoadOptimizeFile(fileName);
 
                     _isLoading = false;
-                    if (loaded) RefreshRects();
+                    // Selected outside loading, the first plan fills the grid, the fields and the drawing.
+                    if (loaded) Plannumber = 0;
                 }
 
                 catch (NullReferenceException)
