@@ -490,10 +490,10 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
 
                 if (oc != null)
                 {
-                    // The context menu entries are found by position: index 0 is the properties
-                    // item, 1 its separator, 3 the format separator and 4 the format item.
+                    // The context menu entries are found by position: index 4 is the properties
+                    // item, 5 its separator, 7 the format separator and 8 the format item.
                     // Reordering the menu in XAML will hide or show the wrong entries.
-                    var propertiesMenuItem = oc.Items[0] as MenuItem;
+                    var propertiesMenuItem = oc.Items[4] as MenuItem;
                     if (propertiesMenuItem != null)
                     {
                         if (SelectedItem is TextItem || SelectedItem is BarcodeItem)
@@ -503,12 +503,12 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
 
                         // The separator takes the same visibility as the properties item, so no
                         // stray separator remains when the item is collapsed.
-                        var propertiesSeparator = oc.Items[1] as Separator;
+                        var propertiesSeparator = oc.Items[5] as Separator;
                         if (propertiesSeparator != null)
                             propertiesSeparator.Visibility = propertiesMenuItem.Visibility;
                     }
 
-                    var formatMenuItem = oc.Items[4] as MenuItem;
+                    var formatMenuItem = oc.Items[8] as MenuItem;
                     if (formatMenuItem != null)
                     {
                         formatMenuItem.Visibility = Visibility.Visible;
@@ -527,7 +527,7 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
                         else
                             formatMenuItem.Visibility = Visibility.Collapsed;
 
-                        var formatSeparator = oc.Items[3] as Separator;
+                        var formatSeparator = oc.Items[7] as Separator;
                         if (formatSeparator != null)
                             formatSeparator.Visibility = formatMenuItem.Visibility;
                     }

@@ -3,6 +3,8 @@
 // lets the user select items with the mouse (Ctrl adds to the selection) and drag them, adds a
 // copy of the active tool's item where a tool other than the pointer clicks, snaps new and
 // dragged items to the grid when asked, and reports the selection and its area in label units.
+// It handles the routed commands Cut, Copy and Paste (the selected items, copied within the
+// editor), Undo and Redo (its own edits of the items), SelectAll, and Delete (all items).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,6 +50,22 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
         private ThermalLabel _label;
         private Item _currentSelection;
         private Point? _dragPoint;
+        private bool _dragRecorded;
+        private List<Item> _copied = new List<Item>();
+        private readonly Stack<List<Item>> _undo = new Stack<List<Item>>();
+        private readonly Stack<List<Item>> _redo = new Stack<List<Item>>();
+
+        public ThermalLabelEditor()
+        {
+            // Each command can run only when it has something to act on.
+            Bind(ApplicationCommands.Cut, CutSelection, () => _selection.Count > 0);
+            Bind(ApplicationCommands.Copy, CopySelection, () => _selection.Count > 0);
+            Bind(ApplicationCommands.Paste, Paste, () => _label != null && _copied.Count > 0);
+            Bind(ApplicationCommands.Undo, () => Restore(_undo, _redo), () => _undo.Count > 0);
+            Bind(ApplicationCommands.Redo, () => Restore(_redo, _undo), () => _redo.Count > 0);
+            Bind(ApplicationCommands.SelectAll, () => SetSelection(_label.Items.ToList()), () => _label != null && _label.Items.Count > 0);
+            Bind(ApplicationCommands.Delete, DeleteAll, () => _label != null && _label.Items.Count > 0);
+        }
 
         public event EventHandler SelectionChanged;
 
@@ -112,6 +130,8 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
         public void LoadThermalLabel(ThermalLabel thermalLabel)
         {
             _label = thermalLabel?.Clone();
+            _undo.Clear();
+            _redo.Clear();
             SetSelection(Enumerable.Empty<Item>());
             InvalidateVisual();
         }
@@ -162,6 +182,7 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
                 return;
 
             var items = _label.Items;
+            var before = items.ToList();
             var selected = items.Where(_selection.Contains).ToList();
             bool up = order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.BringToFront || order == Neodynamic.Windows.ThermalLabelEditor.ItemOrder.BringForward;
             if (up)
@@ -183,6 +204,8 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
                 items.RemoveAt(index);
                 items.Insert(target, item);
             }
+            if (!before.SequenceEqual(items))
+                RecordEdit(before);
             InvalidateVisual();
         }
 
@@ -248,6 +271,7 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
                 var at = Snap(point);
                 item.X = at.X;
                 item.Y = at.Y;
+                RecordEdit(_label.Items);
                 _label.Items.Add(item);
                 SetSelection(new[] { item });
                 e.Handled = true;
@@ -264,6 +288,7 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             if (hit != null && _selection.Contains(hit))
             {
                 _dragPoint = Snap(point);
+                _dragRecorded = false;
                 CaptureMouse();
             }
             e.Handled = true;
@@ -277,6 +302,11 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
 
             var point = Snap(ToLabel(e.GetPosition(this), scale));
             var delta = point - _dragPoint.Value;
+            if (delta.Length > 0 && !_dragRecorded)
+            {
+                RecordEdit(_label.Items);
+                _dragRecorded = true;
+            }
             foreach (var item in _selection)
             {
                 item.X += delta.X;
@@ -311,6 +341,73 @@ namespace Neodynamic.Windows.WPF.ThermalLabelEditor
             InvalidateVisual();
             SelectionChanged?.Invoke(this, EventArgs.Empty);
             SelectionAreaChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Bind(ICommand command, Action execute, Func<bool> canExecute)
+        {
+            CommandBindings.Add(new CommandBinding(command, (s, e) => execute(), (s, e) => e.CanExecute = canExecute()));
+        }
+
+        /// <summary>Keeps copies of the selected items, in drawing order, for Paste.</summary>
+        private void CopySelection()
+        {
+            _copied = _label.Items.Where(_selection.Contains).Select(CopyOf).ToList();
+        }
+
+        private void CutSelection()
+        {
+            CopySelection();
+            RecordEdit(_label.Items);
+            foreach (var item in _selection)
+                _label.Items.Remove(item);
+            SetSelection(Enumerable.Empty<Item>());
+        }
+
+        /// <summary>Adds copies of the copied items where they were, in the label's unit, and selects them.</summary>
+        private void Paste()
+        {
+            RecordEdit(_label.Items);
+            var pasted = _copied.Select(CopyOf).ToList();
+            foreach (var item in pasted)
+            {
+                item.ConvertToUnit(_label.UnitType);
+                _label.Items.Add(item);
+            }
+            SetSelection(pasted);
+        }
+
+        private void DeleteAll()
+        {
+            RecordEdit(_label.Items);
+            _label.Items.Clear();
+            SetSelection(Enumerable.Empty<Item>());
+        }
+
+        /// <summary>Keeps copies of the items as they were before an edit for Undo; a new edit ends what Redo could bring back.</summary>
+        private void RecordEdit(IEnumerable<Item> items)
+        {
+            _undo.Push(items.Select(CopyOf).ToList());
+            _redo.Clear();
+        }
+
+        /// <summary>Undo and Redo: the items kept last in from replace the label's items, which go to to.</summary>
+        private void Restore(Stack<List<Item>> from, Stack<List<Item>> to)
+        {
+            to.Push(_label.Items.Select(CopyOf).ToList());
+            _label.Items.Clear();
+            foreach (var item in from.Pop())
+            {
+                item.ConvertToUnit(_label.UnitType);
+                _label.Items.Add(item);
+            }
+            SetSelection(Enumerable.Empty<Item>());
+        }
+
+        private static Item CopyOf(Item item)
+        {
+            var copy = (Item)Activator.CreateInstance(item.GetType(), true);
+            copy.UpdateFrom(item);
+            return copy;
         }
 
         /// <summary>Screen pixels per label unit: 96 an inch at Zoom 100.</summary>
