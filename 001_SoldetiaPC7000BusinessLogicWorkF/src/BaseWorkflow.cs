@@ -30,7 +30,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		/// </summary>
 		EventWaitHandle                 _wh                         = null;
 
-        protected bool                  CurrentWorkflowRunning      = false;
+        protected volatile bool         CurrentWorkflowRunning      = false;
 
         private byte[]                  _deviceMessage              = new byte[8];
 

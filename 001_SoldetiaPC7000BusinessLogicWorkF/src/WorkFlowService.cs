@@ -46,7 +46,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		private double _sawbladeDiameter;
 		private bool _cuttingHeightEnabled;
 
-		private bool _workflowRunning = true;
+		private volatile bool _workflowRunning = true;
 		private bool _demoMode;
 
 		private readonly WorkFlowViewModel _workFlowViewModel = new WorkFlowViewModel();
