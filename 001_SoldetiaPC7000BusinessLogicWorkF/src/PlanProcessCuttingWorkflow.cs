@@ -303,8 +303,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 // If the workflow was stopped, the end switch is still acknowledged and the last
                 // item is marked Aborted. _element is null when Do never processed an item.
                 WriteValues(16, 208, 1); //HIN202 ACK Endschalter Tuchöffner
-                this._element.CutMode = CutMode.Aborted; //Set appState
-                this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
+                if (this._element != null)
+                {
+                    this._element.CutMode = CutMode.Aborted; //Set appState
+                    this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
+                }
             }
         }
 
