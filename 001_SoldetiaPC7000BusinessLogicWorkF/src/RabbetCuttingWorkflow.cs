@@ -145,9 +145,10 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // to waiting before the last item is marked finished.
             if (!end && _cmd.Items.Count > 0)
             {
-                cItem = _cmd.Items[0];
-                cItem.CutMode = CutMode.IdleWaiting;
-                NotifyUiFromWorkflow(cItem, "NotifyUiWorkflow", true);
+                var firstItem = _cmd.Items[0];
+                firstItem.CutMode = CutMode.IdleWaiting;
+                NotifyUiFromWorkflow(firstItem, "NotifyUiWorkflow", true);
+                cItem = cItem ?? firstItem;
             }
 
             // The item marked finished is the last item handled, or the first item when the loop
