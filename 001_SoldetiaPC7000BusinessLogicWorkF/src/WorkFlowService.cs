@@ -595,7 +595,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 			// Waits at most one second for the work-flow thread; a running cut can outlast this
 			// and the data is saved regardless.
-			if (this._workFlowThread.IsAlive)
+			if (this._workFlowThread != null && this._workFlowThread.IsAlive)
 			{
 				this._workFlowThread.Join(1000);
 			}
@@ -788,9 +788,8 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					this._workFlowViewModel.Connected = DataEventArgs<bool>.GetData(e);
 				});
 
-				// Connected is read right after queuing the UI update, so it may still hold the
-				// previous value; the parameter pushes run only when that read sees true.
-				if (this._workFlowViewModel.Connected)
+				// The parameter pushes run only when the event reports a connection.
+				if (DataEventArgs<bool>.GetData(e))
 				{
 					this.SetMaterialSliderEnableNegativeValue();
 					this.SetSawbladeDeviation();
@@ -1808,7 +1807,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					var digits = new int[5];
 					// Only the active steps are converted; the remaining digit slots stay 0 from
 					// the array initialisation.
-					for (int i = 0; i < this.CutHeightSteps; i++)
+					for (int i = 0; i < this.CutHeightSteps && i < digits.Length; i++)
 					{
 						digits[i] = this._communicationService.ConvertMmToDigits(cutHeights[i], false, false, this.DigitsPerResolution, this._sawbladeDiameter,
 							this._overhangResolution, this._overhangAxisDistance, 0);
