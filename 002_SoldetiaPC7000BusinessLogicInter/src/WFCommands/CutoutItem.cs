@@ -45,14 +45,14 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         public bool Contains(CutoutItem value)
         {
             Assert.NotNull("value", value);
-            var cmp1 = this.Up.CompareTo(value.Up);
-            var cmp2 = this.Down.CompareTo(value.Down);
-            // When this span is reversed, the bounds of the other span are compared as if it had
-            // the same orientation, so both spans should use the same direction.
+            var cmp1 = this.Up.CompareTo(Math.Min(value.Up, value.Down));
+            var cmp2 = this.Down.CompareTo(Math.Max(value.Up, value.Down));
+            // When this span is reversed, its lower bound is Down; the bounds of the other span
+            // are taken as lower and upper whatever its orientation.
             if (this.Up > this.Down)
             {
-                cmp1 = Down.CompareTo(value.Down);
-                cmp2 = Up.CompareTo(value.Up);
+                cmp1 = Down.CompareTo(Math.Min(value.Up, value.Down));
+                cmp2 = Up.CompareTo(Math.Max(value.Up, value.Down));
             }
             return (cmp1 <= 0 && cmp2 >= 0);
         }
@@ -82,13 +82,13 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
             {
                 // The later start and the earlier end form the overlap. For example, 10–30 and
                 // 20–40 give 20–30.
-                up = (Up.CompareTo(value.Up) > 0) ? this.Up : value.Up;
-                return (Down.CompareTo(value.Down) < 0) ? new CutoutItem(Length, up, Down, CutoutMode, tags) : new CutoutItem(Length, up, value.Down, CutoutMode, tags);
+                up = (Up.CompareTo(Math.Min(value.Up, value.Down)) > 0) ? this.Up : Math.Min(value.Up, value.Down);
+                return (Down.CompareTo(Math.Max(value.Up, value.Down)) < 0) ? new CutoutItem(Length, up, Down, CutoutMode, tags) : new CutoutItem(Length, up, Math.Max(value.Up, value.Down), CutoutMode, tags);
             }
             else
             {
-                up = (Down.CompareTo(value.Down) > 0) ? this.Down : value.Down;
-                return (Up.CompareTo(value.Up) < 0) ? new CutoutItem(Length, up, Up, CutoutMode, tags) : new CutoutItem(Length, up, value.Up, CutoutMode, tags);
+                up = (Down.CompareTo(Math.Min(value.Up, value.Down)) > 0) ? this.Down : Math.Min(value.Up, value.Down);
+                return (Up.CompareTo(Math.Max(value.Up, value.Down)) < 0) ? new CutoutItem(Length, up, Up, CutoutMode, tags) : new CutoutItem(Length, up, Math.Max(value.Up, value.Down), CutoutMode, tags);
             }
         }
 
