@@ -333,8 +333,8 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WorkFlow
         /// Registered under its own definition name in the property, but the constructor's bag
         /// entry for this key decides what key-based access reaches.
         /// </summary>
-        public DynamicProperty<WorkFlowViewModel, bool> AcoposCurrentValueProperty = new DynamicProperty<WorkFlowViewModel, bool>(WorkflowBaseVars.AcoposCurrentValue.Name, false);
-        public bool AcoposCurrentValue
+        public DynamicProperty<WorkFlowViewModel, double> AcoposCurrentValueProperty = new DynamicProperty<WorkFlowViewModel, double>(WorkflowBaseVars.AcoposCurrentValue.Name, 0);
+        public double AcoposCurrentValue
         {
             get { return AcoposCurrentValueProperty.Get(this); }
             set { AcoposCurrentValueProperty.Set(this, value); }
@@ -982,7 +982,7 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WorkFlow
             _propertyBag.Add(WorkflowBaseVars.AcoposMinus, AcoposMinusProperty);
             // The bag key and the property stored under it are independent, so the value reached
             // through this key is whatever property object is listed here.
-            _propertyBag.Add(WorkflowBaseVars.AcoposCurrentValue, CurrentValueProperty);
+            _propertyBag.Add(WorkflowBaseVars.AcoposCurrentValue, AcoposCurrentValueProperty);
             _propertyBag.Add(WorkflowBaseVars.DigitsPerResolution, DigitsPerResolutionProperty);
             _propertyBag.Add(WorkflowBaseVars.CutHeight, CutHeightProperty);
             _propertyBag.Add(WorkflowBaseVars.CutHeightEnable, CutHeightEnableProperty);
