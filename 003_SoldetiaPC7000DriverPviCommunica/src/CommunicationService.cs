@@ -79,8 +79,8 @@ namespace Soldetia.PC7000.Driver.PviCommunication
         [Import]
         private IHWConfigurationService HWConfigurationService { get; set; }
 
-        [Import]
-        private static IExceptionDialogService ExceptionDialogService { get; set; }
+        [Import(AllowDefault = true)]
+        private IExceptionDialogService ExceptionDialogService { get; set; }
 
         #region Event Service
 
@@ -189,7 +189,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
             ConnectionEvent += OnPviConnected;
         }
 
-        private static void HandleException(Exception e)
+        private void HandleException(Exception e)
         {
             var message = CreateDetailedErrorMessage(e);
             Loggers.GetLoggerFor(typeof(CommunicationService)).Fatal.Write(message, e);
@@ -211,9 +211,8 @@ namespace Soldetia.PC7000.Driver.PviCommunication
 
         /// <summary>
         /// The flag stops overlapping checks: while a ping is pending, further calls return at
-        /// once. The flag is cleared at the end of the background work. It is not cleared on
-        /// exceptions other than PingException, so after such an exception later checks return
-        /// immediately.
+        /// once. The flag is cleared when the background work ends, also after an exception, so
+        /// later checks run again.
         /// </summary>
         public async void CheckConnection()
         {
@@ -222,7 +221,18 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 return;
             }
             _checkConnection = true;
-            await PingAsync();
+            try
+            {
+                await PingAsync();
+            }
+            catch (Exception ex)
+            {
+                Loggers.GetLoggerFor(typeof(CommunicationService)).Error.Write(CreatePingInnerExceptionMessage.FormatWith(ex));
+            }
+            finally
+            {
+                _checkConnection = false;
+            }
         }
 
         private System.Threading.Tasks.Task PingAsync()
@@ -413,10 +423,10 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 _task.Error -= OnTaskError;
                 _task.Remove();
                 _task = null;
-                // The write side is disconnected before the read side. Both objects must already
-                // exist by this point.
-                _pviWrite.Disconnect();
-                _pviRead.Disconnect();
+                // The write side is disconnected before the read side. Either object may already
+                // have been dropped by an earlier disconnect.
+                _pviWrite?.Disconnect();
+                _pviRead?.Disconnect();
                 
                 // A failure to disconnect the CPU is logged at Info level and does not stop the
                 // teardown.
