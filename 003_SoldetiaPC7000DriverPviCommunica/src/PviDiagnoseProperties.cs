@@ -72,7 +72,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
             foreach (var kvp in this)
                 if (!s.Contains(kvp.Value.BaseMappingName))
                     break;
-                else if (s.Contains(kvp.Value.GetBaseMappingName()))
+                else if (s == kvp.Value.GetBaseMappingName() || s.Contains(kvp.Value.GetBaseMappingName() + "."))
                     return kvp;
 
             // An empty pair means no match, so callers must check Value for null.
