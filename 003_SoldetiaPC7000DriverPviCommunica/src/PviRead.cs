@@ -62,7 +62,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
 
         public void Disconnect()
         {
-            PviReadVars.Disconnect();
+            PviReadVars?.Disconnect();
         }
 
         private void Connected(object sender, EventArgs e)

@@ -120,9 +120,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
         /// </summary>
         public void Disconnect()
         {
-            // Throws NullReferenceException if called before the background thread has created the
-            // channel.
-            _pviWriteVars.Disconnect();
+            _pviWriteVars?.Disconnect();
         }
 
         /// <summary>
