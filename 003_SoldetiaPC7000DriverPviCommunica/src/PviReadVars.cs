@@ -21,7 +21,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
         private const string Sps2Pc = "SPSzumPC";
         private readonly PviDiagnoseProperties _diagnoseProperties = new PviDiagnoseProperties();
         private readonly PviProperties _properties = new PviProperties();
-        private readonly Thread _threadReading;
+        private Thread _threadReading;
         protected double SawbladeDiameter;
         protected int SawBladeJutoutType;
         private Variable _variable;
@@ -53,6 +53,8 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 if (ReadingTask)
                     return;
                 ReadingTask = true;
+                if ((_threadReading.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
+                    _threadReading = new Thread(Read) {IsBackground = true, Priority = ThreadPriority.Highest};
                 _threadReading.Start();
             }
             else
