@@ -117,19 +117,23 @@ namespace Soldetia.PC7000.Model.PlanProcessModel.Allgemein
         private string sFraeseart { get { return Fraeseart.Enable ? Fraeseart.Value == 1 ? "FS" : "TS" : ""; } }
 
         /// <summary>
-        /// The properties are compared with ==, which compares PropertyBase instances. Two MA205
-        /// objects only have distinct instances in common if they are the same object. Equals is
+        /// The value and the Enable flag of each property are compared. Equals is
         /// not overridden, so GetHashCode stays reference-based.
         /// </summary>
         public bool Equals(MA205 other)
         {
             return other != null && 
                    other.ParamsValid == ParamsValid &&
-                   other.Beschickungstyp == Beschickungstyp && 
-                   other.Stapelplatz == Stapelplatz && 
-                   other.Bearbeitung == Bearbeitung &&
-                   other.Fraeseart == Fraeseart &&
-                   other.Vorritzer == Vorritzer;
+                   other.Beschickungstyp.Value == Beschickungstyp.Value && 
+                   other.Beschickungstyp.Enable == Beschickungstyp.Enable && 
+                   other.Stapelplatz.Value == Stapelplatz.Value && 
+                   other.Stapelplatz.Enable == Stapelplatz.Enable && 
+                   other.Bearbeitung.Value == Bearbeitung.Value &&
+                   other.Bearbeitung.Enable == Bearbeitung.Enable &&
+                   other.Fraeseart.Value == Fraeseart.Value &&
+                   other.Fraeseart.Enable == Fraeseart.Enable &&
+                   other.Vorritzer.Value == Vorritzer.Value &&
+                   other.Vorritzer.Enable == Vorritzer.Enable;
         }
     }
 }
