@@ -11,7 +11,6 @@ namespace Soldetia.PC7000.Service.Components
     [FactoryLabel(Types.MA205)]
     public class MA205 : Base
     {
-        [FieldConverter(typeof(FeedTyp))]
         public FeedTyp FeedTyp;
 
         public int             PlaceNr;
