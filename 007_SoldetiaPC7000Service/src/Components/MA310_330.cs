@@ -27,10 +27,11 @@ namespace Soldetia.PC7000.Service.Components
         public Double RabbetLength;
 
         /// <summary>
-        /// Only the four rabbet values are rescaled here. Distance is left as it is.
+        /// The distance and the four rabbet values are rescaled here.
         /// </summary>
         public override void Convert(int adp, bool convertToInch)
         {
+            Distance = Distance.Convert(adp, convertToInch);
             RabbetWidth = RabbetWidth.Convert(adp, convertToInch);
             RabbetDepth = RabbetDepth.Convert(adp, convertToInch);
             RabbetStart = RabbetStart.Convert(adp, convertToInch);
