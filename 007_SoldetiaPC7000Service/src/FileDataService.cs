@@ -152,6 +152,7 @@ namespace Soldetia.PC7000.Service
                 {
                     var errLog = GetErrors();
                     string errMsg = string.Format(Phrase2String.GetString("FileReadError"), fileName);
+                    exceptionDlgService.ShowDialog(Phrase2String.GetString("TitleError"), errMsg, errLog.ToString());
                 }
             }
             return _data;
