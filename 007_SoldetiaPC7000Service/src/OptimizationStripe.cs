@@ -156,7 +156,7 @@ namespace Soldetia.PC7000.Service
                         // The column's free height starts as strip height minus the Multiple part
                         // and one blade cut, e.g. height 600, part 250, blade 4 gives 346.
                         storeHeight -= TempRect.Height + _sawbladewidth;
-                        if (Rects.Count() > i + 1)
+                        if (Rects.Count() > i)
                         {
                             firstMultipleIndex = i + 1;
                             // SubRect entries directly after the Multiple belong to its column;
