@@ -177,8 +177,12 @@ namespace Soldetia.PC7000.Service
             }
             else if (column.Count() == 3 && plaene.PlanList[planzaehler - 1].Trennschnitt != null && plaene.PlanList[planzaehler - 1].Trennschnitt.Mass > 0)
             {
-                // Querkopf is not created here; this branch expects an earlier separating cut
-                // record to have set it.
+                // The cross head may not exist yet, so it is created on demand before the strip
+                // is added.
+                if (plaene.PlanList[planzaehler - 1].Querkopf == null)
+                {
+                    plaene.PlanList[planzaehler - 1].Querkopf = new Querkopf();
+                }
                 plaene.PlanList[planzaehler - 1].Querkopf.AddStreifen(new QuerkopfStreifen(new MA400(Parsedouble(column[1]), Parsedouble(column[2]))));
                 if (plaene.PlanList[planzaehler - 1].Querkopf.StreifenList.Last().Streifendaten.Freischnittbreite > 0)
                 {
