@@ -81,7 +81,7 @@ namespace Soldetia.PC7000.Service
         public IPlaene LoadedPlans 
         { 
             get => _loadedPlans; 
-            set => _loadedPlans = value; 
+            set { _loadedPlans = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty)); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
