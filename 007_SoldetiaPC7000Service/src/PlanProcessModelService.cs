@@ -596,7 +596,7 @@ namespace Soldetia.PC7000.Service
                                     if (workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid == null ||
                                         workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid.Count <= 0)
                                     {
-                                        l = 0;
+                                        continue;
                                     }
                                 }
                             }
@@ -679,7 +679,7 @@ namespace Soldetia.PC7000.Service
                                     if (workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid == null ||
                                         workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid.Count <= 0)
                                     {
-                                        l = 0;
+                                        continue;
                                     }
                                 }
                             }
@@ -696,7 +696,7 @@ namespace Soldetia.PC7000.Service
                                     if (workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid == null ||
                                         workflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid.Count <= 0)
                                     {
-                                        l = 0;
+                                        continue;
                                     }
                                 }
                             }
@@ -714,7 +714,7 @@ namespace Soldetia.PC7000.Service
                                     if (plan.WorkflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid == null ||
                                         plan.WorkflowPlaene.PlanList[j].StreifenList[k].BauteilList[l].guid.Count <= 0)
                                     {
-                                        l = 0;
+                                        continue;
                                     }
                                 }
                             }
@@ -1492,7 +1492,7 @@ namespace Soldetia.PC7000.Service
                                         if (plaene.PlanList[j].StreifenList[k].BauteilList[l].guid == null ||
                                             plaene.PlanList[j].StreifenList[k].BauteilList[l].guid.Count <= 0)
                                         {
-                                            l = 0;
+                                            continue;
                                         }
                                     }
                                 }
