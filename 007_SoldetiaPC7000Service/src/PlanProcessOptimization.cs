@@ -844,10 +844,10 @@ namespace Soldetia.PC7000.Service
                                                             Reststueck = oid.RemainingQuantity,
                                                             Stapel = oid.Stack,
                                                             Saegeblattbreite = this._sawBladeWidth,
-                                                            BesBreiteOben = oid.TrimAlongRight,
-                                                            BesBreiteUnten = oid.TrimAlongLeft,
-                                                            BesLaengeLinks = oid.TrimCrosswiseUp,
-                                                            BesLaengeRechts = oid.TrimCrosswiseDown
+                                                            BesBreiteOben = oid.TrimCrosswiseUp,
+                                                            BesBreiteUnten = oid.TrimCrosswiseDown,
+                                                            BesLaengeLinks = oid.TrimAlongLeft,
+                                                            BesLaengeRechts = oid.TrimAlongRight
                                                         },
                                      Bauteilliste = new List<IBauteil>()
                                  };
@@ -1248,6 +1248,7 @@ namespace Soldetia.PC7000.Service
             returnOicList.Add(
                 new OptimizationInfoData(new RectInfoCollection(), new RectInfoCollection(), new RectInfoCollection(), new Size(0, 0), string.Empty, 0, 0, 0, 0, 0, 1, 1, 1, 0, string.Empty,null,0,0,0,false,false,false,string.Empty));
             this._parseParts = new ParseParts();
+            this._planIsInch = false;
             plans = new Model.PlanProcessModel.Plaene();
 
             if (!File.Exists(path))
