@@ -904,10 +904,14 @@ namespace Soldetia.PC7000.Service
                 {
                     foreach (Guid guid in st.BauteilList[0].guid)
                     {
+                        if (st.GuidList == null)
+                            st.GuidList = new List<Guid>();
                         st.GuidList.Add(guid);
                     }
                     foreach (KeyValuePair<int, int> id in (Dictionary<int, int>)st.BauteilList[0].IdList)
                     {
+                        if (st.IdList == null)
+                            st.IdList = new Dict();
                         st.IdList.Add(id);
                     }
                 }
@@ -933,21 +937,23 @@ namespace Soldetia.PC7000.Service
             if (st.IdList != null && st.IdList.Any())
                 r.IdList = new Dict(st.IdList);
 
-            // A single finished part is credited on the strip cut. Its IDs may be added on top of
-            // the strip IDs already copied.
+            // A single finished part is credited on the strip cut. Only IDs not already copied
+            // from the strip are added.
             if (st.BauteilList.Count == 1 && isFinished(st.BauteilList[0], st, plan.Plattendaten))
             {
                 foreach (KeyValuePair<int, int> id in (Dictionary<int, int>)st.BauteilList[0].IdList)
                 {
                     if (r.IdList == null)
                         r.IdList = new Dict();
-                    r.IdList.Add(id);
+                    if (!r.IdList.ContainsKey(id.Key))
+                        r.IdList.Add(id);
                 }
                 foreach (Guid guid in st.BauteilList[0].guid)
                 {
                     if (r.GuidList == null)
                         r.GuidList = new List<Guid>();
-                    r.GuidList.Add(guid);
+                    if (!r.GuidList.Contains(guid))
+                        r.GuidList.Add(guid);
                 }
             }
 
@@ -1163,7 +1169,7 @@ namespace Soldetia.PC7000.Service
                         foreach (ISchnitt sn in cutting)
                         {
                             sn.IdList = new Dict();
-                            sn.GuidList.Clear();
+                            sn.GuidList = new List<Guid>();
                         }
                     }
                     break;
@@ -1400,7 +1406,7 @@ namespace Soldetia.PC7000.Service
                         foreach (ISchnitt sn in cutting)
                         {
                             sn.IdList = new Dict();
-                            sn.GuidList.Clear();
+                            sn.GuidList = new List<Guid>();
                         }
                     }
                     break;
