@@ -104,8 +104,9 @@ namespace Soldetia.PC7000.Service
             {
                 // The passed list replaces the file content completely; with null the loaded
                 // content is saved as it is.
+                var items = postformings.ToList();
                 _postformingDataFile.FileContent.Postformings.Clear();
-                foreach (var postforming in postformings)
+                foreach (var postforming in items)
                 {
                     _postformingDataFile.FileContent.Postformings.Add(postforming);
                 }
