@@ -238,6 +238,22 @@ namespace Soldetia.PC7000.Service
         /// </summary>
         public void PrintLabel(ThermalLabel label, PrinterSettings printerSettings, int copies, PrintOrientation printOrientation)
         {
+            // The job prints a clone so CheckBindableValues can rescale the shape
+            // without altering the caller's label layout.
+            ThermalLabel labelCopy = null;
+            try
+            {
+                labelCopy = label.Clone();
+            }
+            catch (Exception e)
+            {
+                HandleException(e);
+            }
+            // Runs whether or not cloning failed, so the caller's label is always left
+            // unbound afterwards.
+            label.DataSource = null; // unbind data
+            if (labelCopy == null)
+                return;
             ThreadFactory.QueueUserWorkItem(() =>
             {
                 try
@@ -246,9 +262,7 @@ namespace Soldetia.PC7000.Service
                     {
                         job.Copies = copies;
                         job.PrintOrientation = printOrientation;
-                        // The job prints a clone so CheckBindableValues can rescale the shape
-                        // without altering the caller's label layout.
-                        job.ThermalLabel = label.Clone();
+                        job.ThermalLabel = labelCopy;
                         CheckBindableValues(job.ThermalLabel);
                         job.Print();
                     }
@@ -258,9 +272,6 @@ namespace Soldetia.PC7000.Service
                 {
                     HandleException(e);
                 }
-                // Runs whether or not printing failed, so the caller's label is always left
-                // unbound afterwards.
-                label.DataSource = null; // unbind data
             });
         }
         /// <summary>

@@ -208,9 +208,15 @@ namespace Soldetia.Tests.Services
 
                 service.PrintLabel(label, new PrinterSettings { PrinterName = "Zebra" }, 2, PrintOrientation.Portrait);
 
-                for (int i = 0; i < 100 && label.DataSource != null; i++)
+                // The caller's label is unbound at once; the job prints its own copy on a worker thread.
+                Assert.Null(label.DataSource);
+                var files = new string[0];
+                for (int i = 0; i < 100 && files.Length == 0; i++)
+                {
+                    files = Directory.Exists(output) ? Directory.GetFiles(output) : files;
                     Thread.Sleep(50);
-                var text = File.ReadAllText(Assert.Single(Directory.GetFiles(output)));
+                }
+                var text = File.ReadAllText(Assert.Single(files));
                 Assert.Contains("Printer: Zebra", text);
                 Assert.Contains("Copies: 2", text);
                 Assert.Contains("Labels: 2", text);
@@ -220,7 +226,6 @@ namespace Soldetia.Tests.Services
                 Assert.Contains("\"Edge note\"", text);
                 Assert.DoesNotContain("\"design\"", text);
                 Assert.DoesNotContain("System.String[]", text);
-                Assert.Null(label.DataSource);
             }
             finally
             {
