@@ -83,8 +83,9 @@ namespace Soldetia.PC7000.Service
             // LoadConfiguration is also changed.
             if (materials != null)
             {
+                var newMaterials = materials.ToList();
                 _techDataFile.FileContent.Materials.Clear();
-                foreach (var material in materials)
+                foreach (var material in newMaterials)
                 {
                     _techDataFile.FileContent.Materials.Add(material);
                 }
