@@ -555,8 +555,8 @@ namespace Soldetia.PC7000.Service.Interface
             FormatWidth = item.FormatWidth;
             FormatTargetQuantity = item.FormatTargetQuantity;
             FormatRemainingQuantity = item.FormatRemainingQuantity;
-            // The item's array is passed on as is, without a copy made here.
-            Text = item.Text;
+            // A copy of the item's array is taken, so the two objects do not share it.
+            Text = item.Text?.ToArray();
             // Built from the codes just copied, so it must stay after them.
             EdgeInfo = EdgeCodeLeft + " " + EdgeCodeRight + " " + EdgeCodeUp + " " + EdgeCodeDown;
             EdgeGraphicUp = item.EdgeGraphicUp;
@@ -596,7 +596,7 @@ namespace Soldetia.PC7000.Service.Interface
             FinishedWidth = item.FinishedWidth;
             FormatTargetQuantity = item.FormatTargetQuantity;
             FormatRemainingQuantity = item.FormatRemainingQuantity;
-            Text = item.Text;
+            Text = item.Text?.ToArray();
             EdgeInfo = EdgeCodeLeft + " " + EdgeCodeRight + " " + EdgeCodeUp + " " + EdgeCodeDown;
             EdgeGraphicUp = item.EdgeGraphicUp;
             EdgeGraphicDown = item.EdgeGraphicDown;
