@@ -96,7 +96,7 @@ namespace Soldetia.PC7000.WPF.BackupPage.ViewModel
         public void Down(BackupData item)
         {
             int currentIndex = this.IndexOf(item);
-            if (currentIndex < this.Count - 1)
+            if (currentIndex >= 0 && currentIndex < this.Count - 1)
             {
                 var tmpItem = this[currentIndex + 1];
                 this[currentIndex] = tmpItem;
