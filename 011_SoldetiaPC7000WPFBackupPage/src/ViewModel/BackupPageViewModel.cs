@@ -378,7 +378,8 @@ namespace Soldetia.PC7000.WPF.BackupPage.ViewModel
                         foreach (string fileName in fileNames)
                         {
                             var fileInfo = new System.IO.FileInfo(fileName);
-                            if (!fileInfo.Name.EndsWith("zip") && !fileInfo.Name.EndsWith("exe"))
+                            if (!fileInfo.Name.EndsWith("zip") && !fileInfo.Name.EndsWith("exe")
+                                && !this._datas.Any(d => string.Equals(d.Name, fileInfo.Name, StringComparison.OrdinalIgnoreCase) && string.Equals(d.Path, fileInfo.DirectoryName, StringComparison.OrdinalIgnoreCase)))
                             {
                                 var item = new BackupData(fileInfo.Name, fileInfo.Extension, fileInfo.DirectoryName, fileInfo.Length, fileInfo.LastAccessTime);
                                 this._datas.Add(item);
