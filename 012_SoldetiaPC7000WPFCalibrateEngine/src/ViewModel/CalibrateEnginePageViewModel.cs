@@ -101,8 +101,8 @@ namespace Soldetia.PC7000.WPF.CalibrateEnginePage.ViewModel
             _calibrateSawbladeOverhang = new ButtonViewModel(_sawBladeTypePage, true);
             CalibrateScoringUnit.IsVisible = SendNotificationMessageAction<bool>("GetCalibrateScoringUnitStatus");
             CalibrateLiftingTable.IsVisible = SendNotificationMessageAction<bool>("GetLiftingTableStatus");
-            // The overhang calibration is hidden when the jutout type is Overhang.
-            CalibrateSawbladeOverhang.IsVisible = SendNotificationMessageAction<int>("GetSawBladeJutoutType") != (int)SawBladeJutoutType.Overhang;
+            // As on the parameter page, only jutout type TypeEvk hides the overhang calibration.
+            CalibrateSawbladeOverhang.IsVisible = SendNotificationMessageAction<int>("GetSawBladeJutoutType") != (int)SawBladeJutoutType.TypeEvk;
             CalibrateSawAxis.IsVisible = SendNotificationMessageAction<SawAxisConfigs>("GetSawAxisData").IsOneEnabled;
             var test = WorkFlowService;
         }
