@@ -97,7 +97,7 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
             if (obj == null)
                 return 1;
             if (obj is CutoutsInfo otherCutoutsInfo)
-                return Length.CompareTo(otherCutoutsInfo.Length) & Width.CompareTo(otherCutoutsInfo.Width);
+                return Length.CompareTo(otherCutoutsInfo.Length) != 0 ? Length.CompareTo(otherCutoutsInfo.Length) : Width.CompareTo(otherCutoutsInfo.Width);
             throw new ArgumentException("Object is not a CutoutsInfo");
         }
 
