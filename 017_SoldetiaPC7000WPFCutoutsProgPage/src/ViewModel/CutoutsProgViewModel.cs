@@ -1928,7 +1928,7 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
                 {
                     case MessageDialogResult.Accept:
                         OnCommandSaveFile();
-                        return true;
+                        return !Modified;
                     case MessageDialogResult.Cancel:
                         return false;
                     case MessageDialogResult.Decline:

@@ -223,9 +223,9 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
                 {
                     case MessageDialogResult.Accept:
                         // Yes saves through the file dialog. If the user cancels that dialog, the
-                        // window still closes without saving.
+                        // window stays open.
                         OnCommandButtonSave();
-                        return true;
+                        return !Modified;
                     case MessageDialogResult.Decline:
                         return true;
                     default:

@@ -465,10 +465,8 @@ namespace Soldetia.PC7000.WPF.LabelPrintPage.ViewModel
                 }))
                 {
                     case MessageDialogResult.Accept:
-                        // Returns true even if the save dialog is cancelled, since
-                        // OnCommandSaveFile gives no result back.
                         OnCommandSaveFile();
-                        return true;
+                        return !Modified;
                     case MessageDialogResult.Cancel:
                         return false;
                     case MessageDialogResult.Decline:

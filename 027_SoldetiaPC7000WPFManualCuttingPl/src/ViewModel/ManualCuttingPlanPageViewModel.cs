@@ -398,10 +398,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                 }))
                 {
                     case MessageDialogResult.Accept:
-                        // OnSaveCommand's result is not checked; leaving is allowed even if saving
-                        // did not succeed.
                         OnSaveCommand();
-                        return true;
+                        return !Modified;
 
                     case MessageDialogResult.Cancel:
                         return false;
