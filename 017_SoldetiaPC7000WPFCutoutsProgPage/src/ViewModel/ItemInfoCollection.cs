@@ -359,9 +359,8 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
         public void Down(ItemInfo item)
         {
             int index = IndexOf(item);
-            // When the item is not found, index is -1. The condition is then true and this[-1]
-            // throws.
-            if (index < Count - 1)
+            // Moving the last item down, or an item that is not found, does nothing.
+            if (index >= 0 && index < Count - 1)
             {
                 ItemInfo next = this[index + 1];
                 this[index] = next;
