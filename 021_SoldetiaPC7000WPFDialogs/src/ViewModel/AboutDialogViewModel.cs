@@ -264,7 +264,7 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             base.InitializeProperties();
 
             // The messaged integer is cast without a check; a value with no entry in
-            // _brandingInfos makes the indexer below throw KeyNotFoundException.
+            // _brandingInfos keeps the resource defaults below.
             _brandingType = (BrandingType) SendNotificationMessageAction<int>("GetBrandingType");
 
             // Dictionary.Add throws on a duplicate key, so each branding may be added only once
@@ -288,8 +288,8 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             LinkText = GetLogicalResourceString(xPathLink);
             LinkUri = GetLogicalResourceString(xPathLinkUri);
 
-            var value = _brandingInfos[_brandingType];
-            if (value != null)
+            BrandingInfo value;
+            if (_brandingInfos.TryGetValue(_brandingType, out value) && value != null)
             {
                 LinkText = value.LinkText;
                 LinkUri = value.LinkUri;
