@@ -179,6 +179,7 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             else if (_vacuumFeedStatusEnable)
             {
                 Beschickungstyp.IsVisible = true;
+                Beschickungstyp.Value = FeedTyp.Sauger;
                 Stapelplatz.IsVisible = true;
                 StapelplatzRange.LowerBound = 1;
                 FeedTypeCollection.Clear();
@@ -187,6 +188,7 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             else if (_liftingTableStatusEnable)
             {
                 Beschickungstyp.IsVisible = true;
+                Beschickungstyp.Value = FeedTyp.Hubtisch;
                 FeedTypeCollection.Clear();
                 FeedTypeCollection.Add(FeedTyp.Hubtisch);
             }
