@@ -258,7 +258,7 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             if (!string.IsNullOrEmpty(filePathName))
             {
                 FileInfoProvider.Init(filePathName);
-                _printerInfosFile.FileInfo = FileInfoProvider.FileExists();
+                _printerInfosFile.FileInfo = new FileInfo(filePathName);
             }
 
             // If the file does not exist, the current element values stay unchanged.
