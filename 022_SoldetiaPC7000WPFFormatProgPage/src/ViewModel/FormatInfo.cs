@@ -336,10 +336,9 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
 
             if (obj is FormatInfo format)
             {
-                // The two comparison results are combined bitwise. The result is 0 whenever either
-                // length or width is equal. For example, with lengths 1 and 2 and widths 3 and 3,
-                // the result is -1 & 0 = 0.
-                return Length.CompareTo(format.Length) & Width.CompareTo(format.Width);
+                // Length is compared first. Width decides the order only when the lengths are
+                // equal.
+                return Length.CompareTo(format.Length) != 0 ? Length.CompareTo(format.Length) : Width.CompareTo(format.Width);
             }
             else
             {
