@@ -1800,7 +1800,7 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
                 {
                     case MessageDialogResult.Accept:
                         OnCommandSaveFile();
-                        return true;
+                        return !Modified;
                     case MessageDialogResult.Cancel:
                         return false;
                     case MessageDialogResult.Decline:
