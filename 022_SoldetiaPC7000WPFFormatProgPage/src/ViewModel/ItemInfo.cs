@@ -84,9 +84,9 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
             ItemInfo otherObject = obj as ItemInfo;
             if (otherObject != null)
             {
-                // The two results are combined bit by bit, not by priority: -1 & -1 is -1, -1 & 1
-                // is 1, and any 0 gives 0. So equal lengths report equal whatever the widths are.
-                return ItemLength.CompareTo(otherObject.ItemLength) & ItemWidth.CompareTo(otherObject.ItemWidth);
+                // Length is compared first; width decides only when the lengths are equal.
+                int lengthResult = ItemLength.CompareTo(otherObject.ItemLength);
+                return lengthResult != 0 ? lengthResult : ItemWidth.CompareTo(otherObject.ItemWidth);
             }
             else
             {
