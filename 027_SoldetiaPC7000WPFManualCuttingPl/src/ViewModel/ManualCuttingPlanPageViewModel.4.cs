@@ -51,8 +51,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     OptimizeInfoCollection = OptimizeInfoCollectionHauptplanList.Last();
 
 
-                    // Only the main-plan branch extends SeparatingCut and SeparatingCutEnabled.
-                    // The head-plan branches leave them unchanged.
+                    // Every branch extends SeparatingCut and SeparatingCutEnabled by one entry.
                     SeparatingCut.Add(default);
                     SeparatingCutEnabled.Add(default);
                     Totalplans++;
@@ -79,6 +78,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     // A head plan starts with one cross-head item plus one main-plan item. The
                     // overview shows the main-plan collection.
                     OptimizeInfoCollectionQuerkopfList.Last().Add(new OptimizeInfo());
+                    SeparatingCut.Add(default);
+                    SeparatingCutEnabled.Add(default);
                     OptimizeInfoCollectionHauptplanList.Last().Add(new OptimizeInfo());
                     OptimizeInfoCollection = OptimizeInfoCollectionHauptplanList.Last();
 
@@ -99,6 +100,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                     OptimizeInfoCollectionLaengskopfList.Add(new OptimizeInfoCollection());
                     OptimizeInfoCollectionQuerkopfList.Add(new OptimizeInfoCollection());
                     OptimizeInfoCollectionLaengskopfList.Last().Add(new OptimizeInfo());
+                    SeparatingCut.Add(default);
+                    SeparatingCutEnabled.Add(default);
                     OptimizeInfoCollectionHauptplanList.Last().Add(new OptimizeInfo());
                     OptimizeInfoCollection = OptimizeInfoCollectionHauptplanList.Last();
 
