@@ -217,7 +217,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
       // shifted up by the lower trim plus AfterCutMeasure.
       if (hp is KopfPlan)
       {
-        if (hp.Laengskopf != null && hp.Laengskopf != null && hp.Laengskopf.StreifenList.Any())
+        if (hp.Laengskopf != null && hp.Laengskopf.StreifenList != null && hp.Laengskopf.StreifenList.Any())
           this.CreateOverviewComponents(hp.Laengskopf.StreifenList, -hp.Plattendaten.BesBreiteUnten, 0, 0, 0, 2);
 
         if (hp.Querkopf != null && hp.Querkopf.StreifenList != null && hp.Querkopf.StreifenList.Any())
@@ -239,6 +239,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         // clamped at 0 so the line never leaves the board.
         double sawBladePos = Boardwidth[Plannumber] - hp.Plattendaten.BesLaengeLinks;
 
+        if (_plans.PlanList[Plannumber].Hauptplan != null)
         foreach (var item in _plans.PlanList[Plannumber].Hauptplan.StreifenList)
         {
           sawBladePos -= (item.Streifendaten.Streifenbreite + item.Streifendaten.Freischnittbreite) + this._sawBladeWidth;
