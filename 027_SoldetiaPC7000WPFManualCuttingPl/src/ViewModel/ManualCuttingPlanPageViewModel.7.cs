@@ -307,8 +307,8 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         {
             get
             {
-                // Totalplans plus one is shown, in the same way that the plan number is shifted.
-                return Totalplans + 1;
+                // Totalplans is shown as is, since the one-based HMI plan number ends at Totalplans.
+                return Totalplans;
             }
         }
 
