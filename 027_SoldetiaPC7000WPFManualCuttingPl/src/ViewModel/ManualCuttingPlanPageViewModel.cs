@@ -587,10 +587,10 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
             if (_automaticPlanProcess)
             {
                 // Check for valid board dimensions
-                if (Boardlength.Equals(0.0) || Boardwidth.Equals(0.0))
+                if (Boardlength[Plannumber].Equals(0.0) || Boardwidth[Plannumber].Equals(0.0))
                 {
                     message.Append(Phrase2String.GetString("PlanProcessInvalidBoardDefinition", null)
-                        .FormatWith(Boardlength, Boardwidth));
+                        .FormatWith(Boardlength[Plannumber], Boardwidth[Plannumber]));
                     message.AppendLine();
                     ++invalid;
                 }
@@ -635,11 +635,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
                             }
 
                             // Element lengths must be equal to board length and numbers must be one if there is no parallel cut
-                            if (!OptimizeInfoCollection[i].Width.Equals(Boardlength))
+                            if (!OptimizeInfoCollection[i].Width.Equals(Boardlength[Plannumber]))
                             {
                                 message.Append(Phrase2String.GetString("PlanProcessDifferentLength", null)
                                     .FormatWith(i + 1, optimizeItemType, OptimizeInfoCollection[i].Width,
-                                        Boardlength));
+                                        Boardlength[Plannumber]));
                                 message.AppendLine();
                                 ++invalid;
                             }
