@@ -955,7 +955,7 @@ namespace Soldetia.PC7000.WPF.MiterCutsPage.ViewModel
 
         protected override void OnCurrentValueChanged()
         {
-            SetSawPosition(this.CurrentValue);
+            SetSawPosition(this.CurrentValue - ElementLengthC.Value);
         }
 
         protected override void OnStartCutting()
