@@ -369,9 +369,9 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 WriteValues(6, 202, 0);
 
                 // This exact zero test only ends the loop because the branch below sets the
-                // remainder to 0 once it goes negative. If the step size is zero, the remainder
-                // never changes and the loop never ends.
-                if (remainderCutLength.Equals(0))
+                // remainder to 0 once it goes negative. A step of zero or less (overlap not
+                // smaller than the blade) ends the loop after this cut.
+                if (remainderCutLength.Equals(0) || reduceValue <= 0)
                 {
                     wasteRemainder = true;
                     //++ Update UI peak

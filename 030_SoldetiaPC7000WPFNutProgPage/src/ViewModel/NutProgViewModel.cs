@@ -1523,7 +1523,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
                     {
                         case MessageDialogResult.Accept:
                             OnCommandSaveFile();
-                            return true;
+                            return !Modified;
                         case MessageDialogResult.Cancel:
                             return false;
                         case MessageDialogResult.Decline:
@@ -2129,7 +2129,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
                             var diff = Math.Round(_sawBladeWidth - CuttingOverlap, digit);
                             var remainingCuttingLength = nextPhysicalLength;
                             // ReSharper disable once TooWideLocalVariableScope
-                            var finished = false;
+                            var finished = diff <= 0;
                             // Example: blade 4.4, overlap 1.0, so diff = 3.4. For a rabbet of 11.2
                             // at length 20, leftOver runs 4.4, 7.8, 11.2, which equals 11.2 and
                             // stops; remainingCuttingLength runs 20, 16.6, 13.2.
@@ -2137,7 +2137,7 @@ namespace Soldetia.PC7000.WPF.NutProgPage.ViewModel
                             {
                                 // The loop ends only when leftOver reaches or passes
                                 // nextItem.Length. A diff of zero or less (overlap not smaller
-                                // than the blade) never gets there.
+                                // than the blade) never gets there, so the loop is not entered.
                                 if (remainingCuttingLength <= RemainderCutValue)
                                 {
                                     RemainderCuts.Add(remainingCuttingLength);

@@ -843,7 +843,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // One chipping cut goes in at index 1 for each blade width minus overlap still
                     // to be removed. Example: first cut 97, reference 90 gives diff 7, then 4,
                     // then 1, then -2, so three cuts are inserted.
-                    while (diff > 0)
+                    while (diff > 0 && _sawBladeWidth > cuttingOverlap)
                     {
                         plan.SchnittList.Insert(1, new Model.PlanProcessModel.Schnitt(-cuttingOverlap, null, chipping: true));
 
