@@ -136,7 +136,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                 // are counted as part of that stack. Example: Rest=10, Stapel=4, 1
                                 // plate on the table gives stacks 3, 4 and then 2 from the
                                 // remainder, which is 9 pieces fed.
-                                while (stueck >= stapelCount)
+                                while (plan.Plattendaten.Stapel > 0 && stueck >= stapelCount)
                                 {
                                     // A first stack reduced to zero or below by the plates on the
                                     // table produces no job.
@@ -153,6 +153,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                     stueck -= stapelCount;
                                 }
                                 // A partial stack is left once fewer than Stapel pieces remain.
+                                // Plates on the table still cover part of it when the reduced
+                                // first stack was never fed.
+                                if (stapelCount < plan.Plattendaten.Stapel)
+                                {
+                                    stueck -= plan.Plattendaten.Stapel - stapelCount;
+                                }
                                 if (stueck > 0)
                                 {
                                     leftOver -= stueck;
