@@ -183,9 +183,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 // Skips leading cuts of the next plan that have no parts, so the labels for the
                 // first cut that yields parts are printed ahead of time.
-                while (!Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]
+                while (counter < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count &&
+                    !Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]
                     .IdList.Any())
                     counter++;
+                if (counter >= Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count)
+                    return null;
 
                 result = GetPrintComponents(
                     Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]);
