@@ -236,14 +236,17 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     // Only deletions of *.may files in the transfer folder are watched. A deleted
                     // file is the signal handled in OnPlanProcessFileDeleted.
-                    _fileSystemWatcher = new FileSystemWatcher
+                    if (Directory.Exists(_planProcessFileTransferPath))
                     {
-                        NotifyFilter = NotifyFilters.FileName,
-                        Filter = "*.may",
-                        Path = _planProcessFileTransferPath
-                    };
-                    _fileSystemWatcher.Deleted += OnPlanProcessFileDeleted;
-                    _fileSystemWatcher.EnableRaisingEvents = true; 
+                        _fileSystemWatcher = new FileSystemWatcher
+                        {
+                            NotifyFilter = NotifyFilters.FileName,
+                            Filter = "*.may",
+                            Path = _planProcessFileTransferPath
+                        };
+                        _fileSystemWatcher.Deleted += OnPlanProcessFileDeleted;
+                        _fileSystemWatcher.EnableRaisingEvents = true; 
+                    }
                 }
                 else
                 {
