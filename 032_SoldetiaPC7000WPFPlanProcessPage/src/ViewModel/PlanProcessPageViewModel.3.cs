@@ -532,16 +532,18 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         private void UpdatePlatesOnPallet()
         {
-            // The stacking-place values are added onto the current PlatesOnPallet, not assigned to
-            // it. This happens only with multi or vacuum feed and more than one place.
+            // PlatesOnPallet is set to the sum of the stacking-place values. This happens only
+            // with multi or vacuum feed and more than one place.
             if (MultiFeedStatusEnable || VacuumFeedStatusEnable)
             {
                 if (VacuumFeedPlaceCount > 1)
                 {
+                    var platesOnPallet = 0;
                     foreach (var stackingPlace in this.StackingPlaces)
                     {
-                        PlatesOnPallet += stackingPlace.Value;
+                        platesOnPallet += stackingPlace.Value;
                     }
+                    PlatesOnPallet = platesOnPallet;
                 }
             }
         }
