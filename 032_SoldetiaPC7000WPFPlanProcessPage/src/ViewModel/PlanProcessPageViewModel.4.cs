@@ -660,17 +660,20 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             catch (NullReferenceException)
             {
                 MessageBoxServiceDialog(ActualFilename);
+                return;
             }
             catch (ArgumentOutOfRangeException)
             {
                 MessageBoxServiceDialog(ActualFilename);
+                return;
             }
 
             // A file that loaded without throwing can still be marked not OK. In that case the
-            // same message box is shown, but the page continues with header and scale.
+            // same message box is shown and the page does not continue.
             if(!FileOk)
             {
                 MessageBoxServiceDialog(ActualFilename);
+                return;
             }
 
             SendNotificationMessage(PlanProcessPageProperties.SetPlanProcessFilePathName, filename);
