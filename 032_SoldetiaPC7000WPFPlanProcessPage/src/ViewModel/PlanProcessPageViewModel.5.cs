@@ -198,12 +198,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         private void CheckAutomaticTurnTable()
         {
-            // This line reads PlanList[_aktplnr] before the Plaene null check on the next line, so
-            // a null Plaene throws here rather than returning; the value read is not used
-            // afterwards.
-            var plan = Plaene.PlanList[_aktplnr].Plattendaten.OverstandingTopLayer;
-
             if (Plaene == null) return;
+
+            // This line reads PlanList[_aktplnr] after the Plaene null check; the value read is not
+            // used afterwards.
+            var plan = Plaene.PlanList[_aktplnr].Plattendaten.OverstandingTopLayer;
             if (!_automaticTurnTableStatus || WorkFlowService == null) return;
 
             // plan1 is the sub-plan currently being cut; its TurnTableSettings drive every rotate
