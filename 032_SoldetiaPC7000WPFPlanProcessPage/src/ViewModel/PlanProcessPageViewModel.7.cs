@@ -333,6 +333,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         if (temp.Guid == item.Guid)
                         {
                             _dpvmSecondDetailPlan.Remove(temp);
+                            _dpvmDetail.Remove(temp);
                             break;
                         }
                     }
