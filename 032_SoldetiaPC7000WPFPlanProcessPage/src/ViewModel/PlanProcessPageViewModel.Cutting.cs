@@ -511,6 +511,23 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     }
                 }
             }
+            else if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            {
+                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                {
+                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    if (rectangle != null)
+                    {
+                        rectangle.Abgearbeitet = true;
+                    }
+
+                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    if (workflowRectangle != null)
+                    {
+                        workflowRectangle.Abgearbeitet = true;
+                    }
+                }
+            }
 
             // Finished items are printed before Fwd, so the labels belong to the cut just
             // completed.
