@@ -852,7 +852,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     // The last inserted cut overshot, so it is taken out again. In the example,
                     // two cuts remain and diff is -2.
-                    plan.SchnittList.RemoveAt(1);
+                    if (plan.SchnittList.First().Mass - totalMasse > 0 && _sawBladeWidth > cuttingOverlap)
+                    {
+                        plan.SchnittList.RemoveAt(1);
+                    }
 
                     // diff goes back up to the remainder of the final step. In the example, -2 + 3
                     // = 1.
