@@ -172,7 +172,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         // Splits the remaining boards into full stacks, e.g. Rest=10 and Stapel=4
                         // give stacks of 4 (leftover 6) and 4 (leftover 2); the 2 left over are
                         // queued after the loop.
-                        while (reststueck >= stapel)
+                        while ((reststueck >= stapel) && (plan.Plattendaten.Stapel > 0))
                         {
                             // A stack count of zero or less is never queued, e.g. when vacuumStack
                             // is at least Stapel for the current plan.
