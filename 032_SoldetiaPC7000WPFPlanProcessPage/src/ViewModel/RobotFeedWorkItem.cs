@@ -70,7 +70,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                 // This splits the plan's remaining pieces into full stacks of
                                 // Stapel, with any remainder fed last. Example: Rest=10, Stapel=4
                                 // gives stacks 4, 4 and 2.
-                                while (stueck >= stapelCount)
+                                while (stapelCount > 0 && stueck >= stapelCount)
                                 {
                                     // A non-positive Stapel produces no job for this stack.
                                     if (stapelCount > 
