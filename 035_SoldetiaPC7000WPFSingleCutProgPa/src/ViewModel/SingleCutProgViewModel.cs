@@ -1445,6 +1445,18 @@ namespace Soldetia.PC7000.WPF.SingleCutProgPage.ViewModel
 			// The stored mode is applied last, once the shapes exist, so that its setter lays them
 			// out and sets the header.
 			AbsoluteMeasure = SendNotificationMessageAction<bool>("GetAbsoluteMeasure");
+
+			if (WorkFlowService != null)
+			{
+				if (AbsoluteMeasure)
+				{
+					WorkFlowService.SetAbsoluteMeasure();
+				}
+				else
+				{
+					WorkFlowService.SetChainMeasure();
+				}
+			}
 		}
 
 		private void UpdateItems()
