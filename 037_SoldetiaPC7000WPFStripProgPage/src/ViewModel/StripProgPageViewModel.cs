@@ -2122,7 +2122,7 @@ namespace Soldetia.PC7000.WPF.StripProgPage.ViewModel
                 {
                     case MessageDialogResult.Accept:
                         OnCommandSaveFile();
-                        return true;
+                        return !Modified;
                     case MessageDialogResult.Cancel:
                         // abbrechen
                         return false;
