@@ -587,7 +587,7 @@ namespace Soldetia.PC7000.WPF.TechnologyDatabasePage.ViewModel
         {
             if (DetailHasFocus)
             {
-                ObservableCollection<Service.TechnologyDataBaseModel.Data> data = SelectedItem.Datas;
+                ObservableCollection<Service.TechnologyDataBaseModel.Data> data = SelectedItem?.Datas;
 
                 if (data == null)
                 {
@@ -843,7 +843,7 @@ namespace Soldetia.PC7000.WPF.TechnologyDatabasePage.ViewModel
             {
                 // When the grid itself rather than a cell receives focus, focus is moved to the
                 // first cell of the first row.
-                SelectedIndexMaster = 0;
+                SelectedIndexDetail = 0;
                 DataGrid grid = (DataGrid)e.Source;
                 grid.BeginEdit(e);
                 DataGridRow row = grid.ItemContainerGenerator.ContainerFromIndex(0) as DataGridRow;
