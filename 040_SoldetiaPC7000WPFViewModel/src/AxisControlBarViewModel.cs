@@ -107,7 +107,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
             set
             {
                 _controlSawAxisValues = value;
-                if (_controlSawAxisValues != null)
+                if (_controlSawAxisValues != null && _sawAxisData != null)
                 {
                     _controlSawAxisValues.SetSawAxisLinealData(SawAxisLineal.Value, SawAxisData.SawAxisLineal.Value.Enable);
                     _controlSawAxisValues.SetSawAxis1Data(SawAxis1.Value, SawAxisData.SawAxis1.Value.Enable);
