@@ -19,16 +19,15 @@ namespace Soldetia.PC7000.WPF.ViewModel
 		[SuppressMessage("Microsoft.Usage", "CA2208:InstantiateArgumentExceptionsCorrectly", Justification = "Reviewed.")]
 		public static double ToValue(this double percent, double max, double min, double controllerCorrection = 1.0)
 		{
-			// The result is clamped to the real-unit range before correction is undone, so a
-			// correction can push the value to a limit. For example, min 10 and max 110 with
-			// correction 2 clamp every percent above 0 at 110.
+			// The real-unit value is clamped to the range before the correction is applied, so
+			// the correction does not push the value to a limit.
 			var percentRange = Ranges.Create(min, max);
 
 			// Linear map then correction, e.g. min 10, max 110, 50 percent gives 60, and 60 times
 			// a correction of 1.0 stays 60.
-			double result = ((max - min)/100.0*percent + min)*controllerCorrection;
+			double result = (max - min)/100.0*percent + min;
 
-			return percentRange.Bound(result);
+			return percentRange.Bound(result)*controllerCorrection;
 		}
 
 		/// <summary>
