@@ -243,11 +243,15 @@ namespace Soldetia.PC7000.WPF.ViewModel
             get { return _isCutHeightVisible; }
             set
             {
-                _isCutHeightVisible = value;
-                if (value)
+                if (value && !_isCutHeightVisible)
                 {
                     CountOfVisibleLabels++;
                 }
+                else if (!value && _isCutHeightVisible)
+                {
+                    CountOfVisibleLabels--;
+                }
+                _isCutHeightVisible = value;
                 OnPropertyChanged("IsCutHeightVisible");
             }
         }
@@ -291,13 +295,17 @@ namespace Soldetia.PC7000.WPF.ViewModel
         {
             get { return _isLiftingTableEasy; } 
             set {
-                if (value && !_isLiftingTableEasy && _isLiftingTableVisible)
+                var visibilityChanged = value != _isLiftingTableEasy && _isLiftingTableVisible;
+                if (visibilityChanged)
                 {
-                    CountOfVisibleLabels--;
-                    OnPropertyChanged("IsLiftingTableVisible");
+                    CountOfVisibleLabels += value ? -1 : 1;
                 }
                     
                 _isLiftingTableEasy = value;
+                if (visibilityChanged)
+                {
+                    OnPropertyChanged("IsLiftingTableVisible");
+                }
                 OnPropertyChanged("IsLiftingTableEasy");
             }
         }
