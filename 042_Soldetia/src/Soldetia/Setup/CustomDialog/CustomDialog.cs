@@ -148,24 +148,38 @@ namespace Soldetia.Setup.CustomDialog
             }
 
             bool writeResult;
-            using (var fs = File.Open(tb_Path.Text, FileMode.Open))
+            try
             {
-                // A null resolver stops external DTDs and entities from being fetched.
-                var document = new XmlDocument { XmlResolver = null };
-                document.Load(fs);
-                // The shared registry helper is switched to SubKeyProxy below, so SubKey must be
-                // set before each write.
-                _registry.SubKey = SubKey;
-                writeResult = _registry.Write("Configuration", document.InnerXml);
+                using (var fs = File.Open(tb_Path.Text, FileMode.Open, FileAccess.Read))
+                {
+                    // A null resolver stops external DTDs and entities from being fetched.
+                    var document = new XmlDocument { XmlResolver = null };
+                    document.Load(fs);
+                    // The shared registry helper is switched to SubKeyProxy below, so SubKey must be
+                    // set before each write.
+                    _registry.SubKey = SubKey;
+                    writeResult = _registry.Write("Configuration", document.InnerXml);
+                }
+            }
+            catch (Exception)
+            {
+                writeResult = false;
             }
 
             bool writeResultKey;
-            using (var fsKey = File.Open(tb_Key.Text, FileMode.Open))
+            try
             {
-                var document = new XmlDocument { XmlResolver = null };
-                document.Load(fsKey);
-                _registry.SubKey = SubKeyProxy;
-                writeResultKey = _registry.Write("ProxyKey", document.InnerXml);
+                using (var fsKey = File.Open(tb_Key.Text, FileMode.Open, FileAccess.Read))
+                {
+                    var document = new XmlDocument { XmlResolver = null };
+                    document.Load(fsKey);
+                    _registry.SubKey = SubKeyProxy;
+                    writeResultKey = _registry.Write("ProxyKey", document.InnerXml);
+                }
+            }
+            catch (Exception)
+            {
+                writeResultKey = false;
             }
 
             // Both writes are always attempted; success needs both.
