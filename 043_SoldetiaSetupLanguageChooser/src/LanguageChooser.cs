@@ -103,6 +103,10 @@ namespace Soldetia.Setup.LanguageChooser
                     }
                     catch (Exception) { MessageBox.Show("Die Installation ist möglicherweise Fehlgeschlagen!"); }
                 }
+                else
+                {
+                    e.Cancel = true;
+                }
             }
             else
             {
