@@ -66,7 +66,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
 				if (_storyboard != null) {
 					_storyboard.Stop(_containingObject);
 					if (_autoPlay) {
-						_storyboard.Begin(_containingObject);
+						_storyboard.Begin(_containingObject, true);
 					}
 				}
 			}
@@ -99,10 +99,15 @@ namespace Soldetia.Shared.Drawings.DrawItems
 		/// <param name="sb"></param>
 		public void ApplyAnimation(Storyboard sb)
 		{
+			if (_storyboard != null) {
+				_storyboard.Stop(_containingObject);
+				_animationState = AnimationState.Stopped;
+			}
 			_storyboard = sb;
 			if (_storyboard != null && _autoPlay) {
 				// isControllable true is what lets Pause, Resume and Stop act on this storyboard
-				// for the same containing element. AnimationState is not updated here.
+				// for the same containing element. AnimationState is set to Running here.
+				_animationState = AnimationState.Running;
 				_storyboard.Begin(_containingObject, true);
 			}
 		}
