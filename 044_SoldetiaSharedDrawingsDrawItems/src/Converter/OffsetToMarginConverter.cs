@@ -24,20 +24,20 @@ namespace Soldetia.Shared.Drawings.DrawItems.Converter
             String paramStr     = parameter as string;
             double dval         = value is double ? (double)value : 0.0;
             
-            // The stored offset changes sign for each negative value, so it flips on every such
-            // call instead of following the sign. Example: offset 5 and value -10 gives -15, and a
-            // second call with -10 gives -5.
+            // The offset changes sign for a negative value, so it follows the value's sign.
+            // Example: offset 5 and value -10 gives -15 on every call.
+            double offset = _offset;
             if (dval < 0.0)
-                _offset *= -1.0;
+                offset *= -1.0;
 
             if (paramStr != null)
             {
                 switch (paramStr)
                 {
-                    case "L":   thickness.Left   = dval; thickness.Left   += _offset; break;
-                    case "T":   thickness.Top    = dval; thickness.Top    += _offset; break;
-                    case "R":   thickness.Right  = dval; thickness.Right  += _offset; break;
-                    case "B":   thickness.Bottom = dval; thickness.Bottom += _offset; break;
+                    case "L":   thickness.Left   = dval; thickness.Left   += offset; break;
+                    case "T":   thickness.Top    = dval; thickness.Top    += offset; break;
+                    case "R":   thickness.Right  = dval; thickness.Right  += offset; break;
+                    case "B":   thickness.Bottom = dval; thickness.Bottom += offset; break;
                 }
             }
 
