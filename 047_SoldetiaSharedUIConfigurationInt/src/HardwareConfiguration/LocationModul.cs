@@ -190,9 +190,8 @@ namespace Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration
         public void Right(HardwareChannelItem item)
         {
             int index = Items.IndexOf(item);
-            // The first item, the last item and an absent item (index -1) are all left where they
-            // are.
-            if (index < Items.Count - 1)
+            // The last item and an absent item (index -1) are left where they are.
+            if (index >= 0 && index < Items.Count - 1)
             {
                 int right = index + 1;
                 var post = Items[right];
