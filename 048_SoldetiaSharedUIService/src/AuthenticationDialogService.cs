@@ -49,9 +49,9 @@ namespace Soldetia.Shared.UIService
                  return defaultOwner;
             }
 
-            // Throws if there is no main window, unlike the null-checked version in
+            // Returns null if there is no main window, like the null-checked version in
             // MessageBoxService.
-            if (Application.Current.MainWindow.IsVisible)
+            if (Application.Current.MainWindow?.IsVisible == true)
             {
                 return Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.IsActive) ?? Application.Current.MainWindow;
             }
