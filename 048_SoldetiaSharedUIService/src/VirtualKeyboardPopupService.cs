@@ -108,9 +108,15 @@ namespace Soldetia.Shared.UIService
                 // Turns off WOW64 file-system redirection so that a 32-bit process can start the
                 // 64-bit system executable. It is turned back on right after the start.
                 Wow64DisableWow64FsRedirection(ref ptr);
-                process.Start();
-                // If Start throws, this line is skipped and redirection stays off for this thread.
-                Wow64RevertWow64FsRedirection(ptr);
+                try
+                {
+                    process.Start();
+                }
+                finally
+                {
+                    // Runs even if Start throws, so redirection is turned back on for this thread.
+                    Wow64RevertWow64FsRedirection(ptr);
+                }
             }
             catch (Win32Exception e)
             {
