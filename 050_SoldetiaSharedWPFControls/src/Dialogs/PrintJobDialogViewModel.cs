@@ -592,10 +592,11 @@ namespace Soldetia.Shared.WPF.Controls.Dialogs
             this._param.PrinterSettings.Communication.SerialPortFlowControl = (Handshake)Enum.Parse(typeof(Handshake), this.SelectedSerialFlowControl);
             this._param.PrinterSettings.Communication.SerialPortParity = (Parity)Enum.Parse(typeof(Parity), this.SelectedSerialParity);
             this._param.PrinterSettings.Communication.SerialPortStopBits = (StopBits)Enum.Parse(typeof(StopBits), this.SelectedSerialStopBits);
-            // If the text is not a valid address, TryParse leaves ipAddress null, and null is
-            // stored.
-            IPAddress.TryParse(this.IpAddress, out var ipAddress);
-            this._param.PrinterSettings.Communication.NetworkIPAddress = ipAddress;
+            // If the text is not a valid address, the stored address is kept.
+            if (IPAddress.TryParse(this.IpAddress, out var ipAddress))
+            {
+                this._param.PrinterSettings.Communication.NetworkIPAddress = ipAddress;
+            }
             this._param.PrinterSettings.Communication.NetworkPort = this.IpPort;
         }
         #endregion
