@@ -85,7 +85,7 @@ namespace Soldetia.Shared.WPF.Controls.UserControls
       DependencyProperty.Register( nameof( Zoom ),
         typeof(double),
         typeof(MeasureAreaControl),
-        new FrameworkPropertyMetadata(1.0));
+        new FrameworkPropertyMetadata(1.0, OnDimensionChanged));
 
     public static readonly DependencyProperty IsLengthSelectedProperty =
       DependencyProperty.Register( nameof( IsLengthSelected ),
