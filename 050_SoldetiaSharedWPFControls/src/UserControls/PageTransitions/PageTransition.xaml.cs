@@ -39,10 +39,11 @@ namespace Soldetia.Shared.WPF.Controls.UserControls.PageTransitions
             DependencyProperty.Register("FrontVisible", typeof(bool), typeof(PageTransition), new PropertyMetadata(true, OnFrontVisibleChanged));
 
         /// <summary>
-        /// ShowPage pushes onto this stack and ShowNextPage pops from it. When several pages are
-        /// queued before an Out animation ends, the last one pushed is shown first.
+        /// ShowPage enqueues onto this queue and ShowNextPage dequeues from it. When several pages
+        /// are queued before an Out animation ends, they are shown in request order, so the last
+        /// one stays.
         /// </summary>
-        private readonly Stack<UserControl> _pages = new Stack<UserControl>();
+        private readonly Queue<UserControl> _pages = new Queue<UserControl>();
         private UserControl _backElement;
 
         private UserControl _frontElement;
@@ -112,9 +113,9 @@ namespace Soldetia.Shared.WPF.Controls.UserControls.PageTransitions
         /// <param name="newPage">PageTransition스택에 추가할 UserControl타입의 새로운 페이지</param>
         public void ShowPage(UserControl newPage)
         {
-            // The push happens before the background task, so the page is on the stack when
+            // The page is queued before the background task, so it is in the queue when
             // ShowNewPage runs.
-            _pages.Push(newPage);
+            _pages.Enqueue(newPage);
 
             // Task thread 에서 ShowNewPage메소드를 실행합니다. 
             Task.Factory.StartNew(ShowNewPage);
@@ -136,7 +137,7 @@ namespace Soldetia.Shared.WPF.Controls.UserControls.PageTransitions
             {
 
                 // This runs on the UI thread through the dispatcher. If the content is not a
-                // UserControl, nothing is unloaded and the pushed page stays on the stack.
+                // UserControl, nothing is unloaded and the queued page stays in the queue.
                 if (ContentPresenter.Content != null)
                 {
                     var nowPage = ContentPresenter.Content as UserControl;
@@ -164,8 +165,8 @@ namespace Soldetia.Shared.WPF.Controls.UserControls.PageTransitions
         /// </summary>
         private void ShowNextPage()
         {
-            // Pop throws on an empty stack. Every call here follows a push in ShowPage.
-            var newPage = _pages.Pop();
+            // Dequeue throws on an empty queue. Every call here follows an enqueue in ShowPage.
+            var newPage = _pages.Dequeue();
             newPage.Loaded += OnPageLoaded;
             ContentPresenter.Content = newPage;
         }
