@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Soldetia.Shared.Common;
@@ -77,7 +78,18 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         }
 
         /// <inheritdoc/>
-        public object Clone() => MemberwiseClone();
+        public object Clone()
+        {
+            var clone = (SawAxisConfigs)MemberwiseClone();
+            var serializer = new XmlSerializer(typeof(SawAxisItem[]));
+            using (var stream = new MemoryStream())
+            {
+                serializer.Serialize(stream, _items);
+                stream.Position = 0;
+                clone._items = (SawAxisItem[])serializer.Deserialize(stream);
+            }
+            return clone;
+        }
 
         /// <inheritdoc cref="Soldetia.Shared.WPF.Lib.Settings.ISettings.CloneObject"/>
         public SawAxisConfigs CloneObject() => Clone() as SawAxisConfigs;

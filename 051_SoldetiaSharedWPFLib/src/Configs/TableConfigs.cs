@@ -3,6 +3,7 @@ using Soldetia.Shared.Common.Constants;
 using Soldetia.Shared.WPF.Lib.Settings;
 using GalaSoft.MvvmLight;
 using System;
+using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 
@@ -76,7 +77,18 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         }
 
         /// <inheritdoc/>
-        public object Clone() => MemberwiseClone();
+        public object Clone()
+        {
+            var clone = (TableConfigs)MemberwiseClone();
+            var serializer = new XmlSerializer(typeof(TableItem[]));
+            using (var stream = new MemoryStream())
+            {
+                serializer.Serialize(stream, _tableItems);
+                stream.Position = 0;
+                clone._tableItems = (TableItem[])serializer.Deserialize(stream);
+            }
+            return clone;
+        }
 
         /// <inheritdoc cref="Soldetia.Shared.WPF.Lib.Settings.ISettings.CloneObject"/>
         public TableConfigs CloneObject() => Clone() as TableConfigs;
