@@ -12,12 +12,43 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         private readonly Collection<IComparable> _configs = new Collection<IComparable>();
 
         /// <summary>
-        /// Get-only and rebuilt by every constructor, so it is kept out of XML serialization.
+        /// Get-only and rebuilt from the current property values on every read, so it is kept out
+        /// of XML serialization.
         /// </summary>
         [XmlIgnore]
         public Collection<IComparable> Configs
         {
-            get { return _configs; }
+            get { RefreshConfigs(); return _configs; }
+        }
+
+        private void RefreshConfigs()
+        {
+            _configs.Clear();
+            _configs.Add(SawBladeEnable);
+            _configs.Add(SawBladeSpeed);
+            _configs.Add(SawBladeOverhang);
+            _configs.Add(SawBladeCurrent);
+            _configs.Add(ForwardSpeedEnable);
+            _configs.Add(ForwardSpeed);
+            _configs.Add(ForwardSpeed2);
+            _configs.Add(PressureClampEnable);
+            _configs.Add(PressureClamp);
+            _configs.Add(PressurePressEnable);
+            _configs.Add(PressurePress);
+            _configs.Add(PressureBarEnable);
+            _configs.Add(PressureBar);
+            _configs.Add(PressureAlign1Enable);
+            _configs.Add(PressureAlign1);
+            _configs.Add(PressureAlign2Enable);
+            _configs.Add(PressureAlign2);
+            _configs.Add(ScoringSpeedEnable);
+            _configs.Add(ScoringSpeed);
+            _configs.Add(F1Enable);
+            _configs.Add(F2Enable);
+            _configs.Add(F3Enable);
+            _configs.Add(TechdataUseType);
+            _configs.Add(StepCutEnable);
+            _configs.Add(StepCut);
         }
 
         /// <summary>
@@ -306,8 +337,8 @@ namespace Soldetia.Shared.WPF.Lib.Configs
 
         /// <summary>
         /// Every instance adds the same 25 entries in the same order, and Equals relies on that to
-        /// compare by index. The bool and enum entries are boxed copies taken at this point, so
-        /// later changes to those properties do not appear in Configs.
+        /// compare by index. The Configs getter rebuilds the entries from the current property
+        /// values, so later changes to those properties appear in Configs.
         /// </summary>
         public TechDataConfigs()
         {
@@ -336,8 +367,8 @@ namespace Soldetia.Shared.WPF.Lib.Configs
             _configs.Add(TechdataUseType);
             _configs.Add(StepCutEnable);
             _configs.Add(StepCut);
-            // Runs after the entries are added, so the two switches it turns on are still stored
-            // as false in Configs.
+            // Runs after the entries are added; the Configs getter picks up the two switches it
+            // turns on.
             SetDefault();
         }
 
