@@ -121,6 +121,13 @@ namespace Soldetia.Shared.WPF.Lib.Controls
             // OnUnLoaded.
             _timer.Tick += OnTimerCloseTooltip;
             _des.AddValueChanged(this, OnLanguageChanged);
+            PreviewTextInput -= TextBox_PreviewTextInput;
+            DataObject.RemovePastingHandler(this, TextBoxPastingEventHandler);
+            if (Mask != MaskType.Any)
+            {
+                PreviewTextInput += TextBox_PreviewTextInput;
+                DataObject.AddPastingHandler(this, TextBoxPastingEventHandler);
+            }
         }
 
         /// <summary>
@@ -132,7 +139,7 @@ namespace Soldetia.Shared.WPF.Lib.Controls
         {
             _timer.Tick -= OnTimerCloseTooltip;
             _des.RemoveValueChanged(this, OnLanguageChanged);
-            // Only a later Mask change adds these handlers back; Loaded does not.
+            // OnLoaded adds these handlers back for a masked mode.
             PreviewTextInput -= TextBox_PreviewTextInput;
             DataObject.RemovePastingHandler(this, TextBoxPastingEventHandler);
         }
@@ -1002,9 +1009,10 @@ namespace Soldetia.Shared.WPF.Lib.Controls
 
                 if (!preProcessed)
                 {
-                    // A character is inserted only while the text is shorter than MaxLength. At
-                    // the limit the keystroke is dropped, because Handled is set below.
-                    if (preview.Length < textBox.MaxLength)
+                    // A character is inserted only while the text is shorter than MaxLength, or
+                    // when MaxLength is zero (unlimited). At the limit the keystroke is dropped,
+                    // because Handled is set below.
+                    if (textBox.MaxLength == 0 || preview.Length < textBox.MaxLength)
                     {
                         preview = preview.Substring(0, selectionStart) + e.Text +
                                   (selectionStart < textBox.Text.Length ? preview.Substring(selectionStart) : string.Empty);
@@ -1046,7 +1054,7 @@ namespace Soldetia.Shared.WPF.Lib.Controls
                 }
 
                 // Do not allow multiple leading zeroes in the integer part of the number.
-                while (preview.Length > 1 && preview.Length <= textBox.MaxLength && preview[0] == '0' && string.Empty + preview[1] != nfi.NumberDecimalSeparator)
+                while (preview.Length > 1 && (textBox.MaxLength == 0 || preview.Length <= textBox.MaxLength) && preview[0] == '0' && string.Empty + preview[1] != nfi.NumberDecimalSeparator)
                 {
                     preview = preview.Substring(1);
                     if (selectionStart > 0)
@@ -1055,7 +1063,7 @@ namespace Soldetia.Shared.WPF.Lib.Controls
                     }
                 }
                 // Do not allow multiple leading zeroes in the negative integer part of the number.
-                while (preview.Length > 2 && preview.Length <= textBox.MaxLength && string.Empty + preview[0] == nfi.NegativeSign && preview[1] == '0' && string.Empty + preview[2] != nfi.NumberDecimalSeparator)
+                while (preview.Length > 2 && (textBox.MaxLength == 0 || preview.Length <= textBox.MaxLength) && string.Empty + preview[0] == nfi.NegativeSign && preview[1] == '0' && string.Empty + preview[2] != nfi.NumberDecimalSeparator)
                 {
                     preview = nfi.NegativeSign + preview.Substring(2);
                     if (selectionStart > 1)
