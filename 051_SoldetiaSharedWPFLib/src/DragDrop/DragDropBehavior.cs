@@ -201,7 +201,7 @@ namespace Soldetia.Shared.WPF.Lib.DragDrop
 					return;
 				}
 
-				e.Effects = DragDropEffects.Move;
+				e.Effects = isCtrlPressed ? DragDropEffects.Copy : DragDropEffects.Move;
 
 				AddItem(itemsControl, data, GetInsertionIndex(itemsControl, e));
 				return;
@@ -232,7 +232,7 @@ namespace Soldetia.Shared.WPF.Lib.DragDrop
 			OldIndex = -1;
 			// While ItemsSource is bound, Items cannot be changed directly, so an IList source is
 			// edited instead.
-			IList? iList = itemsControl.ItemsSource as IList ?? itemsControl.Items;
+			IList? iList = itemsControl.ItemsSource is null ? itemsControl.Items : itemsControl.ItemsSource as IList;
 			if (iList is not null)
 				Swap(item, insertIndex, iList);
 		}
@@ -340,7 +340,7 @@ namespace Soldetia.Shared.WPF.Lib.DragDrop
 					if (scrollViewer is not null && scrollViewer.ComputedVerticalScrollBarVisibility == Visibility.Visible)
 					{
 						e.Effects = DragDropEffects.Scroll;
-						double scrollSign = relativePosition == UIHelpers.RelativeVerticalMousePosition.Top ? 1.0 : -1.0;
+						double scrollSign = relativePosition == UIHelpers.RelativeVerticalMousePosition.Top ? -1.0 : 1.0;
 						scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset + scrollSign);
 					}
 				}
