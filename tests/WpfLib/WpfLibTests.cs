@@ -93,7 +93,7 @@ namespace Soldetia.Tests.WpfLib
             }
             using (var handler = MachineConfigHandler())
             {
-                Assert.Throws<InvalidOperationException>(() => handler.Load());
+                Assert.Throws<CryptographicException>(() => handler.Load());
             }
         }
 

@@ -69,14 +69,14 @@ namespace Soldetia.Shared.WPF.Lib.FileHandler
         {
             CheckValidNumFile();
 
-            using (var stream = File.Open(_numFile.FullName, FileMode.Open))
+            using (var stream = File.Open(_numFile.FullName, FileMode.Open, System.IO.FileAccess.Read))
             {
                 var xmlDoc = new XmlDocument();
                 xmlDoc.Load(stream);
                 _rsaKey.FromXmlString(xmlDoc.InnerXml);
             }
 
-            using (var stream = File.Open(FileInfo.FullName, FileMode.Open))
+            using (var stream = File.Open(FileInfo.FullName, FileMode.Open, System.IO.FileAccess.Read))
             {
 
                 var decryptedStream = new MemoryStream();
@@ -98,6 +98,7 @@ namespace Soldetia.Shared.WPF.Lib.FileHandler
                 catch (Exception ex)
                 {
                     Loggers.GetLoggerFor(typeof(MachineConfigFileHandler)).Error.Write("CryptError" + ex);
+                    throw;
                 }
 
                 return decryptedStream.LoadFromXml<MachineConfigFile>();
@@ -128,19 +129,18 @@ namespace Soldetia.Shared.WPF.Lib.FileHandler
             catch (Exception ex)
             {
                 Loggers.GetLoggerFor(typeof(MachineConfigFileHandler)).Error.Write("CryptError" + ex);
+                throw;
             }
-            finally
-            {
-                var xmlDocKey = new XmlDocument
-                {
-                    InnerXml = _rsaKey.ToXmlString(true)
-                };
 
-                CheckValidNumFile();
-                if (_numFile != null)
-                {
-                    xmlDocKey.Save(_numFile.FullName);
-                }
+            var xmlDocKey = new XmlDocument
+            {
+                InnerXml = _rsaKey.ToXmlString(true)
+            };
+
+            CheckValidNumFile();
+            if (_numFile != null)
+            {
+                xmlDocKey.Save(_numFile.FullName);
             }
         }
 
