@@ -152,9 +152,23 @@ namespace Soldetia.Shared.WPF.Lib.IPC
       return cmd + "\r\n" + "@" + signalFileNameTemp;
     }
 
+    private static void DeleteSignalFile(string signalCmd)
+    {
+      if (signalCmd == null)
+        return;
+      try
+      {
+        File.Delete(signalCmd.Substring(signalCmd.LastIndexOf("\r\n@", StringComparison.Ordinal) + 3));
+      }
+      catch (Exception)
+      {
+      }
+    }
+
     public bool Write(string cmd)
     {
       LastError = null; 
+      string signalCmd = null;
       // A null or empty command is not sent and counts as success.
       if (!string.IsNullOrEmpty(cmd))
         try
@@ -179,14 +193,19 @@ namespace Soldetia.Shared.WPF.Lib.IPC
             // extension, so commands never overwrite one another.
             var mailPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Path), System.IO.Path.GetRandomFileName()+ System.IO.Path.GetExtension(Path));
             Loggers.GetLoggerFor(typeof(IPCInstance)).Info.Write(@"Write", "autoSignal <- {0}".FormatWith(cmd));
-            var newCmd = SignalCmd(cmd);
+            var newCmd = signalCmd = SignalCmd(cmd);
 
             var fileEncoding = FileEncoding;
             // A single write with no retry. On success it falls through to return true.
             File.WriteAllText(mailPath, newCmd, fileEncoding);
           } else 
             if (IsTCP)
-              return WriteToTCP(SignalCmd(cmd));
+            {
+              if (WriteToTCP(signalCmd = SignalCmd(cmd)))
+                return true;
+              DeleteSignalFile(signalCmd);
+              return false;
+            }
             else
             throw (new IOException("Invalid MailType"));
           
@@ -194,6 +213,7 @@ namespace Soldetia.Shared.WPF.Lib.IPC
         catch (Exception ex)
         {
           LastError = ex;
+          DeleteSignalFile(signalCmd);
           Loggers.GetLoggerFor(typeof (IPCInstance)).Error.Write("Write", ex.Message);
           return false;
         }
