@@ -97,8 +97,15 @@ namespace Soldetia.Shared.WPF.Lib.IPC
                     return;
                 }
                 ReadingTask = true;
-                // The same Thread object cannot start twice, so reading cannot be resumed after it
-                // is stopped.
+                // The same Thread object cannot start twice, so a new one is created after a stop.
+                if ((_threadReading.ThreadState & ThreadState.Unstarted) == 0)
+                {
+                    _threadReading = new Thread(Read)
+                    {
+                        IsBackground = true,
+                        Priority = ThreadPriority.Normal
+                    };
+                }
                 _threadReading.Start();
             }
             else
