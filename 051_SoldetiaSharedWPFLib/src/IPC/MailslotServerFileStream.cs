@@ -99,9 +99,13 @@ namespace Soldetia.Shared.WPF.Lib.IPC
 				}
 				// The reader is created here, not in the constructor, so it exists only while
 				// reading is on.
-				_reader = new StreamReader(FStream);
+				_reader = new StreamReader(FStream, Encoding.UTF8, true, 1024, true);
 				ReadingTask = true;
-				// A Thread cannot be restarted, so Start(true) after a Start(false) throws.
+				// A Thread cannot be restarted, so a new one is created after a Start(false).
+				if ((_threadReading.ThreadState & ThreadState.Unstarted) == 0)
+				{
+					Initialize();
+				}
 				_threadReading.Start();
 			}
 			else
@@ -110,8 +114,8 @@ namespace Soldetia.Shared.WPF.Lib.IPC
 				{
 					return;
 				}
-				// The reader is closed before the flag is cleared, so a blocked ReadLine fails and
-				// the loop ends rather than waiting for data.
+				// The reader is closed before the flag is cleared; the file stream is left open so
+				// reading can start again.
 				if (_reader != null)
 				{
 					_reader.Close();
