@@ -163,6 +163,10 @@ namespace Soldetia.Shared.WPF.Lib.IPC
 						string xstr = Encoding.UTF8.GetString(readBytes, 0, numberOfBytesRead);
 						OnDataReceived?.Invoke(this, new StringEventArgs(xstr));
 					}
+					else
+					{
+						return;
+					}
 				}
 			}
 		}
