@@ -58,6 +58,7 @@ namespace Soldetia.Shared.WPF.Lib.LogicalKeys
       }
 
       KeyDisplays = keyDisplays;
+      SelectedKeyDisplay = keyDisplays[0];
       DisplayName = keyDisplays[0];
     }
   }
