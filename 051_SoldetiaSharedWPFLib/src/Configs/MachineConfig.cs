@@ -81,10 +81,18 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         /// </summary>
         public MachineConfig()
         {
-            // The list holds the sub-config objects the properties return at this moment, and
-            // SetDefault resets only what is in this list. A sub-config assigned later through its
-            // setter is a different object from the one held here. Until SetDefault runs, only
-            // fields with initializers have set values; the auto-properties stay null, 0 or false.
+            // Until SetDefault runs, only fields with initializers have set values; the
+            // auto-properties stay null, 0 or false.
+            RegisterConfigs();
+        }
+
+        /// <summary>
+        /// Fills the list with the sub-config objects the properties return now. SetDefault calls
+        /// this first, so a sub-config assigned through its setter is the one reset.
+        /// </summary>
+        private void RegisterConfigs()
+        {
+            _configs.Clear();
             _configs.Add(CommunicationConfigs);
             _configs.Add(TechDataConfigs);
             _configs.Add(TableConfigs);
@@ -966,6 +974,7 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         {
             // Each sub-config resets its own values through ISettings.SetDefault; this method does
             // not set anything inside them.
+            RegisterConfigs();
             foreach (ISettings config in _configs)
             {
                 config.SetDefault();

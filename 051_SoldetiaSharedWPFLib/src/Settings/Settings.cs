@@ -11,9 +11,8 @@ namespace Soldetia.Shared.WPF.Lib.Settings
     public class Settings : IFileBase, ISettings
     {
         /// <summary>
-        /// Holds the group instances present at construction. Assigning a new group through a
-        /// property setter does not update this list. SetDefault then resets the replaced instance,
-        /// not the one the property returns.
+        /// Holds the group instances the properties return. SetDefault rebuilds this list from the
+        /// current properties, so a group assigned through a property setter is the one reset.
         /// </summary>
         private readonly ICollection<ISettings> _settings = new System.Collections.ObjectModel.Collection<ISettings>();
 
@@ -271,12 +270,18 @@ namespace Soldetia.Shared.WPF.Lib.Settings
         }
 
         /// <summary>
-        /// Registers each group once. This order, not the field order, is the order in which groups
+        /// Registers each group. This order, not the field order, is the order in which groups
         /// are reset. MiterCutSettings and CutoutsSettings come after TechDataSettings. A group
         /// left out of this list is never reset by SetDefault.
         /// </summary>
         public Settings()
         {
+            RegisterSettings();
+        }
+
+        private void RegisterSettings()
+        {
+            _settings.Clear();
             _settings.Add(GuiSettings);
             _settings.Add(ConnectionSettings);
             _settings.Add(LanguageSettings);
@@ -305,6 +310,7 @@ namespace Soldetia.Shared.WPF.Lib.Settings
         /// </summary>
         public void SetDefault()
         {
+            RegisterSettings();
             foreach (var setting in _settings)
             {
                 setting.SetDefault();
