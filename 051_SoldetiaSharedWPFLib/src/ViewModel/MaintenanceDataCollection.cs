@@ -160,8 +160,8 @@ namespace Soldetia.Shared.WPF.Lib.ViewModel
         {
             if(_errors.ContainsKey(propertyName))
             {
-                // The stored value is a string, so the caller enumerates its characters.
-                return (IEnumerable)_errors[propertyName];
+                // The string is wrapped in an array, so a consumer enumerating it sees one message.
+                return new[] { _errors[propertyName] };
             }
             return null;
         }

@@ -150,9 +150,8 @@ namespace Soldetia.Shared.WPF.Lib.ViewModel
 
         public IEnumerable GetErrors(string propertyName)
         {
-            // The string is returned as an IEnumerable, so a consumer enumerating it sees single
-            // characters.
-            return _errors.ContainsKey(propertyName) ? _errors[propertyName] : null;
+            // The string is wrapped in an array, so a consumer enumerating it sees one message.
+            return _errors.ContainsKey(propertyName) ? new[] { _errors[propertyName] } : null;
         }
 
         public bool HasErrors => Errors > 0;
