@@ -41,7 +41,7 @@ namespace Soldetia.Shared.WPF.Lib.ViewModel
                         if (direction == MVVMDirection.FROM)
                             vProperty.SetValue(this, property.GetValue(model));
                         else
-                            vProperty.SetValue(model, property.GetValue(this));
+                            property.SetValue(model, vProperty.GetValue(this));
                     }
             }
         }
