@@ -128,11 +128,10 @@ namespace Soldetia.Shared.WPF.ViewModel
                 return;
             }
 
-            // This thickness is a double, but it arrives on the colour channel, so it is handed to
-            // the callback as an untyped argument array rather than as a Color.
+            // This thickness is a double, but it arrives on the colour channel. A Color callback
+            // cannot take it, so no answer is given here; the double handler serves this request.
             if (msg.Notification == "GetTableBorderThickness")
             {
-                msg.Execute(new object[] { TableBorderThickness });
                 return;
             }
 
@@ -676,55 +675,55 @@ namespace Soldetia.Shared.WPF.ViewModel
         }
 
         /// <summary>
-        /// Sends one plain notification for each stored setting, each tagged with the same Set…
+        /// Sends one typed notification for each stored setting, each tagged with the same Set…
         /// string that the typed handlers in this class listen for.
         /// </summary>
         private void UpdateViewModels(Colors savedColors)
         {
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MatSliderBgClr, "SetMatSliderBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MatSliderBorderClr, "SetMatSliderBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MatSliderBorderThickness, "SetMatSliderBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.MatSliderBgClr, "SetMatSliderBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.MatSliderBorderClr, "SetMatSliderBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.MatSliderBorderThickness, "SetMatSliderBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.ClampsBgClr, "SetClampsBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.ClampsBorderClr, "SetClampsBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.ClampsBorderThickness, "SetClampsBorderThickness"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableBgClr, "SetTableBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableBorderClr, "SetTableBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableBorderThickness, "SetTableBorderThickness"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableCentralBgClr, "SetTableCentralBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableCentralBorderClr, "SetTableCentralBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableCentralBorderThickness, "SetTableCentralBorderThickness"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableHovercraftBgClr, "SetTableHovercraftBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableHovercraftBorderClr, "SetTableHovercraftBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableHovercraftBorderThickness, "SetTableHovercraftBorderThickness"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableSideBgClr, "SetTableSideBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableSideBorderClr, "SetTableSideBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.TableSideBorderThickness, "SetTableSideBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.ClampsBgClr, "SetClampsBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.ClampsBorderClr, "SetClampsBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.ClampsBorderThickness, "SetClampsBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableBgClr, "SetTableBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableBorderClr, "SetTableBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.TableBorderThickness, "SetTableBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableCentralBgClr, "SetTableCentralBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableCentralBorderClr, "SetTableCentralBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.TableCentralBorderThickness, "SetTableCentralBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableHovercraftBgClr, "SetTableHovercraftBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableHovercraftBorderClr, "SetTableHovercraftBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.TableHovercraftBorderThickness, "SetTableHovercraftBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableSideBgClr, "SetTableSideBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.TableSideBorderClr, "SetTableSideBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.TableSideBorderThickness, "SetTableSideBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.OverviewDoneClr, "SetOverviewDoneClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.OverviewDoneClr, "SetOverviewDoneClr"));
             // Same pattern as the neighbouring sends, just wrapped over two lines.
             Messenger.Default.Send(
-                new NotificationMessage(this, savedColors.ColorSettings.OverviewOnMachineClr, "SetOverviewOnMachineClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.OverviewBorderClr, "SetOverviewBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.OverviewBorderThickness, "SetOverviewBorderThickness"));
+                new NotificationMessage<Color>(this, savedColors.ColorSettings.OverviewOnMachineClr, "SetOverviewOnMachineClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.OverviewBorderClr, "SetOverviewBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.OverviewBorderThickness, "SetOverviewBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.PlanStatusDoneClr, "SetPlanStatusDoneClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.PlanStatusInProgressClr, "SetPlanStatusInProgressClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.PlanBorderClr, "SetPlanBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.PlanBorderThickness, "SetPlanBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.PlanStatusDoneClr, "SetPlanStatusDoneClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.PlanStatusInProgressClr, "SetPlanStatusInProgressClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.PlanBorderClr, "SetPlanBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.PlanBorderThickness, "SetPlanBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.BackgroundOpacity, "SetBackgroundOpacity"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.BackgroundOpacity, "SetBackgroundOpacity"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.SawLineBgClr, "SetSawLineBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.SawLineBorderClr, "SetSawLineBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.SawLineBorderThickness, "SetSawLineBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.SawLineBgClr, "SetSawLineBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.SawLineBorderClr, "SetSawLineBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.SawLineBorderThickness, "SetSawLineBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MaterialBgClr, "SetMaterialBgClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MaterialBorderClr, "SetMaterialBorderClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.MaterialBorderThickness, "SetMaterialBorderThickness"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.MaterialBgClr, "SetMaterialBgClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.MaterialBorderClr, "SetMaterialBorderClr"));
+            Messenger.Default.Send(new NotificationMessage<double>(this, savedColors.ColorSettings.MaterialBorderThickness, "SetMaterialBorderThickness"));
 
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.LeftOverReadyClr, "SetLeftOverReadyClr"));
-            Messenger.Default.Send(new NotificationMessage(this, savedColors.ColorSettings.LeftOverErrorClr, "SetLeftOverErrorClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.LeftOverReadyClr, "SetLeftOverReadyClr"));
+            Messenger.Default.Send(new NotificationMessage<Color>(this, savedColors.ColorSettings.LeftOverErrorClr, "SetLeftOverErrorClr"));
         }
 
         /// <summary>
