@@ -2067,7 +2067,7 @@ namespace Soldetia.Shared.WPF.ViewModel
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.NumberPlatesOverEachOther, "SetNumberPlatesOverEachOther"));
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.NotConfirm, "SetNotConfirm"));
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.PrinterEnable, "SetPrinterEnable"));
-            Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.OptimizerEnable, "GetOptimizerEnable"));
+            Messenger.Default.Send(new NotificationMessage<bool>(this, savedSettings.ParamSettings.OptimizerEnable, "SetOptimizerEnable"));
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.PrintingTest, "SetPrintingTest"));
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.OrderOfStripProcessing, "SetOrderOfStripProcessing"));
             Messenger.Default.Send(new NotificationMessage(this, savedSettings.ParamSettings.OrderOfCrossheadProcessing, "SetOrderOfCrossheadProcessing"));
