@@ -106,10 +106,8 @@ namespace Soldetia.Shared.WPF.ViewModel
                     return;
                 }
 
-                // The untyped NotificationMessage constructor takes the data as sender and this as
-                // target, so the message is not NotificationMessage<MaintenanceDataCollection> and
-                // OnMessageData does not receive it.
-                Messenger.Default.Send(new NotificationMessage(this, _data, "SetMaintenanceData"));
+                // The typed message carries the data as content, so OnMessageData receives it.
+                Messenger.Default.Send(new NotificationMessage<MaintenanceDataCollection>(this, _data, "SetMaintenanceData"));
             }
         }
 
@@ -317,9 +315,8 @@ namespace Soldetia.Shared.WPF.ViewModel
 
         private void UpdateViewModel(Maintenance savedConfigs)
         {
-            // Sends the data as sender and this as target, the same argument order as the Data
-            // setter.
-            Messenger.Default.Send(new NotificationMessage(this, savedConfigs.Data, "SetMaintenanceData"));
+            // Sends the data as typed content, in the same way as the Data setter.
+            Messenger.Default.Send(new NotificationMessage<MaintenanceDataCollection>(this, savedConfigs.Data, "SetMaintenanceData"));
         }
 
         private void GetData(Maintenance config)
