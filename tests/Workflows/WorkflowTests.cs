@@ -234,6 +234,18 @@ namespace Soldetia.Tests.Workflows
         }
 
         [Fact]
+        public void TheAxisPositionOfTheMaterialSliderKeepsToItsOwnProperty()
+        {
+            var viewModel = new WorkFlowViewModel();
+            viewModel.SetPropertyValue(WorkflowBaseVars.CurrentValue, 1200.0);
+
+            viewModel.SetPropertyValue(WorkflowBaseVars.AcoposCurrentValue, 1250.5);
+
+            Assert.Equal(1200.0, viewModel.CurrentValue);
+            Assert.Equal(1250.5, viewModel.GetPropertyValue(WorkflowBaseVars.AcoposCurrentValue));
+        }
+
+        [Fact]
         public void EachEngineRunAddsOnlyItsOwnTimeToMaintenanceAndWorkingHours()
         {
             var maintenance = new MaintenanceDataCollection();
