@@ -285,6 +285,16 @@ namespace Soldetia.Tests.Workflows
         }
 
         [Fact]
+        public void RabbetMarksTheLastItemFinishedAndPutsTheFirstBackToWaiting()
+        {
+            var items = new Items { new RabbetItem(7, 5, null), new RabbetItem(9, 5, null) };
+
+            Run(d => new RabbetCuttingWorkflow(d), new RabbetCuttingWorkflowCommand(0, items, 4, 0, false, 0, 300, 1, WorkflowBaseVars.StartCutting, 0, 562, 750), 104);
+
+            Assert.Equal(new[] { CutMode.IdleWaiting, CutMode.FinishedCut }, items.Select(i => i.CutMode).ToArray());
+        }
+
+        [Fact]
         public void CutoutsSendTheCutoutsAndTheSawbladeDiameter()
         {
             var first = new CutoutItem(800, 100, 300, CutoutMode.BeginOfPlate, null);
