@@ -187,6 +187,23 @@ namespace Soldetia.Tests.Services
         }
 
         [Fact]
+        public void SavingTheLoadedListBackKeepsItsEntries()
+        {
+            var techFile = Path.Combine(_folder, "TechnologyDatabase.tdb");
+            var tech = new TechDataService();
+            tech.SaveConfiguration(techFile, tech.LoadConfiguration(techFile));
+            var postformingFile = Path.Combine(_folder, "Postforming.pdb");
+            var first = new PostformingDataService();
+            first.LoadConfiguration(postformingFile);
+            first.SaveConfiguration(postformingFile, new Postformings { new Postforming(10, 3) { Description = "Edge R3", Stack = 1 } });
+            var edited = new PostformingDataService();
+            edited.SaveConfiguration(postformingFile, edited.LoadConfiguration(postformingFile));
+
+            Assert.Equal("Default", Assert.Single(new TechDataService().LoadConfiguration(techFile)).MaterialGroup);
+            Assert.Equal("Edge R3", Assert.Single(new PostformingDataService().LoadConfiguration(postformingFile)).Description);
+        }
+
+        [Fact]
         public void LabelIsPrintedForEachComponentThroughTheLabelJob()
         {
             var output = Path.Combine(_folder, "print");
