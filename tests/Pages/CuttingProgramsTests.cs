@@ -71,5 +71,18 @@ namespace Soldetia.Tests.Pages
             // A negative correction widens the new cut-out on both sides.
             Assert.Equal(104, items[1].Length);
         }
+
+        [Fact]
+        public void MovingDownWithNoCutoutSelectedLeavesTheList()
+        {
+            var items = new ItemInfoCollection();
+            items.AddNewItem(100, 0);
+            items.AddNewItem(100, 0);
+            var first = items[0];
+
+            items.Down(null);
+
+            Assert.Same(first, items[0]);
+        }
     }
 }
