@@ -40,5 +40,13 @@ namespace Soldetia.Tests.Pages
             Assert.Equal((3, 1), (back.LengthCountValue, back.WidthCountValue));
             Assert.True(back.Printer);
         }
+
+        [Fact]
+        public void FormatsAreOrderedByLengthThenWidth()
+        {
+            Assert.True(new FormatInfo(1, 3).CompareTo(new FormatInfo(2, 3)) < 0);
+            Assert.True(new FormatInfo(2, 3).CompareTo(new FormatInfo(2, 4)) < 0);
+            Assert.True(new FormatInfo(1, 4).CompareTo(new FormatInfo(2, 3)) < 0);
+        }
     }
 }
