@@ -77,6 +77,19 @@ namespace Soldetia.Tests.Pages
         }
 
         [Fact]
+        public void MultiFeedQueuesOnlyTheBoardsThePlatesOnTheTableDoNotCover()
+        {
+            var plans = Plans((2, 4, ""));
+            plans.Info = new MA000 { FileName = "job.may" };
+            plans.PlanList[0].Techdaten = new MA220();
+
+            // One of the two remaining boards already lies on the feed table.
+            var item = new MultiFeedWorkItem(plans, 0, false, 1, null);
+
+            Assert.Equal((1, 0), item.Params.Select(p => (p.StackCount, p.LeftOver)).Single());
+        }
+
+        [Fact]
         public void FrontFeedIsFedAtPlaceZero()
         {
             var plans = Plans((10, 4, "2"));
