@@ -87,15 +87,27 @@ namespace Soldetia.Tests.Setup
             Assert.False(File.Exists(Path.Combine(_installed, "fr-FR.xml")));
         }
 
+        [Fact]
+        public void AnsweringNoToTheCancelPromptKeepsTheChooserOpen()
+        {
+            var chooser = new Soldetia.Setup.LanguageChooser.LanguageChooser(Path.Combine(_root, "app", "Setup.exe"));
+            var closing = new CancelEventArgs();
+            AnswerMessageBoxes(() => Invoke(chooser, "OnClosing", closing), DialogResult.No);
+
+            Assert.True(closing.Cancel);
+            Assert.False(File.Exists(Path.Combine(_installed, "de-DE.xml")));
+        }
+
         private static void Invoke(Form chooser, string method, params object[] args)
         {
             chooser.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chooser, args);
         }
 
         /// <summary>
-        /// Runs the action while a timer answers every message box it shows with Yes (or OK).
+        /// Runs the action while a timer answers every message box it shows with the given answer,
+        /// by default Yes (or OK).
         /// </summary>
-        private static void AnswerMessageBoxes(Action action)
+        private static void AnswerMessageBoxes(Action action, DialogResult answer = DialogResult.Yes)
         {
             using (var timer = new Timer { Interval = 100 })
             {
@@ -103,7 +115,7 @@ namespace Soldetia.Tests.Setup
                 {
                     foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        box.DialogResult = DialogResult.Yes;
+                        box.DialogResult = answer;
                     }
                 };
                 timer.Start();
