@@ -7,6 +7,7 @@ using System.Xml;
 using Soldetia.Shared.Common.Composition;
 using Soldetia.Shared.Common.Registry;
 using Soldetia.Shared.Crypto;
+using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.FileHandler;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
@@ -118,6 +119,16 @@ namespace Soldetia.Tests.WpfLib
             {
                 Assert.Equal("4711-00-0002", handler.LoadConfigFromRegistry().FileContent.MachineNr);
             }
+        }
+
+        [Fact]
+        public void TechDataConfigsCopyWithAnotherSwitchIsNotEqual()
+        {
+            var configs = new TechDataConfigs();
+            var copy = configs.CloneObject();
+            copy.F1Enable = true;
+
+            Assert.False(configs.Equals(copy));
         }
 
         [Fact]
