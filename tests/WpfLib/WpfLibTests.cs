@@ -132,6 +132,15 @@ namespace Soldetia.Tests.WpfLib
         }
 
         [Fact]
+        public void SettingsDefaultsResetTheGroupsTheyHoldNow()
+        {
+            var settings = new Settings { ParamSettings = new ParamSettings { OptimizerEnable = true } };
+            settings.SetDefault();
+
+            Assert.False(settings.ParamSettings.OptimizerEnable);
+        }
+
+        [Fact]
         public void StatisticsAddWorkingHoursAndOverwriteReadingsAndReportLimits()
         {
             var statistics = new StatisticDataCollection();
