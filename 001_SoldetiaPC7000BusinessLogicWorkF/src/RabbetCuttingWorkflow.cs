@@ -145,9 +145,10 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // to waiting before the last item is marked finished.
             if (!end && _cmd.Items.Count > 0)
             {
-                cItem = _cmd.Items[0];
-                cItem.CutMode = CutMode.IdleWaiting;
-                NotifyUiFromWorkflow(cItem, "NotifyUiWorkflow", true);
+                var firstItem = _cmd.Items[0];
+                firstItem.CutMode = CutMode.IdleWaiting;
+                NotifyUiFromWorkflow(firstItem, "NotifyUiWorkflow", true);
+                cItem = cItem ?? firstItem;
             }
 
             // The item marked finished is the last item handled, or the first item when the loop
@@ -368,9 +369,9 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 WriteValues(6, 202, 0);
 
                 // This exact zero test only ends the loop because the branch below sets the
-                // remainder to 0 once it goes negative. If the step size is zero, the remainder
-                // never changes and the loop never ends.
-                if (remainderCutLength.Equals(0))
+                // remainder to 0 once it goes negative. A step of zero or less (overlap not
+                // smaller than the blade) ends the loop after this cut.
+                if (remainderCutLength.Equals(0) || reduceValue <= 0)
                 {
                     wasteRemainder = true;
                     //++ Update UI peak

@@ -234,6 +234,18 @@ namespace Soldetia.Tests.Workflows
         }
 
         [Fact]
+        public void TheAxisPositionOfTheMaterialSliderKeepsToItsOwnProperty()
+        {
+            var viewModel = new WorkFlowViewModel();
+            viewModel.SetPropertyValue(WorkflowBaseVars.CurrentValue, 1200.0);
+
+            viewModel.SetPropertyValue(WorkflowBaseVars.AcoposCurrentValue, 1250.5);
+
+            Assert.Equal(1200.0, viewModel.CurrentValue);
+            Assert.Equal(1250.5, viewModel.GetPropertyValue(WorkflowBaseVars.AcoposCurrentValue));
+        }
+
+        [Fact]
         public void EachEngineRunAddsOnlyItsOwnTimeToMaintenanceAndWorkingHours()
         {
             var maintenance = new MaintenanceDataCollection();
@@ -270,6 +282,16 @@ namespace Soldetia.Tests.Workflows
                 "6:50 4", "6:104 1993 -1 5", "6:201 -1", "6:17 -1", "6:202",
                 "6:3 -1"
             }, commands);
+        }
+
+        [Fact]
+        public void RabbetMarksTheLastItemFinishedAndPutsTheFirstBackToWaiting()
+        {
+            var items = new Items { new RabbetItem(7, 5, null), new RabbetItem(9, 5, null) };
+
+            Run(d => new RabbetCuttingWorkflow(d), new RabbetCuttingWorkflowCommand(0, items, 4, 0, false, 0, 300, 1, WorkflowBaseVars.StartCutting, 0, 562, 750), 104);
+
+            Assert.Equal(new[] { CutMode.IdleWaiting, CutMode.FinishedCut }, items.Select(i => i.CutMode).ToArray());
         }
 
         [Fact]

@@ -843,7 +843,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // One chipping cut goes in at index 1 for each blade width minus overlap still
                     // to be removed. Example: first cut 97, reference 90 gives diff 7, then 4,
                     // then 1, then -2, so three cuts are inserted.
-                    while (diff > 0)
+                    while (diff > 0 && _sawBladeWidth > cuttingOverlap)
                     {
                         plan.SchnittList.Insert(1, new Model.PlanProcessModel.Schnitt(-cuttingOverlap, null, chipping: true));
 
@@ -852,7 +852,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     // The last inserted cut overshot, so it is taken out again. In the example,
                     // two cuts remain and diff is -2.
-                    plan.SchnittList.RemoveAt(1);
+                    if (plan.SchnittList.First().Mass - totalMasse > 0 && _sawBladeWidth > cuttingOverlap)
+                    {
+                        plan.SchnittList.RemoveAt(1);
+                    }
 
                     // diff goes back up to the remainder of the final step. In the example, -2 + 3
                     // = 1.
