@@ -14,7 +14,7 @@ using Assert = Xunit.Assert;
 
 namespace Soldetia.Tests.Common
 {
-    public class CommonPart2Tests
+    public class CommonPropertiesAndCollectionsTests
     {
         [Fact]
         public void DynamicPropertyNotifiesEveryWriteWhenAskedAndChecksTypes()
