@@ -82,9 +82,9 @@ namespace Soldetia.PC7000.Service
 
             // The last WarehouseFile record read becomes the Header; a file without one keeps the
             // previous header.
-            var husk = e.Record as WarehouseFile;
-            if (husk != null)
-                _header = husk;
+            var header = e.Record as WarehouseFile;
+            if (header != null)
+                _header = header;
         }
 
         public object[] ReadData(string fileName, bool showErrorDialog = true)

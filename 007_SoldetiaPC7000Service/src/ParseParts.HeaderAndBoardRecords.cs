@@ -507,7 +507,7 @@ namespace Soldetia.PC7000.Service
             }
             // Whether the display unit is millimetre is requested from the UI side and stored
             // separately from the file's own unit.
-            Messenger.Default.Send(new NotificationMessageAction<bool>("GetUnitIsMillimeter", value => { _plantoInch = value; }));
+            Messenger.Default.Send(new NotificationMessageAction<bool>("GetUnitIsMillimeter", value => { _unitIsMillimeter = value; }));
             plaene.Info = info;
         }
 

@@ -15,7 +15,7 @@ namespace Soldetia.PC7000.Service
         /// <summary>
         /// These flags are declared here but not read in this file.
         /// </summary>
-        bool _planisInch,_plantoInch, _restToPart;
+        bool _planisInch,_unitIsMillimeter, _restToPart;
         public ParseParts(PlanProcessModelService planProcessModelService)
         {
             _planProcessModelService = planProcessModelService;

@@ -946,9 +946,9 @@ namespace Soldetia.PC7000.Service
                                         rect1.ID = temp;
                                         if (streifen.IdList.ContainsKey(temp)) // if rectangle already exsist
                                         {
-                                            var iddi = streifen.IdList[i];
+                                            var pieceCount = streifen.IdList[i];
                                             streifen.IdList.Remove(i);
-                                            streifen.IdList.Add(i, iddi + 1);
+                                            streifen.IdList.Add(i, pieceCount + 1);
                                         }
                                         else
                                         {
@@ -966,9 +966,9 @@ namespace Soldetia.PC7000.Service
                                     rect1.ID = temp;
                                     if (streifen.IdList.ContainsKey(temp)) // if rectangle already exsist
                                     {
-                                        var iddi = streifen.IdList[i];
+                                        var pieceCount = streifen.IdList[i];
                                         streifen.IdList.Remove(i);
-                                        streifen.IdList.Add(i, iddi + 1);
+                                        streifen.IdList.Add(i, pieceCount + 1);
                                     }
                                     else
                                     {
@@ -1936,8 +1936,8 @@ namespace Soldetia.PC7000.Service
                     bool hasCut = false;
                     if (plan.SchnittList != null && plan.SchnittList.Any())
                     {
-                        var hss = plan.SchnittList[0].Mass;
-                        hasCut = !hss.Equals(0);
+                        var firstCutMeasure = plan.SchnittList[0].Mass;
+                        hasCut = !firstCutMeasure.Equals(0);
                     }
 
                     // If the rest piece is at the back, or the first cut is nonzero, the usable
@@ -2007,8 +2007,8 @@ namespace Soldetia.PC7000.Service
                     bool hasCut = false;
                     if (plan.SchnittList != null && plan.SchnittList.Any())
                     {
-                        var hss = plan.SchnittList[0].Mass;
-                        hasCut = !hss.Equals(0);
+                        var firstCutMeasure = plan.SchnittList[0].Mass;
+                        hasCut = !firstCutMeasure.Equals(0);
                     }
 
                     // Both branches compute the same rest length. The only difference is which

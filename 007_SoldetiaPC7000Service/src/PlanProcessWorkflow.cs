@@ -1015,18 +1015,18 @@ namespace Soldetia.PC7000.Service
             double Weitere = pl.Plattendaten.Breite;
             double Laenge = 0;
             double Breite = 0;
-            foreach (IStreifen stn in pl.StreifenList)
+            foreach (IStreifen streifen in pl.StreifenList)
             {
-                for (int j = 0; j < stn.BauteilList.Count; j++)
+                for (int j = 0; j < streifen.BauteilList.Count; j++)
                 {
-                    if (stn.BauteilList[j] is Rechteck)
+                    if (streifen.BauteilList[j] is Rechteck)
                     {
-                        (stn.BauteilList[j] as Rechteck).CalculatePosition(ref X, ref Y, ref Z, ref Weitere, ref Laenge, ref Breite, j > 0 ? stn.BauteilList[j - 1] : null, stn.BauteilList, j, _sawbladewidth);
+                        (streifen.BauteilList[j] as Rechteck).CalculatePosition(ref X, ref Y, ref Z, ref Weitere, ref Laenge, ref Breite, j > 0 ? streifen.BauteilList[j - 1] : null, streifen.BauteilList, j, _sawbladewidth);
                     }
                 }
                 // Weitere tracks the remaining width. Each strip consumes its width plus free cut,
                 // and Z restarts per strip.
-                Weitere -= stn.Streifendaten.Streifenbreite + stn.Streifendaten.Freischnittbreite;
+                Weitere -= streifen.Streifendaten.Streifenbreite + streifen.Streifendaten.Freischnittbreite;
                 Z = 0;
             }
 

@@ -39,10 +39,10 @@ namespace Soldetia.Shared.UIConfiguration
             var col = new Collection<QuickLaunchBarConfigurationItem>();
             // A key is kept only when no filter item has the same SoftkeyType; for 10 keys with 3
             // of them in the filter, 7 remain.
-            foreach (var item in (from qlbT in allKeys
-                                  let ok = items.All(filterItem => qlbT.SoftkeyType != filterItem.SoftkeyType)
+            foreach (var item in (from key in allKeys
+                                  let ok = items.All(filterItem => key.SoftkeyType != filterItem.SoftkeyType)
                                   where ok
-                                  select qlbT))
+                                  select key))
             {
                 col.Add(item);
             }

@@ -97,8 +97,8 @@ namespace Soldetia.Shared.WPF.Lib.ViewModel
             base.InitializeProperties();
 
             //Read passwords
-            var dts = SendNotificationMessageAction<string>("GetServicePassword") ?? String.Empty;
-            Passwords.FromXml(dts);
+            var passwordsXml = SendNotificationMessageAction<string>("GetServicePassword") ?? String.Empty;
+            Passwords.FromXml(passwordsXml);
         }
 
         private void PreviewKeyDown(KeyEventArgs e)
