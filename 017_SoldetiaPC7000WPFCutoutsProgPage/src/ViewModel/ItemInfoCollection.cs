@@ -431,16 +431,16 @@ namespace Soldetia.PC7000.WPF.CutoutsProgPage.ViewModel
             {
                 foreach (ItemInfo item in e.NewItems)
                 {
-                    ((ItemInfo)item).PropertyChanged += OnItemPropertyChanged;
-                    ((ItemInfo)item).PropertyChanging += OnItemPropertyChanging;
+                    item.PropertyChanged += OnItemPropertyChanged;
+                    item.PropertyChanging += OnItemPropertyChanging;
                 }
             }
             if (e.OldItems != null)
             {
                 foreach (ItemInfo item in e.OldItems)
                 {
-                    ((ItemInfo)item).PropertyChanged -= OnItemPropertyChanged;
-                    ((ItemInfo)item).PropertyChanging -= OnItemPropertyChanging;
+                    item.PropertyChanged -= OnItemPropertyChanged;
+                    item.PropertyChanging -= OnItemPropertyChanging;
                 }
             }
         }

@@ -8,7 +8,6 @@ using System.Linq;
 
 using HardwareModuls = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.HardwareModuls;
 using HardwareChannelItem = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.HardwareChannelItem;
-using HardwareChannelItem_T = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.HardwareChannelItem<bool>;
 using XOAO2622 = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.XOAO2622;
 using XOAI2622 = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.XOAI2622;
 using XODC1196 = Soldetia.Shared.UIConfiguration.Interface.HardwareConfiguration.XODC1196;
@@ -61,12 +60,10 @@ namespace Soldetia.PC7000.WPF.DiagnoseViewerPage.ViewModel
 
         private void DrawModuls(XGraphics gfx, int number, HardwareChannelItem modul)
         {
-            // Every module passed in must be a HardwareChannelItem<bool>; for any other type this
-            // cast throws InvalidCastException.
-            var slot = ((HardwareChannelItem_T)modul).Slot;
-            var cardname = ((HardwareChannelItem_T)modul).Name;
-            var cardConfig = ((HardwareChannelItem_T)modul).Description;
-            var error = ((HardwareChannelItem_T)modul).Error;
+            var slot = modul.Slot;
+            var cardname = modul.Name;
+            var cardConfig = modul.Description;
+            var error = modul.Error;
 
             // Example title: slot 3, name "DI16", no error gives "[3] DI16 <description>
             // Modul=[OK]".

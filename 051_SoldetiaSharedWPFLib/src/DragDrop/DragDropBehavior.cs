@@ -558,8 +558,7 @@ namespace Soldetia.Shared.WPF.Lib.DragDrop
 				if (string.IsNullOrEmpty(format)) return false;
 				var data = e.Data.GetData(format);
 				if (data == null) return false;
-				var isPresent = ItemType.IsInstanceOfType(data);
-				return isPresent;
+				return ItemType.IsInstanceOfType(data);
 			}
 
 			// Without ItemType, any data carrying at least one format is accepted, and GetData
