@@ -852,7 +852,7 @@ namespace Soldetia.PC7000.WPF.ViewModel
                 // message can be logged.
                 if (Output.Value.Count > MaxOutputValue)
                 {
-                    Output.Value.RemoveAt(100);
+                    Output.Value.RemoveAt((int)MaxOutputValue);
                 }
                 Output.Value.Insert(0,new OutputItem(msg.Content));
             }
