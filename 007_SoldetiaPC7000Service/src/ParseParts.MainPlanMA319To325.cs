@@ -30,7 +30,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
 
                 var element = new MA326()
                 {
@@ -43,7 +43,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 // The outline repeats the part's length and width so the drawn rectangle matches
                 // the part size.
                 plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last().
@@ -64,7 +64,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].StreifenList.Last();
 
                 var element = new MA326()
                 {
@@ -77,7 +77,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 plaene.PlanList[planzaehler - 1]
                     .StreifenList.Last().BauteilList[zaehler].rect = new Rectangle
                     {
@@ -104,7 +104,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
 
                 var element = new MA321()
                 {
@@ -117,7 +117,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last().
                 BauteilList[zaehler].rect = new Rectangle
                 {
@@ -135,7 +135,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].StreifenList.Last();
 
                 var element = new MA321()
                 {
@@ -148,7 +148,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 plaene.PlanList[planzaehler - 1]
                     .StreifenList.Last().BauteilList[zaehler].rect = new Rectangle
                     {
@@ -175,7 +175,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
 
                 var element = new MA321()
                 {
@@ -188,7 +188,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 plaene.PlanList[planzaehler - 1]
                     .Hauptplan.StreifenList.Last()
                     .BauteilList[zaehler].rect = new Rectangle
@@ -207,7 +207,7 @@ namespace Soldetia.PC7000.Service
                     dictHA.Add(Parseint(column[ii]), Parseint(column[ii + 1]));
                 }
 
-                var l6 = plaene.PlanList[planzaehler - 1].StreifenList.Last();
+                var lastStreifen = plaene.PlanList[planzaehler - 1].StreifenList.Last();
 
                 var element = new MA321()
                 {
@@ -220,7 +220,7 @@ namespace Soldetia.PC7000.Service
                     IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                     guid = new List<Guid>() { guid1 }
                 };
-                l6.AddBauteil(element);
+                lastStreifen.AddBauteil(element);
                 plaene.PlanList[planzaehler - 1].StreifenList.Last().
                     BauteilList[zaehler].rect = new Rectangle
                     {
@@ -255,7 +255,7 @@ namespace Soldetia.PC7000.Service
                     // becomes 499.9. The outline below uses the same shortened length, so part and
                     // rectangle stay equal.
                     restLaenge -= 0.1;
-                    var l6 = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
+                    var lastStreifen = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
 
                     // No Texture is assigned here, so the MA311 keeps whatever its own default is.
                     var element = new MA311()
@@ -269,7 +269,7 @@ namespace Soldetia.PC7000.Service
                         guid = new List<Guid>() { guid1 },
                         FirstInPlan = firstMA
                     };
-                    l6.AddBauteil(element);
+                    lastStreifen.AddBauteil(element);
                     plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last().
                         BauteilList[zaehler].rect = new Rectangle
                         {
@@ -280,7 +280,7 @@ namespace Soldetia.PC7000.Service
                 }
                 else
                 {
-                    var l6 = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
+                    var lastStreifen = plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last();
 
                     var element = new MA319()
                     {
@@ -294,7 +294,7 @@ namespace Soldetia.PC7000.Service
                         guid = new List<Guid>() { guid1 },
                         FirstInPlan = firstMA
                     };
-                    l6.AddBauteil(element);
+                    lastStreifen.AddBauteil(element);
                     plaene.PlanList[planzaehler - 1].Hauptplan.StreifenList.Last().
                         BauteilList[zaehler].rect = new Rectangle
                         {
@@ -322,7 +322,7 @@ namespace Soldetia.PC7000.Service
                     // Same shortening as in the KopfPlan branch: 0.1 is taken off the stated
                     // length, and the outline follows it.
                     restLaenge -= 0.1;
-                    var l6 = plaene.PlanList[planzaehler - 1].StreifenList.Last();
+                    var lastStreifen = plaene.PlanList[planzaehler - 1].StreifenList.Last();
 
                     var element = new MA311()
                     {
@@ -334,7 +334,7 @@ namespace Soldetia.PC7000.Service
                         IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
-                    l6.AddBauteil(element);
+                    lastStreifen.AddBauteil(element);
                     plaene.PlanList[planzaehler - 1].StreifenList.Last().
                         BauteilList[zaehler].rect = new Rectangle
                         {
@@ -347,7 +347,7 @@ namespace Soldetia.PC7000.Service
                 {
 
                     // The MA319 keeps the full stated length and has its texture cleared.
-                    var l6 = plaene.PlanList[planzaehler - 1].StreifenList.Last();
+                    var lastStreifen = plaene.PlanList[planzaehler - 1].StreifenList.Last();
 
                     var element = new MA319()
                     {
@@ -360,7 +360,7 @@ namespace Soldetia.PC7000.Service
                         IdList = dictHA.Any() ? new Dict(dictHA) : new Dict(),
                         guid = new List<Guid>() { guid1 }
                     };
-                    l6.AddBauteil(element);
+                    lastStreifen.AddBauteil(element);
                     plaene.PlanList[planzaehler - 1].StreifenList.Last().
                         BauteilList[zaehler].rect = new Rectangle
                         {
