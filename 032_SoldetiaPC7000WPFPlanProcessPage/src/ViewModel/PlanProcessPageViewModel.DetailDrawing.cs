@@ -41,21 +41,21 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Quer)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
                 if (r.Texture == TextureType.Keine)
                 {
-                    dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 }
                 else
                 {
-                    dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 }
             }
 
@@ -121,19 +121,19 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             DrawingPropertiesViewModel dpvm;
             if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Quer)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Laengs)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
 
             int i = 0;
@@ -184,12 +184,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         private void DrawSawLine()
         {
             // Säglinie
-            DrawingPropertiesViewModel dpvm = dpr(10 * TableLengthX, 10.0, TableZeroX * 10.0, TableZeroY * 10.0 + TableLengthY * 10 - 10.0, new SolidColorBrush(Clr.SawLineBgClr), "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
+            DrawingPropertiesViewModel dpvm = CreateTextElement(10 * TableLengthX, 10.0, TableZeroX * 10.0, TableZeroY * 10.0 + TableLengthY * 10 - 10.0, new SolidColorBrush(Clr.SawLineBgClr), "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
             dpvm.Stroke = new SolidColorBrush(Clr.SawLineBorderClr);
             this._dpvmDetail.Add(dpvm);
             this._dpvmMachine.Add(dpvm);
 
-            _elementSaw = dpr(150, 50, TableZeroX * 10.0 + SawCarriageAxis, (TableZeroY + TableLengthY) * 10.0 - 30.0, ColorsDefinition.Instance.PomegranateBrush, "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
+            _elementSaw = CreateTextElement(150, 50, TableZeroX * 10.0 + SawCarriageAxis, (TableZeroY + TableLengthY) * 10.0 - 30.0, ColorsDefinition.Instance.PomegranateBrush, "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
             _elementSaw.Name = "Saw";
             _elementSaw.StrokeThickness = 0;
             _elementSaw.StrokeSelection = new SolidColorBrush(Colors.Blue);
@@ -743,7 +743,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         private void CreateStripeLineDpvm(double x, double y, double width, double height)
         {
-            DrawingPropertiesViewModel dpvm = dpr(width, height, x, y, ColorsDefinition.Instance.PomegranateBrush, "", "Erster_Schnitt", "overview", Guid.NewGuid());
+            DrawingPropertiesViewModel dpvm = CreateTextElement(width, height, x, y, ColorsDefinition.Instance.PomegranateBrush, "", "Erster_Schnitt", "overview", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.PomegranateBrush;
             dpvm.StrokeSelection = new SolidColorBrush(Colors.Blue);
             dpvm.ShowAnimateAdorner = true;

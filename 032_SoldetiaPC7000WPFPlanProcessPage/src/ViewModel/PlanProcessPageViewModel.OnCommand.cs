@@ -745,10 +745,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             DrawingPropertiesViewModel dpvm;
             if (secondPlan)
-                dpvm = dpr(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
+                dpvm = CreateTextElement(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
                     "Board", "Platte", "detail", g);
             else
-                dpvm = dpm(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
+                dpvm = CreateRectangleElement(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
                     "Board", "Platte", "detail", g);
             dpvm.TextBackground = new System.Windows.Media.SolidColorBrush(ColorsDefinition.Instance.ClrWhite);
             // This is a one-way binding, so every board's sizer follows ShowSizer without being
@@ -778,12 +778,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // boardwidth - trimCrosswise.
             if (SendNotificationMessageAction<bool>("GetCutPlansRemainingPieceBack") && !RobotFeedStatusEnable)
             {
-                dpvm = dpr(boardlength, trimCrosswise, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
+                dpvm = CreateTextElement(boardlength, trimCrosswise, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             }
             else
             {
-                dpvm = dpr(boardlength, trimCrosswise, x0, y0 + boardwidth - trimCrosswise,
+                dpvm = CreateTextElement(boardlength, trimCrosswise, x0, y0 + boardwidth - trimCrosswise,
                     ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             }
@@ -800,7 +800,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             // The trim along the board always starts at x0 and spans the full board width.
-            dpvm = dpr(trimAlong, boardwidth, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
+            dpvm = CreateTextElement(trimAlong, boardwidth, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
             if (trimAlong > 0)
@@ -825,11 +825,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // texture is ignored.
             if ((r is MA319 || r is MA419 || r is MA619 || r is MA419Q) && r.Abgearbeitet)
             {
-                dpvm = dpr(l, w, x1, y1, _backgroundColors.RestElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.RestElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(l, w, x1, y1, _backgroundColors.RestElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.RestElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
@@ -837,17 +837,17 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // neither NoTexture nor HorizontalGrain falls through to the vertical-grain
                 // brushes.
                 if (r.Abgearbeitet && r.Texture == TextureType.NoTexture)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Texture == TextureType.NoTexture)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Abgearbeitet && r.Texture == TextureType.HorizontalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Abgearbeitet && r.Texture == TextureType.VerticalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementVerticalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementVerticalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if(r.Texture == TextureType.HorizontalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementVerticalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementVerticalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
 
             _dpvmDetail.Add(dpvm);

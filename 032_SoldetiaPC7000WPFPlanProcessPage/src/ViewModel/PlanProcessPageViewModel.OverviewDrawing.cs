@@ -42,7 +42,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // trim adds nothing to the overview.
             if (trimAlongLeft > 0)
             {
-                var tmpdpvm = dpr(trimAlongLeft, boardwidth, 0, 0,
+                var tmpdpvm = CreateTextElement(trimAlongLeft, boardwidth, 0, 0,
                     ColorsDefinition.Instance.EmeraldBrush,
                     "", "BesäumLinks", "overview", Guid.NewGuid());
                 tmpdpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
@@ -54,7 +54,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 // Right trim strip sits at x = board length minus its own width. Example: 2800 and
                 // 12 give x = 2788, so its right edge lies on the board edge.
-                var dpvm = this.dpr(trimAlongRight, boardwidth, boardlength - trimAlongRight, 0, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumRechts", "overview", Guid.NewGuid());
+                var dpvm = this.CreateTextElement(trimAlongRight, boardwidth, boardlength - trimAlongRight, 0, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumRechts", "overview", Guid.NewGuid());
                 dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
                 dpvm.Background = ColorsDefinition.Instance.EmeraldBrush;
                 this._dpvmOverview.Add(dpvm);
@@ -62,7 +62,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (trimCrossBack > 0)
             {
-                var dpvm = this.dpr(boardlength, trimCrossBack, 0, 0, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumOben", "overview", Guid.NewGuid());
+                var dpvm = this.CreateTextElement(boardlength, trimCrossBack, 0, 0, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumOben", "overview", Guid.NewGuid());
                 dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
                 dpvm.Background = ColorsDefinition.Instance.EmeraldBrush;
                 this._dpvmOverview.Add(dpvm);
@@ -72,7 +72,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 // Bottom trim strip sits at y = board width minus its height. Example: 2070 and 8
                 // give y = 2062.
-                var dpvm = this.dpr(boardlength, trimCrossFront, 0, boardwidth - trimCrossFront, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumUnten", "overview", Guid.NewGuid());
+                var dpvm = this.CreateTextElement(boardlength, trimCrossFront, 0, boardwidth - trimCrossFront, ColorsDefinition.Instance.EmeraldBrush, "", "BesäumUnten", "overview", Guid.NewGuid());
                 dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
                 dpvm.Background = ColorsDefinition.Instance.EmeraldBrush;
                 this._dpvmOverview.Add(dpvm);
@@ -84,7 +84,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // The result of this query is discarded. Only the send itself takes place before the
             // trim rectangles are built.
             this.SendNotificationMessageAction<bool>("GetCutPlansRemainingPieceBack");
-            var dpvm = this.dpr(boardlength, trimCrosswise, 0, 0, ColorsDefinition.Instance.EmeraldBrush, "", "Besäumfläche", "overview", Guid.NewGuid());
+            var dpvm = this.CreateTextElement(boardlength, trimCrosswise, 0, 0, ColorsDefinition.Instance.EmeraldBrush, "", "Besäumfläche", "overview", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
             dpvm.Background = ColorsDefinition.Instance.EmeraldBrush;
             // Both strips are always built and wired to OnChanged and the tooltip, but each is
@@ -96,7 +96,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // Vertical strip at the right edge. Example: board length 2800 and trimAlong 10 give x
             // = 2790 and width 10.
-            dpvm = this.dpr(trimAlong, boardwidth, boardlength - trimAlong, 0, ColorsDefinition.Instance.EmeraldBrush, "", "Besäumfläche", "overview", Guid.NewGuid());
+            dpvm = this.CreateTextElement(trimAlong, boardwidth, boardlength - trimAlong, 0, ColorsDefinition.Instance.EmeraldBrush, "", "Besäumfläche", "overview", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
             dpvm.Background = ColorsDefinition.Instance.EmeraldBrush;
             if (trimAlong > 0)
@@ -112,7 +112,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var swidth = width;
             var sheight = height;
 
-            var dpvm = this.dpm(swidth, sheight, left, top, new SolidColorBrush(System.Windows.Media.Colors.Gray), "Board", "Platte", "overview", Guid.NewGuid());
+            var dpvm = this.CreateRectangleElement(swidth, sheight, left, top, new SolidColorBrush(System.Windows.Media.Colors.Gray), "Board", "Platte", "overview", Guid.NewGuid());
             this._dpvmOverview.Add(dpvm);
         }
 
@@ -123,7 +123,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var swidth = width;
             var sheight = height;
 
-            var dpvm = this.dpm(swidth, sheight, left, top, new SolidColorBrush(System.Windows.Media.Colors.Gray), "Board", "Platte", "overview", Guid.NewGuid());
+            var dpvm = this.CreateRectangleElement(swidth, sheight, left, top, new SolidColorBrush(System.Windows.Media.Colors.Gray), "Board", "Platte", "overview", Guid.NewGuid());
 
             dpvm.TextBackground = new SolidColorBrush(ColorsDefinition.Instance.ClrWhite);
             this._dpvmOverview.Add(dpvm);
@@ -146,8 +146,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 r is Soldetia.PC7000.Model.PlanProcessModel.MA419Q)
             {
                 newDPVMElem = r.Abgearbeitet ?
-                    dpm(swidth, sheight, left, top, this._backgroundColors.RestElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]) :
-                    dpm(swidth, sheight, left, top, this._backgroundColors.RestElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]);
+                    CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.RestElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]) :
+                    CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.RestElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]);
             }
             else
             {
@@ -156,15 +156,15 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 if (r.Abgearbeitet)
                 {
                     newDPVMElem = r.Texture == TextureType.ohneMaserung
-                        ? dpm(swidth, sheight, left, top, this._backgroundColors.ElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
-                        : dpm(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainFinishedBrush : this._backgroundColors.ElementVerticalGrainFinishedBrush,
+                        ? CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.ElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
+                        : CreateRectangleElement(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainFinishedBrush : this._backgroundColors.ElementVerticalGrainFinishedBrush,
                             string.Empty, r.Bezeichnung, "overview", r.guid[0]);
                 }
                 else
                 {
                     newDPVMElem = r.Texture == TextureType.ohneMaserung
-                        ? dpm(swidth, sheight, left, top, this._backgroundColors.ElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
-                        : dpm(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainWaitBrush : this._backgroundColors.ElementVerticalGrainWaitBrush,
+                        ? CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.ElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
+                        : CreateRectangleElement(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainWaitBrush : this._backgroundColors.ElementVerticalGrainWaitBrush,
                             string.Empty, r.Bezeichnung, "overview", r.guid[0]);
                 }
             }
@@ -193,7 +193,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             //cross mode if work on element, set select on and notify overview
             var selectGuid = this.SendNotificationMessageAction<string>("GetSelectedComponentInfo");
             // The element is preselected when its Name matches the selected component's guid
-            // string. Since dpm is given string.Empty as the name here, a match needs Name to be
+            // string. Since CreateRectangleElement is given string.Empty as the name here, a match needs Name to be
             // set elsewhere.
             if (!string.IsNullOrEmpty(selectGuid))
             {
@@ -219,23 +219,23 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 r is Soldetia.PC7000.Model.PlanProcessModel.MA419Q)
             {
                 newDPVMElem = r.Abgearbeitet ?
-                    dpm(swidth, sheight, left, top, this._backgroundColors.RestElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]) :
-                    dpm(swidth, sheight, left, top, this._backgroundColors.RestElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]);
+                    CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.RestElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]) :
+                    CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.RestElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0]);
             }
             else
             {
                 if (r.Abgearbeitet)
                 {
                     newDPVMElem = r.Texture == TextureType.ohneMaserung
-                        ? dpm(swidth, sheight, left, top, this._backgroundColors.ElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
-                        : dpm(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainFinishedBrush : this._backgroundColors.ElementVerticalGrainFinishedBrush,
+                        ? CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.ElementFinishedBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
+                        : CreateRectangleElement(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainFinishedBrush : this._backgroundColors.ElementVerticalGrainFinishedBrush,
                             string.Empty, r.Bezeichnung, "overview", r.guid[0]);
                 }
                 else
                 {
                     newDPVMElem = r.Texture == TextureType.ohneMaserung
-                        ? dpm(swidth, sheight, left, top, this._backgroundColors.ElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
-                        : dpm(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainWaitBrush : this._backgroundColors.ElementVerticalGrainWaitBrush,
+                        ? CreateRectangleElement(swidth, sheight, left, top, this._backgroundColors.ElementWaitBrush, string.Empty, r.Bezeichnung, "overview", r.guid[0])
+                        : CreateRectangleElement(swidth, sheight, left, top, r.Texture == TextureType.horizontaleMaserung ? this._backgroundColors.ElementHorizontalGrainWaitBrush : this._backgroundColors.ElementVerticalGrainWaitBrush,
                             string.Empty, r.Bezeichnung, "overview", r.guid[0]);
                 }
             }
@@ -515,7 +515,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             return null;
         }
 
-        private DrawingPropertiesViewModel dpr(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
+        private DrawingPropertiesViewModel CreateTextElement(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
         {
             var newelement = new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Text), new Rect(
                 x,
@@ -567,7 +567,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             return newelement;
         }
 
-        private DrawingPropertiesViewModel dpm(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
+        private DrawingPropertiesViewModel CreateRectangleElement(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
         {
             var newelement = new DrawingPropertiesViewModel(EnumUtil.GetDescription(ItemType.Rectangle), new Rect(
                 x,
