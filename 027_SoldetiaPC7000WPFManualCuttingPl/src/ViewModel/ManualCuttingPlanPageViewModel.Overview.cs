@@ -418,11 +418,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 
       if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
       {
-        drawingProperties = this.dpm(width, heigth, x, y, backgroundColor, string.Empty, r.Bezeichnung, "overview", r.guid[(int)Guid_Index.GI_INTERNAL]);
+        drawingProperties = this.CreateLineElement(width, heigth, x, y, backgroundColor, string.Empty, r.Bezeichnung, "overview", r.guid[(int)Guid_Index.GI_INTERNAL]);
       }
       else
       {
-        drawingProperties = this.dpm(width, heigth, x, y, backgroundColor, string.Empty, r.Bezeichnung, "overview", r.guid[(int)Guid_Index.GI_INTERNAL]);
+        drawingProperties = this.CreateLineElement(width, heigth, x, y, backgroundColor, string.Empty, r.Bezeichnung, "overview", r.guid[(int)Guid_Index.GI_INTERNAL]);
       }
 
       // The sizer display of every part follows ShowSizer on this view model one way. Toggling it
@@ -435,7 +435,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
       };
 
       BindingOperations.SetBinding(drawingProperties, DrawingPropertiesViewModel.ShowSizerProperty, binding);
-      // The margin and measure stroke are zeroed after dpm has set its defaults, so parts show no
+      // The margin and measure stroke are zeroed after CreateLineElement has set its defaults, so parts show no
       // measure offset in the overview.
       drawingProperties.MarginSizerOffset = 0;
       drawingProperties.StrokeThicknessMeasure = 0;
@@ -511,9 +511,9 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
       }
     }
 
-    private DrawingPropertiesViewModel dpr(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
+    private DrawingPropertiesViewModel CreateSquareRulerElement(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
     {
-      // Builds a selectable square ruler item with a stroke of 1. dpm is the same, but it builds a
+      // Builds a selectable square ruler item with a stroke of 1. CreateLineElement is the same, but it builds a
       // line element with a stroke of 0.5. Both subscribe OnChanged and attach the shared tooltip.
       DrawingPropertiesViewModel p = new DrawingPropertiesViewModel(ItemType.SquareRuler.GetDescription(), new Rect(x, y, width, height));
       this._drawingsOverviewVm.GetConfigValues(p);
@@ -535,7 +535,7 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
       return p;
     }
 
-    private DrawingPropertiesViewModel dpm(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
+    private DrawingPropertiesViewModel CreateLineElement(double width, double height, double x, double y, Brush brush, string name, string description, string detailoroverview, Guid guid)
     {
       DrawingPropertiesViewModel p = new DrawingPropertiesViewModel(ItemType.LineElement.GetDescription(), new Rect(x, y, width, height));
       this._drawingsOverviewVm.GetConfigValues(p);
