@@ -242,12 +242,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             //nachfolgende Pläne aufs Rücklaufband zeichnen
             double nextwidth = ((TableZeroY + TableLengthY) * 10.0) + 1000.0;
             // Queues every later plan on the return conveyor, starting 1000 units past the table
-            // edge. A plan is only drawn when Briefing finds none of its parts still pending in an
+            // edge. A plan is only drawn when PlanSharesNoUnfinishedParts finds none of its parts still pending in an
             // earlier plan. Each stripe copy (side-by-side times stacking) is drawn separately,
             // and nextwidth advances through the ref parameter.
             for (int i = Plaene.AktPlanNr + 1; i < plans.PlanList.Count(); i++)
             {
-                if (Briefing(i, plans))
+                if (PlanSharesNoUnfinishedParts(i, plans))
                 {
                     for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount * Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeStackingCount; j++)
                     {
@@ -271,7 +271,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 for (int i = Plaene.AktPlanNr + 1; i < plans.PlanList.Count(); i++)
                 {
-                    if (Briefing(i, plans))
+                    if (PlanSharesNoUnfinishedParts(i, plans))
                     {
                         for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount; j++)
                         {
@@ -403,7 +403,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// sharing its parts is done. It indexes plans.PlanList without bounds checks, so index
         /// must be a valid position.
         /// </summary>
-        private bool Briefing(int index, IPlaene plans)
+        private bool PlanSharesNoUnfinishedParts(int index, IPlaene plans)
         {
             bool retval = true;
 
