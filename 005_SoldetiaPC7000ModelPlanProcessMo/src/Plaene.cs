@@ -64,11 +64,11 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
         }
 
         /// <summary>
-        /// Moves to the next cut of the current sub-plan in PlanList[plannr].WorkflowPlaene. bo is
+        /// Moves to the next cut of the current sub-plan in PlanList[plannr].WorkflowPlaene. wrappedToStart is
         /// set to true only when the last cut of the last sub-plan has been passed and the position
         /// wraps to 0/0.
         /// </summary>
-        public void Fwd(int plannr, ref bool bo)
+        public void Fwd(int plannr, ref bool wrappedToStart)
         {
             AktSchnittNr++;
             // Moving past the last cut of a sub-plan finishes that sub-plan and moves on to the
@@ -105,13 +105,13 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
                 foreach (IPlan p in PlanList[plannr].WorkflowPlaene.PlanList)
                     p.Reset();
 
-                bo = true;
+                wrappedToStart = true;
                 AktPlanNr = 0;
                 AktSchnittNr = 0;
             }
             else
             {
-                bo = false;
+                wrappedToStart = false;
             }
         }
 

@@ -50,8 +50,8 @@ namespace Soldetia.PC7000.Model.Interface.PlanProcessModel
         /// Wechselt zum nächsten Plan
         /// </summary>
         /// <param name="plannr">Plannummer auf die gewechselt werden soll</param>
-        /// <param name="bo">Gibt true zurück wenn noch ein nächster Plan vorhanden ist</param>
-        void Fwd(int plannr, ref bool bo);
+        /// <param name="wrappedToStart">Gibt true zurück wenn noch ein nächster Plan vorhanden ist</param>
+        void Fwd(int plannr, ref bool wrappedToStart);
         /// <summary>
         /// Geht zurück auf einen vorherigen Plan
         /// </summary>

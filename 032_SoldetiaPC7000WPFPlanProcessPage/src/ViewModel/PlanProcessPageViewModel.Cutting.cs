@@ -101,9 +101,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // Marking comes before Fwd, so finished items are collected for the cut that was just
             // simulated, not for the next one.
             PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
-            // Fwd moves to the next cut and reports through _bo. When _bo is set, the finished
+            // Fwd moves to the next cut and reports through _wrappedToStart. When _wrappedToStart is set, the finished
             // items are collected and printed a second time further down.
-            Plaene.Fwd(_aktplnr, ref _bo);
+            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
 
             // After Fwd, 0/0 means the whole run is done. With the repeat timer running, the
             // restart is delayed by one second through _timer3. Otherwise the process restarts at
@@ -165,12 +165,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 }
             }
 
-            if (_bo)
+            if (_wrappedToStart)
             {
                 PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
             }
-            // _bo is cleared after use so the next Fwd starts from false.
-            _bo = false;
+            // _wrappedToStart is cleared after use so the next Fwd starts from false.
+            _wrappedToStart = false;
             // LastGuid is rebuilt from the cut now current. The next call marks these parts as
             // done.
             LastGuid = new List<Guid>();
@@ -272,7 +272,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             Addon?.GetTagForItem(LastSchnitt);
 
             PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
-            Plaene.Fwd(_aktplnr, ref _bo);
+            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
 
             if (Plaene.AktPlanNr == 0 && Plaene.AktSchnittNr == 0)
             {
@@ -292,7 +292,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 }
             }
 
-            if (_bo)
+            if (_wrappedToStart)
             {
                 // A remaining quantity of zero or less is stored as 0 with a stack of 1, so the
                 // plan never keeps a negative count.
@@ -354,11 +354,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 }
             }
 
-            if (_bo)
+            if (_wrappedToStart)
             {
                 PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
             }
-            _bo = false;
+            _wrappedToStart = false;
             LastGuid = new List<Guid>();
 
             if (Stack > 0)
@@ -532,7 +532,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // Finished items are printed before Fwd, so the labels belong to the cut just
             // completed.
             PrintandUpdateCuttingItems(GetFinishedCuttingItems(false));
-            Plaene.Fwd(_aktplnr, ref _bo);
+            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
 
             if (Plaene.AktPlanNr == 0 && Plaene.AktSchnittNr == 0)
             {
@@ -541,7 +541,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             // Plan-end handling is skipped in automatic plan processing.
-            if (_bo && !AutomaticPlanProcess)
+            if (_wrappedToStart && !AutomaticPlanProcess)
             {
                 Plaene.PlanList[_aktplnr].PlanFinished();
 

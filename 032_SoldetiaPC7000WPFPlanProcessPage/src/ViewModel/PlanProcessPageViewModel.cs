@@ -79,7 +79,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// </summary>
     private double _oldSawCarriageAxis = -1.0;
 
-    private bool _bo;
+    private bool _wrappedToStart;
 
     private bool _fromManualCuttingPlans;
 
