@@ -50,7 +50,7 @@ namespace Soldetia.PC7000.Model.Interface.PlanProcessModel
         /// Wechselt zum nächsten Plan
         /// </summary>
         /// <param name="plannr">Plannummer auf die gewechselt werden soll</param>
-        /// <param name="wrappedToStart">Gibt true zurück wenn noch ein nächster Plan vorhanden ist</param>
+        /// <param name="wrappedToStart">Wird true, wenn der letzte Schnitt des letzten Plans überschritten ist und die Position auf den Anfang zurückspringt, sonst false</param>
         void Fwd(int plannr, ref bool wrappedToStart);
         /// <summary>
         /// Geht zurück auf einen vorherigen Plan
