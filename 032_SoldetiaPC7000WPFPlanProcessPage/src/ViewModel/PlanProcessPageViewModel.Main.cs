@@ -612,10 +612,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                     CheckAutomaticTurnTable();
                     ForWareHouseRestBack();
-                    // _ack records that a cut was started on this page. The finished events below
+                    // _cutStarted records that a cut was started on this page. The finished events below
                     // are acted on only when it is set, and they clear it again, so each start is
                     // matched by at most one OnCutFinished.
-                    _ack = true;
+                    _cutStarted = true;
                 }
                 //// Zeitpunkt zum drucken bzw. speichern
                 else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.LabelToSydevan)
@@ -628,21 +628,21 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     }
 
                     ForWareHouseRestBack();
-                    _ack = true;
+                    _cutStarted = true;
                 }
-                else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.PckLayerCutfinsihed && _ack)
+                else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.PckLayerCutfinsihed && _cutStarted)
                 {
                     //// Ende vom Plan erreicht
                     OnCutFinished();
                     CanStart = false;
-                    _ack = false;
+                    _cutStarted = false;
                 }
-                else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.PckSideCutFinished && _ack)
+                else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.PckSideCutFinished && _cutStarted)
                 {
                     //// Ende vom Plan erreicht
                     OnCutFinished();
                     CanStart = false;
-                    _ack = false;
+                    _cutStarted = false;
                 }
                 else if (msg.Content.CutMode == BusinessLogic.Interface.WFCommands.CutMode.PckLayerCutStarted)
                 {

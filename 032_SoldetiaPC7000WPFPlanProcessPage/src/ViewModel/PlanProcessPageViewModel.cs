@@ -143,7 +143,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     private DrawingPropertiesViewModel SelectedVM;
 
-    private bool _ack;
+    private bool _cutStarted;
 
     private bool _timerRuns;
 
