@@ -86,7 +86,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         private bool _enableReadDeletionTransferPlanProcessItem = true;
         private ObservableCollection<MenuItemViewModel> _contextMenuPostforming = new ObservableCollection<MenuItemViewModel>();
         private ControlViewModel<int>[] _stackingPlaces = new ControlViewModel<int>[10];
-        private readonly DispatcherTimer _timer2 = new DispatcherTimer();
+        private readonly DispatcherTimer _simulateAllCutsTimer = new DispatcherTimer();
         private bool _move = true;
 
         #endregion //Private, Readonly Fields

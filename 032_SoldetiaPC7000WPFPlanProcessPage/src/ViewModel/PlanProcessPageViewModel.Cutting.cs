@@ -715,11 +715,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="eventArgs"></param>
-        private void Timer2OnElapsed(object sender, EventArgs eventArgs)
+        private void SimulateAllCutsTimerOnElapsed(object sender, EventArgs eventArgs)
         {
             if (Plaene == null)
             {
-                _timer2.Stop();
+                _simulateAllCutsTimer.Stop();
                 return;
             }
 
@@ -730,7 +730,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             if (planNumber != Plaene.AktPlanNr || Plaene.AktSchnittNr == 0)
             {
                 PaintDetailComponents(Plaene.PlanList[_aktplnr].WorkflowPlaene);
-                _timer2.Stop();
+                _simulateAllCutsTimer.Stop();
                 // Later demo moves animate the slider instead of setting the value directly.
                 _move = true;
             }
@@ -748,7 +748,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // _move is cleared so the timer-driven steps set the demo value directly, without
             // slider animation.
-            _timer2.Start();
+            _simulateAllCutsTimer.Start();
             _move = false;
         }
 

@@ -187,10 +187,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // The machine length is fixed here and is not read from the settings.
             MachineLength = 7000;
 
-            _timer2.Tick += Timer2OnElapsed;
+            _simulateAllCutsTimer.Tick += SimulateAllCutsTimerOnElapsed;
 
             // The tick period is 100 ms.
-            _timer2.Interval = new TimeSpan(0, 0, 0, 0, 100);
+            _simulateAllCutsTimer.Interval = new TimeSpan(0, 0, 0, 0, 100);
 
             AutomaticDemoMode = false;
 
