@@ -106,19 +106,19 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             Plaene.Fwd(_aktplnr, ref _wrappedToStart);
 
             // After Fwd, 0/0 means the whole run is done. With the repeat timer running, the
-            // restart is delayed by one second through _timer3. Otherwise the process restarts at
+            // restart is delayed by one second through _restartDelayTimer. Otherwise the process restarts at
             // once.
             if (Plaene.AktPlanNr == 0 && Plaene.AktSchnittNr == 0)
             {
                 _timer.Stop();
                 if (_timerRuns)
                 {
-                    _timer3 = new DispatcherTimer();
-                    _timer3.Tick += Timer3OnElapsed;
-                    _timer3.Interval = new TimeSpan(0, 0, 0, 1);
-                    _timer3Runs = true;
+                    _restartDelayTimer = new DispatcherTimer();
+                    _restartDelayTimer.Tick += RestartDelayTimerOnElapsed;
+                    _restartDelayTimer.Interval = new TimeSpan(0, 0, 0, 1);
+                    _restartDelayTimerRuns = true;
                     _timer.Stop();
-                    _timer3.Start();
+                    _restartDelayTimer.Start();
                 }
                 else
                 {
@@ -279,12 +279,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _timer.Stop();
                 if (_timerRuns)
                 {
-                    _timer3 = new DispatcherTimer();
-                    _timer3.Tick += Timer3OnElapsed;
-                    _timer3.Interval = new TimeSpan(0, 0, 0, 1);
-                    _timer3Runs = true;
+                    _restartDelayTimer = new DispatcherTimer();
+                    _restartDelayTimer.Tick += RestartDelayTimerOnElapsed;
+                    _restartDelayTimer.Interval = new TimeSpan(0, 0, 0, 1);
+                    _restartDelayTimerRuns = true;
                     _timer.Stop();
-                    _timer3.Start();
+                    _restartDelayTimer.Start();
                 }
                 else
                 {
@@ -390,7 +390,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="eventArgs"></param>
-        private void Timer3OnElapsed(object sender, EventArgs eventArgs)
+        private void RestartDelayTimerOnElapsed(object sender, EventArgs eventArgs)
         {
             if (OnMovingSlider || OnMovingSawCarriageWagon)
             {
@@ -398,8 +398,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             RestartPlanProcess();
-            _timer3.Stop();
-            _timer3Runs = false;
+            _restartDelayTimer.Stop();
+            _restartDelayTimerRuns = false;
             // The main timer resumes only after the restart, so no cut is simulated on the old
             // state.
             _timer.Start();

@@ -382,7 +382,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // A tick is dropped while the slider or saw carriage is moving, while the other
             // simulation timer runs, or once the automatic demo has been switched off. This keeps
             // the steps from overlapping.
-            if (OnMovingSlider || OnMovingSawCarriageWagon || _timer3Runs || !AutomaticDemoMode)
+            if (OnMovingSlider || OnMovingSawCarriageWagon || _restartDelayTimerRuns || !AutomaticDemoMode)
                 return;
             // Event wird in diesem eigenen Thread ausgeführt, damit timer.stop() in sich selbst gefahrlos funktioniert
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(SimulateSawBlade), null);

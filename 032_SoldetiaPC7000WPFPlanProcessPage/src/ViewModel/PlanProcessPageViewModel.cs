@@ -391,13 +391,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     private bool _platePushedThrough;
 
-    private bool _timer3Runs;
+    private bool _restartDelayTimerRuns;
 
     /// <summary>
-    /// Separate from the timer tracked by _timerRuns; _timer3Runs records whether this one is
+    /// Separate from the timer tracked by _timerRuns; _restartDelayTimerRuns records whether this one is
     /// running.
     /// </summary>
-    private DispatcherTimer _timer3;
+    private DispatcherTimer _restartDelayTimer;
 
     private bool _test;
     #endregion
