@@ -39,7 +39,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // and are not re-read between attempts.
             var communicationConfig = SendNotificationMessageAction<CommunicationConfigs>("GetCommunication");
             var ipcCowinIniPath = SendNotificationMessageAction<string>("GetPathCoWinData");
-            IMessageBoxService oracleMessageService = ApplicationServices.GetService<IMessageBoxService>();
+            IMessageBoxService messageBoxService = ApplicationServices.GetService<IMessageBoxService>();
 
             var res = MessageDialogResult.Retry;
 
@@ -91,7 +91,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         {
                             // Without a message box service the operator cannot be asked to retry,
                             // so the method gives up instead of looping.
-                            if (oracleMessageService == null)
+                            if (messageBoxService == null)
                             {
                                 return;
                             }
@@ -109,7 +109,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                             // The decline button is labelled Retry. Any result other than Ok sends
                             // the loop back for another attempt.
-                            res = oracleMessageService.ShowMessageDialog(info);
+                            res = messageBoxService.ShowMessageDialog(info);
                         }
                     }
                 }
