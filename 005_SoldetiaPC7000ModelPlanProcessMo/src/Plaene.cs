@@ -152,9 +152,9 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
             bool resthinten = false;
             Messenger.Default.Send<GalaSoft.MvvmLight.Messaging.NotificationMessageAction<bool>>(new GalaSoft.MvvmLight.Messaging.NotificationMessageAction<bool>("GetCutPlansRemainingPieceBack", (value) => (resthinten) = value));
 
-            double value1 = 0.0;
+            double measure = 0.0;
             double summe = 0.0;
-            if (PlanList[plannr].WorkflowPlaene.PlanList == null) return value1;
+            if (PlanList[plannr].WorkflowPlaene.PlanList == null) return measure;
             // summe adds each cut from index 1 onward plus one blade width per cut, and then one
             // more blade width. For example, cuts 500, 300, 200 with a 4 mm blade give
             // (300+4)+(200+4)+4 = 512.
@@ -168,17 +168,17 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
                 // cut, so the measure counts down from the first cut measure.
                 if (Math.Abs(PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Trennschnitt.Mass) < 0.05)
                 {
-                    value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass;
+                    measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass;
                     for (int i = 1; i < AktSchnittNr + 1; i++)
                     {
-                        value1 -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
+                        measure -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
                         // The blade width here is taken from PlanList[0], not from SawBladeWidth,
                         // so it can differ from the width used in summe.
-                        value1 -= this.PlanList[0].Plattendaten.Saegeblattbreite;
+                        measure -= this.PlanList[0].Plattendaten.Saegeblattbreite;
                     }
                 }
                 else
-                    value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite - PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Trennschnitt.Mass - this.SawBladeWidth;
+                    measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite - PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Trennschnitt.Mass - this.SawBladeWidth;
             }
             else
             {
@@ -188,9 +188,9 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
                 if (PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass.Equals(0.0))
                 {
                     if (PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].StreifenList[0].Streifendaten.Freischnittbreite > 0)
-                        value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite;
+                        measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite;
                     else
-                        value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite - PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.BesBreiteUnten;
+                        measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite - PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.BesBreiteUnten;
 
                     // AktSchnittNr is stashed and then restored at the end, so the property is the
                     // same after the call as before it.
@@ -200,18 +200,18 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
 
                     for (int i = 1; i < AktSchnittNr + 1; i++)
                     {
-                        value1 -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
-                        value1 -= this.PlanList[0].Plattendaten.Saegeblattbreite;
+                        measure -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
+                        measure -= this.PlanList[0].Plattendaten.Saegeblattbreite;
                     }
                     // If the cuts after the first add up, within 0.1, to the first cut measure,
                     // the count restarts from the full board width and drops the lower trim.
                     if (Math.Abs(summe - PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass) < 0.1)
                     {
-                        value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite;
+                        measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].Plattendaten.Breite;
                         for (int i = 1; i < AktSchnittNr + 1; i++)
                         {
-                            value1 -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
-                            value1 -= this.PlanList[0].Plattendaten.Saegeblattbreite;
+                            measure -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
+                            measure -= this.PlanList[0].Plattendaten.Saegeblattbreite;
                         }
                     }
 
@@ -223,26 +223,26 @@ namespace Soldetia.PC7000.Model.PlanProcessModel
                     // Otherwise it starts from summe, the total of the remaining cuts.
                     if (PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].WidthCanBeGreater)
                     {
-                        value1 = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass;
+                        measure = PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[0].Mass;
                         for (int i = 1; i < AktSchnittNr + 1; i++)
                         {
-                            value1 -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
-                            value1 -= this.PlanList[0].Plattendaten.Saegeblattbreite;
+                            measure -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
+                            measure -= this.PlanList[0].Plattendaten.Saegeblattbreite;
                         }
                     }
                     else
                     {
-                        value1 = summe;
+                        measure = summe;
 
                         for (int i = 1; i < AktSchnittNr + 1; i++)
                         {
-                            value1 -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
-                            value1 -= this.PlanList[0].Plattendaten.Saegeblattbreite;
+                            measure -= PlanList[plannr].WorkflowPlaene.PlanList[AktPlanNr].SchnittList[i].Mass;
+                            measure -= this.PlanList[0].Plattendaten.Saegeblattbreite;
                         }
                     }
                 }
             }
-            return value1;
+            return measure;
         }
 
         /// <summary>
