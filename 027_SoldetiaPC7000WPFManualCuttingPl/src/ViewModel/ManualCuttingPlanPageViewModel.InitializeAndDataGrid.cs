@@ -593,10 +593,10 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 			 RoutedEventArgs e)
 		{
 			var dataGrid = (DataGrid)e.Source;
-			var tmp = (OptimizeInfo) dataGrid.CurrentCell.Item;
+			var currentItem = (OptimizeInfo) dataGrid.CurrentCell.Item;
 			// The cast assumes every grid item is an OptimizeInfo; only stripe rows recompute the
 			// height limit.
-			if (tmp.Type == OptimizeItemType.Stripe)
+			if (currentItem.Type == OptimizeItemType.Stripe)
 			{
 				MaxHeight = GetActualMaxHeight(SelectedIndex);
 			}
