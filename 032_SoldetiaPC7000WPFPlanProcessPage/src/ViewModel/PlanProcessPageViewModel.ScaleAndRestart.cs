@@ -362,12 +362,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     }
                 }
 
-                var tmp = _isLoading;
+                var wasLoading = _isLoading;
                 _isLoading = true;
 
                 var s = plan.Plattendaten.Stapel;
 
-                _isLoading = tmp;
+                _isLoading = wasLoading;
             }
             else
             {
