@@ -19,7 +19,6 @@ using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Messaging;
-using InputType = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
 using StringExtensions = Soldetia.Shared.Common.Extensions.CommonExtensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
@@ -125,7 +124,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _currentPostforming = null;
             }
 
-            _chippingActivated = SendNotificationMessageAction<bool>(InputType.GetChippingEnabled.ToString());
+            _chippingActivated = SendNotificationMessageAction<bool>(Notifications.GetChippingEnabled.ToString());
 
             _planProcessOverviewLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessOverviewLayout);
             _planProcessDetailLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessDetailLayout);
@@ -136,32 +135,32 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // from.
             ScaleX = SendNotificationMessageAction<bool>(Notifications.GetCutPlansSetZeroPoint) ? 1 : -1;
 
-            _cuttingLengthMax = SendNotificationMessageAction<int>(InputType.GetCuttingLengthMax.ToString());
+            _cuttingLengthMax = SendNotificationMessageAction<int>(Notifications.GetCuttingLengthMax.ToString());
 
-            _clampLength = SendNotificationMessageAction<int>(InputType.GetKlemmerLength.ToString());
-            _clampWidth = SendNotificationMessageAction<int>(InputType.GetKlemmerWidth.ToString());
+            _clampLength = SendNotificationMessageAction<int>(Notifications.GetKlemmerLength.ToString());
+            _clampWidth = SendNotificationMessageAction<int>(Notifications.GetKlemmerWidth.ToString());
 
             // Fifteen clamp positions fill indices 0 to 14, so _clamp must hold at least 15
             // entries.
-            _clamp[0] = SendNotificationMessageAction<int>(InputType.GetKlemmer1.ToString());
-            _clamp[1] = SendNotificationMessageAction<int>(InputType.GetKlemmer2.ToString());
-            _clamp[2] = SendNotificationMessageAction<int>(InputType.GetKlemmer3.ToString());
-            _clamp[3] = SendNotificationMessageAction<int>(InputType.GetKlemmer4.ToString());
-            _clamp[4] = SendNotificationMessageAction<int>(InputType.GetKlemmer5.ToString());
-            _clamp[5] = SendNotificationMessageAction<int>(InputType.GetKlemmer6.ToString());
-            _clamp[6] = SendNotificationMessageAction<int>(InputType.GetKlemmer7.ToString());
-            _clamp[7] = SendNotificationMessageAction<int>(InputType.GetKlemmer8.ToString());
-            _clamp[8] = SendNotificationMessageAction<int>(InputType.GetKlemmer9.ToString());
-            _clamp[9] = SendNotificationMessageAction<int>(InputType.GetKlemmer10.ToString());
-            _clamp[10] = SendNotificationMessageAction<int>(InputType.GetKlemmer11.ToString());
-            _clamp[11] = SendNotificationMessageAction<int>(InputType.GetKlemmer12.ToString());
-            _clamp[12] = SendNotificationMessageAction<int>(InputType.GetKlemmer13.ToString());
-            _clamp[13] = SendNotificationMessageAction<int>(InputType.GetKlemmer14.ToString());
-            _clamp[14] = SendNotificationMessageAction<int>(InputType.GetKlemmer15.ToString());
+            _clamp[0] = SendNotificationMessageAction<int>(Notifications.GetKlemmer1.ToString());
+            _clamp[1] = SendNotificationMessageAction<int>(Notifications.GetKlemmer2.ToString());
+            _clamp[2] = SendNotificationMessageAction<int>(Notifications.GetKlemmer3.ToString());
+            _clamp[3] = SendNotificationMessageAction<int>(Notifications.GetKlemmer4.ToString());
+            _clamp[4] = SendNotificationMessageAction<int>(Notifications.GetKlemmer5.ToString());
+            _clamp[5] = SendNotificationMessageAction<int>(Notifications.GetKlemmer6.ToString());
+            _clamp[6] = SendNotificationMessageAction<int>(Notifications.GetKlemmer7.ToString());
+            _clamp[7] = SendNotificationMessageAction<int>(Notifications.GetKlemmer8.ToString());
+            _clamp[8] = SendNotificationMessageAction<int>(Notifications.GetKlemmer9.ToString());
+            _clamp[9] = SendNotificationMessageAction<int>(Notifications.GetKlemmer10.ToString());
+            _clamp[10] = SendNotificationMessageAction<int>(Notifications.GetKlemmer11.ToString());
+            _clamp[11] = SendNotificationMessageAction<int>(Notifications.GetKlemmer12.ToString());
+            _clamp[12] = SendNotificationMessageAction<int>(Notifications.GetKlemmer13.ToString());
+            _clamp[13] = SendNotificationMessageAction<int>(Notifications.GetKlemmer14.ToString());
+            _clamp[14] = SendNotificationMessageAction<int>(Notifications.GetKlemmer15.ToString());
             
             CuttingHeightEnable = SendNotificationMessageAction<bool>(Notifications.GetCuttingHeightController);
-            ScoringDepth = SendNotificationMessageAction<double>(InputType.GetScoringDepth.ToString());
-            SawbladeOverhang = SendNotificationMessageAction<double>(InputType.GetSawbladeOverhang.ToString());
+            ScoringDepth = SendNotificationMessageAction<double>(Notifications.GetScoringDepth.ToString());
+            SawbladeOverhang = SendNotificationMessageAction<double>(Notifications.GetSawbladeOverhang.ToString());
             SawbladeDiameter = SendNotificationMessageAction<double>(Notifications.GetSawbladeDiameter);
 
             TensionFreeImersion = SendNotificationMessageAction<bool>(Notifications.GetTensionfreeType);
@@ -176,13 +175,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             _automaticTurnTableStatus = SendNotificationMessageAction<bool>(Notifications.GetAutomaticTurnTableStatus);
 
-            _vacuumFeedPlaceCount = SendNotificationMessageAction<int>(InputType.GetVacuumFeedPlaceCount.ToString());
+            _vacuumFeedPlaceCount = SendNotificationMessageAction<int>(Notifications.GetVacuumFeedPlaceCount.ToString());
 
             // This is also an unchecked cast from int to enum.
             _printTimeType = (PrintTime)SendNotificationMessageAction<int>(Notifications.GetLabelPrintTime);
 
             // This is also an unchecked cast from int to enum.
-            _showErrorType = (ShowErrorType)SendNotificationMessageAction<int>(InputType.GetShowErrorMsgType.ToString());
+            _showErrorType = (ShowErrorType)SendNotificationMessageAction<int>(Notifications.GetShowErrorMsgType.ToString());
           
             // The machine length is fixed here and is not read from the settings.
             MachineLength = 7000;

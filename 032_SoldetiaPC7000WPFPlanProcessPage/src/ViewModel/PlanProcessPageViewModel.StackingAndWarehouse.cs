@@ -28,7 +28,7 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
-using PlanProcessPageProperties = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
+using Soldetia.Shared.WPF.Lib.Messaging;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {
@@ -548,7 +548,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 header += " DEMOMODUS!";
             }
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPageHeaderDetail, header);
+            SendNotificationMessage(Notifications.SetPageHeaderDetail, header);
         }
 
         private void OnToolTipOpening(object sender, ToolTipEventArgs e)
@@ -610,8 +610,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 initialFolder = _componentInfoFile.ApplicationDataPath;
             }
 
-            useFolder = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileOriginalFolder);
-            string pathName = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFilePathName);
+            useFolder = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileOriginalFolder);
+            string pathName = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFilePathName);
             if ((!string.IsNullOrEmpty(pathName)))
             {
                 initialFolder = pathName;
@@ -635,10 +635,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // The plan index is reset before loading so that later plan lookups start at the first
             // plan of the new file.
             _aktplnr = 0;
-            var workingPath = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileWorkingFolder);
+            var workingPath = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileWorkingFolder);
 
             //Bearbeiten 
-            var foldername = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileOriginalFolder);
+            var foldername = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileOriginalFolder);
 
             //eventl. Abfrage durchführen und andere filename einlesen.
             ProofIfFileExistsAndGetCorrectFilename(foldername, filename,false);
@@ -676,14 +676,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 return;
             }
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPlanProcessFilePathName, filename);
+            SendNotificationMessage(Notifications.SetPlanProcessFilePathName, filename);
             SetPageHeader();
 
             //Berechne den Maßstab für die Ansichten
             CalculateScale(true);
             CanStart = true;
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPlanProcessFilePathName, filename);
+            SendNotificationMessage(Notifications.SetPlanProcessFilePathName, filename);
 
             if (Plaene != null)
             {
@@ -703,9 +703,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var folderTmp = Path.GetDirectoryName(filename);
                     string actFileName = "";
 
-            var workingPath = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileWorkingFolder);
+            var workingPath = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileWorkingFolder);
 
-            bool askCopy = SendNotificationMessageAction<bool>(PlanProcessPageProperties.GetPlanCopyEnable);
+            bool askCopy = SendNotificationMessageAction<bool>(Notifications.GetPlanCopyEnable);
 
                     // EndsWith only compares text. Any folder whose path ends with the
                     // working-folder string is treated as the working folder and skipped.
