@@ -19,7 +19,6 @@ using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Messaging;
-using StringExtensions = Soldetia.Shared.Common.Extensions.CommonExtensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 
@@ -54,8 +53,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     if (addon != null)
                     {
-                        SendOutputMessage(StringExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
-                        Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
+                        SendOutputMessage(CommonExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
+                        Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
                         // just take one
                         if (addon.Identification().IndexOf("Koehnlein", StringComparison.Ordinal) != -1)
                         {
@@ -64,8 +63,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             if (isPostRobot && _postProcessConfigs.DischargeConveyorBeltEnable)
                             {
                                 Addon = addon;
-                                SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
-                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
                                 // Leaving the loop makes the first add-on that matches and is
                                 // configured the one in use. Add-ons later in the sequence are
                                 // neither logged nor considered.
@@ -73,8 +72,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             }
                             // This is reached when the name matches but its discharge option is
                             // off. Addon keeps its previous value and the loop goes on.
-                            SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
-                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
                         }
                         // This is a separate if, not an else-if. An identification that contains
                         // both names is checked against both discharge flags, and the second match
@@ -84,12 +83,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             if (isPostRobot && _postProcessConfigs.DischargeRobotEnable)
                             {
                                 Addon = addon;
-                                SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
-                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
                                 break;
                             }
-                            SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
-                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
                         }
                     }
                 }
@@ -205,7 +204,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // of 10 or more shows all.
             for (int i = 0; i < 10; i++)
             {
-                _stackingPlaces[i] = new ControlViewModel<int>(StringExtensions.FormatWith("StackingPlaces[{0}]", i), 0, StringExtensions.FormatWith("StackingPlaces[{0}]TP", i), true);
+                _stackingPlaces[i] = new ControlViewModel<int>(CommonExtensions.FormatWith("StackingPlaces[{0}]", i), 0, CommonExtensions.FormatWith("StackingPlaces[{0}]TP", i), true);
                 if (i >= _vacuumFeedPlaceCount)
                 {
                      _stackingPlaces[i].IsVisible = false;
