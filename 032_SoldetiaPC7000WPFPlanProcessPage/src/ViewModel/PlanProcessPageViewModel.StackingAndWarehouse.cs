@@ -557,7 +557,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (comp != null)
             {
-                var detail = ((FrameworkElement)comp).Tag as DrawingPropertiesViewModel;
+                var detail = comp.Tag as DrawingPropertiesViewModel;
 
                 if (detail != null)
                 {
@@ -566,7 +566,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // The reference comparison with the shared ToolTipPanelBinding resource tells
                     // panel tooltips apart from component tooltips. Panels get a PanelInfo, and
                     // all other items get a ComponentInfo, with the unit in Info.
-                    if (((FrameworkElement)comp).ToolTip == template)
+                    if (comp.ToolTip == template)
                     {
                         PanelInfo panelInfo = new PanelInfo(size.Width, size.Height)
                                                   {
@@ -574,7 +574,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                                       Unit = this.Unit,
                                                       MaterialCode = this.MaterialCode
                                                   };
-                        ((ToolTip)((FrameworkElement)comp).ToolTip).DataContext = panelInfo;
+                        ((ToolTip)comp.ToolTip).DataContext = panelInfo;
                     }
                     else
                     {
@@ -584,7 +584,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                                         Info = this.Unit,
                                                         MaterialCode = this.MaterialCode
                                                     };
-                        ((ToolTip)((FrameworkElement)comp).ToolTip).DataContext = compInfo;
+                        ((ToolTip)comp.ToolTip).DataContext = compInfo;
                     }
                 }
             }
