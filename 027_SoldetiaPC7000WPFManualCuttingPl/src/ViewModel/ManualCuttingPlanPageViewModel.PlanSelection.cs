@@ -537,11 +537,11 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
         {
             if (sender is Shared.Drawings.DrawItems.DrawingItem drawingItem)
             {
-                if (((FrameworkElement)drawingItem).Tag is DrawingPropertiesViewModel drawingPropertiesViewModel)
+                if (drawingItem.Tag is DrawingPropertiesViewModel drawingPropertiesViewModel)
                 {
                     Size size = drawingPropertiesViewModel.GetFormatedMeasureUnit();
                     ComponentInfo tooltip = new ComponentInfo(size.Width, size.Height) { Description = drawingPropertiesViewModel.Description, Info = Unit };
-                    ((ToolTip)((FrameworkElement)drawingItem).ToolTip).DataContext = tooltip;
+                    ((ToolTip)drawingItem.ToolTip).DataContext = tooltip;
                 }
             }
         }
