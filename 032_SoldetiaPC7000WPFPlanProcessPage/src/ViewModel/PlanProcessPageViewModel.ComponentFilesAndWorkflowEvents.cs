@@ -67,7 +67,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             // This runs after the feed checks, so the panel info reflects a plan
                             // that may already have been changed or rejected by them. After a
                             // rejection it receives null and clears the display.
-                            GetPlanInfo(Plaene, _aktplnr);
+                            GetPlanInfo(Plaene, _currentPlanIndex);
                         }
                         else
                         {
@@ -93,23 +93,23 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // goes back to the first plan. For example, with plan index 4 and a new file
                     // of 3 plans, it becomes 0. The UpdatePlanWorkflowInfo and GoToPlan calls
                     // below depend on this.
-                    if (Plaene.PlanList.Count() <= _aktplnr)
+                    if (Plaene.PlanList.Count() <= _currentPlanIndex)
                     {
-                        _aktplnr = 0;
+                        _currentPlanIndex = 0;
                     }
 
                     ActualFilename = filePathName;
                     // The workflow shows a 1-based position, so index 0 is reported as plan 1 of
                     // N. If there are no components, this is overwritten with 0 of 0 further down.
-                    UpdatePlanWorkflowInfo(_aktplnr + 1, Plaene.PlanList.Count());
+                    UpdatePlanWorkflowInfo(_currentPlanIndex + 1, Plaene.PlanList.Count());
 
                     if (FileOk)
                     {
-                        // Both indices must be in range here. _aktplnr was clamped above, but
+                        // Both indices must be in range here. _currentPlanIndex was clamped above, but
                         // Plaene.AktPlanNr is used as it comes from the service. FileOk only
                         // guarantees that components exist, not that this nested plan list is long
                         // enough.
-                        var workingPlan = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+                        var workingPlan = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
                         var sidebySide = workingPlan.StripeSidebySideCount;
                         // The stripe stacking count is multiplied by the page's Stack value, so
                         // the height shown grows with the stack. For example, 3 stacked stripes at
@@ -118,7 +118,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         var length = workingPlan.Plattendaten.Laenge;
                         var thickness = workingPlan.Plattendaten.Dicke;
                         this.ItemsPanelInfo = new ItemsPanelInfo(sidebySide, stackCount, length, thickness);
-                        GoToPlan(_aktplnr + 1, false);
+                        GoToPlan(_currentPlanIndex + 1, false);
                     }
                     else
                     {

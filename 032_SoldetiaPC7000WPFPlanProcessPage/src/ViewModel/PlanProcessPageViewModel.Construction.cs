@@ -171,7 +171,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             _showSizer = SendNotificationMessageAction<bool>("GetShowSizer");
 
-            _aktplnr = SendNotificationMessageAction<int>("GetPlanIndex");
+            _currentPlanIndex = SendNotificationMessageAction<int>("GetPlanIndex");
 
             PrintingTest = SendNotificationMessageAction<bool>("GetPrintingTest");
             PrintingEnabled = SendNotificationMessageAction<bool>("GetPrinterEnable");
@@ -312,7 +312,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // file at its first plan.
             if (_fromManualCuttingPlans)
             {
-                _aktplnr = 0;
+                _currentPlanIndex = 0;
                 ActualFilename = SendNotificationMessageAction<string>("GetOptimizeFilePathName");
                 SendNotificationMessage("SetFromManualCuttingPlansBool", false);
 
@@ -325,7 +325,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
             else if (fromSydevanPlans)
             {
-                _aktplnr = 0;
+                _currentPlanIndex = 0;
                 ActualFilename = SendNotificationMessageAction<string>("GetSydevanFilePathName");
                 SendNotificationMessage("SetFromSydevanPlansBool", false);
 
@@ -336,7 +336,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
             else if (fromTransferPlans)
             {
-                _aktplnr = 0;
+                _currentPlanIndex = 0;
                 ActualFilename = SendNotificationMessageAction<string>("GetTransferFilePathName");
                 SendNotificationMessage("SetFromTransferPlansBool", false);
 

@@ -45,13 +45,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _dpvmOverview.RemoveAt(_dpvmOverview.Count() - 1);
                 _test = false;
                 LastGuid = new List<Guid>();
-                Plaene.PlanList[_aktplnr].Reset();
+                Plaene.PlanList[_currentPlanIndex].Reset();
             }
 
             // Flags the last cut of the last workflow plan. The flag is read when the next call
             // finds the position wrapped to 0/0, so it carries the end of the run across one call.
-            if (Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1 &&
-                Plaene.AktSchnittNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+            if (Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1 &&
+                Plaene.AktSchnittNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
             {
                 _test = true;
             }
@@ -65,30 +65,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     // Parts are marked in both the plan and its workflow copy. A guid missing from
                     // either one is skipped rather than failing.
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
                     }
                 }
             }
-            else if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            else if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
@@ -103,7 +103,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
             // Fwd moves to the next cut and reports through _wrappedToStart. When _wrappedToStart is set, the finished
             // items are collected and printed a second time further down.
-            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
+            Plaene.Fwd(_currentPlanIndex, ref _wrappedToStart);
 
             // After Fwd, 0/0 means the whole run is done. With the repeat timer running, the
             // restart is delayed by one second through _restartDelayTimer. Otherwise the process restarts at
@@ -132,25 +132,25 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // Stack 3 gives 6. A Stack of zero or less leaves the count unscaled.
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
             // Cut 0 is always repainted, even with drawing off, so a new plan is shown at least
             // once.
             if (DrawingEnabled || Plaene.AktSchnittNr == 0)
             {
-                PaintDetailComponents(Plaene.PlanList[_aktplnr].WorkflowPlaene);
+                PaintDetailComponents(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene);
             }
 
-            measure = Plaene.SimulatedCuttingMeasure(_aktplnr);
+            measure = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
             // In demo mode the measure drives the slider. With _move set it is animated, otherwise
             // the value is written directly.
             if (DemoMode)
@@ -177,27 +177,27 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
-            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
                     LastGuid.Add(guid);
                 }
             }
 
             // LastSchnitt is passed to the addon on the next call, one step behind the position.
-            LastSchnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
+            LastSchnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
         }
 
         /// <summary>
@@ -225,11 +225,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _dpvmOverview.RemoveAt(_dpvmOverview.Count() - 1);
                 _test = false;
                 LastGuid = new List<Guid>();
-                Plaene.PlanList[_aktplnr].Reset();
+                Plaene.PlanList[_currentPlanIndex].Reset();
             }
 
-            if (Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1 &&
-                Plaene.AktSchnittNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+            if (Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1 &&
+                Plaene.AktSchnittNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
             {
                 _test = true;
             }
@@ -238,30 +238,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 foreach (var guid in LastGuid)
                 {
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
                     }
                 }
             }
-            else if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            else if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
@@ -272,7 +272,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             Addon?.GetTagForItem(LastSchnitt);
 
             PrintandUpdateSimulatedCuttingItems(GetFinishedCuttingItems(false));
-            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
+            Plaene.Fwd(_currentPlanIndex, ref _wrappedToStart);
 
             if (Plaene.AktPlanNr == 0 && Plaene.AktSchnittNr == 0)
             {
@@ -296,15 +296,15 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 // A remaining quantity of zero or less is stored as 0 with a stack of 1, so the
                 // plan never keeps a negative count.
-                if (Plaene.PlanList[_aktplnr].Plattendaten.Reststueck <= 0)
+                if (Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck <= 0)
                 {
                     RemainingQuantity = 0;
-                    Plaene.PlanList[_aktplnr].Plattendaten.Reststueck = 0;
-                    Plaene.PlanList[_aktplnr].Plattendaten.Stapel = 1;
+                    Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck = 0;
+                    Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel = 1;
                 }
                 else
                 {
-                    RemainingQuantity = Plaene.PlanList[_aktplnr].Plattendaten.Reststueck;
+                    RemainingQuantity = Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck;
                 }
 
                 // The stack is clamped to what remains. For example, Stack 5 with 3 remaining
@@ -330,18 +330,18 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
-            measure = Plaene.SimulatedCuttingMeasure(_aktplnr);
+            measure = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
             if (DemoMode)
             {
                 if (_move)
@@ -363,26 +363,26 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
-            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
                     LastGuid.Add(guid);
                 }
             }
 
-            LastSchnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
+            LastSchnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
         }
 
         /// <summary>
@@ -415,13 +415,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 return;
             }
 
-            if (Plaene.AktSchnittNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+            if (Plaene.AktSchnittNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
             {
-                foreach (var rechteck in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StreifenList.Last().BauteilList)
+                foreach (var rechteck in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StreifenList.Last().BauteilList)
                 {
                     if (rechteck is MA319 || rechteck is MA419 || rechteck is MA619 || rechteck is MA419Q)
                     {
-                        WriteRestRearFile(Plaene.PlanList[_aktplnr].Plattendaten.Materialart, rechteck.Laenge, rechteck.Breite, Stack);
+                        WriteRestRearFile(Plaene.PlanList[_currentPlanIndex].Plattendaten.Materialart, rechteck.Laenge, rechteck.Breite, Stack);
                         WorkFlowService.SetWarehouseCommand(Warehouse.RemainderBackAfterCut, true);
                     }
                 }
@@ -452,23 +452,23 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // is then saved and the stack clamped.
                 if (_test && !AutomaticPlanProcess)
                 {
-                    for (var planIndex = 0; planIndex < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count; planIndex++)
+                    for (var planIndex = 0; planIndex < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count; planIndex++)
                     {
-                        for (var cutIndex = 0; cutIndex < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[planIndex].SchnittList.Count; cutIndex++)
+                        for (var cutIndex = 0; cutIndex < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[planIndex].SchnittList.Count; cutIndex++)
                         {
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[planIndex].SchnittList[cutIndex].IsPrinted = false;
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[planIndex].SchnittList[cutIndex].IsPrinted = false;
                         }
                     }
 
-                    if (Plaene.PlanList[_aktplnr].Plattendaten.Reststueck <= 0)
+                    if (Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck <= 0)
                     {
                         RemainingQuantity = 0;
-                        Plaene.PlanList[_aktplnr].Plattendaten.Reststueck = 0;
-                        Plaene.PlanList[_aktplnr].Plattendaten.Stapel = 1;
+                        Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck = 0;
+                        Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel = 1;
                     }
                     else
                     {
-                        RemainingQuantity = Plaene.PlanList[_aktplnr].Plattendaten.Reststueck;
+                        RemainingQuantity = Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck;
                     }
 
                     Plaene.Save(_fileSeparator, "");
@@ -485,11 +485,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 _test = false;
                 LastGuid = new List<Guid>();
-                Plaene.PlanList[_aktplnr].Reset();
+                Plaene.PlanList[_currentPlanIndex].Reset();
             }
 
-            if (Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1 &&
-                Plaene.AktSchnittNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+            if (Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1 &&
+                Plaene.AktSchnittNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
             {
                 _test = true;
             }
@@ -498,30 +498,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 foreach (var guid in LastGuid)
                 {
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
                     }
                 }
             }
-            else if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            else if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
-                    var rectangle = Plaene.PlanList[_aktplnr].GetRectanglebyGuid(guid);
+                    var rectangle = Plaene.PlanList[_currentPlanIndex].GetRectanglebyGuid(guid);
                     if (rectangle != null)
                     {
                         rectangle.Abgearbeitet = true;
                     }
 
-                    var workflowRectangle = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
+                    var workflowRectangle = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].GetRectanglebyGuid(guid);
                     if (workflowRectangle != null)
                     {
                         workflowRectangle.Abgearbeitet = true;
@@ -532,28 +532,28 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // Finished items are printed before Fwd, so the labels belong to the cut just
             // completed.
             PrintandUpdateCuttingItems(GetFinishedCuttingItems(false));
-            Plaene.Fwd(_aktplnr, ref _wrappedToStart);
+            Plaene.Fwd(_currentPlanIndex, ref _wrappedToStart);
 
             if (Plaene.AktPlanNr == 0 && Plaene.AktSchnittNr == 0)
             {
                 // The overview is redrawn only when the position has wrapped to the start.
-                DrawOverview(Plaene, _aktplnr);
+                DrawOverview(Plaene, _currentPlanIndex);
             }
 
             // Plan-end handling is skipped in automatic plan processing.
             if (_wrappedToStart && !AutomaticPlanProcess)
             {
-                Plaene.PlanList[_aktplnr].PlanFinished();
+                Plaene.PlanList[_currentPlanIndex].PlanFinished();
 
-                if (Plaene.PlanList[_aktplnr].Plattendaten.Reststueck <= 0)
+                if (Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck <= 0)
                 {
                     RemainingQuantity = 0;
-                    Plaene.PlanList[_aktplnr].Plattendaten.Reststueck = 0;
-                    Plaene.PlanList[_aktplnr].Plattendaten.Stapel = 1;
+                    Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck = 0;
+                    Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel = 1;
                 }
                 else
                 {
-                    RemainingQuantity = Plaene.PlanList[_aktplnr].Plattendaten.Reststueck;
+                    RemainingQuantity = Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck;
                 }
 
                 // Saved after PlanFinished and the quantity update, so the stored file reflects
@@ -637,14 +637,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     return;
                 }
 
-                GetPlanInfo(Plaene, _aktplnr);
+                GetPlanInfo(Plaene, _currentPlanIndex);
 
                 // The automatic turn table turns at plan start only when the first workflow plan
                 // asks for it and a lifting table or multi-feed is in use. The plan dimensions and
                 // whether there is a single workflow plan are passed along.
                 if (_automaticTurnTableStatus && WorkFlowService != null)
                 {
-                    var currentPlan = Plaene.PlanList[_aktplnr];
+                    var currentPlan = Plaene.PlanList[_currentPlanIndex];
                     var singleWorkflowPlan = currentPlan.WorkflowPlaene.PlanList.Count == 1;
                     if (currentPlan.WorkflowPlaene.PlanList[0].TurnTableSettings.TurnAtBeginning)
                     {
@@ -655,30 +655,30 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     }
                 }
 
-                // Without the automatic turn table, the manual check runs only when _aktplnr is a
+                // Without the automatic turn table, the manual check runs only when _currentPlanIndex is a
                 // valid index.
-                if (!_automaticTurnTableStatus && Plaene != null && Plaene.PlanList != null && Plaene.PlanList.Count > _aktplnr)
+                if (!_automaticTurnTableStatus && Plaene != null && Plaene.PlanList != null && Plaene.PlanList.Count > _currentPlanIndex)
                 {
-                    CheckTurnTable(Plaene.PlanList[_aktplnr], true);
+                    CheckTurnTable(Plaene.PlanList[_currentPlanIndex], true);
                 }
             }
 
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
             if (DrawingEnabled || Plaene.AktSchnittNr == 0)
             {
-                PaintDetailComponents(Plaene.PlanList[_aktplnr].WorkflowPlaene);
+                PaintDetailComponents(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene);
             }
 
             // LastGuid is rebuilt from the now-current cut so the next finished cut marks these
@@ -687,26 +687,26 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Stack > 0)
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount * Stack;
             }
             else
             {
-                stackingCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
+                stackingCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeStackingCount;
             }
-            sideBySideCount = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
-            length = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
-            thickness = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
+            sideBySideCount = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StripeSidebySideCount;
+            length = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Laenge;
+            thickness = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Dicke;
             ItemsPanelInfo = new ItemsPanelInfo(sideBySideCount, stackingCount, length, thickness);
 
-            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
+            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList.Any())
             {
-                foreach (var guid in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
+                foreach (var guid in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr].GuidList)
                 {
                     LastGuid.Add(guid);
                 }
             }
 
-            LastSchnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
+            LastSchnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
             Loggers.GetLoggerFor(typeof(PlanProcessPageViewModel)).Info.Write("Post CutFinished Stack: [{0}] Test: [{1}]".FormatWith(Stack, _test));
         }
 
@@ -729,7 +729,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // be detected.
             if (planNumber != Plaene.AktPlanNr || Plaene.AktSchnittNr == 0)
             {
-                PaintDetailComponents(Plaene.PlanList[_aktplnr].WorkflowPlaene);
+                PaintDetailComponents(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene);
                 _simulateAllCutsTimer.Stop();
                 // Later demo moves animate the slider instead of setting the value directly.
                 _move = true;

@@ -249,9 +249,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 if (PlanSharesNoUnfinishedParts(i, plans))
                 {
-                    for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount * Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeStackingCount; j++)
+                    for (int j = 0; j < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeSidebySideCount * Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeStackingCount; j++)
                     {
-                        DrawSecondView(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth);
+                        DrawSecondView(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth);
                     }
                 }
             }
@@ -273,9 +273,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     if (PlanSharesNoUnfinishedParts(i, plans))
                     {
-                        for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount; j++)
+                        for (int j = 0; j < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeSidebySideCount; j++)
                         {
-                            DrawSecondView(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth, true);
+                            DrawSecondView(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth, true);
                         }
                     }
                 }
@@ -501,12 +501,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         /// <summary>
         /// When a workflow exists for the current order, only the parts follow the slider. Clamps
-        /// are moved only when there is no workflow. Plaene.PlanList[_aktplnr] is indexed without a
+        /// are moved only when there is no workflow. Plaene.PlanList[_currentPlanIndex] is indexed without a
         /// bounds check.
         /// </summary>
         private void LockDetailComponents(ObservableCollection<DrawingPropertiesViewModel> col)
         {
-            if (Plaene != null && Plaene.PlanList != null && Plaene.PlanList[_aktplnr].WorkflowPlaene != null)
+            if (Plaene != null && Plaene.PlanList != null && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene != null)
             {
                 MoveDetailComponentsToSlider();
 
@@ -540,7 +540,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // When the next workflow plan is a head plan and the current plan is the first,
                 // the trim values are passed swapped. The bottom trim is used as x and the left
                 // trim as y.
-                if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[1] is KopfPlan && Plaene.AktPlanNr == 0)
+                if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[1] is KopfPlan && Plaene.AktPlanNr == 0)
                 {
                     CreateDetailTrimMeasureDpvm(plan.Plattendaten.Laenge, plan.Plattendaten.Breite, plan.Plattendaten.BesBreiteUnten, plan.Plattendaten.BesLaengeLinks, x0, y0, secondPlan);
                     trimmeasurex = plan.Plattendaten.BesBreiteUnten;

@@ -164,7 +164,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             TensionFreeImersion = SendNotificationMessageAction<bool>(Notifications.GetTensionfreeType);
 
-            _aktplnr = SendNotificationMessageAction<int>(Notifications.GetPlanIndex);
+            _currentPlanIndex = SendNotificationMessageAction<int>(Notifications.GetPlanIndex);
             _planjumping = SendNotificationMessageAction<bool>(Notifications.GetAutomaticJumpToNextPlan);
 
             _scannerEnable = SendNotificationMessageAction<bool>(Notifications.GetBarcodeScannerAvailable); 

@@ -78,7 +78,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 foreach (var d in dictList)
                 {
-                    ComponentInfo.CopyFrom(Plaene.PlanList[_aktplnr].GetComponentbyId(d));
+                    ComponentInfo.CopyFrom(Plaene.PlanList[_currentPlanIndex].GetComponentbyId(d));
                     // The count starts at 0 so that only quantities entered in the dialog are
                     // printed.
                     ComponentInfo.Count = 0;
@@ -90,7 +90,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     foreach (var part in Plaene.Components)
                     {
-                        ComponentInfo.CopyFrom(Plaene.PlanList[_aktplnr].GetComponentbyId(part.Key));
+                        ComponentInfo.CopyFrom(Plaene.PlanList[_currentPlanIndex].GetComponentbyId(part.Key));
                         ComponentInfo.Count = 0;
                         componentInfoColletion.Add(new ComponentInfo(ComponentInfo, 0));
                     }
@@ -112,7 +112,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 foreach (var d in dictList)
                 {
-                    ComponentInfo.CopyFrom(Plaene.PlanList[_aktplnr].GetComponentbyId(d));
+                    ComponentInfo.CopyFrom(Plaene.PlanList[_currentPlanIndex].GetComponentbyId(d));
                     ComponentInfo.Count = 0;
                     componentInfoColletion.Add(new ComponentInfo(ComponentInfo, 0));
                 }
@@ -121,7 +121,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     foreach (var part in Plaene.Components)
                     {
-                        ComponentInfo.CopyFrom(Plaene.PlanList[_aktplnr].GetComponentbyId(part.Key));
+                        ComponentInfo.CopyFrom(Plaene.PlanList[_currentPlanIndex].GetComponentbyId(part.Key));
                         ComponentInfo.Count = 0;
                         componentInfoColletion.Add(new ComponentInfo(ComponentInfo, 0));
                     }
@@ -179,22 +179,22 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var result = new List<PlanProcessModel.IBauteil>();
             // Only for StartSaw, and only if a plan follows the current one. Otherwise this
             // returns null.
-            if (_printTimeType == PrintTime.StartSaw && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count > Plaene.AktPlanNr + 1)
+            if (_printTimeType == PrintTime.StartSaw && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count > Plaene.AktPlanNr + 1)
             {
                 // Skips leading cuts of the next plan that have no parts, so the labels for the
                 // first cut that yields parts are printed ahead of time.
-                while (counter < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count &&
-                    !Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]
+                while (counter < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count &&
+                    !Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]
                     .IdList.Any())
                     counter++;
-                if (counter >= Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count)
+                if (counter >= Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList.Count)
                     return null;
 
                 result = GetPrintComponents(
-                    Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]);
+                    Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter]);
                 // Marked as printed so the regular StartSaw path does not print this cut a second
                 // time.
-                Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter].IsPrinted =
+                Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr + 1].SchnittList[counter].IsPrinted =
                     true;
                 return result;
             }
@@ -222,7 +222,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (_printTimeType == PrintTime.AfterCutting)
             {
-                schnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
+                schnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
                 if (schnitt?.IdList != null)
                 {
                     return GetPrintComponents(schnitt);
@@ -231,9 +231,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // At program start under StartSaw the current cut is printed, since no earlier
             // StartSaw print has covered it.
-            if (programstart && _printTimeType == PrintTime.StartSaw && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count > 0)
+            if (programstart && _printTimeType == PrintTime.StartSaw && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count > 0)
             {
-                schnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
+                schnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr];
                 if (schnitt?.IdList != null)
                 {
                     return GetPrintComponents(schnitt);
@@ -242,9 +242,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // During a run under StartSaw the labels belong to the next cut, printed before it is
             // sawn. The IsPrinted flag keeps a cut from being printed twice.
-            if (_printTimeType == PrintTime.StartSaw && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count > Plaene.AktSchnittNr + 1)
+            if (_printTimeType == PrintTime.StartSaw && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count > Plaene.AktSchnittNr + 1)
             {
-                schnitt = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr + 1];
+                schnitt = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList[Plaene.AktSchnittNr + 1];
                 if (schnitt?.IdList != null && !schnitt.IsPrinted)
                 {
                     return GetPrintComponents(schnitt);
@@ -280,7 +280,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // layer, in integer division. With XCount 2, Componentsfinished 1, YCount 4
                     // and Stapel 2 this gives 2 * 1 * (4 / 2) = 4. If Stapel is larger than YCount
                     // the quotient is 0, so max is 0.
-                    var max = ItemsPanelInfo.XCount * cuts.Componentsfinished * (ItemsPanelInfo.YCount / Plaene.PlanList[_aktplnr].Plattendaten.Stapel);
+                    var max = ItemsPanelInfo.XCount * cuts.Componentsfinished * (ItemsPanelInfo.YCount / Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel);
                     var anz = Math.Min(sum, max);
                     // An odd count above 1 is rounded down to an even number and a count of 1 is
                     // rounded up to 2, so 5 becomes 4 and 1 becomes 2.
@@ -348,7 +348,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             if (cuts.IdList[id_value] == 0)
                                 continue;
                             var iBauteil = PlanProcessModelService.GetComponent(id_value);
-                            iBauteil.PlanId = Plaene.PlanList[_aktplnr].Plattendaten.Schnittplannummer;
+                            iBauteil.PlanId = Plaene.PlanList[_currentPlanIndex].Plattendaten.Schnittplannummer;
                             var correpondingGuid = false;
                             // The grain direction comes from the first plan rectangle whose guid
                             // list holds any guid of this cut. Any texture other than Horizontal
@@ -356,7 +356,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             // its own value.
                             foreach (Guid guid in cuts.GuidList)
                             {
-                                foreach (PlanProcessModel.IStreifen streifen in Plaene.PlanList[_aktplnr].StreifenList)
+                                foreach (PlanProcessModel.IStreifen streifen in Plaene.PlanList[_currentPlanIndex].StreifenList)
                                 {
                                     foreach (PlanProcessModel.IRechteck rect in streifen.BauteilList)
                                     {
@@ -457,11 +457,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                 break;
                             counter++;
                             var iBauteil = PlanProcessModelService.GetComponent(id_value);
-                            iBauteil.PlanId = Plaene.PlanList[_aktplnr].Plattendaten.Schnittplannummer;
+                            iBauteil.PlanId = Plaene.PlanList[_currentPlanIndex].Plattendaten.Schnittplannummer;
                             var correpondingGuid = false;
                             foreach (Guid guid in cuts.GuidList)
                             {
-                                foreach (PlanProcessModel.IStreifen streifen in Plaene.PlanList[_aktplnr].StreifenList)
+                                foreach (PlanProcessModel.IStreifen streifen in Plaene.PlanList[_currentPlanIndex].StreifenList)
                                 {
                                     foreach (PlanProcessModel.IRechteck rect in streifen.BauteilList)
                                     {
@@ -784,16 +784,16 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// </summary>
         private void SetStackValue(int value)
         {
-            if (Plaene != null && Plaene.PlanList[_aktplnr] != null)
+            if (Plaene != null && Plaene.PlanList[_currentPlanIndex] != null)
             {
-                if (Plaene.PlanList[_aktplnr].Plattendaten.Stapel == value)
+                if (Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel == value)
                     return;
-                // The plan number is passed one-based, while _aktplnr indexes the list from zero.
-                Plaene = PlanProcessModelService.ReadData(ActualFilename, value, _aktplnr + 1);
+                // The plan number is passed one-based, while _currentPlanIndex indexes the list from zero.
+                Plaene = PlanProcessModelService.ReadData(ActualFilename, value, _currentPlanIndex + 1);
                 if (Plaene != null)
                 {
                     OnCommandBeginWorkflow();
-                    GetPlanInfo(Plaene, _aktplnr);
+                    GetPlanInfo(Plaene, _currentPlanIndex);
                 }
             }
         }

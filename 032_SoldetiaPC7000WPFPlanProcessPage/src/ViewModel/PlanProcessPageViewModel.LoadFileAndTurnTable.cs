@@ -59,7 +59,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // the path turns out empty.
             if (msg.Notification == "SetSydevanFilePathName" || msg.Notification == "SetTransferFilePathName")
             {
-                _aktplnr = 0;
+                _currentPlanIndex = 0;
                 var filename = msg.Content;
 
                 if (filename.IsNullOrEmpty()) return;
@@ -115,7 +115,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// </summary>
         public bool LoadFile(string fileName, bool withErrorMessage = true, int stack = 0)
         {
-            this._aktplnr = 0;
+            this._currentPlanIndex = 0;
 
             var filename = fileName;
             // ReSharper disable once ConvertIfStatementToReturnStatement
@@ -200,14 +200,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             if (Plaene == null) return;
 
-            // This line reads PlanList[_aktplnr] after the Plaene null check; the value read is not
+            // This line reads PlanList[_currentPlanIndex] after the Plaene null check; the value read is not
             // used afterwards.
-            var plan = Plaene.PlanList[_aktplnr].Plattendaten.OverstandingTopLayer;
+            var plan = Plaene.PlanList[_currentPlanIndex].Plattendaten.OverstandingTopLayer;
             if (!_automaticTurnTableStatus || WorkFlowService == null) return;
 
             // plan1 is the sub-plan currently being cut; its TurnTableSettings drive every rotate
             // or push-out decision below.
-            var plan1 = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+            var plan1 = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
 
             // This should fix the issue where TurnBackAtEnd is true on the last plan and causes it to fail
             bool lastPlan = false;
@@ -219,7 +219,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 lastPlan = true;
             }
-            else if (Plaene.AktPlanNr + 1 == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1)
+            else if (Plaene.AktPlanNr + 1 == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1)
             {
                 lastPlan = true;
             }
@@ -242,9 +242,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // the rest-cut limit, the rotate is sent as a remainder-cut rotate and the
                     // method returns; otherwise a plain rotate back to 0° is sent.
                     if (Plaene.AktSchnittNr ==
-                        Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                        Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                     {
-                        if (Plaene.SimulatedCuttingMeasure(_aktplnr) <= _minimumWidthForRestCutTurning)
+                        if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) <= _minimumWidthForRestCutTurning)
                         {
                             SendOutputMessage("Drehtisch drehen auf 0° nach Restschnitt, Plattenlänge {0}, Plattenbreite {1}".FormatWith(
                                     plan1.TurnTableSettings.PlateLengthForTurnTable, 
@@ -267,11 +267,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             lastPlan);
                     }
                     else if (Plaene.AktSchnittNr ==
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
                              _minimumWidthForAutoTurnTable)
                     {
-                        if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
+                        if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
                             .Count == 0)
                         {
                             // Without parts from the previous cut nothing is requested, and the
@@ -295,9 +295,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 if (plan1.TurnTableSettings.TurnBackAtEnd)
                 {
                     if (Plaene.AktSchnittNr ==
-                        Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                        Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                     {
-                        if (Plaene.SimulatedCuttingMeasure(_aktplnr) <= _minimumWidthForRestCutTurning)
+                        if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) <= _minimumWidthForRestCutTurning)
                         {
                             SendOutputMessage("Drehtisch drehen auf 0° nach Restschnitt, Plattenlänge {0}, Plattenbreite {1}".FormatWith(
                                     plan1.TurnTableSettings.PlateLengthForTurnTable, 
@@ -320,11 +320,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             lastPlan);
                     }
                     else if (Plaene.AktSchnittNr ==
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
                              _minimumWidthForAutoTurnTable)
                     {
-                        if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
+                        if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
                             .Count == 0)
                         {
                             if (LastSchnitt == null || LastSchnitt.IdList == null || LastSchnitt.IdList.Count <= 0) return;
@@ -344,9 +344,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 if (plan1.TurnTableSettings.TurnAtEnd)
                 {
                     if (Plaene.AktSchnittNr ==
-                        Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                        Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                     {
-                        if (Plaene.SimulatedCuttingMeasure(_aktplnr) <= _minimumWidthForRestCutTurning)
+                        if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) <= _minimumWidthForRestCutTurning)
                         {
                             SendOutputMessage("Drehtisch drehen auf 90° nach Restschnitt, Plattenlänge {0}, Plattenbreite {1}".FormatWith(
                                     plan1.TurnTableSettings.PlateLengthForTurnTable, 
@@ -369,11 +369,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             lastPlan);
                     }
                     else if (Plaene.AktSchnittNr ==
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                             Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                             Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass >
                              _minimumWidthForAutoTurnTable)
                     {
-                        if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
+                        if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList
                             .Count == 0)
                         {
                             if (LastSchnitt == null || LastSchnitt.IdList == null || LastSchnitt.IdList.Count <= 0) return;
@@ -394,7 +394,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             if (Plaene == null) return;
             if (!_automaticTurnTableStatus || WorkFlowService == null) return;
-            var plan = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+            var plan = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
             if (plan.TurnTableSettings.PlateLengthForTurnTable < _minimumWidthForAutoTurnTable)
                 return;
 
@@ -402,14 +402,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             {
                 // AktPlanNr is at most 1 here, so this comparison with the sub-plan count is false
                 // only for a list of exactly 0 or 1 entries.
-                if (Plaene.AktPlanNr != Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count)
+                if (Plaene.AktPlanNr != Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count)
                 {
                     if (plan.TurnTableSettings.TurnBackAtEnd && plan.TurnTableSettings.TurnAtBeginning)
                     {
                         if (Plaene.AktSchnittNr ==
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                         {
-                            if (Plaene.SimulatedCuttingMeasure(_aktplnr) < 1)
+                            if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) < 1)
                             {
                                 SendOutputMessage("Drehtisch drehen auf 0° nach Restschnitt, Plattenlänge {0}".FormatWith(
                                         plan.TurnTableSettings.PlateLengthForTurnTable), true);
@@ -421,10 +421,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             }
                         }
                         else if (Plaene.AktSchnittNr ==
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
                         {
-                            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
+                            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
                             {
                                 if (LastSchnitt != null && LastSchnitt.IdList != null && LastSchnitt.IdList.Count > 0)
                                 {
@@ -440,14 +440,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Plaene.AktPlanNr == 0 || Plaene.AktPlanNr == 1)
             {
-                if (Plaene.AktPlanNr != Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count)
+                if (Plaene.AktPlanNr != Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count)
                 {
                     if (plan.TurnTableSettings.TurnBackAtEnd)
                     {
                         if (Plaene.AktSchnittNr ==
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                         {
-                            if (Plaene.SimulatedCuttingMeasure(_aktplnr) < 1)
+                            if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) < 1)
                             {
                                 SendOutputMessage("Drehtisch drehen auf 0° nach Restschnitt, Plattenlänge {0}".FormatWith(
                                         plan.TurnTableSettings.PlateLengthForTurnTable), 
@@ -461,10 +461,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             }
                         }
                         else if (Plaene.AktSchnittNr ==
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
                         {
-                            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
+                            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
                             {
                                 if (LastSchnitt != null && LastSchnitt.IdList != null && LastSchnitt.IdList.Count > 0)
                                 {
@@ -480,14 +480,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Plaene.AktPlanNr == 0 || Plaene.AktPlanNr == 1)
             {
-                if (Plaene.AktPlanNr != Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count)
+                if (Plaene.AktPlanNr != Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count)
                 {
                     if (plan.TurnTableSettings.TurnAtEnd)
                     {
                         if (Plaene.AktSchnittNr ==
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 1)
                         {
-                            if (Plaene.SimulatedCuttingMeasure(_aktplnr) < 1)
+                            if (Plaene.SimulatedCuttingMeasure(_currentPlanIndex) < 1)
                             {
                                 SendOutputMessage("Drehtisch drehen auf 90° nach Restschnitt, Plattenlänge {0}".FormatWith(
                                         plan.TurnTableSettings.PlateLengthForTurnTable), 
@@ -501,10 +501,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             }
                         }
                         else if (Plaene.AktSchnittNr ==
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
-                                 Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Count - 2 &&
+                                 Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Mass > _minimumWidthForAutoTurnTable)
                         {
-                            if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
+                            if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().IdList.Count == 0)
                             {
                                 if (LastSchnitt != null && LastSchnitt.IdList != null && LastSchnitt.IdList.Count > 0)
                                 {

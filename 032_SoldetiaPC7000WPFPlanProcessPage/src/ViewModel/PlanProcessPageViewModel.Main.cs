@@ -193,10 +193,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// </summary>
         private void OnCommandRestartFromBeginning()
         {
-            // The file is read again starting at the current plan, with _aktplnr + 1 because the
+            // The file is read again starting at the current plan, with _currentPlanIndex + 1 because the
             // plan number is 1-based. Reading it again throws away any changes made during the
             // run, such as added chipping cuts, before the workflow restarts.
-            Plaene = PlanProcessModelService.ReadData(ActualFilename, Stack, _aktplnr + 1);
+            Plaene = PlanProcessModelService.ReadData(ActualFilename, Stack, _currentPlanIndex + 1);
             OnCommandBeginWorkflow();
         }
 
@@ -291,17 +291,17 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // Plans whose Reststueck is zero or negative are skipped, starting from the current
             // plan. If the end of the list is reached, the index wraps to plan 0, and plan 0 is
             // then used without checking its Reststueck.
-            while (Plaene.PlanList[_aktplnr].Plattendaten.Reststueck <= 0)
+            while (Plaene.PlanList[_currentPlanIndex].Plattendaten.Reststueck <= 0)
             {
-                _aktplnr++;
-                if (_aktplnr >= Plaene.PlanList.Count())
+                _currentPlanIndex++;
+                if (_currentPlanIndex >= Plaene.PlanList.Count())
                 {
-                    _aktplnr = 0;
+                    _currentPlanIndex = 0;
                     break;
                 }
             }
 
-            GetPlanInfo(Plaene, _aktplnr);
+            GetPlanInfo(Plaene, _currentPlanIndex);
             // The scale has to be recalculated before the workflow restarts, so that the new plate
             // size is shown.
             CalculateScale(true);
@@ -309,8 +309,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (Plaene != null)
             {
-                UpdatePlanWorkflowInfo(_aktplnr + 1, Plaene.PlanList.Count());
-                SendNotificationMessage("SetPlanIndex", _aktplnr);
+                UpdatePlanWorkflowInfo(_currentPlanIndex + 1, Plaene.PlanList.Count());
+                SendNotificationMessage("SetPlanIndex", _currentPlanIndex);
             }
 
             Loggers.GetLoggerFor(typeof(PlanProcessPageViewModel)).Info.Write("Post OnCommandAutomaticNextPlan");
@@ -326,19 +326,19 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             Plaene.AktPlanNr = 0;
             Plaene.AktSchnittNr = 0;
             // Nothing here checks the upper bound. The caller relies on
-            // OnCanExecuteCommandNextPlan, which keeps _aktplnr below PlanList.Count - 1.
-            _aktplnr++;
-            GetPlanInfo(Plaene, _aktplnr);
-            ItemsPanelInfo.YCount = Plaene.PlanList[_aktplnr].Plattendaten.Stapel;
-            ItemsPanelInfo.XLength = Plaene.PlanList[_aktplnr].Plattendaten.Laenge;
-            ItemsPanelInfo.YLength = Plaene.PlanList[_aktplnr].Plattendaten.Dicke;
+            // OnCanExecuteCommandNextPlan, which keeps _currentPlanIndex below PlanList.Count - 1.
+            _currentPlanIndex++;
+            GetPlanInfo(Plaene, _currentPlanIndex);
+            ItemsPanelInfo.YCount = Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel;
+            ItemsPanelInfo.XLength = Plaene.PlanList[_currentPlanIndex].Plattendaten.Laenge;
+            ItemsPanelInfo.YLength = Plaene.PlanList[_currentPlanIndex].Plattendaten.Dicke;
             CalculateScale(true);
             OnCommandBeginWorkflow();
 
             if (Plaene != null)
             {
-                UpdatePlanWorkflowInfo(_aktplnr + 1, Plaene.PlanList.Count());
-                SendNotificationMessage("SetPlanIndex", _aktplnr);
+                UpdatePlanWorkflowInfo(_currentPlanIndex + 1, Plaene.PlanList.Count());
+                SendNotificationMessage("SetPlanIndex", _currentPlanIndex);
             }
         }
 
@@ -359,18 +359,18 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             Plaene.AktPlanNr = 0;
             Plaene.AktSchnittNr = 0;
-            _aktplnr = planIndex;
-            GetPlanInfo(Plaene, _aktplnr);
+            _currentPlanIndex = planIndex;
+            GetPlanInfo(Plaene, _currentPlanIndex);
 
-            IPlan planInfo = Plaene.PlanList[_aktplnr];
+            IPlan planInfo = Plaene.PlanList[_currentPlanIndex];
 
             if (planInfo != null)
             {
                 if (_feedController != null && UseVacuumFeed)
                 {
-                    // The feed check uses the new _aktplnr, so the index has to be assigned before
+                    // The feed check uses the new _currentPlanIndex, so the index has to be assigned before
                     // this call.
-                    CanVacuumFeedProcessed = _feedController.CanVacuumFeedProcessed(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                    CanVacuumFeedProcessed = _feedController.CanVacuumFeedProcessed(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                 }
 
                 ItemsPanelInfo.YCount = planInfo.Plattendaten.Stapel;
@@ -401,8 +401,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 if (Plaene != null)
                 {
-                    UpdatePlanWorkflowInfo(_aktplnr + 1, Plaene.PlanList.Count());
-                    SendNotificationMessage("SetPlanIndex", _aktplnr);
+                    UpdatePlanWorkflowInfo(_currentPlanIndex + 1, Plaene.PlanList.Count());
+                    SendNotificationMessage("SetPlanIndex", _currentPlanIndex);
                 }
             }
         }
@@ -495,7 +495,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     if ((Plaene.AktSchnittNr == 1 && Plaene.AktPlanNr == 0) || (Plaene.AktSchnittNr == 0 && Plaene.AktPlanNr == 0))
                     {
                         //// Nicht der letzte Plan
-                        if (Plaene.PlanList != null && _aktplnr < Plaene.PlanList.Count - 1 && Plaene.PlanList.Count > 1)
+                        if (Plaene.PlanList != null && _currentPlanIndex < Plaene.PlanList.Count - 1 && Plaene.PlanList.Count > 1)
                         {
                             isValid = true;
                         }
@@ -527,19 +527,19 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             Plaene.AktPlanNr = 0;
             Plaene.AktSchnittNr = 0;
             // Nothing here checks the lower bound. OnCanExecuteCommandPreviousPlan allows the
-            // command only when _aktplnr > 0.
-            _aktplnr--;
-            GetPlanInfo(Plaene, _aktplnr);
-            ItemsPanelInfo.YCount = Plaene.PlanList[_aktplnr].Plattendaten.Stapel;
-            ItemsPanelInfo.XLength = Plaene.PlanList[_aktplnr].Plattendaten.Laenge;
-            ItemsPanelInfo.YLength = Plaene.PlanList[_aktplnr].Plattendaten.Dicke;
+            // command only when _currentPlanIndex > 0.
+            _currentPlanIndex--;
+            GetPlanInfo(Plaene, _currentPlanIndex);
+            ItemsPanelInfo.YCount = Plaene.PlanList[_currentPlanIndex].Plattendaten.Stapel;
+            ItemsPanelInfo.XLength = Plaene.PlanList[_currentPlanIndex].Plattendaten.Laenge;
+            ItemsPanelInfo.YLength = Plaene.PlanList[_currentPlanIndex].Plattendaten.Dicke;
             CalculateScale(true);
             OnCommandBeginWorkflow();
 
             if (Plaene != null)
             {
-                UpdatePlanWorkflowInfo(_aktplnr + 1, Plaene.PlanList.Count());
-                SendNotificationMessage("SetPlanIndex", _aktplnr);
+                UpdatePlanWorkflowInfo(_currentPlanIndex + 1, Plaene.PlanList.Count());
+                SendNotificationMessage("SetPlanIndex", _currentPlanIndex);
             }
         }
 
@@ -559,7 +559,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     if ((Plaene.AktSchnittNr == 1 && Plaene.AktPlanNr == 0) || (Plaene.AktSchnittNr == 0 && Plaene.AktPlanNr == 0))
                     {
                         //// Nicht der erste Plan
-                        if (_aktplnr > 0)
+                        if (_currentPlanIndex > 0)
                         {
                             isValid = true;
                         }
@@ -690,7 +690,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             // This works on the sub-plan that the detail view paints, which is not the overview's
             // StreifenList.
-            foreach (var stripes in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StreifenList)
+            foreach (var stripes in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].StreifenList)
             {
                 foreach (var rect in stripes.BauteilList)
                 {
@@ -705,9 +705,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// <param name="dif">diference</param>
         private void RepositionOverviewRects(double dif)
         {
-            //// Attention!: Plaene.PlanList[_aktplnr].StreifenList -> Overview page but PaintList is established through Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr]
+            //// Attention!: Plaene.PlanList[_currentPlanIndex].StreifenList -> Overview page but PaintList is established through Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr]
             //// If you check the Overview page and switch to the detail page "ArgumentOutOfRange" exception is triggered
-            foreach (var stripes in Plaene.PlanList[_aktplnr].StreifenList)
+            foreach (var stripes in Plaene.PlanList[_currentPlanIndex].StreifenList)
             {
                 foreach (var rect in stripes.BauteilList)
                 {
@@ -748,7 +748,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 return;
             }
 
-            IPlan plan = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+            IPlan plan = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
 
             // The first measurement stores a copy of the unchanged plan. Later measurements start
             // again from that copy, so chipping cuts never pile up across repeated measurements.
@@ -775,20 +775,20 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 //// for instance Restammasse, Ruecksprung etc.
                 if (plan is Model.PlanProcessModel.HauptPlan)
                 {
-                    Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.HauptPlan(Plaene.OriginalPlanForChipping);
+                    Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.HauptPlan(Plaene.OriginalPlanForChipping);
                 }
                 else if (plan is Model.PlanProcessModel.KopfPlan)
                 {
-                    Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.KopfPlan(Plaene.OriginalPlanForChipping);
+                    Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.KopfPlan(Plaene.OriginalPlanForChipping);
                 }
                 else if (plan is Model.PlanProcessModel.QuerstreifenHauptPlan)
                 {
-                    Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.QuerstreifenHauptPlan(Plaene.OriginalPlanForChipping);
+                    Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new Model.PlanProcessModel.QuerstreifenHauptPlan(Plaene.OriginalPlanForChipping);
                 }
 
                 // plan must point at the restored copy, because the changes below have to land in
                 // the list entry and not in the replaced object.
-                plan = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+                plan = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
             }
 
             var currentMeasuredWidth = CurrentValue;
@@ -797,11 +797,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // The measured width is written into the plate data of the plan in the list, which is
             // the same object as plan.
-            Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Breite = currentMeasuredWidth;
+            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].Plattendaten.Breite = currentMeasuredWidth;
 
             var upperCriticalMass = SendNotificationMessageAction<double>("GetUpperCriticalMass");
             
-            var totalMasse = GetTotalMeasure(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr]);
+            var totalMasse = GetTotalMeasure(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr]);
 
             // The value is overwritten with the first cut's size, and from here on that size is
             // the reference for the width comparison.
@@ -869,7 +869,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             // The view is redrawn from the changed sub-plans.
-            PaintDetailComponents(Plaene.PlanList[_aktplnr].WorkflowPlaene);
+            PaintDetailComponents(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene);
         }
 
         public bool CanStart

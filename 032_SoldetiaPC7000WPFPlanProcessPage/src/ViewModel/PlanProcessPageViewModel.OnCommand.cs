@@ -69,7 +69,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // Boards needed from the current plan onward, given plan jumping and the boards
                 // already on the table. It is compared with the pallet stock so the operator is
                 // asked before the pallet runs empty.
-                int neededPlates = Plaene.GetCountOfPlates(_aktplnr, _planjumping, PlatesOnTable);
+                int neededPlates = Plaene.GetCountOfPlates(_currentPlanIndex, _planjumping, PlatesOnTable);
                 if (PlatesOnPallet < neededPlates)
                 {
                     // Without a message service the shortage cannot be confirmed, so nothing is
@@ -97,7 +97,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // The shortage check above is the only thing that can clear this flag.
                 if (viewIt)
                 {
-                    _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                    _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                     // A running workflow with feeder 0 parked in the wait-for-UI state is released
                     // here. Otherwise the work item just waits in the controller until the
                     // workflow asks for it.
@@ -168,7 +168,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     return;
 
                 var viewIt = true;
-                int neededPlates = Plaene.GetCountOfPlates(_aktplnr, _planjumping, PlatesOnTable);
+                int neededPlates = Plaene.GetCountOfPlates(_currentPlanIndex, _planjumping, PlatesOnTable);
                 if (PlatesOnPallet < neededPlates)
                 {
                     // Without a message service the shortage cannot be confirmed, so nothing is
@@ -197,7 +197,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // waiting workflow is still released below.
                     if (!_automaticTurnTableStatus)
                     {
-                        _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                        _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                     }
                     if (_feedController.WorkflowRunning.Value && _feedController.CurrentState(0) == LiftingTableObserver.StateWaitForUIParam)
                     {
@@ -223,7 +223,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // The work item is queued first so the raised property change and the workflow release
             // both see it.
-            _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+            _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
 
             // We must force a refresh of the property, such that our STA thread always gets the no of
             // available plates. The set command will refresh the FrameWire.
@@ -343,7 +343,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 WorkFlowService.SetPropertyValue( WorkflowBaseVars.LockMaterial, true);
 
                 // The slider is moved to the simulated cutting measure of the current plan.
-                double simValue = Plaene.SimulatedCuttingMeasure(_aktplnr);
+                double simValue = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
                 WorkFlowService.TimerMoveSlider(simValue);
 
                 // save actual values
@@ -409,7 +409,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 WorkFlowService.SetPropertyValue( WorkflowBaseVars.LockMaterial, true);
                 // Without loaded plans, a fixed measure is used so the demo can still start.
-                double simValue = Plaene != null ? Plaene.SimulatedCuttingMeasure(_aktplnr) : 1146.3;
+                double simValue = Plaene != null ? Plaene.SimulatedCuttingMeasure(_currentPlanIndex) : 1146.3;
                 WorkFlowService.TimerMoveSlider(simValue);
 
                 // save actual values

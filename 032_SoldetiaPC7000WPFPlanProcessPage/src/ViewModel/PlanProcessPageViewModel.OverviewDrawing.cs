@@ -361,7 +361,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             trimWidthMeasure = plan.Plattendaten.BesBreiteUnten;
 
             // Current simulated cut position for the active plan. It places the cut line below.
-            double actual = Plaene.SimulatedCuttingMeasure(this._aktplnr);
+            double actual = Plaene.SimulatedCuttingMeasure(this._currentPlanIndex);
 
             switch (plan)
             {
@@ -378,7 +378,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                         // case the cut line runs across the board at height actual, 20 wide,
                         // spanning the full board length. Otherwise it stands upright at x =
                         // actual, spanning the full board width.
-                        if (!(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[1] is Soldetia.PC7000.Model.PlanProcessModel.KopfPlan))
+                        if (!(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[1] is Soldetia.PC7000.Model.PlanProcessModel.KopfPlan))
                         {
                             CreateStripeLineDpvm(actual, 0, 20, plan.Plattendaten.Breite);
                         }
@@ -453,7 +453,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // Searches the current plan's strips first, then its main, length-head and cross-head
             // sub-plans. It returns the first part whose guid list holds the guid.
-            var currentPlan = this.Plaene.PlanList[this._aktplnr];
+            var currentPlan = this.Plaene.PlanList[this._currentPlanIndex];
 
             if (currentPlan == null)
             {
@@ -642,7 +642,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             List<Guid> guids = new List<Guid>();
             // All guids from every cut are collected first, so each lookup below is a list scan.
-            foreach (var schnitt in this.Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[this.Plaene.AktPlanNr].SchnittList)
+            foreach (var schnitt in this.Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[this.Plaene.AktPlanNr].SchnittList)
             {
                 guids.AddRange(schnitt.GuidList);
             }
@@ -753,7 +753,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // is opened again.
             this.SendNotificationMessage<FeedSettings>("SetFeedSettings", this._feedSettings);
             this.SendNotificationMessage<bool>("SetPrintingTest", this.PrintingTest);
-            this.SendNotificationMessage<int>("SetPlanIndex", this._aktplnr);
+            this.SendNotificationMessage<int>("SetPlanIndex", this._currentPlanIndex);
 
             // Save DetailLayout before terminate the page
             this._planProcessDetailLayout.Zoom = this.Zoom;

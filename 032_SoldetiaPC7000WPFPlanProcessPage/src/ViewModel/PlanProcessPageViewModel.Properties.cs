@@ -834,7 +834,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     // The check depends on the current plan number, plan jumping and this plate
                     // count, so all three must be current before PlatesOnTable is set.
-                    CanVacuumFeedProcessed = _feedController.CanVacuumFeedProcessed(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                    CanVacuumFeedProcessed = _feedController.CanVacuumFeedProcessed(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                 }
             }
         }

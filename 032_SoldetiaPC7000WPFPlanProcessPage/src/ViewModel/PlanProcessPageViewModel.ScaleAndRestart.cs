@@ -127,7 +127,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 if (update)
                 {
-                    DrawOverview(Plaene, _aktplnr);
+                    DrawOverview(Plaene, _currentPlanIndex);
                 }
             }
         }
@@ -153,29 +153,29 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 LastSchnitt = null;
 
                 // Plans with more than 50 parts switch drawing off.
-                if(Plaene.PlanList[_aktplnr].BauteilAnzahl > 50)
+                if(Plaene.PlanList[_currentPlanIndex].BauteilAnzahl > 50)
                     DrawingEnabled = false;
                 else
                     DrawingEnabled = true;
             }
 
             int count;
-            var hp = Plaene.PlanList[_aktplnr];
+            var hp = Plaene.PlanList[_currentPlanIndex];
 
             // The workflow plan is rebuilt from OriginalPlanForChipping using the same concrete
             // type as the current plan. AktPlanNr was set to 0 just above, so only the first
             // workflow plan is replaced.
-            if (Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_aktplnr] as HauptPlan != null)
+            if (Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_currentPlanIndex] as HauptPlan != null)
             {
-                Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new HauptPlan(Plaene.OriginalPlanForChipping);
+                Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new HauptPlan(Plaene.OriginalPlanForChipping);
             }
-            else if(Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_aktplnr] as KopfPlan != null)
+            else if(Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_currentPlanIndex] as KopfPlan != null)
             {
-                Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new KopfPlan(Plaene.OriginalPlanForChipping);
+                Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new KopfPlan(Plaene.OriginalPlanForChipping);
             }
-            else if (Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_aktplnr] as QuerstreifenHauptPlan != null)
+            else if (Plaene.OriginalPlanForChipping != null && Plaene.PlanList[_currentPlanIndex] as QuerstreifenHauptPlan != null)
             {
-                Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new QuerstreifenHauptPlan(Plaene.OriginalPlanForChipping);
+                Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr] = new QuerstreifenHauptPlan(Plaene.OriginalPlanForChipping);
             }
 
             CalculateScale();
@@ -225,9 +225,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             // Laenge is sent as height and Breite as width.
-            double containerWidth = Plaene.PlanList[_aktplnr].Plattendaten.Breite;
-            double containerHeight = Plaene.PlanList[_aktplnr].Plattendaten.Laenge;
-            double thickness = Plaene.PlanList[_aktplnr].Plattendaten.Dicke;
+            double containerWidth = Plaene.PlanList[_currentPlanIndex].Plattendaten.Breite;
+            double containerHeight = Plaene.PlanList[_currentPlanIndex].Plattendaten.Laenge;
+            double thickness = Plaene.PlanList[_currentPlanIndex].Plattendaten.Dicke;
 
             WorkFlowService.SetPlanData(containerHeight, containerWidth, thickness);
 
@@ -259,9 +259,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             if (Plaene != null && Plaene.PlanList != null && 
-                Plaene.PlanList.Count > _aktplnr && Plaene.PlanList[_aktplnr] != null)
+                Plaene.PlanList.Count > _currentPlanIndex && Plaene.PlanList[_currentPlanIndex] != null)
             {
-                var plan = Plaene.PlanList[_aktplnr];
+                var plan = Plaene.PlanList[_currentPlanIndex];
 
                 if (plan.WorkflowPlaene.PlanList != null)
                 {
@@ -287,7 +287,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 PaintDetailComponents(plan.WorkflowPlaene);
 
                 Plaene.AktSchnittNr = 0;
-                var sliderVal = Plaene.SimulatedCuttingMeasure(_aktplnr);
+                var sliderVal = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
 
                 if (WorkFlowService != null)
                 {

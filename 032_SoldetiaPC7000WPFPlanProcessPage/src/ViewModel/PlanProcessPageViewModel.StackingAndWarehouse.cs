@@ -215,7 +215,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                  int planNr = warehouseFile.PlanNumber; 
                  GoToPlan(planNr, false);
                     
-                 IPlatte plan = Plaene.PlanList[_aktplnr].Plattendaten;
+                 IPlatte plan = Plaene.PlanList[_currentPlanIndex].Plattendaten;
 
                  WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
             }else
@@ -340,10 +340,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 int planNr = warehouseFile.PlanNumber;
                 // The plan number comes from the request. The lifting table is then set up from
-                // the dimensions of the plan GoToPlan selected through _aktplnr.
+                // the dimensions of the plan GoToPlan selected through _currentPlanIndex.
                 GoToPlan(planNr, false);
 
-                IPlatte plan = Plaene.PlanList[_aktplnr].Plattendaten;
+                IPlatte plan = Plaene.PlanList[_currentPlanIndex].Plattendaten;
 
                 WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
 
@@ -444,7 +444,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             if (collection != null)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() => PaintDetailComponents(
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene));
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene));
             }
         }
 
@@ -634,7 +634,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // The plan index is reset before loading so that later plan lookups start at the first
             // plan of the new file.
-            _aktplnr = 0;
+            _currentPlanIndex = 0;
             var workingPath = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileWorkingFolder);
 
             //Bearbeiten 

@@ -96,7 +96,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 }
             }
 
-            var trennschnittPlan = Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
+            var trennschnittPlan = Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr];
             var plateWidth = trennschnittPlan.Plattendaten.Breite;
             // The run length covers all stripes lying side by side. For example, 2800 with 2
             // stripes gives 5600.
@@ -130,22 +130,22 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     
                 // One or no finished component on the final cut means the part is done once cut by
                 // length.
-                if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Componentsfinished <= 1) 
+                if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Componentsfinished <= 1) 
                     endType = EndType.FinishedAfterCutByLength;
     
-                var isLastPlan = Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1;
+                var isLastPlan = Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1;
 
                 if (isLastPlan)
                 {
                     endType = EndType.Last;
 
-                    if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Componentsfinished <= 1)
+                    if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList.Last().Componentsfinished <= 1)
                         endType = EndType.LastFinished;
                 }
 
                 var tensionFreeImersionCut = false;
 
-                foreach (var cutInfo in Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList)
+                foreach (var cutInfo in Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[Plaene.AktPlanNr].SchnittList)
                 {
                     if (cutInfo.TensionFreeCut == false) continue;
 
@@ -174,7 +174,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     return;
                 }
 
-                var plan = Plaene.PlanList[_aktplnr];
+                var plan = Plaene.PlanList[_currentPlanIndex];
 
                 // Both scoring selections get the same values. Processing is inverted when enabled
                 // and defaults to true when disabled.
@@ -286,7 +286,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     {
                         // From a later start position, the measure comes from simulating the cuts
                         // already done.
-                        esSchnitt = Plaene.SimulatedCuttingMeasure(_aktplnr);
+                        esSchnitt = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
                     }
                     else
                     {
@@ -310,7 +310,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     
                     // The end-of-plan cut types apply only on the last plan of the workflow. The
                     // finished check overrides the rest check.
-                    if (Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1)
+                    if (Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1)
                     {
                         item.CutType = CutType.LastFinished;
 
@@ -341,7 +341,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 // On the last plan, the second-to-last cut is always marked Last. This overrides
                 // any type set above.
-                if (Plaene.AktPlanNr == Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count - 1)
+                if (Plaene.AktPlanNr == Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count - 1)
                 {
                     if (i == p.SchnittList.Count - 2)
                     {
@@ -589,7 +589,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             if (Plaene != null && Plaene.PlanList != null)
             {
-                var planInfo = Plaene.PlanList[_aktplnr];
+                var planInfo = Plaene.PlanList[_currentPlanIndex];
                 if (planInfo != null)
                 {
                     if (_techDataEnable)
@@ -664,7 +664,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             if (Plaene != null && Plaene.PlanList != null)
             {
-                var planInfo = Plaene.PlanList[_aktplnr];
+                var planInfo = Plaene.PlanList[_currentPlanIndex];
                 if (planInfo != null)
                 {
                     SetPostformingData(planInfo);
@@ -770,7 +770,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     var canExecuteCommand = true;
                     // Plates still needed for the remaining plans, given plan jumping and plates
                     // already on the table.
-                    var numberOfPlates = Plaene.GetCountOfPlates(_aktplnr, _planjumping, PlatesOnTable);
+                    var numberOfPlates = Plaene.GetCountOfPlates(_currentPlanIndex, _planjumping, PlatesOnTable);
                     if (PlatesOnPallet < numberOfPlates)
                     {
                         if (MessageBoxService == null) return;
@@ -787,7 +787,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     }
                     if (canExecuteCommand)
                     {
-                        _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                        _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                         // Params is raised on the UI thread because this handler may run
                         // elsewhere.
                         DispatcherHelper.CheckBeginInvokeOnUI(() => 

@@ -59,7 +59,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// </summary>
     private readonly FileSystemWatcher _fileSystemWatcher;
 
-    private int _aktplnr;
+    private int _currentPlanIndex;
 
     private bool _isLoading;
 
