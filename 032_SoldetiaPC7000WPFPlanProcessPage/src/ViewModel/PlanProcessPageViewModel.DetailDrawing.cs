@@ -41,21 +41,21 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Quer)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
                 if (r.Texture == TextureType.Keine)
                 {
-                    dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 }
                 else
                 {
-                    dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 }
             }
 
@@ -121,19 +121,19 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             DrawingPropertiesViewModel dpvm;
             if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.RestElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Quer)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r.Texture == TextureType.Laengs)
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementVerticalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
-                dpvm = dpr(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(boardWidth, boardLength, lox, loy, _backgroundColors.ElementHorizontalGrainWaitBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
 
             int i = 0;
@@ -184,12 +184,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         private void DrawSawLine()
         {
             // Säglinie
-            DrawingPropertiesViewModel dpvm = dpr(10 * TableLengthX, 10.0, TableZeroX * 10.0, TableZeroY * 10.0 + TableLengthY * 10 - 10.0, new SolidColorBrush(Clr.SawLineBgClr), "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
+            DrawingPropertiesViewModel dpvm = CreateTextElement(10 * TableLengthX, 10.0, TableZeroX * 10.0, TableZeroY * 10.0 + TableLengthY * 10 - 10.0, new SolidColorBrush(Clr.SawLineBgClr), "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
             dpvm.Stroke = new SolidColorBrush(Clr.SawLineBorderClr);
             this._dpvmDetail.Add(dpvm);
             this._dpvmMachine.Add(dpvm);
 
-            _elementSaw = dpr(150, 50, TableZeroX * 10.0 + SawCarriageAxis, (TableZeroY + TableLengthY) * 10.0 - 30.0, ColorsDefinition.Instance.PomegranateBrush, "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
+            _elementSaw = CreateTextElement(150, 50, TableZeroX * 10.0 + SawCarriageAxis, (TableZeroY + TableLengthY) * 10.0 - 30.0, ColorsDefinition.Instance.PomegranateBrush, "", Phrase2String.GetString(CurrentCuttingLine, null, null), "detail", Guid.NewGuid());
             _elementSaw.Name = "Saw";
             _elementSaw.StrokeThickness = 0;
             _elementSaw.StrokeSelection = new SolidColorBrush(Colors.Blue);
@@ -242,16 +242,16 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             //nachfolgende Pläne aufs Rücklaufband zeichnen
             double nextwidth = ((TableZeroY + TableLengthY) * 10.0) + 1000.0;
             // Queues every later plan on the return conveyor, starting 1000 units past the table
-            // edge. A plan is only drawn when Briefing finds none of its parts still pending in an
+            // edge. A plan is only drawn when PlanSharesNoUnfinishedParts finds none of its parts still pending in an
             // earlier plan. Each stripe copy (side-by-side times stacking) is drawn separately,
             // and nextwidth advances through the ref parameter.
             for (int i = Plaene.AktPlanNr + 1; i < plans.PlanList.Count(); i++)
             {
-                if (Briefing(i, plans))
+                if (PlanSharesNoUnfinishedParts(i, plans))
                 {
-                    for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount * Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeStackingCount; j++)
+                    for (int j = 0; j < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeSidebySideCount * Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeStackingCount; j++)
                     {
-                        DrawSecondView(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth);
+                        DrawSecondView(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth);
                     }
                 }
             }
@@ -271,11 +271,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 for (int i = Plaene.AktPlanNr + 1; i < plans.PlanList.Count(); i++)
                 {
-                    if (Briefing(i, plans))
+                    if (PlanSharesNoUnfinishedParts(i, plans))
                     {
-                        for (int j = 0; j < Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i].StripeSidebySideCount; j++)
+                        for (int j = 0; j < Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i].StripeSidebySideCount; j++)
                         {
-                            DrawSecondView(Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth, true);
+                            DrawSecondView(Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[i], (TableZeroX + TableLengthX - 20) * 10.0 + 150.0, (TableZeroY + TableLengthY) * 10.0 + 1000.0, ref nextwidth, true);
                         }
                     }
                 }
@@ -403,7 +403,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         /// sharing its parts is done. It indexes plans.PlanList without bounds checks, so index
         /// must be a valid position.
         /// </summary>
-        private bool Briefing(int index, IPlaene plans)
+        private bool PlanSharesNoUnfinishedParts(int index, IPlaene plans)
         {
             bool retval = true;
 
@@ -501,12 +501,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         /// <summary>
         /// When a workflow exists for the current order, only the parts follow the slider. Clamps
-        /// are moved only when there is no workflow. Plaene.PlanList[_aktplnr] is indexed without a
+        /// are moved only when there is no workflow. Plaene.PlanList[_currentPlanIndex] is indexed without a
         /// bounds check.
         /// </summary>
         private void LockDetailComponents(ObservableCollection<DrawingPropertiesViewModel> col)
         {
-            if (Plaene != null && Plaene.PlanList != null && Plaene.PlanList[_aktplnr].WorkflowPlaene != null)
+            if (Plaene != null && Plaene.PlanList != null && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene != null)
             {
                 MoveDetailComponentsToSlider();
 
@@ -540,7 +540,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // When the next workflow plan is a head plan and the current plan is the first,
                 // the trim values are passed swapped. The bottom trim is used as x and the left
                 // trim as y.
-                if (Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_aktplnr].WorkflowPlaene.PlanList[1] is KopfPlan && Plaene.AktPlanNr == 0)
+                if (Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList.Count > 1 && Plaene.PlanList[_currentPlanIndex].WorkflowPlaene.PlanList[1] is KopfPlan && Plaene.AktPlanNr == 0)
                 {
                     CreateDetailTrimMeasureDpvm(plan.Plattendaten.Laenge, plan.Plattendaten.Breite, plan.Plattendaten.BesBreiteUnten, plan.Plattendaten.BesLaengeLinks, x0, y0, secondPlan);
                     trimmeasurex = plan.Plattendaten.BesBreiteUnten;
@@ -743,7 +743,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
         private void CreateStripeLineDpvm(double x, double y, double width, double height)
         {
-            DrawingPropertiesViewModel dpvm = dpr(width, height, x, y, ColorsDefinition.Instance.PomegranateBrush, "", "Erster_Schnitt", "overview", Guid.NewGuid());
+            DrawingPropertiesViewModel dpvm = CreateTextElement(width, height, x, y, ColorsDefinition.Instance.PomegranateBrush, "", "Erster_Schnitt", "overview", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.PomegranateBrush;
             dpvm.StrokeSelection = new SolidColorBrush(Colors.Blue);
             dpvm.ShowAnimateAdorner = true;

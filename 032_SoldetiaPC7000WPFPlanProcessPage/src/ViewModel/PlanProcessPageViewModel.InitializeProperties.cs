@@ -19,8 +19,6 @@ using Soldetia.Shared.Drawings.DrawItems;
 using Soldetia.Shared.WPF.Lib;
 using Soldetia.Shared.WPF.Lib.Configs;
 using Soldetia.Shared.WPF.Lib.Messaging;
-using InputType = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
-using StringExtensions = Soldetia.Shared.Common.Extensions.CommonExtensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 
@@ -55,8 +53,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 {
                     if (addon != null)
                     {
-                        SendOutputMessage(StringExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
-                        Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
+                        SendOutputMessage(CommonExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
+                        Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon Assembly [{0}] found", addon.Identification()));
                         // just take one
                         if (addon.Identification().IndexOf("Koehnlein", StringComparison.Ordinal) != -1)
                         {
@@ -65,8 +63,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             if (isPostRobot && _postProcessConfigs.DischargeConveyorBeltEnable)
                             {
                                 Addon = addon;
-                                SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
-                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
                                 // Leaving the loop makes the first add-on that matches and is
                                 // configured the one in use. Add-ons later in the sequence are
                                 // neither logged nor considered.
@@ -74,8 +72,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             }
                             // This is reached when the name matches but its discharge option is
                             // off. Addon keeps its previous value and the loop goes on.
-                            SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
-                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
                         }
                         // This is a separate if, not an else-if. An identification that contains
                         // both names is checked against both discharge flags, and the second match
@@ -85,12 +83,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                             if (isPostRobot && _postProcessConfigs.DischargeRobotEnable)
                             {
                                 Addon = addon;
-                                SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
-                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
+                                Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found and will be used", addon.Identification()));
                                 break;
                             }
-                            SendOutputMessage(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
-                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(StringExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            SendOutputMessage(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
+                            Loggers.GetLoggerFor(typeof (PlanProcessPageViewModel)).Info.Write(CommonExtensions.FormatWith("Addon [{0}] found but not configured", addon.Identification()));
                         }
                     }
                 }
@@ -125,7 +123,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 _currentPostforming = null;
             }
 
-            _chippingActivated = SendNotificationMessageAction<bool>(InputType.GetChippingEnabled.ToString());
+            _chippingActivated = SendNotificationMessageAction<bool>(Notifications.GetChippingEnabled.ToString());
 
             _planProcessOverviewLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessOverviewLayout);
             _planProcessDetailLayout = SendNotificationMessageAction<LayoutSettings>(Notifications.GetPlanProcessDetailLayout);
@@ -136,37 +134,37 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // from.
             ScaleX = SendNotificationMessageAction<bool>(Notifications.GetCutPlansSetZeroPoint) ? 1 : -1;
 
-            _cuttingLengthMax = SendNotificationMessageAction<int>(InputType.GetCuttingLengthMax.ToString());
+            _cuttingLengthMax = SendNotificationMessageAction<int>(Notifications.GetCuttingLengthMax.ToString());
 
-            _clampLength = SendNotificationMessageAction<int>(InputType.GetKlemmerLength.ToString());
-            _clampWidth = SendNotificationMessageAction<int>(InputType.GetKlemmerWidth.ToString());
+            _clampLength = SendNotificationMessageAction<int>(Notifications.GetKlemmerLength.ToString());
+            _clampWidth = SendNotificationMessageAction<int>(Notifications.GetKlemmerWidth.ToString());
 
             // Fifteen clamp positions fill indices 0 to 14, so _clamp must hold at least 15
             // entries.
-            _clamp[0] = SendNotificationMessageAction<int>(InputType.GetKlemmer1.ToString());
-            _clamp[1] = SendNotificationMessageAction<int>(InputType.GetKlemmer2.ToString());
-            _clamp[2] = SendNotificationMessageAction<int>(InputType.GetKlemmer3.ToString());
-            _clamp[3] = SendNotificationMessageAction<int>(InputType.GetKlemmer4.ToString());
-            _clamp[4] = SendNotificationMessageAction<int>(InputType.GetKlemmer5.ToString());
-            _clamp[5] = SendNotificationMessageAction<int>(InputType.GetKlemmer6.ToString());
-            _clamp[6] = SendNotificationMessageAction<int>(InputType.GetKlemmer7.ToString());
-            _clamp[7] = SendNotificationMessageAction<int>(InputType.GetKlemmer8.ToString());
-            _clamp[8] = SendNotificationMessageAction<int>(InputType.GetKlemmer9.ToString());
-            _clamp[9] = SendNotificationMessageAction<int>(InputType.GetKlemmer10.ToString());
-            _clamp[10] = SendNotificationMessageAction<int>(InputType.GetKlemmer11.ToString());
-            _clamp[11] = SendNotificationMessageAction<int>(InputType.GetKlemmer12.ToString());
-            _clamp[12] = SendNotificationMessageAction<int>(InputType.GetKlemmer13.ToString());
-            _clamp[13] = SendNotificationMessageAction<int>(InputType.GetKlemmer14.ToString());
-            _clamp[14] = SendNotificationMessageAction<int>(InputType.GetKlemmer15.ToString());
+            _clamp[0] = SendNotificationMessageAction<int>(Notifications.GetKlemmer1.ToString());
+            _clamp[1] = SendNotificationMessageAction<int>(Notifications.GetKlemmer2.ToString());
+            _clamp[2] = SendNotificationMessageAction<int>(Notifications.GetKlemmer3.ToString());
+            _clamp[3] = SendNotificationMessageAction<int>(Notifications.GetKlemmer4.ToString());
+            _clamp[4] = SendNotificationMessageAction<int>(Notifications.GetKlemmer5.ToString());
+            _clamp[5] = SendNotificationMessageAction<int>(Notifications.GetKlemmer6.ToString());
+            _clamp[6] = SendNotificationMessageAction<int>(Notifications.GetKlemmer7.ToString());
+            _clamp[7] = SendNotificationMessageAction<int>(Notifications.GetKlemmer8.ToString());
+            _clamp[8] = SendNotificationMessageAction<int>(Notifications.GetKlemmer9.ToString());
+            _clamp[9] = SendNotificationMessageAction<int>(Notifications.GetKlemmer10.ToString());
+            _clamp[10] = SendNotificationMessageAction<int>(Notifications.GetKlemmer11.ToString());
+            _clamp[11] = SendNotificationMessageAction<int>(Notifications.GetKlemmer12.ToString());
+            _clamp[12] = SendNotificationMessageAction<int>(Notifications.GetKlemmer13.ToString());
+            _clamp[13] = SendNotificationMessageAction<int>(Notifications.GetKlemmer14.ToString());
+            _clamp[14] = SendNotificationMessageAction<int>(Notifications.GetKlemmer15.ToString());
             
             CuttingHeightEnable = SendNotificationMessageAction<bool>(Notifications.GetCuttingHeightController);
-            ScoringDepth = SendNotificationMessageAction<double>(InputType.GetScoringDepth.ToString());
-            SawbladeOverhang = SendNotificationMessageAction<double>(InputType.GetSawbladeOverhang.ToString());
+            ScoringDepth = SendNotificationMessageAction<double>(Notifications.GetScoringDepth.ToString());
+            SawbladeOverhang = SendNotificationMessageAction<double>(Notifications.GetSawbladeOverhang.ToString());
             SawbladeDiameter = SendNotificationMessageAction<double>(Notifications.GetSawbladeDiameter);
 
             TensionFreeImersion = SendNotificationMessageAction<bool>(Notifications.GetTensionfreeType);
 
-            _aktplnr = SendNotificationMessageAction<int>(Notifications.GetPlanIndex);
+            _currentPlanIndex = SendNotificationMessageAction<int>(Notifications.GetPlanIndex);
             _planjumping = SendNotificationMessageAction<bool>(Notifications.GetAutomaticJumpToNextPlan);
 
             _scannerEnable = SendNotificationMessageAction<bool>(Notifications.GetBarcodeScannerAvailable); 
@@ -176,21 +174,21 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             _automaticTurnTableStatus = SendNotificationMessageAction<bool>(Notifications.GetAutomaticTurnTableStatus);
 
-            _vacuumFeedPlaceCount = SendNotificationMessageAction<int>(InputType.GetVacuumFeedPlaceCount.ToString());
+            _vacuumFeedPlaceCount = SendNotificationMessageAction<int>(Notifications.GetVacuumFeedPlaceCount.ToString());
 
             // This is also an unchecked cast from int to enum.
             _printTimeType = (PrintTime)SendNotificationMessageAction<int>(Notifications.GetLabelPrintTime);
 
             // This is also an unchecked cast from int to enum.
-            _showErrorType = (ShowErrorType)SendNotificationMessageAction<int>(InputType.GetShowErrorMsgType.ToString());
+            _showErrorType = (ShowErrorType)SendNotificationMessageAction<int>(Notifications.GetShowErrorMsgType.ToString());
           
             // The machine length is fixed here and is not read from the settings.
             MachineLength = 7000;
 
-            _timer2.Tick += Timer2OnElapsed;
+            _simulateAllCutsTimer.Tick += SimulateAllCutsTimerOnElapsed;
 
             // The tick period is 100 ms.
-            _timer2.Interval = new TimeSpan(0, 0, 0, 0, 100);
+            _simulateAllCutsTimer.Interval = new TimeSpan(0, 0, 0, 0, 100);
 
             AutomaticDemoMode = false;
 
@@ -206,7 +204,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // of 10 or more shows all.
             for (int i = 0; i < 10; i++)
             {
-                _stackingPlaces[i] = new ControlViewModel<int>(StringExtensions.FormatWith("StackingPlaces[{0}]", i), 0, StringExtensions.FormatWith("StackingPlaces[{0}]TP", i), true);
+                _stackingPlaces[i] = new ControlViewModel<int>(CommonExtensions.FormatWith("StackingPlaces[{0}]", i), 0, CommonExtensions.FormatWith("StackingPlaces[{0}]TP", i), true);
                 if (i >= _vacuumFeedPlaceCount)
                 {
                      _stackingPlaces[i].IsVisible = false;

@@ -69,7 +69,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // Boards needed from the current plan onward, given plan jumping and the boards
                 // already on the table. It is compared with the pallet stock so the operator is
                 // asked before the pallet runs empty.
-                int neededPlates = Plaene.GetCountOfPlates(_aktplnr, _planjumping, PlatesOnTable);
+                int neededPlates = Plaene.GetCountOfPlates(_currentPlanIndex, _planjumping, PlatesOnTable);
                 if (PlatesOnPallet < neededPlates)
                 {
                     // Without a message service the shortage cannot be confirmed, so nothing is
@@ -97,7 +97,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // The shortage check above is the only thing that can clear this flag.
                 if (viewIt)
                 {
-                    _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                    _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                     // A running workflow with feeder 0 parked in the wait-for-UI state is released
                     // here. Otherwise the work item just waits in the controller until the
                     // workflow asks for it.
@@ -168,7 +168,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     return;
 
                 var viewIt = true;
-                int neededPlates = Plaene.GetCountOfPlates(_aktplnr, _planjumping, PlatesOnTable);
+                int neededPlates = Plaene.GetCountOfPlates(_currentPlanIndex, _planjumping, PlatesOnTable);
                 if (PlatesOnPallet < neededPlates)
                 {
                     // Without a message service the shortage cannot be confirmed, so nothing is
@@ -197,7 +197,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // waiting workflow is still released below.
                     if (!_automaticTurnTableStatus)
                     {
-                        _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+                        _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
                     }
                     if (_feedController.WorkflowRunning.Value && _feedController.CurrentState(0) == LiftingTableObserver.StateWaitForUIParam)
                     {
@@ -223,7 +223,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // The work item is queued first so the raised property change and the workflow release
             // both see it.
-            _feedController.AddWorkItem(Plaene, _aktplnr, _planjumping, PlatesOnTable);
+            _feedController.AddWorkItem(Plaene, _currentPlanIndex, _planjumping, PlatesOnTable);
 
             // We must force a refresh of the property, such that our STA thread always gets the no of
             // available plates. The set command will refresh the FrameWire.
@@ -343,7 +343,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 WorkFlowService.SetPropertyValue( WorkflowBaseVars.LockMaterial, true);
 
                 // The slider is moved to the simulated cutting measure of the current plan.
-                double simValue = Plaene.SimulatedCuttingMeasure(_aktplnr);
+                double simValue = Plaene.SimulatedCuttingMeasure(_currentPlanIndex);
                 WorkFlowService.TimerMoveSlider(simValue);
 
                 // save actual values
@@ -382,7 +382,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // A tick is dropped while the slider or saw carriage is moving, while the other
             // simulation timer runs, or once the automatic demo has been switched off. This keeps
             // the steps from overlapping.
-            if (OnMovingSlider || OnMovingSawCarriageWagon || _timer3Runs || !AutomaticDemoMode)
+            if (OnMovingSlider || OnMovingSawCarriageWagon || _restartDelayTimerRuns || !AutomaticDemoMode)
                 return;
             // Event wird in diesem eigenen Thread ausgeführt, damit timer.stop() in sich selbst gefahrlos funktioniert
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(SimulateSawBlade), null);
@@ -409,7 +409,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 WorkFlowService.SetPropertyValue( WorkflowBaseVars.LockMaterial, true);
                 // Without loaded plans, a fixed measure is used so the demo can still start.
-                double simValue = Plaene != null ? Plaene.SimulatedCuttingMeasure(_aktplnr) : 1146.3;
+                double simValue = Plaene != null ? Plaene.SimulatedCuttingMeasure(_currentPlanIndex) : 1146.3;
                 WorkFlowService.TimerMoveSlider(simValue);
 
                 // save actual values
@@ -745,10 +745,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
         {
             DrawingPropertiesViewModel dpvm;
             if (secondPlan)
-                dpvm = dpr(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
+                dpvm = CreateTextElement(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
                     "Board", "Platte", "detail", g);
             else
-                dpvm = dpm(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
+                dpvm = CreateRectangleElement(width, height, x0, y0, new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray),
                     "Board", "Platte", "detail", g);
             dpvm.TextBackground = new System.Windows.Media.SolidColorBrush(ColorsDefinition.Instance.ClrWhite);
             // This is a one-way binding, so every board's sizer follows ShowSizer without being
@@ -778,12 +778,12 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // boardwidth - trimCrosswise.
             if (SendNotificationMessageAction<bool>("GetCutPlansRemainingPieceBack") && !RobotFeedStatusEnable)
             {
-                dpvm = dpr(boardlength, trimCrosswise, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
+                dpvm = CreateTextElement(boardlength, trimCrosswise, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             }
             else
             {
-                dpvm = dpr(boardlength, trimCrosswise, x0, y0 + boardwidth - trimCrosswise,
+                dpvm = CreateTextElement(boardlength, trimCrosswise, x0, y0 + boardwidth - trimCrosswise,
                     ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             }
@@ -800,7 +800,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             }
 
             // The trim along the board always starts at x0 and spans the full board width.
-            dpvm = dpr(trimAlong, boardwidth, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
+            dpvm = CreateTextElement(trimAlong, boardwidth, x0, y0, ColorsDefinition.Instance.EmeraldBrush,
                     "", "Besäumfläche", "detail", Guid.NewGuid());
             dpvm.Stroke = ColorsDefinition.Instance.EmeraldBrush;
             if (trimAlong > 0)
@@ -825,11 +825,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             // texture is ignored.
             if ((r is MA319 || r is MA419 || r is MA619 || r is MA419Q) && r.Abgearbeitet)
             {
-                dpvm = dpr(l, w, x1, y1, _backgroundColors.RestElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.RestElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else if (r is MA319 || r is MA419 || r is MA619 || r is MA419Q)
             {
-                dpvm = dpr(l, w, x1, y1, _backgroundColors.RestElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.RestElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
             else
             {
@@ -837,17 +837,17 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 // neither NoTexture nor HorizontalGrain falls through to the vertical-grain
                 // brushes.
                 if (r.Abgearbeitet && r.Texture == TextureType.NoTexture)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Texture == TextureType.NoTexture)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Abgearbeitet && r.Texture == TextureType.HorizontalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if (r.Abgearbeitet && r.Texture == TextureType.VerticalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementVerticalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementVerticalGrainFinishedBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else if(r.Texture == TextureType.HorizontalGrain)
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementHorizontalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
                 else
-                    dpvm = dpr(l, w, x1, y1, _backgroundColors.ElementVerticalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
+                    dpvm = CreateTextElement(l, w, x1, y1, _backgroundColors.ElementVerticalGrainOnMachineBrush, "", r.Bezeichnung, "detail", r.guid[0]);
             }
 
             _dpvmDetail.Add(dpvm);

@@ -28,7 +28,7 @@ using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using FileAccess = Soldetia.Shared.Common.IO.FileAccess;
-using PlanProcessPageProperties = Soldetia.Shared.WPF.Lib.Messaging.Notifications;
+using Soldetia.Shared.WPF.Lib.Messaging;
 
 namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 {
@@ -215,7 +215,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                  int planNr = warehouseFile.PlanNumber; 
                  GoToPlan(planNr, false);
                     
-                 IPlatte plan = Plaene.PlanList[_aktplnr].Plattendaten;
+                 IPlatte plan = Plaene.PlanList[_currentPlanIndex].Plattendaten;
 
                  WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
             }else
@@ -340,10 +340,10 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
                 int planNr = warehouseFile.PlanNumber;
                 // The plan number comes from the request. The lifting table is then set up from
-                // the dimensions of the plan GoToPlan selected through _aktplnr.
+                // the dimensions of the plan GoToPlan selected through _currentPlanIndex.
                 GoToPlan(planNr, false);
 
-                IPlatte plan = Plaene.PlanList[_aktplnr].Plattendaten;
+                IPlatte plan = Plaene.PlanList[_currentPlanIndex].Plattendaten;
 
                 WorkFlowService.LiftingTableSetParam(0, plan.Breite, plan.Laenge, 0);
 
@@ -444,7 +444,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             if (collection != null)
             {
                 DispatcherHelper.CheckBeginInvokeOnUI(() => PaintDetailComponents(
-                            Plaene.PlanList[_aktplnr].WorkflowPlaene));
+                            Plaene.PlanList[_currentPlanIndex].WorkflowPlaene));
             }
         }
 
@@ -548,7 +548,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 header += " DEMOMODUS!";
             }
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPageHeaderDetail, header);
+            SendNotificationMessage(Notifications.SetPageHeaderDetail, header);
         }
 
         private void OnToolTipOpening(object sender, ToolTipEventArgs e)
@@ -557,7 +557,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             if (comp != null)
             {
-                var detail = ((FrameworkElement)comp).Tag as DrawingPropertiesViewModel;
+                var detail = comp.Tag as DrawingPropertiesViewModel;
 
                 if (detail != null)
                 {
@@ -566,7 +566,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                     // The reference comparison with the shared ToolTipPanelBinding resource tells
                     // panel tooltips apart from component tooltips. Panels get a PanelInfo, and
                     // all other items get a ComponentInfo, with the unit in Info.
-                    if (((FrameworkElement)comp).ToolTip == template)
+                    if (comp.ToolTip == template)
                     {
                         PanelInfo panelInfo = new PanelInfo(size.Width, size.Height)
                                                   {
@@ -574,7 +574,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                                       Unit = this.Unit,
                                                       MaterialCode = this.MaterialCode
                                                   };
-                        ((ToolTip)((FrameworkElement)comp).ToolTip).DataContext = panelInfo;
+                        ((ToolTip)comp.ToolTip).DataContext = panelInfo;
                     }
                     else
                     {
@@ -584,7 +584,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                                                         Info = this.Unit,
                                                         MaterialCode = this.MaterialCode
                                                     };
-                        ((ToolTip)((FrameworkElement)comp).ToolTip).DataContext = compInfo;
+                        ((ToolTip)comp.ToolTip).DataContext = compInfo;
                     }
                 }
             }
@@ -610,8 +610,8 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 initialFolder = _componentInfoFile.ApplicationDataPath;
             }
 
-            useFolder = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileOriginalFolder);
-            string pathName = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFilePathName);
+            useFolder = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileOriginalFolder);
+            string pathName = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFilePathName);
             if ((!string.IsNullOrEmpty(pathName)))
             {
                 initialFolder = pathName;
@@ -634,11 +634,11 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
             // The plan index is reset before loading so that later plan lookups start at the first
             // plan of the new file.
-            _aktplnr = 0;
-            var workingPath = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileWorkingFolder);
+            _currentPlanIndex = 0;
+            var workingPath = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileWorkingFolder);
 
             //Bearbeiten 
-            var foldername = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileOriginalFolder);
+            var foldername = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileOriginalFolder);
 
             //eventl. Abfrage durchführen und andere filename einlesen.
             ProofIfFileExistsAndGetCorrectFilename(foldername, filename,false);
@@ -676,14 +676,14 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
                 return;
             }
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPlanProcessFilePathName, filename);
+            SendNotificationMessage(Notifications.SetPlanProcessFilePathName, filename);
             SetPageHeader();
 
             //Berechne den Maßstab für die Ansichten
             CalculateScale(true);
             CanStart = true;
 
-            SendNotificationMessage(PlanProcessPageProperties.SetPlanProcessFilePathName, filename);
+            SendNotificationMessage(Notifications.SetPlanProcessFilePathName, filename);
 
             if (Plaene != null)
             {
@@ -703,9 +703,9 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
             var folderTmp = Path.GetDirectoryName(filename);
                     string actFileName = "";
 
-            var workingPath = SendNotificationMessageAction<string>(PlanProcessPageProperties.GetPlanProcessFileWorkingFolder);
+            var workingPath = SendNotificationMessageAction<string>(Notifications.GetPlanProcessFileWorkingFolder);
 
-            bool askCopy = SendNotificationMessageAction<bool>(PlanProcessPageProperties.GetPlanCopyEnable);
+            bool askCopy = SendNotificationMessageAction<bool>(Notifications.GetPlanCopyEnable);
 
                     // EndsWith only compares text. Any folder whose path ends with the
                     // working-folder string is treated as the working folder and skipped.

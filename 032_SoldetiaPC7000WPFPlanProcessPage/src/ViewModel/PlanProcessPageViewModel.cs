@@ -59,7 +59,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// </summary>
     private readonly FileSystemWatcher _fileSystemWatcher;
 
-    private int _aktplnr;
+    private int _currentPlanIndex;
 
     private bool _isLoading;
 
@@ -79,7 +79,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
     /// </summary>
     private double _oldSawCarriageAxis = -1.0;
 
-    private bool _bo;
+    private bool _wrappedToStart;
 
     private bool _fromManualCuttingPlans;
 
@@ -143,7 +143,7 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     private DrawingPropertiesViewModel SelectedVM;
 
-    private bool _ack;
+    private bool _cutStarted;
 
     private bool _timerRuns;
 
@@ -391,13 +391,13 @@ namespace Soldetia.PC7000.WPF.PlanProcessPage.ViewModel
 
     private bool _platePushedThrough;
 
-    private bool _timer3Runs;
+    private bool _restartDelayTimerRuns;
 
     /// <summary>
-    /// Separate from the timer tracked by _timerRuns; _timer3Runs records whether this one is
+    /// Separate from the timer tracked by _timerRuns; _restartDelayTimerRuns records whether this one is
     /// running.
     /// </summary>
-    private DispatcherTimer _timer3;
+    private DispatcherTimer _restartDelayTimer;
 
     private bool _test;
     #endregion
