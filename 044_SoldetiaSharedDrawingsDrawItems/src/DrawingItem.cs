@@ -150,9 +150,9 @@ namespace Soldetia.Shared.Drawings.DrawItems
         /// <summary>
         /// Dispatches the play-state command to the animation stored under the given path.
         /// </summary>
-        private void ControlAnimation(AnimationControl ac, string propertyPath)
+        private void ControlAnimation(AnimationControl animationControl, string propertyPath)
         {
-            switch (ac)
+            switch (animationControl)
             {
                 case AnimationControl.Start:
                     _animations.Begin(propertyPath);
@@ -206,39 +206,39 @@ namespace Soldetia.Shared.Drawings.DrawItems
 
             // Each property path keeps a single Animation in _animations. Later calls reuse it
             // instead of stacking new storyboards on the same property.
-            var a = _animations.GetAnimation(propertyPath);
+            var storedAnimation = _animations.GetAnimation(propertyPath);
 
-            if (a == null)
+            if (storedAnimation == null)
             {
-                var sb = new Storyboard
+                var storyboard = new Storyboard
                              {
                                  Duration = animation.Duration,
                                  RepeatBehavior = repeat
                              };
 
-                a = new Animation(this);
-                sb.Children.Add(animation);
-                a.ApplyAnimation(sb);
-                _animations.AddAnimation(propertyPath, a);
+                storedAnimation = new Animation(this);
+                storyboard.Children.Add(animation);
+                storedAnimation.ApplyAnimation(storyboard);
+                _animations.AddAnimation(propertyPath, storedAnimation);
             }
             else
             {
-                var sb = a.Storyboard;
+                var storyboard = storedAnimation.Storyboard;
 
                 // If the stored entry has no storyboard, nothing is replaced and only Begin runs
                 // below.
-                if (sb != null)
+                if (storyboard != null)
                 {
-                    sb.Duration = animation.Duration;
-                    sb.RepeatBehavior = repeat;
+                    storyboard.Duration = animation.Duration;
+                    storyboard.RepeatBehavior = repeat;
                     // Clearing first keeps exactly one child per storyboard, so a reused
                     // storyboard only runs toward the newest target.
-                    sb.Children.Clear();
-                    sb.Children.Add(animation);
+                    storyboard.Children.Clear();
+                    storyboard.Children.Add(animation);
                 }
             }
 
-            a.Begin();
+            storedAnimation.Begin();
         }
 
         public static readonly DependencyProperty LeftAnimateProperty =
@@ -323,7 +323,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
                 // Animates the Background brush of the inner ContentControl, not this control's
                 // own background. Nothing happens when the content is not a ContentControl or its
                 // Background is null.
-                ColorAnimation ca = new ColorAnimation
+                ColorAnimation colorAnimation = new ColorAnimation
                                         {
                                             To = (Color) e.NewValue,
                                             Duration = new Duration(TimeSpan.FromSeconds(_this.AnimationTime))
@@ -331,10 +331,10 @@ namespace Soldetia.Shared.Drawings.DrawItems
 
                 if (_this.Content is ContentControl)
                 {
-                    var v = (ContentControl) _this.Content;
+                    var contentControl = (ContentControl) _this.Content;
 
-                    if (v.Background != null)
-                        v.Background.BeginAnimation(SolidColorBrush.ColorProperty, ca);
+                    if (contentControl.Background != null)
+                        contentControl.Background.BeginAnimation(SolidColorBrush.ColorProperty, colorAnimation);
                 }
 
             }
@@ -561,23 +561,23 @@ namespace Soldetia.Shared.Drawings.DrawItems
 
                     if (content != null)
                     {
-                        var cc = contentPresenter.DataContext as ContentControl;
+                        var contentControl = contentPresenter.DataContext as ContentControl;
 
-                        if (cc != null)
+                        if (contentControl != null)
                         {
                             // The content root gets the inner Content of the ContentControl that
                             // is the presenter's DataContext, or null when that Content is not a
                             // FrameworkElement.
-                            content.DataContext = cc.Content as FrameworkElement;
+                            content.DataContext = contentControl.Content as FrameworkElement;
                         }
 
                         // A MoveThumbTemplate attached to the content root overrides the move
                         // thumb's template. Without it, the template's own thumb look stays.
-                        var ct = GetMoveThumbTemplate(content);
+                        var moveThumbTemplate = GetMoveThumbTemplate(content);
 
-                        if (ct != null)
+                        if (moveThumbTemplate != null)
                         {
-                            moveThumb.Template = ct;
+                            moveThumb.Template = moveThumbTemplate;
                         }
                     }                    
                 }
@@ -619,10 +619,10 @@ namespace Soldetia.Shared.Drawings.DrawItems
             // The existing RotateTransform is reused when present. Any other transform is replaced
             // by a new one at angle 0. The angle animations target "RenderTransform.Angle", which
             // only resolves once RenderTransform is a RotateTransform.
-            var rt = RenderTransform as RotateTransform;
-            rt = rt == null ? new RotateTransform(0d) : rt;
+            var rotateTransform = RenderTransform as RotateTransform;
+            rotateTransform = rotateTransform == null ? new RotateTransform(0d) : rotateTransform;
 
-            Binding b = new Binding
+            Binding angleBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
@@ -630,120 +630,120 @@ namespace Soldetia.Shared.Drawings.DrawItems
             };
             // The binding is attached to the transform before it is assigned to RenderTransform
             // further down.
-            BindingOperations.SetBinding(rt, RotateTransform.AngleProperty, b);
-            Binding b2 = new Binding
+            BindingOperations.SetBinding(rotateTransform, RotateTransform.AngleProperty, angleBinding);
+            Binding angleAnimateBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("AngleAnimate")
             };
-            BindingOperations.SetBinding(this, AngleAnimateProperty, b2);
-            Binding b3 = new Binding
+            BindingOperations.SetBinding(this, AngleAnimateProperty, angleAnimateBinding);
+            Binding controlAngleAnimateBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("ControlAngleAnimate")
             };
-            BindingOperations.SetBinding(this, ControlAngleAnimateProperty, b3);
+            BindingOperations.SetBinding(this, ControlAngleAnimateProperty, controlAngleAnimateBinding);
 
             //bind to DrawingPropertyViewModel
-            Binding b4 = new Binding
+            Binding isSelectedBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("IsSelected")
             };
-            BindingOperations.SetBinding(this, IsSelectedProperty, b4);
-            Binding b5 = new Binding
+            BindingOperations.SetBinding(this, IsSelectedProperty, isSelectedBinding);
+            Binding isSelectableBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("IsSelectable")
             };
-            BindingOperations.SetBinding(this, IsSelectableProperty, b5);
-            Binding b6 = new Binding
+            BindingOperations.SetBinding(this, IsSelectableProperty, isSelectableBinding);
+            Binding animationTimeBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("AnimationTime")
             };
-            BindingOperations.SetBinding(this, AnimationTimeProperty, b6);
-            Binding b7 = new Binding
+            BindingOperations.SetBinding(this, AnimationTimeProperty, animationTimeBinding);
+            Binding animationRangeBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("AnimationRange")
             };
-            BindingOperations.SetBinding(this, AnimationRangeProperty, b7);
-            Binding b8 = new Binding
+            BindingOperations.SetBinding(this, AnimationRangeProperty, animationRangeBinding);
+            Binding visibleBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("Visible")
             };
-            BindingOperations.SetBinding(this, VisibleProperty, b8);
-            Binding b9 = new Binding
+            BindingOperations.SetBinding(this, VisibleProperty, visibleBinding);
+            Binding isMoveableBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("IsMoveable")
             };
-            BindingOperations.SetBinding(this, IsMoveableProperty, b9);
+            BindingOperations.SetBinding(this, IsMoveableProperty, isMoveableBinding);
 
-            Binding b10 = new Binding
+            Binding storyboardBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("Storyboard")
             };
-            BindingOperations.SetBinding(this, StoryboardProperty, b10);
+            BindingOperations.SetBinding(this, StoryboardProperty, storyboardBinding);
 
-            Binding b11 = new Binding
+            Binding playStoryboardBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("PlayStoryboard")
             };
-            BindingOperations.SetBinding(this, PlayStoryboardProperty, b11);
+            BindingOperations.SetBinding(this, PlayStoryboardProperty, playStoryboardBinding);
 
-            Binding b12 = new Binding
+            Binding backgroundAnimateBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("BackgroundAnimate")
             };
-            BindingOperations.SetBinding(this, BackgroundAnimateProperty, b12);
+            BindingOperations.SetBinding(this, BackgroundAnimateProperty, backgroundAnimateBinding);
 
             // The transform origin is bound only for line content. Other content keeps its own
             // origin.
             if (Content is DrawingLineContent)
             {
-                Binding b13 = new Binding
+                Binding renderTransformOriginBinding = new Binding
                 {
                     Mode = BindingMode.TwoWay,
                     Source = dpvm,
                     Path = new PropertyPath("RenderTransformOrigin")
                 };
-                BindingOperations.SetBinding(this, RenderTransformOriginProperty, b13);
+                BindingOperations.SetBinding(this, RenderTransformOriginProperty, renderTransformOriginBinding);
             }
 
-            Binding b14 = new Binding
+            Binding zIndexBinding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 Source = dpvm,
                 Path = new PropertyPath("ZIndex")
             };
-            SetBinding(Panel.ZIndexProperty, b14);
+            SetBinding(Panel.ZIndexProperty, zIndexBinding);
 
             // After this assignment the rotation is live, and "RenderTransform.Angle" animations
             // have a target.
-            RenderTransform = rt;
+            RenderTransform = rotateTransform;
 
 
             // The FOV binding is shared by every coordinate MultiBinding below. It reads from this
             // control, not from the view model. Its OneWay mode means a back-conversion only
             // writes the model value.
-            Binding b20 = new Binding
+            Binding fovBinding = new Binding
             {
                 Mode = BindingMode.OneWay,
                 Source = this,
@@ -751,7 +751,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
             };
 
 
-            Binding b21 = new Binding
+            Binding topBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
@@ -761,62 +761,62 @@ namespace Soldetia.Shared.Drawings.DrawItems
             // The converter receives values in Bindings order: the model value first, the FOV
             // second. Swapping the Add calls changes the indices it sees. The parameter is the
             // axis letter: X, Y, W or H.
-            MultiBinding mb = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb.Bindings.Add(b21);
-            mb.Bindings.Add(b20);
-            mb.Converter = new FOVCoordinateConverter(this);
-            mb.ConverterParameter = "Y";
+            MultiBinding topMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            topMultiBinding.Bindings.Add(topBinding);
+            topMultiBinding.Bindings.Add(fovBinding);
+            topMultiBinding.Converter = new FOVCoordinateConverter(this);
+            topMultiBinding.ConverterParameter = "Y";
 
-            SetBinding(Canvas.TopProperty, mb);
+            SetBinding(Canvas.TopProperty, topMultiBinding);
 
 
-            Binding b22 = new Binding
+            Binding leftBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("Left")
                           };
 
-            MultiBinding mb2 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb2.Bindings.Add(b22);
-            mb2.Bindings.Add(b20);
-            mb2.Converter = new FOVCoordinateConverter(this);
-            mb2.ConverterParameter = "X";
+            MultiBinding leftMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            leftMultiBinding.Bindings.Add(leftBinding);
+            leftMultiBinding.Bindings.Add(fovBinding);
+            leftMultiBinding.Converter = new FOVCoordinateConverter(this);
+            leftMultiBinding.ConverterParameter = "X";
 
-            SetBinding(Canvas.LeftProperty, mb2);
+            SetBinding(Canvas.LeftProperty, leftMultiBinding);
 
 
-            Binding b23 = new Binding
+            Binding widthBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("Width")
                           };
 
-            MultiBinding mb3 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb3.Bindings.Add(b23);
-            mb3.Bindings.Add(b20);
-            mb3.Converter = new FOVCoordinateConverter(this);
-            mb3.ConverterParameter = "W";
+            MultiBinding widthMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            widthMultiBinding.Bindings.Add(widthBinding);
+            widthMultiBinding.Bindings.Add(fovBinding);
+            widthMultiBinding.Converter = new FOVCoordinateConverter(this);
+            widthMultiBinding.ConverterParameter = "W";
 
-            SetBinding(WidthProperty, mb3);
+            SetBinding(WidthProperty, widthMultiBinding);
 
-            Binding b24 = new Binding
+            Binding heightBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("Height")
                           };
 
-            MultiBinding mb4 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb4.Bindings.Add(b24);
-            mb4.Bindings.Add(b20);
-            mb4.Converter = new FOVCoordinateConverter(this);
-            mb4.ConverterParameter = "H";
+            MultiBinding heightMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            heightMultiBinding.Bindings.Add(heightBinding);
+            heightMultiBinding.Bindings.Add(fovBinding);
+            heightMultiBinding.Converter = new FOVCoordinateConverter(this);
+            heightMultiBinding.ConverterParameter = "H";
 
-            SetBinding(HeightProperty, mb4);
+            SetBinding(HeightProperty, heightMultiBinding);
 
-            Binding b30 = new Binding
+            Binding topAnimateBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
@@ -826,100 +826,100 @@ namespace Soldetia.Shared.Drawings.DrawItems
             // The animate targets go through the same converter and axis letters as
             // Canvas.Top/Left/Width/Height. This keeps animated values in the same scaled space as
             // the values they animate.
-            MultiBinding mb30 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb30.Bindings.Add(b30);
-            mb30.Bindings.Add(b20);
-            mb30.Converter = new FOVCoordinateConverter(this);
-            mb30.ConverterParameter = "Y";
+            MultiBinding topAnimateMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            topAnimateMultiBinding.Bindings.Add(topAnimateBinding);
+            topAnimateMultiBinding.Bindings.Add(fovBinding);
+            topAnimateMultiBinding.Converter = new FOVCoordinateConverter(this);
+            topAnimateMultiBinding.ConverterParameter = "Y";
 
-            SetBinding(TopAnimateProperty, mb30);
+            SetBinding(TopAnimateProperty, topAnimateMultiBinding);
 
 
-            Binding b31 = new Binding
+            Binding leftAnimateBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("LeftAnimate")
                           };
 
-            MultiBinding mb31 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb31.Bindings.Add(b31);
-            mb31.Bindings.Add(b20);
-            mb31.Converter = new FOVCoordinateConverter(this);
-            mb31.ConverterParameter = "X";
+            MultiBinding leftAnimateMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            leftAnimateMultiBinding.Bindings.Add(leftAnimateBinding);
+            leftAnimateMultiBinding.Bindings.Add(fovBinding);
+            leftAnimateMultiBinding.Converter = new FOVCoordinateConverter(this);
+            leftAnimateMultiBinding.ConverterParameter = "X";
 
-            SetBinding(LeftAnimateProperty, mb31);
+            SetBinding(LeftAnimateProperty, leftAnimateMultiBinding);
 
 
-            Binding b32 = new Binding
+            Binding widthAnimateBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("WidthAnimate")
                           };
 
-            MultiBinding mb32 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb32.Bindings.Add(b32);
-            mb32.Bindings.Add(b20);
-            mb32.Converter = new FOVCoordinateConverter(this);
-            mb32.ConverterParameter = "W";
+            MultiBinding widthAnimateMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            widthAnimateMultiBinding.Bindings.Add(widthAnimateBinding);
+            widthAnimateMultiBinding.Bindings.Add(fovBinding);
+            widthAnimateMultiBinding.Converter = new FOVCoordinateConverter(this);
+            widthAnimateMultiBinding.ConverterParameter = "W";
 
-            SetBinding(WidthAnimateProperty, mb32);
+            SetBinding(WidthAnimateProperty, widthAnimateMultiBinding);
 
-            Binding b33 = new Binding
+            Binding heightAnimateBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("HeightAnimate")
                           };
 
-            MultiBinding mb33 = new MultiBinding {Mode = BindingMode.TwoWay};
-            mb33.Bindings.Add(b33);
-            mb33.Bindings.Add(b20);
-            mb33.Converter = new FOVCoordinateConverter(this);
-            mb33.ConverterParameter = "H";
+            MultiBinding heightAnimateMultiBinding = new MultiBinding {Mode = BindingMode.TwoWay};
+            heightAnimateMultiBinding.Bindings.Add(heightAnimateBinding);
+            heightAnimateMultiBinding.Bindings.Add(fovBinding);
+            heightAnimateMultiBinding.Converter = new FOVCoordinateConverter(this);
+            heightAnimateMultiBinding.ConverterParameter = "H";
 
-            SetBinding(HeightAnimateProperty, mb33);
+            SetBinding(HeightAnimateProperty, heightAnimateMultiBinding);
 
-            Binding b34 = new Binding
+            Binding adornerTypeBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("AdornerType")
                           };
 
-            SetBinding(AdornerTypeProperty, b34);
+            SetBinding(AdornerTypeProperty, adornerTypeBinding);
 
-            Binding b35 = new Binding
+            Binding showAnimateAdornerBinding = new Binding
                           {
                               Mode = BindingMode.TwoWay,
                               Source = dpvm,
                               Path = new PropertyPath("ShowAnimateAdorner")
                           };
 
-            SetBinding(ShowAnimateAdornerProperty, b35);
+            SetBinding(ShowAnimateAdornerProperty, showAnimateAdornerBinding);
 
             // Content of DrawingMeasureAreaContent is also a DrawingBaseContent. Such content gets
             // the shared bindings here and, below, the ShowSizer binding as well.
-            var ds = Content as DrawingBaseContent;
-            if(ds != null)
+            var baseContent = Content as DrawingBaseContent;
+            if(baseContent != null)
             {
-                ds.SetBinding(dpvm, b20);
+                baseContent.SetBinding(dpvm, fovBinding);
             }
 
-            ds = Content as DrawingMeasureAreaContent;
+            baseContent = Content as DrawingMeasureAreaContent;
 
-            if (ds != null)
+            if (baseContent != null)
             {
                 // Only measure-area content binds the sizer visibility.
-                Binding b36 = new Binding
+                Binding showSizerBinding = new Binding
                 {
                     Mode = BindingMode.TwoWay,
                     Source = dpvm,
                     Path = new PropertyPath("ShowSizer")
                 };
 
-                SetBinding(ShowSizerProperty, b36);
+                SetBinding(ShowSizerProperty, showSizerBinding);
             }
         }
 
