@@ -88,11 +88,9 @@ namespace Soldetia.Shared.Drawings.DrawItems
 
             if (_this != null)
             {
-                var ac = (AnimationControl) e.NewValue;
-
                 // This key must match the path used in OnAngleAnimateChanged, or
                 // Start/Stop/Pause/Resume address a different entry.
-                _this.ControlAnimation(ac, "RenderTransform.Angle");
+                _this.ControlAnimation((AnimationControl) e.NewValue, "RenderTransform.Angle");
             }
         }
 
@@ -366,8 +364,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
             // The new one is not started here; only PlayStoryboard starts it.
             if (e.OldValue != null)
             {
-                var sb = (Storyboard) e.OldValue;
-                sb.Stop();
+                ((Storyboard) e.OldValue).Stop();
             }
         }
 
@@ -619,8 +616,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
             // The existing RotateTransform is reused when present. Any other transform is replaced
             // by a new one at angle 0. The angle animations target "RenderTransform.Angle", which
             // only resolves once RenderTransform is a RotateTransform.
-            var rotateTransform = RenderTransform as RotateTransform;
-            rotateTransform = rotateTransform == null ? new RotateTransform(0d) : rotateTransform;
+            var rotateTransform = RenderTransform as RotateTransform ?? new RotateTransform(0d);
 
             Binding angleBinding = new Binding
             {
@@ -907,9 +903,7 @@ namespace Soldetia.Shared.Drawings.DrawItems
                 baseContent.SetBinding(dpvm, fovBinding);
             }
 
-            baseContent = Content as DrawingMeasureAreaContent;
-
-            if (baseContent != null)
+            if (Content is DrawingMeasureAreaContent)
             {
                 // Only measure-area content binds the sizer visibility.
                 Binding showSizerBinding = new Binding
