@@ -208,7 +208,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// Emergency stops the workflow on page 2 whatever page the workflow runs on.
 			if (key == PviBaseVars.Emergency && (bool)(value.Val))
 			{
-                StopCurrentWorkflow(2);
+                StopCurrentWorkflow(Page.Empty);
 			}
 			else if (key == PviBaseVars.RemainderCut)
 			{

@@ -1,5 +1,6 @@
 using System.Linq;
 using Soldetia.PC7000.Driver.Interface;
+using Soldetia.PC7000.Driver.Interface.Definitions;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
@@ -36,13 +37,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             {
                 // Initial acknowledgement so a stale start-cutting request does not end the first
                 // wait.
-                this.WriteValues(9, 17, -1);
+                this.WriteValues(Page.WindowcutProgram, 17, -1);
             }
         }
 
 		public override void Stop()
 		{
-			this.StopCurrentWorkflow(9);
+			this.StopCurrentWorkflow(Page.WindowcutProgram);
 		}
 
         public override void Do()

@@ -1,4 +1,5 @@
 using Soldetia.PC7000.Driver.Interface;
+using Soldetia.PC7000.Driver.Interface.Definitions;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
@@ -33,13 +34,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			this._cmd = cmd as FormatCuttingWorkflowCommand;
 			if (this._cmd != null)
 			{
-				this.WriteValues(5, 17, -1);
+				this.WriteValues(Page.FormatProgram, 17, -1);
 			}
 		}
 
 		public override void Stop()
 		{
-            this.StopCurrentWorkflow(5);
+            this.StopCurrentWorkflow(Page.FormatProgram);
 		}
 
 		public override void Do()
@@ -96,7 +97,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// The end command is sent only when the workflow was not stopped.
 			if (this.CurrentWorkflowRunning)
 			{
-                this.WriteValues(5, 3, -1);
+                this.WriteValues(Page.FormatProgram, 3, -1);
 			}
 		}
 
@@ -106,10 +107,10 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
         private double DoAbsoluteItem(BaseItem element, out bool end)
         {
-            WriteValues(5, 103, element.Length, 1);    // Set absolute length of sheet
+            WriteValues(Page.FormatProgram, 103, element.Length, 1);    // Set absolute length of sheet
             element.CutMode = CutMode.Cutting;
             NotifyUiFromWorkflow(element, "NotifyUiWorkflow");
-            end = this.WaitForCuttingFinished(5, 201, -1);
+            end = this.WaitForCuttingFinished(Page.FormatProgram, 201, -1);
             if (!end)
             {
                 element.CutMode = CutMode.ItemCut;
@@ -128,11 +129,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // cuts; below that the run ends.
             if ((cutLength + this._cmd.SawBladeWidth) >= 0)
             {
-                WriteValues(5, 50, 4);
-                WriteValues(5, 103, cutLength);
+                WriteValues(Page.FormatProgram, 50, 4);
+                WriteValues(Page.FormatProgram, 103, cutLength);
                 element.CutMode = CutMode.Cutting;
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow");
-                end = this.WaitForCuttingFinished(5, 201, -1);
+                end = this.WaitForCuttingFinished(Page.FormatProgram, 201, -1);
                 if (!end)
                 {
                     element.CutMode = CutMode.ItemCut;

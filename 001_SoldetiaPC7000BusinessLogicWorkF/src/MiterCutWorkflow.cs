@@ -4,6 +4,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
     using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
     using Soldetia.Shared.Common.Extensions;
     using Soldetia.PC7000.Driver.Interface;
+    using Soldetia.PC7000.Driver.Interface.Definitions;
 
     /// <summary>
     /// Implementation of the MicerCutWorkflow
@@ -40,7 +41,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         /// </summary>
         public override void Stop()
         {
-            StopCurrentWorkflow(8);
+            StopCurrentWorkflow(Page.MitercutProgram);
         }
 
         /// <summary>
@@ -55,20 +56,20 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 if (this._cmd.StatusName == WorkflowBaseVars.StartCutting)
                 {
                     // D17 = -1
-                    WriteValues(8, 17, -1);
+                    WriteValues(Page.MitercutProgram, 17, -1);
 
                     // Mgrd SB13Q
-                    WriteValues(8, 101, this._cmd.SingleCutMeasureValue, 1);
+                    WriteValues(Page.MitercutProgram, 101, this._cmd.SingleCutMeasureValue, 1);
                 }
 
                 // Here the wait ends on the first finished cut; the finish value 1 is written
                 // before StartCutting is reset.
                 if (this._cmd.StatusName == WorkflowBaseVars.CuttingActive)
                 {
-                    WaitForCuttingFinished(8, 22, 1);
+                    WaitForCuttingFinished(Page.MitercutProgram, 22, 1);
 
                     // D17 = -1
-                    WriteValues(8, 17, -1);
+                    WriteValues(Page.MitercutProgram, 17, -1);
                 }
             }
         }

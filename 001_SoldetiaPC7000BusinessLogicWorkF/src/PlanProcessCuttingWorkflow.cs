@@ -3,6 +3,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
     using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
     using Soldetia.PC7000.AddOn.Interface;
     using Soldetia.PC7000.Driver.Interface;
+    using Soldetia.PC7000.Driver.Interface.Definitions;
     using Soldetia.Shared.Common;
     using Soldetia.Shared.Common.Composition;
     using Soldetia.Shared.Common.Extensions;
@@ -79,20 +80,20 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
             // The command and end-switch acknowledgements are reset before the plate data is
             // written, so the controller does not act on values left from a previous run.
-            WriteValues(16, 1, 0);      //Wf Command
-            WriteValues(16, 208, 0);    //HIN202 ACK Endschalter Tuchöffner
+            WriteValues(Page.PlanProcessProgram, 1, 0);      //Wf Command
+            WriteValues(Page.PlanProcessProgram, 208, 0);    //HIN202 ACK Endschalter Tuchöffner
 
-            WriteValues(16, 126, this._cmd.Length);             //LenTolo
-            WriteValues(16, 137, this._cmd.Length, this._cmd.Width); // Len, Width
+            WriteValues(Page.PlanProcessProgram, 126, this._cmd.Length);             //LenTolo
+            WriteValues(Page.PlanProcessProgram, 137, this._cmd.Length, this._cmd.Width); // Len, Width
             double maxMeasureforLateralPresser = this._cmd.MaxMeasureforLateralPresser;
             this._tensionfreeImersion = this._cmd.TensionFreeImersion;
             // The sensor flag is 1 only when the plate length is at or below the lateral presser
             // limit, for example length 800 with limit 1000 gives 1 and length 1200 gives 0.
             int automessung = this._cmd.Length <= maxMeasureforLateralPresser ? 1 : 0;
-            WriteValues(16, 119, automessung);  // Sensor
+            WriteValues(Page.PlanProcessProgram, 119, automessung);  // Sensor
             // StartCutting is acknowledged last, once length, width and sensor values have already
             // been sent.
-            WriteValues(16, 17, -1); // Ack StartCutting;
+            WriteValues(Page.PlanProcessProgram, 17, -1); // Ack StartCutting;
 
             // Cleared here because Do ends its loop when a remainder cut is reported during the
             // run.
@@ -104,7 +105,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         /// </summary>
         public override void Stop()
         {
-            StopCurrentWorkflow(16);
+            StopCurrentWorkflow(Page.PlanProcessProgram);
         }
 
         /// <summary>
@@ -148,19 +149,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 if (element.CutType == CutType.RemainderExclusive) //Restbauteilschnitt else Restschnitt
                 {
                     this.SendOutputMessage("JetztRestbauteil", true);
-                    WriteValues(16, 124, 0, 1);
+                    WriteValues(Page.PlanProcessProgram, 124, 0, 1);
                 }
 
                 if (element.CutType == CutType.Rest) //Restschnitt i.O.
                 {
                     this.SendOutputMessage("Jetzt Letzter Schnitt im Plan mit Restbauteil = TRUE", true);
-                    WriteValues(16, 124, 1, 1);
+                    WriteValues(Page.PlanProcessProgram, 124, 1, 1);
                 }
 
                 if (element.CutType == CutType.RemainderNoGoodPart) //Restschnitt n.i.O.
                 {
                     this.SendOutputMessage("Jetzt letzter Schnitt im Plan mit Restbauteil = FALSE", true);
-                    WriteValues(16, 124, 1, 0);
+                    WriteValues(Page.PlanProcessProgram, 124, 1, 0);
                 }
 
                 if (element.CutType == CutType.WasteTwoToPlate || element.CutType == CutType.WasteLastItem) //Abfall
@@ -170,24 +171,24 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     if (element.CutType == CutType.WasteTwoToPlate && this._cmd.Items[this._cmd.Items.Count - 1].CutType == CutType.WasteLastItem)
                     {
                         this.SendOutputMessage("Jetzt Vorletzter Schnitt im Plan", true);
-                        WriteValues(16, 127, 1, 0, 1);
+                        WriteValues(Page.PlanProcessProgram, 127, 1, 0, 1);
                     }
                     else if (element.CutType == CutType.WasteTwoToPlate)
                     {
                         this.SendOutputMessage("Jetzt Vorletzer Schnitt im Plan", true);
-                        WriteValues(16, 127, 1, 0, 0);
+                        WriteValues(Page.PlanProcessProgram, 127, 1, 0, 0);
                     }
                 }
 
                 if (element.WasteflipOpen == true)
                 {
                     this.SendOutputMessage("Schnippelschnitte aktiv = 1", true);
-                    WriteValues(16, 171, 1);
+                    WriteValues(Page.PlanProcessProgram, 171, 1);
                 }
                 else
                 {
                     this.SendOutputMessage("Schnippelschnitte aktiv = 0", true);
-                    WriteValues(16, 171, 0);
+                    WriteValues(Page.PlanProcessProgram, 171, 0);
                 }
 
                 // A RootItem after the start index begins a new plan, so the loop stops there and
@@ -257,25 +258,25 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 // marked Ready; the other end types send nothing.
                 if (this._cmd.EndType == EndType.Atmo)
                 {
-                    WriteValues(16, 3, 1); //REA107 Ack Piecewise Supply
+                    WriteValues(Page.PlanProcessProgram, 3, 1); //REA107 Ack Piecewise Supply
                     this._element.CutMode = CutMode.Ready; //Set AppState
                     this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
                 }
                 else if (this._cmd.EndType == EndType.TensionFree)
                 {
-                    WriteValues(16, 3, 1, 1); //REA107 Ack Piecewise Supply
+                    WriteValues(Page.PlanProcessProgram, 3, 1, 1); //REA107 Ack Piecewise Supply
                     this._element.CutMode = CutMode.Ready; //Set AppState
                     this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
                 }
                 else if (this._cmd.EndType == EndType.Activate)
                 {
-                    WriteValues(16, 103, 1); //REA107 Teilestapler-Auroll-Signal    
+                    WriteValues(Page.PlanProcessProgram, 103, 1); //REA107 Teilestapler-Auroll-Signal    
                     this._element.CutMode = CutMode.Ready; //Set AppState
                     this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
                 }
                 else if (this._cmd.EndType == EndType.ActivateTensionFree)
                 {
-                    WriteValues(16, 103, 1, 1); //REA107 Teilestapler-Auroll-Signal
+                    WriteValues(Page.PlanProcessProgram, 103, 1, 1); //REA107 Teilestapler-Auroll-Signal
                     this._element.CutMode = CutMode.Ready; //Set AppState
                     this.NotifyUiFromWorkflow(this._element, "NotifyUiWorkflow", true);
                 }
@@ -286,11 +287,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     // of the cloth opener is acknowledged instead.
                     if (this._tensionfreeImersion)
                     {
-                        WriteValues(16, 204, 1);    //Tue auf für Tuchkompensation
+                        WriteValues(Page.PlanProcessProgram, 204, 1);    //Tue auf für Tuchkompensation
                     }
                     else
                     {
-                        WriteValues(16, 208, 1); //HIN202 ACK Endschalter Tuchöffner
+                        WriteValues(Page.PlanProcessProgram, 208, 1); //HIN202 ACK Endschalter Tuchöffner
                     }
                   
 
@@ -302,7 +303,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             {
                 // If the workflow was stopped, the end switch is still acknowledged and the last
                 // item is marked Aborted. _element is null when Do never processed an item.
-                WriteValues(16, 208, 1); //HIN202 ACK Endschalter Tuchöffner
+                WriteValues(Page.PlanProcessProgram, 208, 1); //HIN202 ACK Endschalter Tuchöffner
                 if (this._element != null)
                 {
                     this._element.CutMode = CutMode.Aborted; //Set appState
@@ -321,25 +322,25 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         {
             // The drive travel is the plate width minus the item length, for example width 2000
             // and length 500 give 1500.
-            WriteValues(16, 154, platewidth - element.Length); // Verstellweg Antrieb
+            WriteValues(Page.PlanProcessProgram, 154, platewidth - element.Length); // Verstellweg Antrieb
             if (element.CutType == CutType.Phantom)
             {
-                WriteValues(16, 122, 1); // Restlängenschnitt aktiv
+                WriteValues(Page.PlanProcessProgram, 122, 1); // Restlängenschnitt aktiv
             }
             // Both flags are bools, so the non-short-circuit & gives the same result as &&.
             if (tensionfreetype & tensionfree)
             {
-                WriteValues(16, 203, 1, 1,this._cmd.TurnUpPoint ,this._cmd.ImmersePoint); //STL204         "Tuch auf und Tau ein Liftwerte"    ok 
+                WriteValues(Page.PlanProcessProgram, 203, 1, 1,this._cmd.TurnUpPoint ,this._cmd.ImmersePoint); //STL204         "Tuch auf und Tau ein Liftwerte"    ok 
             }
             if (nextelement != null)
             {
                 // Good-part flags are sent as 1 for a good part and 2 for none. The next item's
                 // flag is added only when a next item exists.
-                WriteValues(16, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2,nextelement.ContainsGoodPart ? 1: 2);    //STL101           "Laenge": "500"
+                WriteValues(Page.PlanProcessProgram, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2,nextelement.ContainsGoodPart ? 1: 2);    //STL101           "Laenge": "500"
             }
             else
             {
-                WriteValues(16, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2); //STL101           "Laenge": "500"
+                WriteValues(Page.PlanProcessProgram, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2); //STL101           "Laenge": "500"
             }
             element.CutMode = CutMode.Started; //Set AppState
             ////Add Cutmessage
@@ -351,7 +352,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
             // end is true when the workflow stopped, and the caller then leaves its loop.
-            end = this.WaitForCuttingFinished(16, 201, -1, lastItem, tensionfree, false, element);
+            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, 201, -1, lastItem, tensionfree, false, element);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -382,19 +383,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             double currentValuetoadd = cValue - element.Length - this._cmd.SawBladeWidth;
             if (element.CutType == CutType.Phantom)   //Aktiv phantmo ==1
             {
-                WriteValues(16, 122, 1); // Restlängenschnitt aktiv
+                WriteValues(Page.PlanProcessProgram, 122, 1); // Restlängenschnitt aktiv
             }
             if (tensionfreetype & tensionfree)
             {
-                WriteValues(16, 203, 1, 0, this._cmd.TurnUpPoint, this._cmd.ImmersePoint); //STL204         "Tuch auf und Tau ein Liftwerte"    ok 
+                WriteValues(Page.PlanProcessProgram, 203, 1, 0, this._cmd.TurnUpPoint, this._cmd.ImmersePoint); //STL204         "Tuch auf und Tau ein Liftwerte"    ok 
             }
             if (nextelement != null)
             {
-                WriteValues(16, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2, nextelement.ContainsGoodPart ? 1 : 2);
+                WriteValues(Page.PlanProcessProgram, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2, nextelement.ContainsGoodPart ? 1 : 2);
             }
             else
             {
-                WriteValues(16, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2);
+                WriteValues(Page.PlanProcessProgram, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2);
             }
 
             element.CutMode = CutMode.Started; //Set AppState
@@ -410,7 +411,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(16, 201, -1, lastItem, tensionfree, lastCut, element);
+            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, 201, -1, lastItem, tensionfree, lastCut, element);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -457,21 +458,21 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 {
                     if (wasteRemainder)
                     {
-                        WriteValues(16, 106, 1, 1); // Remainder                        
+                        WriteValues(Page.PlanProcessProgram, 106, 1, 1); // Remainder                        
                     }
 
                     if (tensionfree && this._tensionfreeImersion)
                     {
-                        WriteValues(16, 204, 1); // Remainder                        
+                        WriteValues(Page.PlanProcessProgram, 204, 1); // Remainder                        
                         tensionfree = false;
                     }
                     else if (tensionfree)
                     {
-                        WriteValues(16, 208, 1); // Remainder                        
+                        WriteValues(Page.PlanProcessProgram, 208, 1); // Remainder                        
                         tensionfree = false;
                     }
 
-                    WriteValues(16, 103, 1); // Announce end of stripe, cut new cutting cycle is getting ready
+                    WriteValues(Page.PlanProcessProgram, 103, 1); // Announce end of stripe, cut new cutting cycle is getting ready
                     lastItem = false;
                     tempCut = true;
                 }

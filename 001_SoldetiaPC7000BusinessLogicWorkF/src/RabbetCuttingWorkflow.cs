@@ -1,6 +1,7 @@
 using System;
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.Driver.Interface;
+using Soldetia.PC7000.Driver.Interface.Definitions;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 {
@@ -50,7 +51,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             }
 
             //++ Start Cutting
-            WriteValues(6, 17, -1);
+            WriteValues(Page.RabbetProgram, 17, -1);
 
             RemainderCutActive = false;
             _sawBladeJutoutType = _cmd.SawBladeJutoutType;
@@ -65,7 +66,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         /// </summary>
         public override void Stop()
         {
-            StopCurrentWorkflow(6);
+            StopCurrentWorkflow(Page.RabbetProgram);
         }
 
         /// <summary>
@@ -170,7 +171,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         {
             //+ End
             if (CurrentWorkflowRunning)
-               WriteValues(6, 3, -1);
+               WriteValues(Page.RabbetProgram, 3, -1);
         }
 
         #endregion
@@ -186,18 +187,18 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         private double DoAbsoluteItem(BaseItem element, out bool end)
         {
             //++ Absolutwert senden
-            WriteValues(6, 102, element.Length, -1);
+            WriteValues(Page.RabbetProgram, 102, element.Length, -1);
 
             //+ Absolut anfahren
-            WriteValues(6, 48, 0);
+            WriteValues(Page.RabbetProgram, 48, 0);
             //+ start measure cut length at absolute position with gauge
-            WriteValues(6, 6, 0, 23.25);
+            WriteValues(Page.RabbetProgram, 6, 0, 23.25);
 
             element.CutMode = CutMode.IdleWaiting;
             NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
             //+ Warte auf Gauge fertig
-            end = WaitForCuttingFinished(6, 201, -1);
+            end = WaitForCuttingFinished(Page.RabbetProgram, 201, -1);
 
             // On a stop the item keeps IdleWaiting. Either way the gauge command is reset below.
             if (!end)
@@ -207,7 +208,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             }
 
             //+ Reset Gauge command
-            WriteValues(6, 202, 0);
+            WriteValues(Page.RabbetProgram, 202, 0);
 
             // The absolute length becomes the new base position for the following relative items.
             return element.Length;
@@ -222,23 +223,23 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         private double DoCutItem(BaseItem element, double cValue, out bool end)
         {
             //++ Reset Saw Blade diverting command   
-            WriteValues(6, 108, -1);
+            WriteValues(Page.RabbetProgram, 108, -1);
 
             //+ Saegenart auswählen
-            WriteValues(6, 50, 4);
+            WriteValues(Page.RabbetProgram, 50, 4);
 
             // The blade target is the previous position less this item's length and the kerf. The
             // return value becomes the base for the next item. Example: 1000 - 300 - 4 = 696.
             var val = cValue - element.Length - _cmd.SawBladeWidth;
 
             //+ Anfahren
-            WriteValues(6, 102, val); // blade
+            WriteValues(Page.RabbetProgram, 102, val); // blade
 
             element.CutMode = CutMode.IdleWaiting;
             NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
             //+ Warte auf Saegenanfahrt fertig
-            end = WaitForCuttingFinished(6, 201, -1);
+            end = WaitForCuttingFinished(Page.RabbetProgram, 201, -1);
 
             if (!end)
             {
@@ -247,7 +248,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             }
 
             //+ Reset Motor command
-            WriteValues(6, 202, 0);
+            WriteValues(Page.RabbetProgram, 202, 0);
 
             return val;
         }
@@ -268,15 +269,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             if (nextElement is RabbetItem)
             {
                 //++ Saegenart auswählen
-                WriteValues(6, 50, 4);
+                WriteValues(Page.RabbetProgram, 50, 4);
 
                 //++ Position an Sägenprogamm senden
-                WriteValues(6, 103, val); // blade
+                WriteValues(Page.RabbetProgram, 103, val); // blade
 
                 //+ Anfahren  
                 element.CutMode = CutMode.IdleWaiting;
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
-                WriteValues(6, 202, 0);
+                WriteValues(Page.RabbetProgram, 202, 0);
             }
             return val;
         }
@@ -299,15 +300,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             if (nextElement is RabbetItem)
             {
                 //++ Saegenart auswählen
-                WriteValues(6, 50, 4);
+                WriteValues(Page.RabbetProgram, 50, 4);
 
                 //++ Position an Sägenprogamm senden
-                WriteValues(6, 103, val); // blade
+                WriteValues(Page.RabbetProgram, 103, val); // blade
 
                 //+ Anfahren  
                 element.CutMode = CutMode.IdleWaiting;
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
-                WriteValues(6, 202, 0);
+                WriteValues(Page.RabbetProgram, 202, 0);
             }
             return val;
         }
@@ -335,19 +336,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             while (!wasteRemainder)
             {
                 //+ Saegenart auswählen
-                WriteValues(6, 50, 4);
+                WriteValues(Page.RabbetProgram, 50, 4);
 
                 // With jutout type 1 the depth is sent as drive digits converted from millimetres.
                 // Any other type sends the raw depth value.
                 if (_sawBladeJutoutType == 1)
                 {
                     int im = CommunicationService.ConvertMmToDigits(((RabbetItem)element).Depth, false, false, DigitsPerResolution, _sawBladeDiameter, _overhangResolution, _overhangAxisDistance);
-                    WriteValues(6, 104,
+                    WriteValues(Page.RabbetProgram, 104,
                         value, -1, im);
                 }
                 else
                 {
-                    WriteValues(6, 104,
+                    WriteValues(Page.RabbetProgram, 104,
                         value, -1, ((RabbetItem)element).Depth);
                 }
 
@@ -355,7 +356,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
                 //+ Warte auf Saegenanfahrt fertig
-                end = WaitForCuttingFinished(6, 201, -1);
+                end = WaitForCuttingFinished(Page.RabbetProgram, 201, -1);
 
                 if (!end)
                 {
@@ -366,7 +367,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     return value;
 
                 //+ Reset Motor command
-                WriteValues(6, 202, 0);
+                WriteValues(Page.RabbetProgram, 202, 0);
 
                 // This exact zero test only ends the loop because the branch below sets the
                 // remainder to 0 once it goes negative. A step of zero or less (overlap not

@@ -1,6 +1,7 @@
 using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
 using Soldetia.PC7000.BusinessLogic.Interface.WorkFlow;
 using Soldetia.PC7000.Driver.Interface;
+using Soldetia.PC7000.Driver.Interface.Definitions;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 {
@@ -29,7 +30,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         /// </summary>
         public override void Stop()
         {
-            StopCurrentWorkflow(3);
+            StopCurrentWorkflow(Page.SingleCutProgram);
         }
 
         /// <summary>
@@ -41,7 +42,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
             if (_cmd.StatusName == WorkflowBaseVars.StartCutting)
             {
-                WriteValues(3, 17, -1);
+                WriteValues(Page.SingleCutProgram, 17, -1);
                 // The lowest accepted value is minus the blade width. A leftover value is sent
                 // only when both values are at or above this limit. Otherwise nothing is sent.
                 var position = (double)0 - _cmd.SawBladeWidth;
@@ -50,13 +51,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 // measure and 0 means a leftover length.
                 if (_cmd.AbsoluteMeasure)
                 {
-                    WriteValues(3, 101,
+                    WriteValues(Page.SingleCutProgram, 101,
                         _cmd.SingleCutMeasureValue, 1);
                 }
 
                 else if ((_cmd.LeftOverCalculateValue >= position) && (_cmd.SingleCutMeasureValue > position))
                 {
-                    WriteValues(3, 101,
+                    WriteValues(Page.SingleCutProgram, 101,
                         _cmd.LeftOverCalculateValue, 0);
                 }
             }
@@ -65,9 +66,9 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // between is still served.
             if (_cmd.StatusName == WorkflowBaseVars.CuttingActive)
             {
-                WaitForCuttingFinished(3, 22,
+                WaitForCuttingFinished(Page.SingleCutProgram, 22,
                     1);
-                WriteValues(3, 17, -1);
+                WriteValues(Page.SingleCutProgram, 17, -1);
             }
 
         }
@@ -85,7 +86,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // loop.
             if (CuttingFinished && CurrentWorkflowRunning)
             {
-                WriteValues(3, 22,
+                WriteValues(Page.SingleCutProgram, 22,
                     1);
                 CurrentWorkflowRunning = false;
             }

@@ -2,6 +2,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 {
     using Soldetia.PC7000.BusinessLogic.Interface.WFCommands;
     using Soldetia.PC7000.Driver.Interface;
+    using Soldetia.PC7000.Driver.Interface.Definitions;
     using Soldetia.Shared.Common.Extensions;
 
     /// <summary>
@@ -42,7 +43,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 return;
             }
                       
-            WriteValues(4, 17, -1); // Ack StartCutting;
+            WriteValues(Page.StripeProgram, 17, -1); // Ack StartCutting;
             this.RemainderCutActive = false;
         }
 
@@ -51,7 +52,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         /// </summary>
         public override void Stop()
         {
-            StopCurrentWorkflow(4);
+            StopCurrentWorkflow(Page.StripeProgram);
         }
 
         /// <summary>
@@ -131,7 +132,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 // Atmo ends with signal 3 and every other end type with 103; nothing is sent after
                 // a stop.
                 int page = this._cmd.EndType == EndType.Atmo ? 3 : 103;
-                WriteValues(4, (uint)page, -1);
+                WriteValues(Page.StripeProgram, (uint)page, -1);
             }
         }
 
@@ -144,11 +145,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         {
             // Absolute items send their own length as the cut distance and return it as the new
             // position.
-            WriteValues(4, 102, element.Length, 1); // Schnittdistanz
+            WriteValues(Page.StripeProgram, 102, element.Length, 1); // Schnittdistanz
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(4, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -166,11 +167,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         private double DoAutoMeasureItem(BaseItem element, out bool end)
         {
             // The controller measures the position itself, so no distance is sent.
-            WriteValues(4, 101, 1); // Mgrld
+            WriteValues(Page.StripeProgram, 101, 1); // Mgrld
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(4, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -195,11 +196,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // for example 2000 - 300 - 4 = 1696.
             double currentValuetoadd = cValue - element.Length - this._cmd.SawBladeWidth;
 
-            WriteValues(4, 102, currentValuetoadd); // Schnittdistanz
+            WriteValues(Page.StripeProgram, 102, currentValuetoadd); // Schnittdistanz
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(4, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
