@@ -922,7 +922,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			if ((this.CurrentPage == 16) & _chipping)
 				trimMeasure = 0;
 
-			this.WriteValues(22, 102, trimMeasure);
+			this.WriteValues(Page.Parameter, 102, trimMeasure);
 			this.WriteValues(this.CurrentPage, 98, 255);
 		}
 
@@ -938,12 +938,12 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetMitercutCalibrate()
 		{
-			this.WriteValues(8, 102, 1);
+			this.WriteValues(Page.MitercutProgram, 102, 1);
 		}
 
 		public void SetMitercutCorrection()
 		{
-			this.WriteValues(8, 103, 1);
+			this.WriteValues(Page.MitercutProgram, 103, 1);
 		}
 
 		public void PageChanged()
@@ -987,39 +987,39 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 			var depthValue = Math.Round(100 + depth/0.25);
 
-			this.WriteValues(42, 103, axisValue);
+			this.WriteValues(Page.CalibrateScoringUnit, 103, axisValue);
 
 			// Blocks the calling thread for one second between the axis and depth commands.
 			Thread.Sleep(1000);
-			this.WriteValues(42, 104, depthValue);
+			this.WriteValues(Page.CalibrateScoringUnit, 104, depthValue);
 		}
 
 		public void CalibrateScoringUnitAxis()
 		{
-			this.WriteValues(42, 101, -1);
+			this.WriteValues(Page.CalibrateScoringUnit, 101, -1);
 		}
 
 		public void CalibrateScoringUnitDepth()
 		{
-			this.WriteValues(42, 102, -1);
+			this.WriteValues(Page.CalibrateScoringUnit, 102, -1);
 		}
 
 		public void SetCalibrateMaterialSlider(double calibrateMass, double gaugeCorrection)
 		{
-			this.WriteValues(22, 101, gaugeCorrection);
-			this.WriteValues(25, 54, -1, calibrateMass);
+			this.WriteValues(Page.Parameter, 101, gaugeCorrection);
+			this.WriteValues(Page.CalibrateMaterialSlider, 54, -1, calibrateMass);
 		}
 
 		public void SetCalibrateLiftingTable(double calibrateMass, bool calibrate)
 		{
-			this.WriteValues(27, 103, calibrate ? 1 : 0, calibrateMass);
+			this.WriteValues(Page.CalibrateLiftingTable, 103, calibrate ? 1 : 0, calibrateMass);
 		}
 
 		public void SetCalibrateLiftingTable(double calibrateMass, double switchOver, double preSwitchOver, bool calibrate)
 		{
-			this.WriteValues(27, 101, switchOver);
-			this.WriteValues(27, 102, preSwitchOver);
-			this.WriteValues(27, 103, calibrate ? 1 : 0, calibrateMass);
+			this.WriteValues(Page.CalibrateLiftingTable, 101, switchOver);
+			this.WriteValues(Page.CalibrateLiftingTable, 102, preSwitchOver);
+			this.WriteValues(Page.CalibrateLiftingTable, 103, calibrate ? 1 : 0, calibrateMass);
 		}
 
 		public void CalibrateSawbladeOverhangUpdate(double updateValue, double sawBladeDiameter, double sawBladeDiameterCorrection)
@@ -1030,12 +1030,12 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				var digits = this._communicationService.ConvertMmToDigits(updateValue, false, false, this.DigitsPerResolution, sawBladeDiameter, 
 				this._overhangResolution, this._overhangAxisDistance, sawBladeDiameterCorrection);
-				this.WriteValues(22, 105, -1, updateValue, 1, digits);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 1, digits);
 			}
 			else
 			{
-				this.WriteValues(22, 105, -1, updateValue, 0);
-				this.WriteValues(22, 105, -1, updateValue, 0);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 0);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 0);
 			}
 		}
 
@@ -1049,17 +1049,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 				var digitSO = this._communicationService.ConvertMmToDigits(switchOver, true, false, this.DigitsPerResolution, sawBladeDiameter,
 					this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(26, 101, switchOver, switchOverNut, 0, 0, 1, digitSO);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, switchOverNut, 0, 0, 1, digitSO);
 
 				var digitPSO = this._communicationService.ConvertMmToDigits(preSwitchOver, true, false, this.DigitsPerResolution, sawBladeDiameter,
 					this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(26, 102, preSwitchOver, 0, 0, 0, 1, digitPSO);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 102, preSwitchOver, 0, 0, 0, 1, digitPSO);
 			}
 			else
 			{
-				this.WriteValues(26, 101, switchOver, 0);
-				this.WriteValues(26, 101, switchOver, switchOverNut);
-				this.WriteValues(26, 102, preSwitchOver);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, 0);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, switchOverNut);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 102, preSwitchOver);
 			}
 		}
 
@@ -1073,13 +1073,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				var digit = this._communicationService.ConvertMmToDigits(sawOverhangCalibrateMass, false, false, this.DigitsPerResolution, sawBladeDiameter,
 						this._overhangResolution, this._overhangAxisDistance, 0);
 
-				this.WriteValues(26, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
-				this.WriteValues(26, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
 			}
 			else
 			{
-				this.WriteValues(26, 103, -1, sawOverhangCalibrateMass);
-				this.WriteValues(26, 103, -1, sawOverhangCalibrateMass);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, -1, sawOverhangCalibrateMass);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, -1, sawOverhangCalibrateMass);
 			}
 		}
 
@@ -1092,17 +1092,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 				var digit = this._communicationService.ConvertMmToDigits(sawJutOutValue, false, false, this.DigitsPerResolution, sawBladeDiameter,
 						this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(22, 104, sawJutOutValue, 1, digit);
+				this.WriteValues(Page.Parameter, 104, sawJutOutValue, 1, digit);
 			}
 			else
 			{
-				this.WriteValues(22, 104, sawJutOutValue);
+				this.WriteValues(Page.Parameter, 104, sawJutOutValue);
 			}
 		}
 
 		public void SetParamScratchDepthValue(double value)
 		{
-			this.WriteValues(22, 107, value);
+			this.WriteValues(Page.Parameter, 107, value);
 		}
 
 		public void SetCutterType(CutterTyp cutterType)
@@ -1197,7 +1197,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetParamCuttingHeight(int cuttingHeight)
 		{
-			this.WriteValues(22, 103, cuttingHeight);
+			this.WriteValues(Page.Parameter, 103, cuttingHeight);
 		}
 
 		public void VacuumFeedStart(bool start)
@@ -1218,22 +1218,22 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void VacuumFeedStop()
 		{
-			this.WriteValues(16, 116, 1);
+			this.WriteValues(Page.PlanProcessProgram, 116, 1);
 		}
 
 		public void VacuumFeedAbort()
 		{
-			this.WriteValues(16, 161, 1);
+			this.WriteValues(Page.PlanProcessProgram, 161, 1);
 		}
 
 		public void VacuumFeedDeleteStack()
 		{
-			this.WriteValues(16, 115, 1);
+			this.WriteValues(Page.PlanProcessProgram, 115, 1);
 		}
 
 		public void VacuumFeedPalletValue(int value)
 		{
-			this.WriteValues(16, 207, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, 207, 1, value);
 		}
 
 		public void WarehouseFeedSetParam(double width, double length, int numberOfPlates, double thickness)
@@ -1250,14 +1250,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTablePalletValue(int value)
 		{
-			this.WriteValues(16, 113, 0, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, 113, 0, 1, value);
 		}
 
 		public void VacuumFeedSetParam(double width, double length, double thickness, int placeNr, int count, bool turnPlate)
 		{
-			this.WriteValues(16, 113, 3, 1, count, length, width, turnPlate ? 1 : 0);
-			this.WriteValues(16, 113, 2, placeNr, thickness);
-			this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
+			this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, count, length, width, turnPlate ? 1 : 0);
+			this.WriteValues(Page.PlanProcessProgram, 113, 2, placeNr, thickness);
+			this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
 		}
 
 		public void FeedSetParams(FeedParams param)
@@ -1268,15 +1268,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// and two then follow in the two-stack layout.
 				if (param.Count == 3)
 				{
-					this.WriteValues(16, 113, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
-					this.WriteValues(16, 113, 4, param[2].PlaceNr, param[2].Thickness);
+					this.WriteValues(Page.PlanProcessProgram, 113, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, 113, 4, param[2].PlaceNr, param[2].Thickness);
 				}
 
 				if (param.Count > 1)
 				{
-					this.WriteValues(16, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-					this.WriteValues(16, 113, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
-					this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
+					this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, 113, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
+					this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
 				}
 				else
 				{
@@ -1285,26 +1285,26 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					if (param[0] is LiftingTableFeedParam)
 					{
 						var ltParam = (LiftingTableFeedParam)param[0];
-						this.WriteValues(16, 113, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
-						this.WriteValues(16, 113, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
-						this.WriteValues(16, 113, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
+						this.WriteValues(Page.PlanProcessProgram, 113, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, 113, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, 113, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
 					}
 					else if (param[0] is RobotFeedParam)
 					{
 						var rParam = (RobotFeedParam)param[0];
-						this.WriteValues(16, 113, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
+						this.WriteValues(Page.PlanProcessProgram, 113, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
 					}
 					else if (param[0] is MultiFeedParam)
 					{
 						var rParam = (MultiFeedParam)param[0];
-						this.WriteValues(16, 113, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
-						this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
+						this.WriteValues(Page.PlanProcessProgram, 113, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
+						this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
 					}
 					else
 					{
-						this.WriteValues(16, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-						this.WriteValues(16, 113, 2, param[0].PlaceNr, param[0].Thickness);
-						this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
+						this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, 113, 2, param[0].PlaceNr, param[0].Thickness);
+						this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
 
 						if (param[0].PassThrough)
 						{
@@ -1351,7 +1351,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTableCalibratePage()
 		{
-			WriteValues(27, 98, 255);
+			WriteValues(Page.CalibrateLiftingTable, 98, 255);
 		}
 
 		public void LiftingTableStop()
@@ -1382,7 +1382,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				}));
 
 				Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: Hubtisch quer:{0}".FormatWith(liftingTableAlignmentCrosswise));
-				this.WriteValues(2, 70, liftingTableAlignmentCrosswise ? 1 : 0);
+				this.WriteValues(Page.Empty, 70, liftingTableAlignmentCrosswise ? 1 : 0);
 			}
 		}
 
@@ -1395,7 +1395,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}));
 
 			Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: max Materialschieber-Minuswert:{0}".FormatWith(materialSliderCanNegativValue));
-			WriteValues(2, 27, materialSliderCanNegativValue);
+			WriteValues(Page.Empty, 27, materialSliderCanNegativValue);
 		}
 
 		public void SetSawbladeDeviation()
@@ -1425,13 +1425,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// avoids division by zero.
 				var maxDeviation = (100/sawbladeDiameter)*sawbladeDeviationValue;
 				Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("SPS Parameter: max Sägeblattabweichung:{0}%".FormatWith(maxDeviation));
-				WriteValues(2, 29, maxDeviation);
+				WriteValues(Page.Empty, 29, maxDeviation);
 			}
 		}
 
 		public void MoveMaterialSlider(Move move)
 		{
-			WriteValues(0, 52, (int)move);
+			WriteValues(Page.Current, 52, (int)move);
 		}
 
 		public void ResetStatistics(int name)
@@ -1441,28 +1441,28 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (value)
 			{
 				case StatisticPropertyName.MaterialSliderRunningYards:
-					WriteValues(2, 10, 1);
+					WriteValues(Page.Empty, 10, 1);
 					break;
 				case StatisticPropertyName.SawCarriageRunningYards:
-					WriteValues(2, 8, 1);
+					WriteValues(Page.Empty, 8, 1);
 					break;
 				case StatisticPropertyName.SawCarriageCuttingYards:
-					WriteValues(2, 9, 1);
+					WriteValues(Page.Empty, 9, 1);
 					break;
 				case StatisticPropertyName.SawBladeRunningTime:
-					WriteValues(2, 11, 1);
+					WriteValues(Page.Empty, 11, 1);
 					break;
 				case StatisticPropertyName.PressureBarNumberOfStrokes:
-					WriteValues(2, 12, 1);
+					WriteValues(Page.Empty, 12, 1);
 					break;
 			}
 		}
 
 		public void SetDiagnosisActive(bool value)
 		{
-			WriteValues(2, 4, value ? 255 : 0);
-			WriteValues(2, 5, value ? 0 : 255);
-			WriteValues(2, 33, 0, value ? 255 : 0);
+			WriteValues(Page.Empty, 4, value ? 255 : 0);
+			WriteValues(Page.Empty, 5, value ? 0 : 255);
+			WriteValues(Page.Empty, 33, 0, value ? 255 : 0);
 		}
 
 		public void SetTechData(TechData techData)
@@ -1603,7 +1603,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this._sawbladeWidth = value;
 			}));
 
-			this.WriteValues(2, 80, cmd.SawbladeDiameter, this._sawbladeWidth);
+			this.WriteValues(Page.Empty, 80, cmd.SawbladeDiameter, this._sawbladeWidth);
 			// Each command type selects its controller page; later writes with the current page go
 			// to that page. The rabbet page always uses cutting height mode 2 and runs extra reset
 			// and measure steps.
@@ -1613,7 +1613,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this.SetParamCuttingHeight(2);
 
 				// Reset command
-				this.WriteValues(2, 98, 255);
+				this.WriteValues(Page.Empty, 98, 255);
 
 				// Tensionfree immersion
 				this.WriteValues(this.CurrentPage, 107, -1);
