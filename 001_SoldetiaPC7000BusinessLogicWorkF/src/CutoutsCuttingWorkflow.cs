@@ -31,7 +31,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         public override void Start(BaseWorkflowCommand cmd)
         {
             base.Start(cmd);
-            this.CurrentPage = 9;
+            this.CurrentPage = Page.WindowcutProgram;
             this._cmd = cmd as CutoutsCuttingWorkflowCommand;
             if (this._cmd != null)
             {

@@ -30,7 +30,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public override void Start(BaseWorkflowCommand cmd)
 		{
 			base.Start(cmd);
-			this.CurrentPage = 5;
+			this.CurrentPage = Page.FormatProgram;
 			this._cmd = cmd as FormatCuttingWorkflowCommand;
 			if (this._cmd != null)
 			{

@@ -214,7 +214,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this._workFlowThread.Start();
 			}
 
-			this.CurrentPage = 2;
+			this.CurrentPage = Page.Empty;
 
 			// The collection may be replaced by the answer here, so the error handler is attached
 			// only after the exchange and only to a non-null collection.
@@ -919,7 +919,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}));
 
 			// On page 16 with chipping enabled the trim measure is sent as 0.
-			if ((this.CurrentPage == 16) & _chipping)
+			if ((this.CurrentPage == Page.PlanProcessProgram) & _chipping)
 				trimMeasure = 0;
 
 			this.WriteValues(Page.Parameter, 102, trimMeasure);
@@ -949,7 +949,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void PageChanged()
 		{
 			// Base page
-			this.CurrentPage = 2;
+			this.CurrentPage = Page.Empty;
 
 			// Loading table stop
 			if (this.LiftingTableAvailable)
@@ -1327,19 +1327,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// command; any other page is only logged.
 			switch (this.CurrentPage)
 			{
-				case 3:
+				case Page.SingleCutProgram:
 					this.WriteValues(this.CurrentPage, 102, 1, height, width, length);
 					break;
 
-				case 4:
+				case Page.StripeProgram:
 					this.WriteValues(this.CurrentPage, 103, 1, height, width, length);
 					break;
 
-				case 6:
+				case Page.RabbetProgram:
 					this.WriteValues(this.CurrentPage, 106, 1, height, width, length);
 					break;
 
-				case 16:
+				case Page.PlanProcessProgram:
 					this.WriteValues(this.CurrentPage, 105, 1, height, width, thickness, length);
 					break;
 
@@ -1609,7 +1609,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// and measure steps.
 			if (cmd.GetType() == typeof(RabbetCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 6;
+				this.CurrentPage = Page.RabbetProgram;
 				this.SetParamCuttingHeight(2);
 
 				// Reset command
@@ -1626,7 +1626,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(SingleCutWorkflowCommand))
 			{
-				this.CurrentPage = 3;
+				this.CurrentPage = Page.SingleCutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1634,7 +1634,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(MiterCutWorkflowCommand))
 			{
-				this.CurrentPage = 8;
+				this.CurrentPage = Page.MitercutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1642,7 +1642,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(StripeCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 4;
+				this.CurrentPage = Page.StripeProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1650,7 +1650,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(PlanProcessCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 16;
+				this.CurrentPage = Page.PlanProcessProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1658,7 +1658,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(FormatCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 5;
+				this.CurrentPage = Page.FormatProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1666,7 +1666,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(CutoutsCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 9;
+				this.CurrentPage = Page.WindowcutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
