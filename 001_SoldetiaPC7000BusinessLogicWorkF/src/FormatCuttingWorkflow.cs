@@ -97,7 +97,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// The end command is sent only when the workflow was not stopped.
 			if (this.CurrentWorkflowRunning)
 			{
-                this.WriteValues(Page.FormatProgram, 3, -1);
+                this.WriteValues(Page.FormatProgram, Commands.ProgramEnd, -1);
 			}
 		}
 

@@ -59,14 +59,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     WriteValues(Page.MitercutProgram, 17, -1);
 
                     // Mgrd SB13Q
-                    WriteValues(Page.MitercutProgram, 101, this._cmd.SingleCutMeasureValue, 1);
+                    WriteValues(Page.MitercutProgram, MiterCutCommands.MaterialSlideSetPoint, this._cmd.SingleCutMeasureValue, 1);
                 }
 
                 // Here the wait ends on the first finished cut; the finish value 1 is written
                 // before StartCutting is reset.
                 if (this._cmd.StatusName == WorkflowBaseVars.CuttingActive)
                 {
-                    WaitForCuttingFinished(Page.MitercutProgram, 22, 1);
+                    WaitForCuttingFinished(Page.MitercutProgram, Commands.CutFinished, 1);
 
                     // D17 = -1
                     WriteValues(Page.MitercutProgram, 17, -1);

@@ -83,14 +83,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             WriteValues(Page.PlanProcessProgram, 1, 0);      //Wf Command
             WriteValues(Page.PlanProcessProgram, 208, 0);    //HIN202 ACK Endschalter Tuchöffner
 
-            WriteValues(Page.PlanProcessProgram, 126, this._cmd.Length);             //LenTolo
+            WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.ForPLCPlateLength, this._cmd.Length);             //LenTolo
             WriteValues(Page.PlanProcessProgram, 137, this._cmd.Length, this._cmd.Width); // Len, Width
             double maxMeasureforLateralPresser = this._cmd.MaxMeasureforLateralPresser;
             this._tensionfreeImersion = this._cmd.TensionFreeImersion;
             // The sensor flag is 1 only when the plate length is at or below the lateral presser
             // limit, for example length 800 with limit 1000 gives 1 and length 1200 gives 0.
             int automessung = this._cmd.Length <= maxMeasureforLateralPresser ? 1 : 0;
-            WriteValues(Page.PlanProcessProgram, 119, automessung);  // Sensor
+            WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.BoardlengthOkForLateralPresser, automessung);  // Sensor
             // StartCutting is acknowledged last, once length, width and sensor values have already
             // been sent.
             WriteValues(Page.PlanProcessProgram, 17, -1); // Ack StartCutting;
@@ -149,19 +149,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 if (element.CutType == CutType.RemainderExclusive) //Restbauteilschnitt else Restschnitt
                 {
                     this.SendOutputMessage("JetztRestbauteil", true);
-                    WriteValues(Page.PlanProcessProgram, 124, 0, 1);
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.LastCut, 0, 1);
                 }
 
                 if (element.CutType == CutType.Rest) //Restschnitt i.O.
                 {
                     this.SendOutputMessage("Jetzt Letzter Schnitt im Plan mit Restbauteil = TRUE", true);
-                    WriteValues(Page.PlanProcessProgram, 124, 1, 1);
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.LastCut, 1, 1);
                 }
 
                 if (element.CutType == CutType.RemainderNoGoodPart) //Restschnitt n.i.O.
                 {
                     this.SendOutputMessage("Jetzt letzter Schnitt im Plan mit Restbauteil = FALSE", true);
-                    WriteValues(Page.PlanProcessProgram, 124, 1, 0);
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.LastCut, 1, 0);
                 }
 
                 if (element.CutType == CutType.WasteTwoToPlate || element.CutType == CutType.WasteLastItem) //Abfall
@@ -171,24 +171,24 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                     if (element.CutType == CutType.WasteTwoToPlate && this._cmd.Items[this._cmd.Items.Count - 1].CutType == CutType.WasteLastItem)
                     {
                         this.SendOutputMessage("Jetzt Vorletzter Schnitt im Plan", true);
-                        WriteValues(Page.PlanProcessProgram, 127, 1, 0, 1);
+                        WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.PreLastCut, 1, 0, 1);
                     }
                     else if (element.CutType == CutType.WasteTwoToPlate)
                     {
                         this.SendOutputMessage("Jetzt Vorletzer Schnitt im Plan", true);
-                        WriteValues(Page.PlanProcessProgram, 127, 1, 0, 0);
+                        WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.PreLastCut, 1, 0, 0);
                     }
                 }
 
                 if (element.WasteflipOpen == true)
                 {
                     this.SendOutputMessage("Schnippelschnitte aktiv = 1", true);
-                    WriteValues(Page.PlanProcessProgram, 171, 1);
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.WasteFlipOpen, 1);
                 }
                 else
                 {
                     this.SendOutputMessage("Schnippelschnitte aktiv = 0", true);
-                    WriteValues(Page.PlanProcessProgram, 171, 0);
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.WasteFlipOpen, 0);
                 }
 
                 // A RootItem after the start index begins a new plan, so the loop stops there and
@@ -336,11 +336,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             {
                 // Good-part flags are sent as 1 for a good part and 2 for none. The next item's
                 // flag is added only when a next item exists.
-                WriteValues(Page.PlanProcessProgram, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2,nextelement.ContainsGoodPart ? 1: 2);    //STL101           "Laenge": "500"
+                WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.MaterialSlideSetPoint, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2,nextelement.ContainsGoodPart ? 1: 2);    //STL101           "Laenge": "500"
             }
             else
             {
-                WriteValues(Page.PlanProcessProgram, 101, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2); //STL101           "Laenge": "500"
+                WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.MaterialSlideSetPoint, element.Length, 1, 0, element.ContainsGoodPart ? 1 : 2); //STL101           "Laenge": "500"
             }
             element.CutMode = CutMode.Started; //Set AppState
             ////Add Cutmessage
@@ -352,7 +352,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
             // end is true when the workflow stopped, and the caller then leaves its loop.
-            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, 201, -1, lastItem, tensionfree, false, element);
+            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, PlanProcessProgrammingCommands.CutFinishedSeen, -1, lastItem, tensionfree, false, element);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -391,11 +391,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             }
             if (nextelement != null)
             {
-                WriteValues(Page.PlanProcessProgram, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2, nextelement.ContainsGoodPart ? 1 : 2);
+                WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.MaterialSlideSetPoint, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2, nextelement.ContainsGoodPart ? 1 : 2);
             }
             else
             {
-                WriteValues(Page.PlanProcessProgram, 101, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2);
+                WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.MaterialSlideSetPoint, currentValuetoadd, 0, 0, element.ContainsGoodPart ? 1 : 2);
             }
 
             element.CutMode = CutMode.Started; //Set AppState
@@ -411,7 +411,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, 201, -1, lastItem, tensionfree, lastCut, element);
+            end = this.WaitForCuttingFinished(Page.PlanProcessProgram, PlanProcessProgrammingCommands.CutFinishedSeen, -1, lastItem, tensionfree, lastCut, element);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -472,7 +472,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                         tensionfree = false;
                     }
 
-                    WriteValues(Page.PlanProcessProgram, 103, 1); // Announce end of stripe, cut new cutting cycle is getting ready
+                    WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.StripeSequenceEnd, 1); // Announce end of stripe, cut new cutting cycle is getting ready
                     lastItem = false;
                     tempCut = true;
                 }

@@ -171,7 +171,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         {
             //+ End
             if (CurrentWorkflowRunning)
-               WriteValues(Page.RabbetProgram, 3, -1);
+               WriteValues(Page.RabbetProgram, Commands.ProgramEnd, -1);
         }
 
         #endregion

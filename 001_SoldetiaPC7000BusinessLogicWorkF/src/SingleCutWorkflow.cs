@@ -51,13 +51,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
                 // measure and 0 means a leftover length.
                 if (_cmd.AbsoluteMeasure)
                 {
-                    WriteValues(Page.SingleCutProgram, 101,
+                    WriteValues(Page.SingleCutProgram, SingleCutCommands.MaterialSlideSetPoint,
                         _cmd.SingleCutMeasureValue, 1);
                 }
 
                 else if ((_cmd.LeftOverCalculateValue >= position) && (_cmd.SingleCutMeasureValue > position))
                 {
-                    WriteValues(Page.SingleCutProgram, 101,
+                    WriteValues(Page.SingleCutProgram, SingleCutCommands.MaterialSlideSetPoint,
                         _cmd.LeftOverCalculateValue, 0);
                 }
             }
@@ -66,7 +66,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // between is still served.
             if (_cmd.StatusName == WorkflowBaseVars.CuttingActive)
             {
-                WaitForCuttingFinished(Page.SingleCutProgram, 22,
+                WaitForCuttingFinished(Page.SingleCutProgram, Commands.CutFinished,
                     1);
                 WriteValues(Page.SingleCutProgram, 17, -1);
             }
@@ -86,7 +86,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // loop.
             if (CuttingFinished && CurrentWorkflowRunning)
             {
-                WriteValues(Page.SingleCutProgram, 22,
+                WriteValues(Page.SingleCutProgram, Commands.CutFinished,
                     1);
                 CurrentWorkflowRunning = false;
             }

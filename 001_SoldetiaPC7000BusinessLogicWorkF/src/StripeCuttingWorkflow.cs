@@ -145,11 +145,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
         {
             // Absolute items send their own length as the cut distance and return it as the new
             // position.
-            WriteValues(Page.StripeProgram, 102, element.Length, 1); // Schnittdistanz
+            WriteValues(Page.StripeProgram, StripeProgrammingCommands.MaterialSlideSetPoint, element.Length, 1); // Schnittdistanz
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, StripeProgrammingCommands.CutFinishedSeen, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -171,7 +171,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, StripeProgrammingCommands.CutFinishedSeen, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
@@ -196,11 +196,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
             // for example 2000 - 300 - 4 = 1696.
             double currentValuetoadd = cValue - element.Length - this._cmd.SawBladeWidth;
 
-            WriteValues(Page.StripeProgram, 102, currentValuetoadd); // Schnittdistanz
+            WriteValues(Page.StripeProgram, StripeProgrammingCommands.MaterialSlideSetPoint, currentValuetoadd); // Schnittdistanz
             element.CutMode = CutMode.Started; //Set AppState
             this.NotifyUiFromWorkflow(element, "NotifyUiWorkflow", true);
 
-            end = this.WaitForCuttingFinished(Page.StripeProgram, 201, -1);
+            end = this.WaitForCuttingFinished(Page.StripeProgram, StripeProgrammingCommands.CutFinishedSeen, -1);
             if (!end)
             {
                 element.CutMode = CutMode.Done; //Set appState
