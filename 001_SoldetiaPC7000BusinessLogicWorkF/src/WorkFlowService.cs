@@ -775,7 +775,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		private void OnPreassureBarDown()
 		{
-			this.WriteValues(this.CurrentPage, 23, 1);
+			this.WriteValues(this.CurrentPage, Commands.PressureBarDownSeen, 1);
 			this.SetSawbladeJutout(this.PressureBarHeight);
 		}
 
@@ -895,7 +895,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this.SendOutputMessage(msg, true);
 
 				// The softkey number is sent offset by 768, so softkey 770 is sent as 2.
-				this.WriteValues(this.CurrentPage, 30, (int)state, softkeyNr - 768, value ? 1 : 0, value2 ? 1 : 0, value3 ? 1 : 0);
+				this.WriteValues(this.CurrentPage, Commands.Controller30, (int)state, softkeyNr - 768, value ? 1 : 0, value2 ? 1 : 0, value3 ? 1 : 0);
 			}
 		}
 
@@ -923,7 +923,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				trimMeasure = 0;
 
 			this.WriteValues(Page.Parameter, 102, trimMeasure);
-			this.WriteValues(this.CurrentPage, 98, 255);
+			this.WriteValues(this.CurrentPage, Commands.SetOnlyPage, 255);
 		}
 
 		public void SetAbsoluteMeasure()
@@ -938,12 +938,12 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetMitercutCalibrate()
 		{
-			this.WriteValues(Page.MitercutProgram, 102, 1);
+			this.WriteValues(Page.MitercutProgram, MiterCutCommands.Calibrate, 1);
 		}
 
 		public void SetMitercutCorrection()
 		{
-			this.WriteValues(Page.MitercutProgram, 103, 1);
+			this.WriteValues(Page.MitercutProgram, MiterCutCommands.Correction, 1);
 		}
 
 		public void PageChanged()
@@ -976,7 +976,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void Break()
 		{
-			this.WriteValues(this.CurrentPage, 2, 1);
+			this.WriteValues(this.CurrentPage, Commands.ProgramBreak, 1);
 		}
 
 		public void SetScoringUnitValues(double axis, double depth)
@@ -1203,17 +1203,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void VacuumFeedStart(bool start)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 47, start ? 1 : 0);
+			this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualStart, start ? 1 : 0);
 		}
 
 		public void VacuumFeedSetParam(double width, double length, int numberOfPlates, int machineNr = 0)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 41, length, width);
+			this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualSize, length, width);
 			if (machineNr == 0)
-				this.WriteValues(this.CurrentPage, 45, 1, numberOfPlates);
+				this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualPlateCount, 1, numberOfPlates);
 			else
-				this.WriteValues(this.CurrentPage, 46, 1, numberOfPlates, machineNr);
+				this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualPlateCountEx, 1, numberOfPlates, machineNr);
 		}
 
 		public void VacuumFeedStop()
@@ -1223,17 +1223,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void VacuumFeedAbort()
 		{
-			this.WriteValues(Page.PlanProcessProgram, 161, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControlAbort, 1);
 		}
 
 		public void VacuumFeedDeleteStack()
 		{
-			this.WriteValues(Page.PlanProcessProgram, 115, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControlDeleteStack, 1);
 		}
 
 		public void VacuumFeedPalletValue(int value)
 		{
-			this.WriteValues(Page.PlanProcessProgram, 207, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.VacuumFeedPalletCount, 1, value);
 		}
 
 		public void WarehouseFeedSetParam(double width, double length, int numberOfPlates, double thickness)
@@ -1245,19 +1245,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void WarehouseFeedStart(bool start)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 75, start ? 1 : 0);
+			this.WriteValues(this.CurrentPage, Commands.WarehouseFeedManualStart, start ? 1 : 0);
 		}
 
 		public void LiftingTablePalletValue(int value)
 		{
-			this.WriteValues(Page.PlanProcessProgram, 113, 0, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 0, 1, value);
 		}
 
 		public void VacuumFeedSetParam(double width, double length, double thickness, int placeNr, int count, bool turnPlate)
 		{
-			this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, count, length, width, turnPlate ? 1 : 0);
-			this.WriteValues(Page.PlanProcessProgram, 113, 2, placeNr, thickness);
-			this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, count, length, width, turnPlate ? 1 : 0);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, placeNr, thickness);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
 		}
 
 		public void FeedSetParams(FeedParams param)
@@ -1268,15 +1268,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// and two then follow in the two-stack layout.
 				if (param.Count == 3)
 				{
-					this.WriteValues(Page.PlanProcessProgram, 113, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
-					this.WriteValues(Page.PlanProcessProgram, 113, 4, param[2].PlaceNr, param[2].Thickness);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 4, param[2].PlaceNr, param[2].Thickness);
 				}
 
 				if (param.Count > 1)
 				{
-					this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-					this.WriteValues(Page.PlanProcessProgram, 113, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
-					this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
 				}
 				else
 				{
@@ -1285,26 +1285,26 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					if (param[0] is LiftingTableFeedParam)
 					{
 						var ltParam = (LiftingTableFeedParam)param[0];
-						this.WriteValues(Page.PlanProcessProgram, 113, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
-						this.WriteValues(Page.PlanProcessProgram, 113, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
-						this.WriteValues(Page.PlanProcessProgram, 113, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
 					}
 					else if (param[0] is RobotFeedParam)
 					{
 						var rParam = (RobotFeedParam)param[0];
-						this.WriteValues(Page.PlanProcessProgram, 113, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
 					}
 					else if (param[0] is MultiFeedParam)
 					{
 						var rParam = (MultiFeedParam)param[0];
-						this.WriteValues(Page.PlanProcessProgram, 113, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
-						this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
 					}
 					else
 					{
-						this.WriteValues(Page.PlanProcessProgram, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-						this.WriteValues(Page.PlanProcessProgram, 113, 2, param[0].PlaceNr, param[0].Thickness);
-						this.WriteValues(Page.PlanProcessProgram, 113, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, param[0].PlaceNr, param[0].Thickness);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
 
 						if (param[0].PassThrough)
 						{
@@ -1328,11 +1328,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (this.CurrentPage)
 			{
 				case Page.SingleCutProgram:
-					this.WriteValues(this.CurrentPage, 102, 1, height, width, length);
+					this.WriteValues(this.CurrentPage, SingleCutCommands.LiftingTable, 1, height, width, length);
 					break;
 
 				case Page.StripeProgram:
-					this.WriteValues(this.CurrentPage, 103, 1, height, width, length);
+					this.WriteValues(this.CurrentPage, StripeProgrammingCommands.LiftingTable, 1, height, width, length);
 					break;
 
 				case Page.RabbetProgram:
@@ -1340,7 +1340,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					break;
 
 				case Page.PlanProcessProgram:
-					this.WriteValues(this.CurrentPage, 105, 1, height, width, thickness, length);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.LiftingTable, 1, height, width, thickness, length);
 					break;
 
 				default:
@@ -1351,7 +1351,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTableCalibratePage()
 		{
-			WriteValues(Page.CalibrateLiftingTable, 98, 255);
+			WriteValues(Page.CalibrateLiftingTable, Commands.SetOnlyPage, 255);
 		}
 
 		public void LiftingTableStop()
@@ -1361,7 +1361,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTableUnload()
 		{
-			this.WriteValues(this.CurrentPage, 43, 1);
+			this.WriteValues(this.CurrentPage, Commands.LiftingTableUnload, 1);
 		}
 
 		public void SetLiftingTableOrientation()
@@ -1382,7 +1382,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				}));
 
 				Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: Hubtisch quer:{0}".FormatWith(liftingTableAlignmentCrosswise));
-				this.WriteValues(Page.Empty, 70, liftingTableAlignmentCrosswise ? 1 : 0);
+				this.WriteValues(Page.Empty, Commands.LiftingTableCrosswise, liftingTableAlignmentCrosswise ? 1 : 0);
 			}
 		}
 
@@ -1395,7 +1395,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}));
 
 			Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: max Materialschieber-Minuswert:{0}".FormatWith(materialSliderCanNegativValue));
-			WriteValues(Page.Empty, 27, materialSliderCanNegativValue);
+			WriteValues(Page.Empty, Commands.MaterialSliderCanNegativ, materialSliderCanNegativValue);
 		}
 
 		public void SetSawbladeDeviation()
@@ -1425,7 +1425,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// avoids division by zero.
 				var maxDeviation = (100/sawbladeDiameter)*sawbladeDeviationValue;
 				Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("SPS Parameter: max Sägeblattabweichung:{0}%".FormatWith(maxDeviation));
-				WriteValues(Page.Empty, 29, maxDeviation);
+				WriteValues(Page.Empty, Commands.SawBladeDeviation, maxDeviation);
 			}
 		}
 
@@ -1441,28 +1441,28 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (value)
 			{
 				case StatisticPropertyName.MaterialSliderRunningYards:
-					WriteValues(Page.Empty, 10, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter3, 1);
 					break;
 				case StatisticPropertyName.SawCarriageRunningYards:
-					WriteValues(Page.Empty, 8, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter1, 1);
 					break;
 				case StatisticPropertyName.SawCarriageCuttingYards:
-					WriteValues(Page.Empty, 9, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter2, 1);
 					break;
 				case StatisticPropertyName.SawBladeRunningTime:
-					WriteValues(Page.Empty, 11, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter4, 1);
 					break;
 				case StatisticPropertyName.PressureBarNumberOfStrokes:
-					WriteValues(Page.Empty, 12, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter5, 1);
 					break;
 			}
 		}
 
 		public void SetDiagnosisActive(bool value)
 		{
-			WriteValues(Page.Empty, 4, value ? 255 : 0);
-			WriteValues(Page.Empty, 5, value ? 0 : 255);
-			WriteValues(Page.Empty, 33, 0, value ? 255 : 0);
+			WriteValues(Page.Empty, Commands.DiagnosisOpened, value ? 255 : 0);
+			WriteValues(Page.Empty, Commands.DiagnosisClosed, value ? 0 : 255);
+			WriteValues(Page.Empty, Commands.WatchdogDiagnosis, 0, value ? 255 : 0);
 		}
 
 		public void SetTechData(TechData techData)
@@ -1477,14 +1477,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			var sawCarriage = techData.SawCarriageSpeed.Value.Normalize(1000, techData.SawCarriageSpeedMax);
 			var clamp = techData.PressureClamp.Value.Normalize(1000, techData.PressureClampMax);
 			var press = techData.PressurePress.Value.Normalize(1000, techData.PressurePressMax);
-			this.WriteValues(this.CurrentPage, 25, sawBladeSpeed, sawCarriage, 100, clamp, press, techData.F1.Value ? 2 : 1);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBase, sawBladeSpeed, sawCarriage, 100, clamp, press, techData.F1.Value ? 2 : 1);
 
-			this.WriteValues(this.CurrentPage, 44, scoringSpeed);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBaseScoringblade, scoringSpeed);
 
 			var bar = techData.PressureBar.Value.Normalize(1000, techData.PressureBarMax);
 			var align1 = techData.PressureAlign1.Value.Normalize(1000, techData.PressureAlign1Max);
 			var align2 = techData.PressureAlign2.Value.Normalize(1000, techData.PressureAlign2Max);
-			this.WriteValues(this.CurrentPage, 58, bar, align1, align2, techData.F2.Value ? 255 : 0, techData.F3.Value ? 255 : 0, techData.StepCut.Value);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBaseEx, bar, align1, align2, techData.F2.Value ? 255 : 0, techData.F3.Value ? 255 : 0, techData.StepCut.Value);
 		}
 
 		public void LastCut(bool lastCut, bool leftOver)
@@ -1567,22 +1567,22 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void SetSawAxisData(SawAxisData selection, double value, bool used = true)
 		{
 			// Saw axis values are sent multiplied by 10, so 12.3 becomes 123.
-			this.WriteValues(this.CurrentPage, 60, (int)selection, value*10, used ? 255 : 0);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisData, (int)selection, value*10, used ? 255 : 0);
 		}
 
 		public void SetSawAxisStart(SawAxisData selection)
 		{
-			this.WriteValues(this.CurrentPage, 63, (int)selection);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisStart, (int)selection);
 		}
 
 		public void SetSawAxisParameter(SawAxisData selection, double refValue, double differenceMeasure, double correctionStop, double toleranceWindow)
 		{
-			this.WriteValues(this.CurrentPage, 61, (int)selection, refValue*10, differenceMeasure*10, correctionStop*10, toleranceWindow*10);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisRefParams, (int)selection, refValue*10, differenceMeasure*10, correctionStop*10, toleranceWindow*10);
 		}
 
 		public void SetSawAxisReferenceStart(SawAxisData selection)
 		{
-			this.WriteValues(this.CurrentPage, 62, (int)selection);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisRefStart, (int)selection);
 		}
 
 		public void SetPlanData(double length, double width, double thickness)
@@ -1603,7 +1603,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this._sawbladeWidth = value;
 			}));
 
-			this.WriteValues(Page.Empty, 80, cmd.SawbladeDiameter, this._sawbladeWidth);
+			this.WriteValues(Page.Empty, Commands.SetSawbladeParams, cmd.SawbladeDiameter, this._sawbladeWidth);
 			// Each command type selects its controller page; later writes with the current page go
 			// to that page. The rabbet page always uses cutting height mode 2 and runs extra reset
 			// and measure steps.
@@ -1816,7 +1816,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write(
 						"SetCuttingHeightSteps() PressureBarHeight=[{0}] Stepcut=[{1}] digits[0]=[{2}] digits[1]=[{3}] digits[2]=[{4}] digits[3]=[{5}] digits[4]=[{6}]"
 							.FormatWith(pressureBarHeight, this.CutHeightSteps, digits[0], digits[1], digits[2], digits[3], digits[4]));
-					this.WriteValues(this.CurrentPage, 39, 0, digits[0], digits[1], digits[2], digits[3], digits[4]);
+					this.WriteValues(this.CurrentPage, Commands.CuttingheightStepsDigit, 0, digits[0], digits[1], digits[2], digits[3], digits[4]);
 				}
 				else
 				{
@@ -1824,7 +1824,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 						"SetCuttingHeightSteps() PressureBarHeight=[{0}] Stepcut=[{1}] cutHeights[0]=[{2}] cutHeights[1]=[{3}] cutHeights[2]=[{4}] cutHeights[3]=[{5}] cutHeights[4]=[{6}]"
 							.FormatWith(pressureBarHeight, this.CutHeightSteps, cutHeights[0], cutHeights[1], cutHeights[2],
 								cutHeights[3], cutHeights[4]));
-					this.WriteValues(this.CurrentPage, 6, 0, cutHeights[0], cutHeights[1], cutHeights[2], cutHeights[3], cutHeights[4]);
+					this.WriteValues(this.CurrentPage, Commands.CuttingheightSteps, 0, cutHeights[0], cutHeights[1], cutHeights[2], cutHeights[3], cutHeights[4]);
 				}
 			}
 		}
@@ -1899,7 +1899,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		{
 			if (postforming != null)
 			{
-				this.WriteValues(this.CurrentPage, 14, postforming.PopupMeasure.Value, postforming.SawCarriageSpeed.Value);
+				this.WriteValues(this.CurrentPage, Commands.PostForming, postforming.PopupMeasure.Value, postforming.SawCarriageSpeed.Value);
 			}
 		}
 
