@@ -964,14 +964,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void InitializeTensionfreeImersion(bool yes)
 		{
 			if (yes)
-				this.WriteValues(this.CurrentPage, 205, 1);
+				this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PlanWithTensionfreeImersion, 1);
 			else
-				this.WriteValues(this.CurrentPage, 205, 0);
+				this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PlanWithTensionfreeImersion, 0);
 		}
 
 		public void SetBoardLengthForLateralPresser(double length)
 		{
-			this.WriteValues(this.CurrentPage, 119, length);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.BoardlengthOkForLateralPresser, length);
 		}
 
 		public void Break()
@@ -1114,7 +1114,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void SetScoreAndPlateParams(ParamSelection selection, bool scorerEnable, CutterTyp cutterType, bool passThrough, FeedTyp feedTyp)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 134, (int)selection, scorerEnable ? 1 : 0, (int)cutterType, passThrough ? 1 : 0, feedTyp == FeedTyp.Warehouse ? 1 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.ScoreAndPlateParams, (int)selection, scorerEnable ? 1 : 0, (int)cutterType, passThrough ? 1 : 0, feedTyp == FeedTyp.Warehouse ? 1 : 0);
 		}
 
 		public void Update()
@@ -1494,37 +1494,37 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void TurnTable(bool value, double plateLengthForTable = 0, double plateWidthForTable = 0, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 114, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void TurnTableBack(bool value, double plateLengthForTable, double plateWidthForTable, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 114, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void OverStandingTopLayer(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 180, value ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.OverStandingTopLayer, value ? 255 : 0);
 		}
 
 		public void TurnTableRemainderCut(bool value, double plateLengthForTable = 0, double plateWidthForTable = 0, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 181, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTableAfterRemainderCut, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void TurnTableBackRemainderCut(bool value, double plateLengthForTable, double plateWidthForTable, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 181, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTableAfterRemainderCut, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void PushOutAfterCut(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 182, value ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PushOutAfterCut, value ? 255 : 0);
 		}
 
 		public void TurnTableAfterPlan(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 114, value ? 255 : 0, 0, 255);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, value ? 255 : 0, 0, 255);
 		}
 
 		public void TurnTableLsQks(bool value)
@@ -1542,19 +1542,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (selection)
 			{
 				case Warehouse.StopData:
-					this.WriteValues(this.CurrentPage, 145, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseStopData, value ? 1 : 0);
 					break;
 				case Warehouse.RemainderBackAfterCut:
-					this.WriteValues(this.CurrentPage, 150, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseRemainderBackAfterCut, value ? 1 : 0);
 					break;
 				case Warehouse.Active:
-					this.WriteValues(this.CurrentPage, 153, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseActive, value ? 1 : 0);
 					break;
 				case Warehouse.PlanWithRemainderBack:
-					this.WriteValues(this.CurrentPage, 155, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehousePlanWithRemainderBack, value ? 1 : 0);
 					break;
 				case Warehouse.StateWaitForData:
-					this.WriteValues(this.CurrentPage, 218, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseStateWaitForData, value ? 1 : 0);
 					break;
 				default:
 					Loggers.GetLoggerFor(typeof(WorkFlowService)).Warning.Write(
@@ -1587,7 +1587,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetPlanData(double length, double width, double thickness)
 		{
-			this.WriteValues(this.CurrentPage, 170, length, width, thickness);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.SetPlanData, length, width, thickness);
 		}
 
 		public void InitializeWorkflow(BaseWorkflowCommand cmd)
