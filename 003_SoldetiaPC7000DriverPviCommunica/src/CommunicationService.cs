@@ -256,8 +256,8 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                                                                                               " Address: " +
                                                                                               _ipAddress);
                                 // A payload of 0 tells listeners the link is reachable. Each
-                                // failure status listed below sends 0x12C8 instead. Any other
-                                // status raises nothing.
+                                // failure status listed below sends ConnectionNotAvailable instead. Any
+                                // other status raises nothing.
                                 ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(0));
                                 break;
                             case IPStatus.TimedOut:
@@ -265,21 +265,21 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                                                                                                reply.Status +
                                                                                                " Address: " +
                                                                                                _ipAddress);
-                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(0x12C8));
+                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(PviErrors.ConnectionNotAvailable));
                                 break;
                             case IPStatus.DestinationNetworkUnreachable:
                                 Loggers.GetLoggerFor(typeof(CommunicationService)).Error.Write("Ping Status: " +
                                                                                                reply.Status +
                                                                                                " Address: " +
                                                                                                _ipAddress);
-                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(0x12C8));
+                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(PviErrors.ConnectionNotAvailable));
                                 break;
                             case IPStatus.DestinationUnreachable:
                                 Loggers.GetLoggerFor(typeof(CommunicationService)).Error.Write("Ping Status: " +
                                                                                                reply.Status +
                                                                                                " Address: " +
                                                                                                _ipAddress);
-                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(0x12C8));
+                                ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(PviErrors.ConnectionNotAvailable));
                                 break;
                         }
                     }
@@ -287,7 +287,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 catch (PingException ex)
                 {
                     Loggers.GetLoggerFor(typeof(CommunicationService)).Error.Write(CreatePingInnerExceptionMessage.FormatWith(ex));
-                    ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(0x12C8));
+                    ConnectionErrorEvent.RaiseWith(this, new DataEventArgs<int>(PviErrors.ConnectionNotAvailable));
                 }
                 _checkConnection = false;
             });
@@ -344,13 +344,13 @@ namespace Soldetia.PC7000.Driver.PviCommunication
         #region Cpu
 
         /// <summary>
-        /// A connect event carrying error 0x12C8 is treated as no connection, so no task is
-        /// created. The same code is used for ping failures.
+        /// A connect event carrying error ConnectionNotAvailable is treated as no connection, so
+        /// no task is created. The same code is used for ping failures.
         /// </summary>
         public void OnCpuConnected(object sender, PviEventArgs e)
         {
             Loggers.GetLoggerFor(typeof (CommunicationService)).Info.Write("CPU Connected: " + e.Name);
-            if (e.ErrorCode == 0x12C8)
+            if (e.ErrorCode == PviErrors.ConnectionNotAvailable)
             {
                 return;
             }
