@@ -21,7 +21,7 @@ using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
-using ITechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
+using TechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 {
@@ -1691,7 +1691,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("SetSawbladeJutout() _currentMaterial=[{0}] vs. _techDataService.CurrentMaterial=[{1}]".FormatWith(this._currentMaterial, this._techDataService.CurrentMaterial!=null?this._techDataService.CurrentMaterial.MaterialGroup:""));
 
-				ITechnologyDataBaseModel.MaterialData data = null;
+				TechnologyDataBaseModel.MaterialData data = null;
 				// With plan-process tech data enabled, stored plan data is preferred; otherwise
 				// both paths look up data by material name and pressure-bar height.
 				if (this._planProcessTechDataEnabled)
@@ -1829,7 +1829,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 		}
 
-		public void UpdateTechData(ITechnologyDataBaseModel.MaterialData materialData)
+		public void UpdateTechData(TechnologyDataBaseModel.MaterialData materialData)
 		{
 			Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("UpdateTechData() Material=[{0}] PressureBarHeight=[{1}] SawBladeSpeed=[{2}] SawCarriageSpeed=[{3}] ScoringSpeed=[{4}] Stufenanzahl=[{5}]".
 				FormatWith(this._currentMaterial, this.PressureBarHeight, materialData.SawBladeSpeed, materialData.SawCarriageSpeed, materialData.ScoringSpeed, materialData.StepCut));
@@ -1843,7 +1843,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 		}
 
-		public void UpdateTechData(ITechnologyDataBaseModel.Material material)
+		public void UpdateTechData(TechnologyDataBaseModel.Material material)
 		{
 			// store info
 			this._currentMaterial = material != null ? material.MaterialGroup : "";
@@ -1853,7 +1853,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				// Starts from a copy of the current view-model data, so fields not set here keep
 				// their previous values.
-				ITechnologyDataBaseModel.MaterialData materialData = new ITechnologyDataBaseModel.MaterialData ( this._workFlowViewModel.TechData )
+				TechnologyDataBaseModel.MaterialData materialData = new TechnologyDataBaseModel.MaterialData ( this._workFlowViewModel.TechData )
 				{
 					PressureClamp = material.PressureClamp,
 					PressureBar = material.PressureBar,
@@ -1866,7 +1866,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// as copied.
 				if (material.Datas.Count > 0)
 				{
-					ITechnologyDataBaseModel.Data data0 = material.Datas[0];
+					TechnologyDataBaseModel.Data data0 = material.Datas[0];
 					materialData.F1 = data0.F1;
 					materialData.F2 = data0.F2;
 					materialData.F3 = data0.F3;
