@@ -21,7 +21,7 @@ using Soldetia.Shared.WPF.Lib.Settings;
 using Soldetia.Shared.WPF.Lib.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
-using ITechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
+using TechnologyDataBaseModel = Soldetia.PC7000.Service.Interface.TechnologyDataBaseModel;
 
 namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 {
@@ -214,7 +214,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this._workFlowThread.Start();
 			}
 
-			this.CurrentPage = 2;
+			this.CurrentPage = Page.Empty;
 
 			// The collection may be replaced by the answer here, so the error handler is attached
 			// only after the exchange and only to a non-null collection.
@@ -775,7 +775,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		private void OnPreassureBarDown()
 		{
-			this.WriteValues(this.CurrentPage, 23, 1);
+			this.WriteValues(this.CurrentPage, Commands.PressureBarDownSeen, 1);
 			this.SetSawbladeJutout(this.PressureBarHeight);
 		}
 
@@ -895,7 +895,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this.SendOutputMessage(msg, true);
 
 				// The softkey number is sent offset by 768, so softkey 770 is sent as 2.
-				this.WriteValues(this.CurrentPage, 30, (int)state, softkeyNr - 768, value ? 1 : 0, value2 ? 1 : 0, value3 ? 1 : 0);
+				this.WriteValues(this.CurrentPage, Commands.Controller30, (int)state, softkeyNr - 768, value ? 1 : 0, value2 ? 1 : 0, value3 ? 1 : 0);
 			}
 		}
 
@@ -919,11 +919,11 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}));
 
 			// On page 16 with chipping enabled the trim measure is sent as 0.
-			if ((this.CurrentPage == 16) & _chipping)
+			if ((this.CurrentPage == Page.PlanProcessProgram) & _chipping)
 				trimMeasure = 0;
 
-			this.WriteValues(22, 102, trimMeasure);
-			this.WriteValues(this.CurrentPage, 98, 255);
+			this.WriteValues(Page.Parameter, 102, trimMeasure);
+			this.WriteValues(this.CurrentPage, Commands.SetOnlyPage, 255);
 		}
 
 		public void SetAbsoluteMeasure()
@@ -938,18 +938,18 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetMitercutCalibrate()
 		{
-			this.WriteValues(8, 102, 1);
+			this.WriteValues(Page.MitercutProgram, MiterCutCommands.Calibrate, 1);
 		}
 
 		public void SetMitercutCorrection()
 		{
-			this.WriteValues(8, 103, 1);
+			this.WriteValues(Page.MitercutProgram, MiterCutCommands.Correction, 1);
 		}
 
 		public void PageChanged()
 		{
 			// Base page
-			this.CurrentPage = 2;
+			this.CurrentPage = Page.Empty;
 
 			// Loading table stop
 			if (this.LiftingTableAvailable)
@@ -964,19 +964,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void InitializeTensionfreeImersion(bool yes)
 		{
 			if (yes)
-				this.WriteValues(this.CurrentPage, 205, 1);
+				this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PlanWithTensionfreeImersion, 1);
 			else
-				this.WriteValues(this.CurrentPage, 205, 0);
+				this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PlanWithTensionfreeImersion, 0);
 		}
 
 		public void SetBoardLengthForLateralPresser(double length)
 		{
-			this.WriteValues(this.CurrentPage, 119, length);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.BoardlengthOkForLateralPresser, length);
 		}
 
 		public void Break()
 		{
-			this.WriteValues(this.CurrentPage, 2, 1);
+			this.WriteValues(this.CurrentPage, Commands.ProgramBreak, 1);
 		}
 
 		public void SetScoringUnitValues(double axis, double depth)
@@ -987,39 +987,39 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 			var depthValue = Math.Round(100 + depth/0.25);
 
-			this.WriteValues(42, 103, axisValue);
+			this.WriteValues(Page.CalibrateScoringUnit, 103, axisValue);
 
 			// Blocks the calling thread for one second between the axis and depth commands.
 			Thread.Sleep(1000);
-			this.WriteValues(42, 104, depthValue);
+			this.WriteValues(Page.CalibrateScoringUnit, 104, depthValue);
 		}
 
 		public void CalibrateScoringUnitAxis()
 		{
-			this.WriteValues(42, 101, -1);
+			this.WriteValues(Page.CalibrateScoringUnit, 101, -1);
 		}
 
 		public void CalibrateScoringUnitDepth()
 		{
-			this.WriteValues(42, 102, -1);
+			this.WriteValues(Page.CalibrateScoringUnit, 102, -1);
 		}
 
 		public void SetCalibrateMaterialSlider(double calibrateMass, double gaugeCorrection)
 		{
-			this.WriteValues(22, 101, gaugeCorrection);
-			this.WriteValues(25, 54, -1, calibrateMass);
+			this.WriteValues(Page.Parameter, 101, gaugeCorrection);
+			this.WriteValues(Page.CalibrateMaterialSlider, 54, -1, calibrateMass);
 		}
 
 		public void SetCalibrateLiftingTable(double calibrateMass, bool calibrate)
 		{
-			this.WriteValues(27, 103, calibrate ? 1 : 0, calibrateMass);
+			this.WriteValues(Page.CalibrateLiftingTable, 103, calibrate ? 1 : 0, calibrateMass);
 		}
 
 		public void SetCalibrateLiftingTable(double calibrateMass, double switchOver, double preSwitchOver, bool calibrate)
 		{
-			this.WriteValues(27, 101, switchOver);
-			this.WriteValues(27, 102, preSwitchOver);
-			this.WriteValues(27, 103, calibrate ? 1 : 0, calibrateMass);
+			this.WriteValues(Page.CalibrateLiftingTable, 101, switchOver);
+			this.WriteValues(Page.CalibrateLiftingTable, 102, preSwitchOver);
+			this.WriteValues(Page.CalibrateLiftingTable, 103, calibrate ? 1 : 0, calibrateMass);
 		}
 
 		public void CalibrateSawbladeOverhangUpdate(double updateValue, double sawBladeDiameter, double sawBladeDiameterCorrection)
@@ -1030,12 +1030,12 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				var digits = this._communicationService.ConvertMmToDigits(updateValue, false, false, this.DigitsPerResolution, sawBladeDiameter, 
 				this._overhangResolution, this._overhangAxisDistance, sawBladeDiameterCorrection);
-				this.WriteValues(22, 105, -1, updateValue, 1, digits);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 1, digits);
 			}
 			else
 			{
-				this.WriteValues(22, 105, -1, updateValue, 0);
-				this.WriteValues(22, 105, -1, updateValue, 0);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 0);
+				this.WriteValues(Page.Parameter, 105, -1, updateValue, 0);
 			}
 		}
 
@@ -1049,17 +1049,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 				var digitSO = this._communicationService.ConvertMmToDigits(switchOver, true, false, this.DigitsPerResolution, sawBladeDiameter,
 					this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(26, 101, switchOver, switchOverNut, 0, 0, 1, digitSO);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, switchOverNut, 0, 0, 1, digitSO);
 
 				var digitPSO = this._communicationService.ConvertMmToDigits(preSwitchOver, true, false, this.DigitsPerResolution, sawBladeDiameter,
 					this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(26, 102, preSwitchOver, 0, 0, 0, 1, digitPSO);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 102, preSwitchOver, 0, 0, 0, 1, digitPSO);
 			}
 			else
 			{
-				this.WriteValues(26, 101, switchOver, 0);
-				this.WriteValues(26, 101, switchOver, switchOverNut);
-				this.WriteValues(26, 102, preSwitchOver);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, 0);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 101, switchOver, switchOverNut);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 102, preSwitchOver);
 			}
 		}
 
@@ -1073,13 +1073,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				var digit = this._communicationService.ConvertMmToDigits(sawOverhangCalibrateMass, false, false, this.DigitsPerResolution, sawBladeDiameter,
 						this._overhangResolution, this._overhangAxisDistance, 0);
 
-				this.WriteValues(26, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
-				this.WriteValues(26, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, 1, sawOverhangCalibrateMass, 0, 0, 1, digit);
 			}
 			else
 			{
-				this.WriteValues(26, 103, -1, sawOverhangCalibrateMass);
-				this.WriteValues(26, 103, -1, sawOverhangCalibrateMass);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, -1, sawOverhangCalibrateMass);
+				this.WriteValues(Page.CalibrateSawbladeOverhang, 103, -1, sawOverhangCalibrateMass);
 			}
 		}
 
@@ -1092,17 +1092,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 				var digit = this._communicationService.ConvertMmToDigits(sawJutOutValue, false, false, this.DigitsPerResolution, sawBladeDiameter,
 						this._overhangResolution, this._overhangAxisDistance, 0);
-				this.WriteValues(22, 104, sawJutOutValue, 1, digit);
+				this.WriteValues(Page.Parameter, 104, sawJutOutValue, 1, digit);
 			}
 			else
 			{
-				this.WriteValues(22, 104, sawJutOutValue);
+				this.WriteValues(Page.Parameter, 104, sawJutOutValue);
 			}
 		}
 
 		public void SetParamScratchDepthValue(double value)
 		{
-			this.WriteValues(22, 107, value);
+			this.WriteValues(Page.Parameter, 107, value);
 		}
 
 		public void SetCutterType(CutterTyp cutterType)
@@ -1114,7 +1114,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void SetScoreAndPlateParams(ParamSelection selection, bool scorerEnable, CutterTyp cutterType, bool passThrough, FeedTyp feedTyp)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 134, (int)selection, scorerEnable ? 1 : 0, (int)cutterType, passThrough ? 1 : 0, feedTyp == FeedTyp.Warehouse ? 1 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.ScoreAndPlateParams, (int)selection, scorerEnable ? 1 : 0, (int)cutterType, passThrough ? 1 : 0, feedTyp == FeedTyp.Warehouse ? 1 : 0);
 		}
 
 		public void Update()
@@ -1197,43 +1197,43 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void SetParamCuttingHeight(int cuttingHeight)
 		{
-			this.WriteValues(22, 103, cuttingHeight);
+			this.WriteValues(Page.Parameter, 103, cuttingHeight);
 		}
 
 		public void VacuumFeedStart(bool start)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 47, start ? 1 : 0);
+			this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualStart, start ? 1 : 0);
 		}
 
 		public void VacuumFeedSetParam(double width, double length, int numberOfPlates, int machineNr = 0)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 41, length, width);
+			this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualSize, length, width);
 			if (machineNr == 0)
-				this.WriteValues(this.CurrentPage, 45, 1, numberOfPlates);
+				this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualPlateCount, 1, numberOfPlates);
 			else
-				this.WriteValues(this.CurrentPage, 46, 1, numberOfPlates, machineNr);
+				this.WriteValues(this.CurrentPage, Commands.VacuumFeedManualPlateCountEx, 1, numberOfPlates, machineNr);
 		}
 
 		public void VacuumFeedStop()
 		{
-			this.WriteValues(16, 116, 1);
+			this.WriteValues(Page.PlanProcessProgram, 116, 1);
 		}
 
 		public void VacuumFeedAbort()
 		{
-			this.WriteValues(16, 161, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControlAbort, 1);
 		}
 
 		public void VacuumFeedDeleteStack()
 		{
-			this.WriteValues(16, 115, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControlDeleteStack, 1);
 		}
 
 		public void VacuumFeedPalletValue(int value)
 		{
-			this.WriteValues(16, 207, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.VacuumFeedPalletCount, 1, value);
 		}
 
 		public void WarehouseFeedSetParam(double width, double length, int numberOfPlates, double thickness)
@@ -1245,19 +1245,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void WarehouseFeedStart(bool start)
 		{
 			// Current page
-			this.WriteValues(this.CurrentPage, 75, start ? 1 : 0);
+			this.WriteValues(this.CurrentPage, Commands.WarehouseFeedManualStart, start ? 1 : 0);
 		}
 
 		public void LiftingTablePalletValue(int value)
 		{
-			this.WriteValues(16, 113, 0, 1, value);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 0, 1, value);
 		}
 
 		public void VacuumFeedSetParam(double width, double length, double thickness, int placeNr, int count, bool turnPlate)
 		{
-			this.WriteValues(16, 113, 3, 1, count, length, width, turnPlate ? 1 : 0);
-			this.WriteValues(16, 113, 2, placeNr, thickness);
-			this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, count, length, width, turnPlate ? 1 : 0);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, placeNr, thickness);
+			this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, turnPlate ? 1 : 0, 0, 0, 0, 1);
 		}
 
 		public void FeedSetParams(FeedParams param)
@@ -1268,15 +1268,15 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// and two then follow in the two-stack layout.
 				if (param.Count == 3)
 				{
-					this.WriteValues(16, 113, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
-					this.WriteValues(16, 113, 4, param[2].PlaceNr, param[2].Thickness);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 5, param[2].StackCount, param[2].Length, param[2].Width, param[2].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 4, param[2].PlaceNr, param[2].Thickness);
 				}
 
 				if (param.Count > 1)
 				{
-					this.WriteValues(16, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-					this.WriteValues(16, 113, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
-					this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, param[0].PlaceNr, param[0].Thickness, param[1].StackCount, param[1].Length, param[1].Width);
+					this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, param[1].TurnPlate ? 1 : 0, param[1].PlaceNr, param[1].Thickness, 0, 1);
 				}
 				else
 				{
@@ -1285,26 +1285,26 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					if (param[0] is LiftingTableFeedParam)
 					{
 						var ltParam = (LiftingTableFeedParam)param[0];
-						this.WriteValues(16, 113, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
-						this.WriteValues(16, 113, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
-						this.WriteValues(16, 113, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 4, 1, ltParam.StackCount, ltParam.LiftingHeight, ltParam.TurnPlate ? 1 : 0, ltParam.NotTurnBack ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, ltParam.Length, ltParam.Width, ltParam.UseSliderLength ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int) MachineTyp.MachineAutofeed, ltParam.Thickness);
 					}
 					else if (param[0] is RobotFeedParam)
 					{
 						var rParam = (RobotFeedParam)param[0];
-						this.WriteValues(16, 113, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, rParam.MaterialTyp, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.LeftOver);
 					}
 					else if (param[0] is MultiFeedParam)
 					{
 						var rParam = (MultiFeedParam)param[0];
-						this.WriteValues(16, 113, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
-						this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, rParam.FeedType, rParam.Length, rParam.Width, rParam.Thickness, rParam.StackCount, rParam.OrderNumber);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, rParam.LeftOver, rParam.VacuumPressure, 0, 0, 0, rParam.MaterialType);
 					}
 					else
 					{
-						this.WriteValues(16, 113, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
-						this.WriteValues(16, 113, 2, param[0].PlaceNr, param[0].Thickness);
-						this.WriteValues(16, 113, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 3, 1, param[0].StackCount, param[0].Length, param[0].Width, param[0].TurnPlate ? 1 : 0);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, 2, param[0].PlaceNr, param[0].Thickness);
+						this.WriteValues(Page.PlanProcessProgram, PlanProcessProgrammingCommands.FeedControl, (int)MachineTyp.MachineAutofeed, 0, 0, 0, 0, 1);
 
 						if (param[0].PassThrough)
 						{
@@ -1327,20 +1327,20 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			// command; any other page is only logged.
 			switch (this.CurrentPage)
 			{
-				case 3:
-					this.WriteValues(this.CurrentPage, 102, 1, height, width, length);
+				case Page.SingleCutProgram:
+					this.WriteValues(this.CurrentPage, SingleCutCommands.LiftingTable, 1, height, width, length);
 					break;
 
-				case 4:
-					this.WriteValues(this.CurrentPage, 103, 1, height, width, length);
+				case Page.StripeProgram:
+					this.WriteValues(this.CurrentPage, StripeProgrammingCommands.LiftingTable, 1, height, width, length);
 					break;
 
-				case 6:
+				case Page.RabbetProgram:
 					this.WriteValues(this.CurrentPage, 106, 1, height, width, length);
 					break;
 
-				case 16:
-					this.WriteValues(this.CurrentPage, 105, 1, height, width, thickness, length);
+				case Page.PlanProcessProgram:
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.LiftingTable, 1, height, width, thickness, length);
 					break;
 
 				default:
@@ -1351,7 +1351,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTableCalibratePage()
 		{
-			WriteValues(27, 98, 255);
+			WriteValues(Page.CalibrateLiftingTable, Commands.SetOnlyPage, 255);
 		}
 
 		public void LiftingTableStop()
@@ -1361,7 +1361,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void LiftingTableUnload()
 		{
-			this.WriteValues(this.CurrentPage, 43, 1);
+			this.WriteValues(this.CurrentPage, Commands.LiftingTableUnload, 1);
 		}
 
 		public void SetLiftingTableOrientation()
@@ -1382,7 +1382,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				}));
 
 				Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: Hubtisch quer:{0}".FormatWith(liftingTableAlignmentCrosswise));
-				this.WriteValues(2, 70, liftingTableAlignmentCrosswise ? 1 : 0);
+				this.WriteValues(Page.Empty, Commands.LiftingTableCrosswise, liftingTableAlignmentCrosswise ? 1 : 0);
 			}
 		}
 
@@ -1395,7 +1395,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}));
 
 			Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write("SPS Parameter: max Materialschieber-Minuswert:{0}".FormatWith(materialSliderCanNegativValue));
-			WriteValues(2, 27, materialSliderCanNegativValue);
+			WriteValues(Page.Empty, Commands.MaterialSliderCanNegativ, materialSliderCanNegativValue);
 		}
 
 		public void SetSawbladeDeviation()
@@ -1425,13 +1425,13 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// avoids division by zero.
 				var maxDeviation = (100/sawbladeDiameter)*sawbladeDeviationValue;
 				Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("SPS Parameter: max Sägeblattabweichung:{0}%".FormatWith(maxDeviation));
-				WriteValues(2, 29, maxDeviation);
+				WriteValues(Page.Empty, Commands.SawBladeDeviation, maxDeviation);
 			}
 		}
 
 		public void MoveMaterialSlider(Move move)
 		{
-			WriteValues(0, 52, (int)move);
+			WriteValues(Page.Current, 52, (int)move);
 		}
 
 		public void ResetStatistics(int name)
@@ -1441,28 +1441,28 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (value)
 			{
 				case StatisticPropertyName.MaterialSliderRunningYards:
-					WriteValues(2, 10, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter3, 1);
 					break;
 				case StatisticPropertyName.SawCarriageRunningYards:
-					WriteValues(2, 8, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter1, 1);
 					break;
 				case StatisticPropertyName.SawCarriageCuttingYards:
-					WriteValues(2, 9, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter2, 1);
 					break;
 				case StatisticPropertyName.SawBladeRunningTime:
-					WriteValues(2, 11, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter4, 1);
 					break;
 				case StatisticPropertyName.PressureBarNumberOfStrokes:
-					WriteValues(2, 12, 1);
+					WriteValues(Page.Empty, Commands.ResetStatisticCounter5, 1);
 					break;
 			}
 		}
 
 		public void SetDiagnosisActive(bool value)
 		{
-			WriteValues(2, 4, value ? 255 : 0);
-			WriteValues(2, 5, value ? 0 : 255);
-			WriteValues(2, 33, 0, value ? 255 : 0);
+			WriteValues(Page.Empty, Commands.DiagnosisOpened, value ? 255 : 0);
+			WriteValues(Page.Empty, Commands.DiagnosisClosed, value ? 0 : 255);
+			WriteValues(Page.Empty, Commands.WatchdogDiagnosis, 0, value ? 255 : 0);
 		}
 
 		public void SetTechData(TechData techData)
@@ -1477,14 +1477,14 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			var sawCarriage = techData.SawCarriageSpeed.Value.Normalize(1000, techData.SawCarriageSpeedMax);
 			var clamp = techData.PressureClamp.Value.Normalize(1000, techData.PressureClampMax);
 			var press = techData.PressurePress.Value.Normalize(1000, techData.PressurePressMax);
-			this.WriteValues(this.CurrentPage, 25, sawBladeSpeed, sawCarriage, 100, clamp, press, techData.F1.Value ? 2 : 1);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBase, sawBladeSpeed, sawCarriage, 100, clamp, press, techData.F1.Value ? 2 : 1);
 
-			this.WriteValues(this.CurrentPage, 44, scoringSpeed);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBaseScoringblade, scoringSpeed);
 
 			var bar = techData.PressureBar.Value.Normalize(1000, techData.PressureBarMax);
 			var align1 = techData.PressureAlign1.Value.Normalize(1000, techData.PressureAlign1Max);
 			var align2 = techData.PressureAlign2.Value.Normalize(1000, techData.PressureAlign2Max);
-			this.WriteValues(this.CurrentPage, 58, bar, align1, align2, techData.F2.Value ? 255 : 0, techData.F3.Value ? 255 : 0, techData.StepCut.Value);
+			this.WriteValues(this.CurrentPage, Commands.TechnologyDataBaseEx, bar, align1, align2, techData.F2.Value ? 255 : 0, techData.F3.Value ? 255 : 0, techData.StepCut.Value);
 		}
 
 		public void LastCut(bool lastCut, bool leftOver)
@@ -1494,37 +1494,37 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 
 		public void TurnTable(bool value, double plateLengthForTable = 0, double plateWidthForTable = 0, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 114, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void TurnTableBack(bool value, double plateLengthForTable, double plateWidthForTable, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 114, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void OverStandingTopLayer(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 180, value ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.OverStandingTopLayer, value ? 255 : 0);
 		}
 
 		public void TurnTableRemainderCut(bool value, double plateLengthForTable = 0, double plateWidthForTable = 0, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 181, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTableAfterRemainderCut, value ? 255 : 0, 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void TurnTableBackRemainderCut(bool value, double plateLengthForTable, double plateWidthForTable, bool lastTurning = false)
 		{
-			this.WriteValues(this.CurrentPage, 181, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTableAfterRemainderCut, 0, value ? 255 : 0, plateLengthForTable, plateWidthForTable, lastTurning ? 255 : 0);
 		}
 
 		public void PushOutAfterCut(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 182, value ? 255 : 0);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.PushOutAfterCut, value ? 255 : 0);
 		}
 
 		public void TurnTableAfterPlan(bool value)
 		{
-			this.WriteValues(this.CurrentPage, 114, value ? 255 : 0, 0, 255);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.TurnTable, value ? 255 : 0, 0, 255);
 		}
 
 		public void TurnTableLsQks(bool value)
@@ -1542,19 +1542,19 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			switch (selection)
 			{
 				case Warehouse.StopData:
-					this.WriteValues(this.CurrentPage, 145, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseStopData, value ? 1 : 0);
 					break;
 				case Warehouse.RemainderBackAfterCut:
-					this.WriteValues(this.CurrentPage, 150, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseRemainderBackAfterCut, value ? 1 : 0);
 					break;
 				case Warehouse.Active:
-					this.WriteValues(this.CurrentPage, 153, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseActive, value ? 1 : 0);
 					break;
 				case Warehouse.PlanWithRemainderBack:
-					this.WriteValues(this.CurrentPage, 155, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehousePlanWithRemainderBack, value ? 1 : 0);
 					break;
 				case Warehouse.StateWaitForData:
-					this.WriteValues(this.CurrentPage, 218, value ? 1 : 0);
+					this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.WarehouseStateWaitForData, value ? 1 : 0);
 					break;
 				default:
 					Loggers.GetLoggerFor(typeof(WorkFlowService)).Warning.Write(
@@ -1567,27 +1567,27 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		public void SetSawAxisData(SawAxisData selection, double value, bool used = true)
 		{
 			// Saw axis values are sent multiplied by 10, so 12.3 becomes 123.
-			this.WriteValues(this.CurrentPage, 60, (int)selection, value*10, used ? 255 : 0);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisData, (int)selection, value*10, used ? 255 : 0);
 		}
 
 		public void SetSawAxisStart(SawAxisData selection)
 		{
-			this.WriteValues(this.CurrentPage, 63, (int)selection);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisStart, (int)selection);
 		}
 
 		public void SetSawAxisParameter(SawAxisData selection, double refValue, double differenceMeasure, double correctionStop, double toleranceWindow)
 		{
-			this.WriteValues(this.CurrentPage, 61, (int)selection, refValue*10, differenceMeasure*10, correctionStop*10, toleranceWindow*10);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisRefParams, (int)selection, refValue*10, differenceMeasure*10, correctionStop*10, toleranceWindow*10);
 		}
 
 		public void SetSawAxisReferenceStart(SawAxisData selection)
 		{
-			this.WriteValues(this.CurrentPage, 62, (int)selection);
+			this.WriteValues(this.CurrentPage, Commands.SawAxisRefStart, (int)selection);
 		}
 
 		public void SetPlanData(double length, double width, double thickness)
 		{
-			this.WriteValues(this.CurrentPage, 170, length, width, thickness);
+			this.WriteValues(this.CurrentPage, PlanProcessProgrammingCommands.SetPlanData, length, width, thickness);
 		}
 
 		public void InitializeWorkflow(BaseWorkflowCommand cmd)
@@ -1603,17 +1603,17 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				this._sawbladeWidth = value;
 			}));
 
-			this.WriteValues(2, 80, cmd.SawbladeDiameter, this._sawbladeWidth);
+			this.WriteValues(Page.Empty, Commands.SetSawbladeParams, cmd.SawbladeDiameter, this._sawbladeWidth);
 			// Each command type selects its controller page; later writes with the current page go
 			// to that page. The rabbet page always uses cutting height mode 2 and runs extra reset
 			// and measure steps.
 			if (cmd.GetType() == typeof(RabbetCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 6;
+				this.CurrentPage = Page.RabbetProgram;
 				this.SetParamCuttingHeight(2);
 
 				// Reset command
-				this.WriteValues(2, 98, 255);
+				this.WriteValues(Page.Empty, 98, 255);
 
 				// Tensionfree immersion
 				this.WriteValues(this.CurrentPage, 107, -1);
@@ -1626,7 +1626,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(SingleCutWorkflowCommand))
 			{
-				this.CurrentPage = 3;
+				this.CurrentPage = Page.SingleCutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1634,7 +1634,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(MiterCutWorkflowCommand))
 			{
-				this.CurrentPage = 8;
+				this.CurrentPage = Page.MitercutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1642,7 +1642,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(StripeCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 4;
+				this.CurrentPage = Page.StripeProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1650,7 +1650,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(PlanProcessCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 16;
+				this.CurrentPage = Page.PlanProcessProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1658,7 +1658,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(FormatCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 5;
+				this.CurrentPage = Page.FormatProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1666,7 +1666,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 			else if (cmd.GetType() == typeof(CutoutsCuttingWorkflowCommand))
 			{
-				this.CurrentPage = 9;
+				this.CurrentPage = Page.WindowcutProgram;
 				this.SetParamCuttingHeight(cmd.CuttingHeightEnable ? 1 : 0);
 
 				// Reset command
@@ -1691,7 +1691,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("SetSawbladeJutout() _currentMaterial=[{0}] vs. _techDataService.CurrentMaterial=[{1}]".FormatWith(this._currentMaterial, this._techDataService.CurrentMaterial!=null?this._techDataService.CurrentMaterial.MaterialGroup:""));
 
-				ITechnologyDataBaseModel.MaterialData data = null;
+				TechnologyDataBaseModel.MaterialData data = null;
 				// With plan-process tech data enabled, stored plan data is preferred; otherwise
 				// both paths look up data by material name and pressure-bar height.
 				if (this._planProcessTechDataEnabled)
@@ -1816,7 +1816,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 					Loggers.GetLoggerFor(typeof (WorkFlowService)).Info.Write(
 						"SetCuttingHeightSteps() PressureBarHeight=[{0}] Stepcut=[{1}] digits[0]=[{2}] digits[1]=[{3}] digits[2]=[{4}] digits[3]=[{5}] digits[4]=[{6}]"
 							.FormatWith(pressureBarHeight, this.CutHeightSteps, digits[0], digits[1], digits[2], digits[3], digits[4]));
-					this.WriteValues(this.CurrentPage, 39, 0, digits[0], digits[1], digits[2], digits[3], digits[4]);
+					this.WriteValues(this.CurrentPage, Commands.CuttingheightStepsDigit, 0, digits[0], digits[1], digits[2], digits[3], digits[4]);
 				}
 				else
 				{
@@ -1824,12 +1824,12 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 						"SetCuttingHeightSteps() PressureBarHeight=[{0}] Stepcut=[{1}] cutHeights[0]=[{2}] cutHeights[1]=[{3}] cutHeights[2]=[{4}] cutHeights[3]=[{5}] cutHeights[4]=[{6}]"
 							.FormatWith(pressureBarHeight, this.CutHeightSteps, cutHeights[0], cutHeights[1], cutHeights[2],
 								cutHeights[3], cutHeights[4]));
-					this.WriteValues(this.CurrentPage, 6, 0, cutHeights[0], cutHeights[1], cutHeights[2], cutHeights[3], cutHeights[4]);
+					this.WriteValues(this.CurrentPage, Commands.CuttingheightSteps, 0, cutHeights[0], cutHeights[1], cutHeights[2], cutHeights[3], cutHeights[4]);
 				}
 			}
 		}
 
-		public void UpdateTechData(ITechnologyDataBaseModel.MaterialData materialData)
+		public void UpdateTechData(TechnologyDataBaseModel.MaterialData materialData)
 		{
 			Loggers.GetLoggerFor(typeof(WorkFlowService)).Info.Write("UpdateTechData() Material=[{0}] PressureBarHeight=[{1}] SawBladeSpeed=[{2}] SawCarriageSpeed=[{3}] ScoringSpeed=[{4}] Stufenanzahl=[{5}]".
 				FormatWith(this._currentMaterial, this.PressureBarHeight, materialData.SawBladeSpeed, materialData.SawCarriageSpeed, materialData.ScoringSpeed, materialData.StepCut));
@@ -1843,7 +1843,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			}
 		}
 
-		public void UpdateTechData(ITechnologyDataBaseModel.Material material)
+		public void UpdateTechData(TechnologyDataBaseModel.Material material)
 		{
 			// store info
 			this._currentMaterial = material != null ? material.MaterialGroup : "";
@@ -1853,7 +1853,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 			{
 				// Starts from a copy of the current view-model data, so fields not set here keep
 				// their previous values.
-				ITechnologyDataBaseModel.MaterialData materialData = new ITechnologyDataBaseModel.MaterialData ( this._workFlowViewModel.TechData )
+				TechnologyDataBaseModel.MaterialData materialData = new TechnologyDataBaseModel.MaterialData ( this._workFlowViewModel.TechData )
 				{
 					PressureClamp = material.PressureClamp,
 					PressureBar = material.PressureBar,
@@ -1866,7 +1866,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 				// as copied.
 				if (material.Datas.Count > 0)
 				{
-					ITechnologyDataBaseModel.Data data0 = material.Datas[0];
+					TechnologyDataBaseModel.Data data0 = material.Datas[0];
 					materialData.F1 = data0.F1;
 					materialData.F2 = data0.F2;
 					materialData.F3 = data0.F3;
@@ -1899,7 +1899,7 @@ namespace Soldetia.PC7000.BusinessLogic.WorkFlow
 		{
 			if (postforming != null)
 			{
-				this.WriteValues(this.CurrentPage, 14, postforming.PopupMeasure.Value, postforming.SawCarriageSpeed.Value);
+				this.WriteValues(this.CurrentPage, Commands.PostForming, postforming.PopupMeasure.Value, postforming.SawCarriageSpeed.Value);
 			}
 		}
 
