@@ -342,31 +342,7 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         /// </summary>
         public TechDataConfigs()
         {
-            _configs.Add(SawBladeEnable);
-            _configs.Add(SawBladeSpeed);
-            _configs.Add(SawBladeOverhang);
-            _configs.Add(SawBladeCurrent);
-            _configs.Add(ForwardSpeedEnable);
-            _configs.Add(ForwardSpeed);
-            _configs.Add(ForwardSpeed2);
-            _configs.Add(PressureClampEnable);
-            _configs.Add(PressureClamp);
-            _configs.Add(PressurePressEnable);
-            _configs.Add(PressurePress);
-            _configs.Add(PressureBarEnable);
-            _configs.Add(PressureBar);
-            _configs.Add(PressureAlign1Enable);
-            _configs.Add(PressureAlign1);
-            _configs.Add(PressureAlign2Enable);
-            _configs.Add(PressureAlign2);
-            _configs.Add(ScoringSpeedEnable);
-            _configs.Add(ScoringSpeed);
-            _configs.Add(F1Enable);
-            _configs.Add(F2Enable);
-            _configs.Add(F3Enable);
-            _configs.Add(TechdataUseType);
-            _configs.Add(StepCutEnable);
-            _configs.Add(StepCut);
+            RefreshConfigs();
             // Runs after the entries are added; the Configs getter picks up the two switches it
             // turns on.
             SetDefault();
