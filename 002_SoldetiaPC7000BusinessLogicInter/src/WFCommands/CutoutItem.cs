@@ -45,14 +45,16 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
         public bool Contains(CutoutItem value)
         {
             Assert.NotNull("value", value);
-            var cmp1 = this.Up.CompareTo(Math.Min(value.Up, value.Down));
-            var cmp2 = this.Down.CompareTo(Math.Max(value.Up, value.Down));
+            var otherLow = Math.Min(value.Up, value.Down);
+            var otherHigh = Math.Max(value.Up, value.Down);
+            var cmp1 = this.Up.CompareTo(otherLow);
+            var cmp2 = this.Down.CompareTo(otherHigh);
             // When this span is reversed, its lower bound is Down; the bounds of the other span
             // are taken as lower and upper whatever its orientation.
             if (this.Up > this.Down)
             {
-                cmp1 = Down.CompareTo(Math.Min(value.Up, value.Down));
-                cmp2 = Up.CompareTo(Math.Max(value.Up, value.Down));
+                cmp1 = Down.CompareTo(otherLow);
+                cmp2 = Up.CompareTo(otherHigh);
             }
             return (cmp1 <= 0 && cmp2 >= 0);
         }
@@ -78,17 +80,19 @@ namespace Soldetia.PC7000.BusinessLogic.Interface.WFCommands
 
             double up;
             var tags = ConcatItems(value);
+            var otherLow = Math.Min(value.Up, value.Down);
+            var otherHigh = Math.Max(value.Up, value.Down);
             if (this.Up <= this.Down)
             {
                 // The later start and the earlier end form the overlap. For example, 10–30 and
                 // 20–40 give 20–30.
-                up = (Up.CompareTo(Math.Min(value.Up, value.Down)) > 0) ? this.Up : Math.Min(value.Up, value.Down);
-                return (Down.CompareTo(Math.Max(value.Up, value.Down)) < 0) ? new CutoutItem(Length, up, Down, CutoutMode, tags) : new CutoutItem(Length, up, Math.Max(value.Up, value.Down), CutoutMode, tags);
+                up = (Up.CompareTo(otherLow) > 0) ? this.Up : otherLow;
+                return (Down.CompareTo(otherHigh) < 0) ? new CutoutItem(Length, up, Down, CutoutMode, tags) : new CutoutItem(Length, up, otherHigh, CutoutMode, tags);
             }
             else
             {
-                up = (Down.CompareTo(Math.Min(value.Up, value.Down)) > 0) ? this.Down : Math.Min(value.Up, value.Down);
-                return (Up.CompareTo(Math.Max(value.Up, value.Down)) < 0) ? new CutoutItem(Length, up, Up, CutoutMode, tags) : new CutoutItem(Length, up, Math.Max(value.Up, value.Down), CutoutMode, tags);
+                up = (Down.CompareTo(otherLow) > 0) ? this.Down : otherLow;
+                return (Up.CompareTo(otherHigh) < 0) ? new CutoutItem(Length, up, Up, CutoutMode, tags) : new CutoutItem(Length, up, otherHigh, CutoutMode, tags);
             }
         }
 
