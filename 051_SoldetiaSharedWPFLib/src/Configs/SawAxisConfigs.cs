@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Soldetia.Shared.Common;
+using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.Constants;
 using Soldetia.Shared.WPF.Lib.Settings;
 
@@ -81,13 +81,7 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         public object Clone()
         {
             var clone = (SawAxisConfigs)MemberwiseClone();
-            var serializer = new XmlSerializer(typeof(SawAxisItem[]));
-            using (var stream = new MemoryStream())
-            {
-                serializer.Serialize(stream, _items);
-                stream.Position = 0;
-                clone._items = (SawAxisItem[])serializer.Deserialize(stream);
-            }
+            clone._items = _items.CloneObject();
             return clone;
         }
 

@@ -1,9 +1,9 @@
 using Soldetia.Shared.Common;
+using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.Common.Constants;
 using Soldetia.Shared.WPF.Lib.Settings;
 using GalaSoft.MvvmLight;
 using System;
-using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 
@@ -80,13 +80,7 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         public object Clone()
         {
             var clone = (TableConfigs)MemberwiseClone();
-            var serializer = new XmlSerializer(typeof(TableItem[]));
-            using (var stream = new MemoryStream())
-            {
-                serializer.Serialize(stream, _tableItems);
-                stream.Position = 0;
-                clone._tableItems = (TableItem[])serializer.Deserialize(stream);
-            }
+            clone._tableItems = _tableItems.CloneObject();
             return clone;
         }
 
