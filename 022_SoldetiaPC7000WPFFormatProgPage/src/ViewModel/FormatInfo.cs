@@ -338,7 +338,8 @@ namespace Soldetia.PC7000.WPF.FormatProgPage.ViewModel
             {
                 // Length is compared first. Width decides the order only when the lengths are
                 // equal.
-                return Length.CompareTo(format.Length) != 0 ? Length.CompareTo(format.Length) : Width.CompareTo(format.Width);
+                int lengthResult = Length.CompareTo(format.Length);
+                return lengthResult != 0 ? lengthResult : Width.CompareTo(format.Width);
             }
             else
             {
