@@ -126,6 +126,13 @@ namespace Soldetia.Tests.Services
         }
 
         [Fact]
+        public void ComponentFactoryCreatesTheRecordOfEachLabel()
+        {
+            Assert.IsType<Soldetia.PC7000.Service.Components.MA619>(ComponentFactory.Instance.Create(Types.MA619));
+            Assert.IsType<Soldetia.PC7000.Service.Components.MA610>(ComponentFactory.Instance.Create(Types.MA610));
+        }
+
+        [Fact]
         public void WarehouseFileGivesTheHeaderFirstAndThenItsLines()
         {
             var file = Write("warehouse.txt", "C:\\plans\\order.txt;3;2", "rack 4", "rest=rear");

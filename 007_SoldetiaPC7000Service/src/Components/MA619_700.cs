@@ -7,9 +7,9 @@ using FileHelpers;
 namespace Soldetia.PC7000.Service.Components
 {
     /// <summary>
-    /// This class is registered under the MA610 label.
+    /// This class is registered under the MA619 label.
     /// </summary>
-    [FactoryLabel(Types.MA610)]
+    [FactoryLabel(Types.MA619)]
     public class MA619 : MA310
     {
     }
