@@ -2259,7 +2259,7 @@ namespace Soldetia.PC7000.Service
                             }
                         }
 
-                        lengthremaining -= (stripe.Streifendaten.Streifenbreite + stripe.Streifendaten.Freischnittbreite - this._sawBladeWidth);
+                        lengthremaining -= (stripe.Streifendaten.Streifenbreite + stripe.Streifendaten.Freischnittbreite + this._sawBladeWidth);
                         lengthdone = 0;
                     }
                 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows;
+using GalaSoft.MvvmLight.Messaging;
 using Soldetia.PC7000.Model.PlanProcessModel;
 using Soldetia.PC7000.Service;
 using Soldetia.PC7000.Service.Interface.OptimizationComponents;
@@ -32,6 +33,33 @@ namespace Soldetia.Tests.Pages
             Assert.Equal(600, Assert.Single(plan.StreifenList).Streifendaten.Streifenbreite);
             Assert.Equal(new[] { "Door", "Lid" }, plan.Bauteilliste.Select(b => b.Bezeichnung));
             Assert.Equal(new[] { 1, 2 }, plan.Bauteilliste.Select(b => b.Id));
+        }
+
+        [Fact]
+        public void StripsOfAHeadPlanWithoutSeparatingCutLieOneKerfApart()
+        {
+            object token = new object();
+            Messenger.Default.Register<NotificationMessageAction<double>>(token, m => { if (m.Notification == "GetSawbladeWidth") m.Execute(4); }, true);
+            try
+            {
+                var rows = new OptimizeInfoCollection
+                {
+                    new OptimizeInfo(OptimizeItemType.Stripe, 0, 600, 1, "", ""),
+                    new OptimizeInfo(OptimizeItemType.Rect, 1000, 600, 1, "Door", "A"),
+                    new OptimizeInfo(OptimizeItemType.Stripe, 0, 400, 1, "", ""),
+                    new OptimizeInfo(OptimizeItemType.Rect, 1000, 400, 1, "Lid", "B"),
+                };
+                var head = MainPlan();
+                var entry = new OptimizationInfoData(rows.ConvertTo(rows.First(), out _), new RectInfoCollection(), head.ConvertTo(head.First(), out _), new Size(2800, 2070), "", 0, 0, 0, 0, 19);
+
+                var plan = Assert.IsType<KopfPlan>(Assert.Single(new PlanProcessOptimization().Refresh(new[] { entry }.ToList()).PlanList));
+
+                Assert.Equal(new[] { 1470.0, 1066 }, plan.Hauptplan.StreifenList.Select(s => s.BauteilList[0].Y));
+            }
+            finally
+            {
+                Messenger.Default.Unregister(token);
+            }
         }
 
         [Fact]
