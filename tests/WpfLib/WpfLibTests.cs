@@ -122,13 +122,15 @@ namespace Soldetia.Tests.WpfLib
         }
 
         [Fact]
-        public void TechDataConfigsCopyWithAnotherSwitchIsNotEqual()
+        public void TechDataConfigsCopyIsNotEqualWithAnotherSwitchAndKeepsItsOwnRanges()
         {
             var configs = new TechDataConfigs();
             var copy = configs.CloneObject();
             copy.F1Enable = true;
+            copy.SawBladeSpeed.UpperBound = 5000;
 
             Assert.False(configs.Equals(copy));
+            Assert.Equal(6000, configs.SawBladeSpeed.UpperBound);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Soldetia.Shared.Common;
+using Soldetia.Shared.Common.Extensions;
 using Soldetia.Shared.WPF.Lib.Settings;
 
 namespace Soldetia.Shared.WPF.Lib.Configs
@@ -421,12 +422,12 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         }
 
         /// <summary>
-        /// MemberwiseClone is shallow: the clone shares _configs and every reference-typed field
-        /// with this instance.
+        /// A deep copy through the XML round trip, so the clone has its own Range objects and
+        /// _configs.
         /// </summary>
         public object Clone()
         {
-            return MemberwiseClone();
+            return CommonExtensions.CloneObject(this);
         }
 
         public TechDataConfigs CloneObject()
