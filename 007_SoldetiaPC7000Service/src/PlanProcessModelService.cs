@@ -925,7 +925,7 @@ namespace Soldetia.PC7000.Service
 
                     }
                 }
-                else if (plan.Laengskopf != null && plan.Laengskopf.StreifenList != null)
+                else if (plan.Laengskopf != null && plan.Laengskopf.StreifenList != null && plan.Trennschnitt != null)
                 {
                     if (plan.Trennschnitt != null)
                     {
