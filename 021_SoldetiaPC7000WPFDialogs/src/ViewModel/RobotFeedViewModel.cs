@@ -85,13 +85,13 @@ namespace Soldetia.PC7000.WPF.Dialogs.ViewModel
             MaxBoardWidth = SendNotificationMessageAction<double>("GetTableHeigth");
             SawBladeJutoutMaximum = SendNotificationMessageAction<double>("GetSawBladeJutoutMaximum");
 
-            // NumberOfPlates is set before Thickness, so at that point it is checked against
-            // thickness 0.
+            // Thickness is set first, against no plates, so it is always taken; a stored plate
+            // count over the limit is then clamped.
+            Thickness = param.Thickness;
             NumberOfPlates = param.NumberOfPlates;
             Length = param.Length;
             Width = param.Width;
             MaterialTyp = param.MaterialTyp;
-            Thickness = param.Thickness;
 
             Title = title;
             Info = info;
