@@ -593,10 +593,10 @@ namespace Soldetia.PC7000.WPF.ManualCuttingPlanPage.ViewModel
 			 RoutedEventArgs e)
 		{
 			var dataGrid = (DataGrid)e.Source;
-			var currentItem = (OptimizeInfo) dataGrid.CurrentCell.Item;
-			// The cast assumes every grid item is an OptimizeInfo; only stripe rows recompute the
+			var currentItem = dataGrid.CurrentCell.Item as OptimizeInfo;
+			// With no current cell the item is not an OptimizeInfo; only stripe rows recompute the
 			// height limit.
-			if (currentItem.Type == OptimizeItemType.Stripe)
+			if (currentItem?.Type == OptimizeItemType.Stripe)
 			{
 				MaxHeight = GetActualMaxHeight(SelectedIndex);
 			}
