@@ -561,9 +561,9 @@ namespace Soldetia.Shared.WPF.Lib.DragDrop
 				return ItemType.IsInstanceOfType(data);
 			}
 
-			// Without ItemType, any data carrying at least one format is accepted, and GetData
-			// then takes the object under the first format.
-			return !e.Data.GetFormats().IsNullOrEmpty();
+			// Without ItemType, only the data a DragDropBehavior source puts under its default
+			// format is accepted, and GetData then takes the object under the first format.
+			return e.Data.GetDataPresent(DefaultDataFormatString);
 		}
 
 		/// <summary>
