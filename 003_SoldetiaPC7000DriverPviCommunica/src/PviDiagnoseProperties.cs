@@ -115,7 +115,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
 
         /// <summary>
         /// Only an exact key match is read here, so propertyName has to be the full base mapping
-        /// name, not "base.property".
+        /// name, not "base.property"; every property of that module is then read.
         /// </summary>
         public void ReadAndUpdateObserver(string propertyName, bool refreshValue = false)
         {
@@ -124,7 +124,7 @@ namespace Soldetia.PC7000.Driver.PviCommunication
                 var item = this[propertyName];
                 if (item != null)
                 {
-                    item.ReadAndUpdateObserver(propertyName, refreshValue);
+                    item.ReadAndUpdateObserver((string[])null);
                 }
             }
         }
