@@ -126,10 +126,11 @@ namespace Soldetia.Tests.WpfLib
         {
             var configs = new TechDataConfigs();
             var copy = configs.CloneObject();
+            Assert.True(configs.Equals(copy));
             copy.F1Enable = true;
-            copy.SawBladeSpeed.UpperBound = 5000;
-
             Assert.False(configs.Equals(copy));
+
+            copy.SawBladeSpeed.UpperBound = 5000;
             Assert.Equal(6000, configs.SawBladeSpeed.UpperBound);
         }
 

@@ -479,8 +479,9 @@ namespace Soldetia.Shared.WPF.Lib.Configs
             return result;
         }
         /// <summary>
-        /// Compares Configs entry by entry and stops at the first mismatch. Both sides hold 25
-        /// entries because the constructor builds them, so the index into t.Configs stays in range.
+        /// Compares Configs entry by entry by value (CompareTo, so a Range by its bounds) and stops
+        /// at the first mismatch. Both sides hold 25 entries because the constructor builds them,
+        /// so the index into t.Configs stays in range.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -490,7 +491,7 @@ namespace Soldetia.Shared.WPF.Lib.Configs
             bool result = true;
             for (int i = 0; i < Configs.Count; i++)
             {
-                result = Configs[i].Equals(t.Configs[i]);
+                result = Configs[i].CompareTo(t.Configs[i]) == 0;
                 if (!result)
                     break;
             }
@@ -498,12 +499,12 @@ namespace Soldetia.Shared.WPF.Lib.Configs
         }
 
         /// <summary>
-        /// Hashes only SawBladeSpeed. Equals also compares that entry, so instances that compare
-        /// equal give equal hashes.
+        /// Hashes only SawBladeSpeed's bounds. Equals also compares that entry by its bounds, so
+        /// instances that compare equal give equal hashes.
         /// </summary>
         public override int GetHashCode()
         {
-            return SawBladeSpeed.GetHashCode();
+            return SawBladeSpeed.LowerBound.GetHashCode() ^ SawBladeSpeed.UpperBound.GetHashCode();
         }
     }
 }
